@@ -1,0 +1,25 @@
+using System;
+using System.Windows.Input;
+
+namespace AlnoRexWMS.Models
+{
+    /// <summary>
+    /// Use it in a using block. Dispose restores the previous override cursor, so nested uses
+    /// unwind correctly.
+    /// </summary>
+    public class WaitCursor : IDisposable
+    {
+        private Cursor _previousCursor;
+
+        public WaitCursor()
+        {
+            _previousCursor = Mouse.OverrideCursor;
+            Mouse.OverrideCursor = Cursors.Wait;
+        }
+
+        public void Dispose()
+        {
+            Mouse.OverrideCursor = _previousCursor;
+        }
+    }
+}

@@ -1,0 +1,251 @@
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Editors.Settings;
+using DevExpress.Xpf.Grid;
+using AlnoRexWMS.Functions;
+using AlnoRexWMS.Models;
+using AlnoRexWMS.Views;
+using System;
+using System.Data;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace AlnoRexWMS.Windows
+{
+    /// <summary>
+    /// Interaction logic for NotificationWindow.xaml
+    /// </summary>
+    public partial class NotificationWindow : ThemedWindow
+    {
+        private  RestRequests request;
+        private  DataSet dsNotifications;
+        private MainWindow parentWindow;
+        public NotificationWindow(MainWindow parentWindow)
+        {
+            this.parentWindow = parentWindow;
+            request = new RestRequests();
+            InitializeComponent();
+            Set();
+        }
+
+        public async void Set()
+        {
+            try
+            {
+                //show wait indicator
+                using (new WaitCursor())
+                {
+                    dsNotifications = new DataSet();
+                    dsNotifications= await request.FillMobileCombobox("Notifications.*,NotificationType.description", "Notifications inner join NotificationType on NotificationType.ID=nftypeid where ForUser='" + parentWindow.currentUser.Username?.Replace("'", "''") + "' and isdeleted=0 order by cdate desc");
+                    if (dsNotifications != null)
+                    {
+                        gcNotifications.ItemsSource = dsNotifications.Tables[0];
+                        GridColumn qtycol = gcNotifications.Columns["CDate"];
+                        TextEditSettings textSettings = new TextEditSettings
+                        {
+                            DisplayFormat = "{0:dd/MM/yyyy HH:mm:ss}"
+                        };
+                        qtycol.EditSettings = textSettings;
+                        //Load Condition
+                        FormatCondition profitFormatCondition = new FormatCondition() { ValueRule = DevExpress.Xpf.Core.ConditionalFormatting.ConditionRule.Equal, ApplyToRow = true, Value1 = "False", Value2 = "", FieldName = "isRead", PredefinedFormatName = "BoldText" };
+                        grvRows.FormatConditions.Add(profitFormatCondition);
+                    }
+                }
+                if (dsNotifications == null)
+                {
+                    MessageBoxResult result = DXMessageBox.Show("Αδυναμία φόρτωσης δεδομένων", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+            }
+            catch (Exception ex)
+            {
+                SetError.NewError("InitializedsNotifications", ex?.ToString() ?? "", ex.Message);
+                DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
+
+        private async void Delete_Click(object sender, RoutedEventArgs e)
+        {
+            try {
+                string message = "";
+                DataRowView row = gcNotifications.SelectedItem as DataRowView;
+                MessageBoxResult result = DXMessageBox.Show("Θέλετε σίγουρα να διαγράψετε το συγκεκριμένο μήνυμα;", "Διαγραφή Μηνύματος", MessageBoxButton.YesNo, MessageBoxImage.Warning);
+                if (result == MessageBoxResult.Yes)
+                {
+                    message = await request.ActionNotification(2, parentWindow.currentUser.Username, row["ID"].ToString());
+                    if (message == "#OK")
+                    {
+                        DXMessageBox.Show("Επιτυχής Διαγραφή!", "Επιτυχής Διαγραφή!", MessageBoxButton.OK, MessageBoxImage.Information);
+                        parentWindow.CheckNotifications();
+                        Set();
+                    }
+                    else
+                    {
+                        DXMessageBox.Show(message, "Αποτυχία", MessageBoxButton.OK, MessageBoxImage.Error);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                SetError.NewError("Notification_Delete_Click", ex?.ToString() ?? "", ex.Message);
+            }
+        }
+
+        private async void DeleteAll_Click(object sender, RoutedEventArgs e)
+        {
+            try {
+                string message = "";
+                MessageBoxResult result = DXMessageBox.Show("Θέλετε σίγουρα να διαγράψετε όλα σας τα μηνύματα;", "Διαγραφή Μηνυμάτων", MessageBoxButton.YesNo, MessageBoxImage.Warning);
+                if (result == MessageBoxResult.Yes)
+                {
+                    message = await request.ActionNotification(3, parentWindow.currentUser.Username, "");
+                    if (message == "#OK")
+                    {
+                        DXMessageBox.Show("Επιτυχής Διαγραφή!", "Επιτυχής Διαγραφή!", MessageBoxButton.OK, MessageBoxImage.Information);
+                        parentWindow.CheckNotifications();
+                        this.Close();
+                    }
+                    else
+                    {
+                        DXMessageBox.Show(message, "Αποτυχία", MessageBoxButton.OK, MessageBoxImage.Error);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                SetError.NewError("Notification_DeleteAll_Click", ex?.ToString() ?? "", ex.Message);
+            }
+        }
+
+        private async void ReadAll_Click(object sender, RoutedEventArgs e)
+        {
+            try {
+                string message = "";
+                MessageBoxResult result = DXMessageBox.Show("Θέλετε σίγουρα να σημάνετε αναγνωσμένα όλα σας τα μηνύματα;", "Σήμανση Μηνυμάτων ως Αναγνωσμένα", MessageBoxButton.YesNo, MessageBoxImage.Warning);
+                if (result == MessageBoxResult.Yes)
+                {
+                    message = await request.ActionNotification(1, parentWindow.currentUser.Username, "");
+                    if (message == "#OK")
+                    {
+                        parentWindow.CheckNotifications();
+                        Set();
+                    }
+                    else
+                    {
+                        DXMessageBox.Show(message, "Αποτυχία", MessageBoxButton.OK, MessageBoxImage.Error);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                SetError.NewError("Notification_ReadAll_Click", ex?.ToString() ?? "", ex.Message);
+            }
+        }
+        private async void Show_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                string message = "";
+                DataRowView row = gcNotifications.SelectedItem as DataRowView;
+                if (!string.IsNullOrEmpty(row["linkID"].ToString()) && row["description"].ToString() == "Νέο Παραστατικό WMS")
+                {
+                    string ID = row["linkID"].ToString();
+                    var TabType = typeof(InvoiceDetails);
+                    var instance = Activator.CreateInstance(TabType,
+                                     "DOD_FROM_DOC", ID, parentWindow, "1");
+                    TabModel tab = new TabModel("Παραστατικό:" + ID, DevExpress.Utils.DefaultBoolean.True, (UserControl)instance, "1");
+                    bool found = false;
+                    foreach (TabModel tabmodel in parentWindow.Tabs)
+                    {
+                        if (tabmodel.Title == "Παραστατικό:" + ID)
+                        {
+                            tab = tabmodel;
+                            found = true;
+                            break;
+                        }
+                    }
+                    if (found)
+                    {
+                        parentWindow.tbcMain.SelectedItem = tab;
+                        parentWindow.CurrentTab = tab ;
+                    }
+                    else
+                    {
+                        parentWindow.Tabs.Add(tab);
+                        parentWindow.tbcMain.SelectedItem = tab;
+                        parentWindow.CurrentTab = tab;
+                    }
+                    message = await request.ActionNotification(0, parentWindow.currentUser.Username, row["ID"].ToString());
+                    parentWindow.CheckNotifications();
+                    this.Close();
+                }
+                else
+                {
+                    DXMessageBox.Show(row["Notification"].ToString(), "Μήνυμα!", MessageBoxButton.OK, MessageBoxImage.Information);
+                    message = await request.ActionNotification(0, parentWindow.currentUser.Username, row["ID"].ToString());
+                    parentWindow.CheckNotifications();
+                    row["isRead"] = "True";
+                }
+            }
+            catch (Exception ex)
+            {
+                SetError.NewError("Notification_Delete_Click", ex?.ToString() ?? "", ex.Message);
+            }
+        }
+
+        private void Refresh_Click(object sender, RoutedEventArgs e)
+        {
+            Set();
+        }
+
+        private async void GrvRows_MouseDoubleClick(object sender, RowDoubleClickEventArgs e)
+        {
+            try
+            {
+                string message = "";
+                DataRowView row = gcNotifications.SelectedItem as DataRowView;
+                if (!string.IsNullOrEmpty(row["linkID"].ToString()) && row["description"].ToString()== "Νέο Παραστατικό WMS")
+                {
+                    string ID = row["linkID"].ToString();
+                    var TabType = typeof(InvoiceDetails);
+                    var instance = Activator.CreateInstance(TabType,
+                                     "DOD_FROM_DOC", ID, parentWindow, "1");
+                    TabModel tab = new TabModel("Παραστατικό:" + ID, DevExpress.Utils.DefaultBoolean.True, (UserControl)instance, "1");
+                    bool found = false;
+                    foreach (TabModel tabmodel in parentWindow.Tabs)
+                    {
+                        if (tabmodel.Title == "Παραστατικό:" + ID)
+                        {
+                            tab = tabmodel;
+                            found = true;
+                            break;
+                        }
+                    }
+                    if (found)
+                    {
+                        parentWindow.tbcMain.SelectedItem = tab;
+                        parentWindow.CurrentTab = tab;
+                    }
+                    else
+                    {
+                        parentWindow.Tabs.Add(tab);
+                        parentWindow.tbcMain.SelectedItem = tab;
+                        parentWindow.CurrentTab = tab;
+                    }
+                    message = await request.ActionNotification(0, parentWindow.currentUser.Username, row["ID"].ToString());
+                    parentWindow.CheckNotifications();
+                    this.Close();
+                }
+                else
+                {
+                    DXMessageBox.Show(row["Notification"].ToString(), "Μήνυμα!", MessageBoxButton.OK, MessageBoxImage.Information);
+                    message = await request.ActionNotification(0, parentWindow.currentUser.Username, row["ID"].ToString());
+                    parentWindow.CheckNotifications();
+                    row["isRead"] = "True";
+                }
+            }
+            catch (Exception ex)
+            {
+                SetError.NewError("Notification_MouseDoubleClick", ex?.ToString() ?? "", ex.Message);
+            }
+        }
+    }
+}

@@ -1,0 +1,119 @@
+using DevExpress.Xpf.Core;
+using AlnoRexWMS.Functions;
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows;
+
+
+namespace AlnoRexWMS.Windows
+{
+    /// <summary>
+    /// Interaction logic for ParameterBrowser.xaml
+    /// </summary>
+    public partial class ParameterBrowser : ThemedWindow
+    {
+        private DataSet dsItems;
+        private PrintParameters parentWindow;
+        private PrintWindow printWindow;
+        private string SelectCode;
+        private string TableCode;
+        private string ValueName;
+        private RestRequests request;
+        public ParameterBrowser(PrintParameters parentWindow, string SelectCode, string TableCode, string ValueName)
+        {
+            this.parentWindow = parentWindow;
+            this.SelectCode = SelectCode;
+            this.TableCode = TableCode;
+            this.request = new RestRequests();
+            this.ValueName = ValueName;
+            InitializeComponent();
+            Set();
+        }
+        public ParameterBrowser(PrintWindow printWindow, string SelectCode, string TableCode, string ValueName)
+        {
+            this.printWindow = printWindow;
+            this.SelectCode = SelectCode;
+            this.TableCode = TableCode;
+            this.request = new RestRequests();
+            this.ValueName = ValueName;
+            InitializeComponent();
+            Set();
+        }
+        public async void Set()
+        {
+            try
+            {
+                //show wait indicator
+                using (new WaitCursor())
+                {
+                    dsItems = new DataSet();
+                    DataSet parameters = await request.GetServiceXml("Parameters");
+                    string select = "";
+                    DataRow tempRow = parameters.Tables[1].AsEnumerable().Where(p => p.Field<string>("CODE").Equals(TableCode, StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault();
+                    if (tempRow != null)
+                    {
+                        select = tempRow["VALUE"].ToString();
+                    }
+                    if (!string.IsNullOrEmpty(select))
+                    {
+                        dsItems = await request.FillMobileCombobox("*", $"({select}) TESTTESTTEST");
+                    }
+                    if (dsItems != null)
+                    {
+                        gcItems.ItemsSource = dsItems.Tables[0];
+                        grvRows.BestFitColumns();
+                    }
+                }
+                if (dsItems == null)
+                {
+                    MessageBoxResult result = DXMessageBox.Show("Αδυναμία φόρτωσης δεδομένων", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
+        private void GrvRows_MouseDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
+        {
+            try
+            {
+                DataRowView row = gcItems.SelectedItem as DataRowView;
+                if (parentWindow != null) parentWindow.PickValue(row[ValueName].ToString(), SelectCode);
+                else if (printWindow != null) printWindow.PickValue(row[ValueName].ToString(), SelectCode);
+                this.Close();
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
+        private void CancelClick(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+
+        private void OKClick(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                DataRowView row = gcItems.SelectedItem as DataRowView;
+                if (row == null)
+                {
+                    DXMessageBox.Show("Παρακαλώ επιλέξτε!", "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+                else
+                {
+                    if (parentWindow != null) parentWindow.PickValue(row[ValueName].ToString(), SelectCode);
+                    else if (printWindow != null) printWindow.PickValue(row[ValueName].ToString(), SelectCode);
+                    this.Close();
+                }
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
+    }
+}

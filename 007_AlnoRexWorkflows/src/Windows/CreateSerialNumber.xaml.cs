@@ -1,0 +1,133 @@
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Editors;
+using AlnoRexWorkflows.Functions;
+using System;
+using System.Windows;
+using System.Windows.Input;
+
+namespace AlnoRexWorkflows.Windows
+{
+    public partial class CreateSerialNumber : ThemedWindow
+    {
+        RestRequests request;
+        InsertSerialNumberWindow insertSerialNumberWindow;
+        SearchSerialNumber searchSerialNumber;
+        ParagwgiKaiAnalwsiWindow paragwgiKaiAnalwsiWindow;
+        DialogiWindow dialogiWindow;
+        public string StoID { get; set; }
+        public CreateSerialNumber(InsertSerialNumberWindow insertSerialNumberWindow)
+        {
+            this.insertSerialNumberWindow = insertSerialNumberWindow;
+            InitializeComponent();
+            request = new RestRequests();
+        }
+        public CreateSerialNumber(SearchSerialNumber searchSerialNumber)
+        {
+            this.searchSerialNumber = searchSerialNumber;
+            InitializeComponent();
+            request = new RestRequests();
+        }
+
+        public CreateSerialNumber(ParagwgiKaiAnalwsiWindow paragwgiKaiAnalwsiWindow)
+        {
+            this.paragwgiKaiAnalwsiWindow = paragwgiKaiAnalwsiWindow;
+            InitializeComponent();
+            request = new RestRequests();
+        }
+
+        public CreateSerialNumber(DialogiWindow dialogiWindow)
+        {
+            this.dialogiWindow = dialogiWindow;
+            InitializeComponent();
+            request = new RestRequests();
+        }
+        #region Events
+        private async void BtnSave_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                string message = "";
+                if (string.IsNullOrEmpty(StoID)) message += "Παρακαλώ Επιλέξτε Είδος! " + Environment.NewLine;
+                if (string.IsNullOrEmpty(teCode.Text)) message += "Παρακαλώ Συμπληρώστε Κωδικό S/N!" + Environment.NewLine;
+                if (string.IsNullOrEmpty(message))
+                {
+                    string result = await request.PostCreateSerialNumber(teCode.Text, teAlterCode.Text, StoID, deProductionDate.Text, deExpireDate.Text, teNotes.Text);
+                    string[] resultsplit = result.Split('#');
+                    if (resultsplit[0] == "2")
+                    {
+                        DXMessageBox.Show("To Serial Number δημιουργήθηκε!", "Επιτυχία!", MessageBoxButton.OK, MessageBoxImage.Information);
+                        if(searchSerialNumber!=null) searchSerialNumber.SelectSN(resultsplit[1]);
+                        else if (insertSerialNumberWindow != null) insertSerialNumberWindow.SelectSN(resultsplit[1]);
+                        else if (paragwgiKaiAnalwsiWindow != null) paragwgiKaiAnalwsiWindow.SelectSN(resultsplit[1]);
+                        else if (dialogiWindow != null) dialogiWindow.SelectSN(resultsplit[1]);
+
+                        this.Close();
+                    }
+                    else if (resultsplit[0] == "1")
+                    {
+                        DXMessageBox.Show("To Serial Number δεν δημιουργήθηκε!" + Environment.NewLine + resultsplit[1], "Αποτυχία!", MessageBoxButton.OK, MessageBoxImage.Warning);
+                    }
+                    else if (resultsplit[0] == "0")
+                    {
+                        DXMessageBox.Show("To Serial Number δεν δημιουργήθηκε!" + Environment.NewLine + resultsplit[1], "Αποτυχία!", MessageBoxButton.OK, MessageBoxImage.Error);
+                    }
+                }
+                else
+                {
+                    DXMessageBox.Show(message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
+
+                }
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
+
+        private void de_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            var deitem = sender as DateEdit;
+            if (deitem != null)
+                deitem.IsPopupOpen = true;
+        }
+        private void ClearFilterClick(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                StoID = null;
+                teItemCode.Text = "";
+                teItemDescr.Text = "";
+                teItemCode.IsEnabled = true;
+                teItemDescr.IsEnabled = true;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex);
+            }
+        }
+        private void te_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Return)
+            {
+                SearchItem();
+            }
+        }
+        private void SearchItem()
+        {
+            try
+            {
+                SearchItems searchItems = new SearchItems(this, teItemCode.Text, teItemDescr.Text);
+                searchItems.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
+        private void searchClick(object sender, RoutedEventArgs e)
+        {
+            SearchItem();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,58 @@
+using TalriRel.Settings;
+
+namespace TalriRel
+{
+    partial class ProjectInstaller
+    {
+        /// <summary> 
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.serviceProcessInstaller1 = new System.ServiceProcess.ServiceProcessInstaller();
+            this.serviceInstaller1 = new System.ServiceProcess.ServiceInstaller();
+            serviceProcessInstaller1.Username = @"."+ "\\HostedService";
+            serviceProcessInstaller1.Password = "<service-password>";
+            ReadXml.ReadConnections();
+            string serviceName = ReadXml.Connection.Tables["Service"].Rows[0]["ServiceName"].ToString();
+            // 
+            // serviceInstaller1
+            //
+            serviceInstaller1.Description = @"Provides the MobStoreService and synchronize data";
+            serviceInstaller1.DisplayName = serviceName;
+            serviceInstaller1.ServiceName = serviceName;
+            serviceInstaller1.StartType = System.ServiceProcess.ServiceStartMode.Automatic;
+            // 
+            // ProjectInstaller
+            // 
+            this.Installers.AddRange(new System.Configuration.Install.Installer[] {
+            this.serviceProcessInstaller1, this.serviceInstaller1});
+        }
+
+        #endregion
+
+        private System.ServiceProcess.ServiceProcessInstaller serviceProcessInstaller1;
+        private System.ServiceProcess.ServiceInstaller serviceInstaller1;
+    }
+}

@@ -1,0 +1,56 @@
+using TalriRel.Contracts;
+using TalriRel.Functions;
+using TalriRel.Connections;
+using TalriRel.Models;
+using TalriRel.Objects;
+using TalriRel.Settings;
+using NSBackOfficeService;
+using System.Data;
+using System.Data.SqlClient;
+using System.ServiceModel;
+using System.ServiceModel.Description;
+using System.ServiceModel.Web;
+using System.ServiceProcess;
+using System.Timers;
+
+namespace TalriRel
+{
+    partial class TalriRel
+    {
+        /// <summary> 
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            components = new System.ComponentModel.Container();
+            ReadXml.IsXmlsExist();
+            ReadXml.ReadConnections();
+
+            DataTable dr = ReadXml.Connection.Tables["Service"];
+            this.ServiceName = dr.Rows[0]["ServiceName"].ToString();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using DalreTix.Base;
+
+namespace Britetor.Data.Structure
+{
+	/// <summary>
+    /// Implements a custom DataObjectContext.
+    /// </summary>
+
+
+    [Serializable()]
+    public class plCitizenshipDataContext:DalreTix.Base.DataObjects.slDataObjectContext
+    {
+
+	    protected override void InitMetaData()
+        {
+            // Replaces Data with a new, empty instance of the typed set.
+            this.Data = new plCitizenshipDataSet();
+
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using DalreTix.Base;
+
+namespace Britetor.Data.Structure
+{
+	/// <summary>
+    /// Implements a custom DataObjectContext.
+    /// </summary>
+
+
+    [Serializable()]
+    public class plCustomWagesDataContext:DalreTix.Base.DataObjects.slDataObjectContext
+    {
+
+	    protected override void InitMetaData()
+        {
+            // Each InitMetaData call replaces Data with a new DataSet.
+            this.Data = new plCustomWagesDataSet();
+
+        }
+    }
+}

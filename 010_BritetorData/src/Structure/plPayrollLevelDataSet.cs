@@ -1,0 +1,29 @@
+using System;
+using DalreTix.Base.DataObjects;
+
+
+namespace Britetor.Data.Structure
+{
+	/// <summary>
+	/// A single-table container with no relations or added constraints.
+	/// </summary>
+	[Serializable()]
+	public class plPayrollLevelDataSet : slDataSet
+	{
+		public			plPayrollLevelDataSet()
+		{
+			InitMetaData();
+		}
+		/// <summary>
+		/// Deserialization path. The schema comes from the base restore.
+		/// </summary>
+		public			plPayrollLevelDataSet( System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context ) : base( info, context )
+		{
+		}
+		protected		void		InitMetaData()
+		{
+			DataSetName		= "plPayrollLevel";
+			this.Tables.Add( new plPayrollLevelDataTable() );
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using System;
+using DalreTix.Base.DataObjects;
+
+
+namespace Britetor.Data.Structure
+{
+	/// <summary>
+	/// A single-table container with no relations or added constraints.
+	/// </summary>
+	[Serializable()]
+	public class plPayrollSettingsDataSet : slDataSet
+	{
+		public			plPayrollSettingsDataSet()
+		{
+			InitMetaData();
+		}
+		/// <summary>
+		/// Deserialization path. The schema comes from the base restore.
+		/// </summary>
+		public			plPayrollSettingsDataSet( System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context ) : base( info, context )
+		{
+		}
+		protected		void		InitMetaData()
+		{
+			DataSetName		= "plPayrollSettings";
+			this.Tables.Add( new plPayrollSettingsDataTable() );
+		}
+	}
+}

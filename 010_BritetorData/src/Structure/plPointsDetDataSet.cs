@@ -1,0 +1,29 @@
+using System;
+using DalreTix.Base.DataObjects;
+
+
+namespace Britetor.Data.Structure
+{
+	/// <summary>
+	/// A single-table container with no relations or added constraints.
+	/// </summary>
+	[Serializable()]
+	public class plPointsDetDataSet : slDataSet
+	{
+		public			plPointsDetDataSet()
+		{
+			InitMetaData();
+		}
+		/// <summary>
+		/// Deserialization path. The schema comes from the base restore.
+		/// </summary>
+		public			plPointsDetDataSet( System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context ) : base( info, context )
+		{
+		}
+		protected		void		InitMetaData()
+		{
+			DataSetName		= "plPointsDet";
+			this.Tables.Add( new plPointsDetDataTable() );
+		}
+	}
+}

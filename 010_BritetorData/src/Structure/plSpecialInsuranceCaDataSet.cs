@@ -1,0 +1,37 @@
+using System;
+using System.Runtime.Serialization;
+using System.Data;
+
+using Britetor.Data.Structure;
+using DalreTix.Base.DataObjects;
+
+namespace Britetor.Data.Structure
+{
+    //Typed DataSet
+    [Serializable]
+    public class plSpecialInsuranceCaDataSet : slDataSet
+    {
+        /// <summary>
+        /// Builds the schema here. The deserialization constructor skips this call so that the
+        /// restored table is not added twice.
+        /// </summary>
+        public plSpecialInsuranceCaDataSet()
+        {
+            InitMetaData();
+        }
+
+        //Deserialization Ctor
+        public plSpecialInsuranceCaDataSet(SerializationInfo info, StreamingContext context)
+         : base(info, context)
+        {
+        }
+
+        //Metadata Handling
+        protected void InitMetaData()
+        {
+            this.DataSetName = "plSpecialInsuranceCa";
+            // This is the only table in the set, so no foreign key constrains its rows here.
+            this.Tables.Add(new plSpecialInsuranceCaDataTable());
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Runtime.Serialization;
+using System.Data;
+
+using Britetor.Data.Structure;
+using DalreTix.Base.DataObjects;
+
+namespace Britetor.Data.Structure
+{
+    //Typed DataSet
+    [Serializable]
+    public class vlOAEDExpPayEventDataSet : slDataSet
+    {
+        /// <summary>
+        /// Builds the schema here. The deserialization constructor skips this call so that the
+        /// restored table is not added twice.
+        /// </summary>
+        public vlOAEDExpPayEventDataSet()
+        {
+            InitMetaData();
+        }
+
+        //Deserialization Ctor
+        public vlOAEDExpPayEventDataSet(SerializationInfo info, StreamingContext context)
+         : base(info, context)
+        {
+        }
+
+        //Metadata Handling
+        protected void InitMetaData()
+        {
+            this.DataSetName = "vlOAEDExpPayEvent";
+            // The table stands alone here, so plOAEDExpID is not checked against any parent in
+            // this set.
+            this.Tables.Add(new vlOAEDExpPayEventDataTable());
+        }
+    }
+}
