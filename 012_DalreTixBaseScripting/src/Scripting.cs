@@ -12,7 +12,7 @@ using Boo.Lang.Compiler.Pipelines;
 using Boo.Lang.Compiler.TypeSystem;
 using Boo.Lang.Interpreter;
 
-using Ciloci.Flee;
+using Flee.PublicTypes;
 
 namespace DalreTix.Base.Scripting {
     public static class slScriptingFactory {
@@ -256,7 +256,7 @@ namespace DalreTix.Base.Scripting {
                         // is produced for this language.
                         scriptEngine._Tag = new object[] { handle };
                         scriptEngine._Variables = new Dictionary<string, object>(context._Variables);
-                    } catch (Ciloci.Flee.ExpressionCompileException compileEx) {
+                    } catch (ExpressionCompileException compileEx) {
                         scriptEngine._Error = compileEx.Message;
                     }
                     break;

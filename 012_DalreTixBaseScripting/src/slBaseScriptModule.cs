@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using Ciloci.Flee;
+using Flee.PublicTypes;
 using Boo.Lang.Interpreter;
 using Boo.Lang.Compiler.Ast;
 using Boo.Lang.Compiler;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.CodeDom.Compiler;
 using Microsoft.CSharp;
-using Ciloci.Flee;
 using Boo.Lang.Interpreter;
 using Boo.Lang.Compiler.Pipelines;
 using Boo.Lang.Compiler.Ast;

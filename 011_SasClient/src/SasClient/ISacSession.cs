@@ -4,10 +4,9 @@ namespace SasClient {
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// COM interop interface; TypeIdentifier makes the runtime match it to the server's type by
-    /// GUID, so the Guid and DispIds must stay exactly as the server declares them.
+    /// COM interop interface of the server's session: the Guid and DispIds must stay exactly as
+    /// the server declares them.
     /// </summary>
-    [TypeIdentifier]
     [Guid("ECA990E0-C33A-4F78-BF67-F77909931A2B")]
     [ComImport]
     public interface ISacSession : ISacObject

@@ -6,7 +6,6 @@ namespace SasClient {
     /// <summary>
     /// Index goes as a VARIANT, so callers may pass a field name or a number.
     /// </summary>
-    [TypeIdentifier]
     [Guid("5A84BA17-B72B-4B10-9D63-7F1BA93452B1"), ComImport]
     public interface ISasBaseDataSetX {
         /// <summary>

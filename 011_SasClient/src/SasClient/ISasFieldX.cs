@@ -7,7 +7,6 @@ namespace SasClient {
     /// <summary>
     /// DefaultMember names Value so late-bound callers reading the field itself get DispId 0.
     /// </summary>
-    [TypeIdentifier]
     [DefaultMember("Value"), Guid("E12295EE-274D-4135-B580-95D498D79DDE"), ComImport]
     public interface ISasFieldX {
         /// <summary>

@@ -1,4 +1,3 @@
-using POS;
 using System;
 using System.Data;
 using System.Data.SqlClient;
