@@ -1,7 +1,4 @@
 using System;
-#if !NET_2_0 || EF40
-using EvriNo.Base.SerializableTypes;
-#endif
 using System.Xml.Serialization;
 
 namespace EvriNo.Base.Structures

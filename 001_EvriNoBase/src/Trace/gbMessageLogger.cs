@@ -4,10 +4,7 @@ using System.Linq;
 using System.Data;
 using DalreTix.Base;
 using DalreTix.Base.Trace;
-using DalreTix.Base.Scripting;
 using EvriNo.Base.Trace;
-using EvriNo.Messages;
-using EvriNo.Base.Common;
 
 namespace EvriNo.Base.Trace
 {

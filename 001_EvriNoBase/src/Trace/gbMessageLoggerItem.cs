@@ -2,7 +2,6 @@ using System;
 using System.Security.Permissions;
 using DalreTix.Base;
 using DalreTix.Base.Trace;
-using DBread = DalreTix.Base.DataObjects.slDataObjectReader;
 
 namespace EvriNo.Base.Trace {
     [Serializable]

@@ -4,10 +4,7 @@ using System.Linq;
 using System.Data;
 
 using DalreTix.Base;
-using DalreTix.Base.Collections;
 using DalreTix.Base.DataObjects;
-using Ent = Britetor.Data.Entities;
-using Glx.Data.DataObjects;
 
 namespace Britetor.Data.DataObjects
 {

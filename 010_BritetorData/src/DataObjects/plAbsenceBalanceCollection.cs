@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using DalreTix.Base;
 using DalreTix.Base.DataObjects;
 using Britetor.Data.DataObjects;
-using Britetor.Data.DataService;
 using Britetor.Data.Structure;
 
 namespace Britetor.Data.DataObjects

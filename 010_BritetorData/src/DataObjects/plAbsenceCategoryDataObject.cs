@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using DalreTix.Base;
 using DalreTix.Base.DataObjects;
-using Glx.Data.DataObjects;
 
 
 

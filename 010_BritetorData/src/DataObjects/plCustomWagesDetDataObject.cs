@@ -3,7 +3,6 @@ using System.Collections.Generic;
 namespace Britetor.Data.DataObjects
 {
   using global::DalreTix.Base.DataObjects;
-  using global::DalreTix.Sand.Base;
   
   /// <summary>
   /// Typed wrapper over one DataRow; every property reads and writes the underlying "pl"-prefixed

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 namespace Britetor.Data.DataObjects
 {
   using global::DalreTix.Base.DataObjects;
-  using global::DalreTix.Sand.Base;
   
   /// <summary>
   /// Attendance category lookup; CatType selects the kind of day or anomaly the category stands

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 namespace Britetor.Data.DataObjects
 {
   using global::DalreTix.Base.DataObjects;
-  using global::DalreTix.Sand.Base;
   
   /// <summary>
   /// One row per daily attendance analysis; the hourly rows hang off it through HourlyAnal.

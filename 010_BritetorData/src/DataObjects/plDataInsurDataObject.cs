@@ -4,7 +4,6 @@ using System.Collections.Generic;
 namespace Britetor.Data.DataObjects
 {
   using global::DalreTix.Base.DataObjects;
-  using global::DalreTix.Sand.Base;
   
   /// <summary>
   /// Monthly insurance contribution record per employee; HeinID is the only required link besides

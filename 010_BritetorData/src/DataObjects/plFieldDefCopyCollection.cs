@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DalreTix.Base.DataObjects;
-using DalreTix.Base.DataAccess;
 using Britetor.Data.Structure;
 
 namespace Britetor.Data.DataObjects

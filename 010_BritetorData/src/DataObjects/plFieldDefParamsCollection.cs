@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using DalreTix.Base.DataObjects;
-using DalreTix.Base.DataAccess;
 using Britetor.Data.Structure;
 
 namespace Britetor.Data.DataObjects

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using DalreTix.Base;
-using DalreTix.Base.Common;
 using DalreTix.Base.DataObjects;
-using DalreTix.Base.StandardDataObjects;
 namespace Britetor.Data.DataObjects {
     /// <summary>
     /// Typed record over one data row for a company and period header; values live in the row under

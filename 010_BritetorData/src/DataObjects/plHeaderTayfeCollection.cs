@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using DalreTix.Sand.SystemExt;
-using DalreTix.Sand.DataSourcing;
 using DalreTix.Base.DataObjects;
-using DalreTix.Base.Classes;
 
 namespace Britetor.Data.DataObjects
 {

@@ -4,7 +4,6 @@ namespace Britetor.Data.DataObjects
     using System;
     using System.Collections.Generic;
     using DalreTix.Base.DataObjects;
-    using DalreTix.Sand.Base.DataObjects;
     using Britetor.Data.Structure;
     #endregion
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using DalreTix.Base;
-using DalreTix.Base.Common;
 using DalreTix.Base.DataObjects;
-using DalreTix.Base.StandardDataObjects;
 namespace Britetor.Data.DataObjects {
     /// <summary>
     /// Typed record for one historic value of a configurable field; the value sits in whichever of

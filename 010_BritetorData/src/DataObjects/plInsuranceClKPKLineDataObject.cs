@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using DalreTix.Base;
-using DalreTix.Base.Common;
 using DalreTix.Base.DataObjects;
-using DalreTix.Base.StandardDataObjects;
 namespace Britetor.Data.DataObjects {
     /// <summary>
     /// Typed coverage line of an insurance class; InasID holds the owning class ID that the

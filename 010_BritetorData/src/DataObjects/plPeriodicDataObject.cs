@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using DalreTix.Base;
-using DalreTix.Base.Data;
-using DalreTix.Base.Application;
 using DalreTix.Base.DataObjects;
 
 

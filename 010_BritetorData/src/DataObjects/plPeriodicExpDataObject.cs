@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using DalreTix.Base;
-using DalreTix.Base.Caching;
 using DalreTix.Base.DataObjects;
-using DalreTix.Base.Entities;
 
 namespace Britetor.Data.DataObjects
 {

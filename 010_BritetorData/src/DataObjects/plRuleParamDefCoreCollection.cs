@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DalreTix.Base.Common;
 using DalreTix.Base.DataObjects;
-using DalreTix.Base.DataAccess;
 using Britetor.Data.Structure;
 
 namespace Britetor.Data.DataObjects

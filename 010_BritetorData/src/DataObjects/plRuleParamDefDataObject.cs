@@ -4,7 +4,6 @@ using System.Data.SqlTypes;
 using System.Collections.Generic;
 using DalreTix.Base;
 using DalreTix.Base.DataObjects;
-using DalreTix.Base.Diagnostics;
 using Britetor.Data.DataObjects;
 
 namespace Britetor.Data.DataObjects

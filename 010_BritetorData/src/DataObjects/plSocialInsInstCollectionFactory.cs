@@ -1,9 +1,7 @@
 using System;
 using DalreTix.Base.Interfaces;
 using DalreTix.Base.DataObjects;
-using DalreTix.Security.Interfaces;
 using Britetor.Data.Structure;
-using Britetor.Interfaces;
 
 namespace Britetor.Data.DataObjects
 {

@@ -4,7 +4,6 @@ using System.Data.SqlTypes;
 using System.Data;
 using DalreTix.Base;
 using DalreTix.Base.DataObjects;
-using DalreTix.Sand.Base;
 
 namespace Britetor.Data.DataObjects
 {

@@ -3,13 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 
 using DalreTix.Base.DataObjects;
-using DalreTix.Base.DBrokers;
-using DalreTix.Base.DBConnectionString;
-using DalreTix.Base.DBQueries;
-using DalreTix.Base.DBCommands;
 
 using DalreTix.Base;
-using DalreTix.Base.Types;
 
 namespace Britetor.Data.DataObjects
 {

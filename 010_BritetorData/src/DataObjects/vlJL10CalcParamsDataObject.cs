@@ -1,17 +1,10 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using DalreTix.Base.IO;
-using DalreTix.Base.Data;
 using DalreTix.Base;
-using DalreTix.Base.Mt;
 using DalreTix.Base.DataObjects;
-using DalreTix.Base.DataObjects.SchemaEntityMetaData;
 
-using DalreTix.Base.DataObjects.IDataObject;
-using DalreTix.Base.DataObjects.IDataObject.Errors;
 
-using DalreTix.Sand.Base;
 
 namespace Britetor.Data.DataObjects {
     /// <summary>

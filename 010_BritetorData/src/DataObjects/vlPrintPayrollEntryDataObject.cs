@@ -4,8 +4,6 @@ using System.Data.SqlTypes;
 using System.Collections.Generic;
 using DalreTix.Base;
 using DalreTix.Base.DataObjects;
-using DalreTix.Sand.Base.DataObjects;
-using Glx.Data.DataObjects;
 
 namespace Britetor.Data.DataObjects {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using DalreTix.Base.DataObjects;
-using DalreTix.Base.Utils;
 using DalreTix.Base.DbUtils;
 
 namespace Britetor.Data.Structure

@@ -1,10 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using System.Data;
-using SLDataClass = DalreTix.Base.DataObjects.slDataClass;
 using SLDataTable = DalreTix.Base.DataObjects.slDataTable;
-using PORelatePair = DalreTix.Base.DataObjects.slORelatePair;
-using PRelatePair = DalreTix.Base.DataObjects.slRelatePair;
 
 namespace Britetor.Data.Structure
 {

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using DalreTix.Base.DataObjects;
 using DalreTix.Base.DbUtils;
 
-using Glx.Schema.Base.Structure;
 
 namespace Britetor.Data.Structure
 {

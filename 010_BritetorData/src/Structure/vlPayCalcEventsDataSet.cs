@@ -4,7 +4,6 @@ using System;
 using DalreTix.Base;
 using System.Data;
 using System.Runtime.Serialization;
-using DalreTix.Sand;
 
 #endregion
 

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using DalreTix.Base;
 using System.Runtime.Serialization;
-using DalreTix.Sand;
 
 
 namespace Britetor.Data.Structure

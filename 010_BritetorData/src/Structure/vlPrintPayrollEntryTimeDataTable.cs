@@ -1,9 +1,7 @@
 using System;
 using System.Data;
-using DalreTix.Data.DbUtils;
 using System.Runtime.Serialization;
 using DalreTix.Base.DataObjects;
-using DalreTix.Base.Collections;
 using DalreTix.Base.DbUtils;
 
 namespace Britetor.Data.Structure

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Runtime.Serialization;
 using DalreTix.Base.DataObjects;
-using DalreTix.Sand.Base;
 using DalreTix.Base.DbUtils;
 
 namespace Britetor.Data.Structure

@@ -1,0 +1,21 @@
+using System;
+using DalreTix.Base;
+
+namespace Britetor.Data.Structure
+{
+	/// <summary>
+    /// Implements a custom DataObjectContext.
+    /// </summary>
+
+
+    [Serializable()]
+    public class vlCalcTimeAndAttendanceDataContext:DalreTix.Base.DataObjects.slDataObjectContext
+    {
+
+	    protected override void InitMetaData()
+        {
+            this.Data = new vlCalcTimeAndAttendanceDataSet();
+
+        }
+    }
+}
