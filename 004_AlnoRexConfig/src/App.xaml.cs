@@ -1,6 +1,3 @@
-using AlnoRex.Controller.Config;
-using AlnoRex.Controller.Update;
-using AlnoRex.Model.Config;
 using Newtonsoft.Json.Linq;
 using System;
 using System.ComponentModel.Composition;

@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Controls;
 using DevExpress.Xpf.Core;
-using AlnoRex.Config.Settings;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NetFwTypeLib;

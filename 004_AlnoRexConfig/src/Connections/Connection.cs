@@ -3,6 +3,7 @@ using DalreTix.Sand.RemoteExt.Transport;
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using Settings = TalriRel.Settings;
 
 namespace AlnoRex.Config.Connections
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows;
 using System.Data;
 using System.IO;
@@ -12,6 +13,21 @@ namespace TalriRel.Settings
     /// </summary>
     public class ReadXml
     {
+        /// <summary>
+        /// mono-service (and the Mono test host) give the domain a base directory without the trailing separator
+        /// that every BaseDirectory + "Xmls\..." path expects (the .NET Framework always ends it with one): add it.
+        /// </summary>
+        static ReadXml()
+        {
+            var baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            if (!baseDirectory.EndsWith(Path.DirectorySeparatorChar.ToString()))
+            {
+                var setup = typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(AppDomain.CurrentDomain) as AppDomainSetup;
+                if (setup != null)
+                    setup.ApplicationBase = baseDirectory + Path.DirectorySeparatorChar;
+            }
+        }
+
         #region Files
         /// <summary>
         /// This runs at start. It creates each missing configuration file with one blank row per
@@ -51,7 +67,8 @@ namespace TalriRel.Settings
                     dtService.Columns.Add("ServiceName");
                     dtService.Columns.Add("ServerIP");
                     DataRow dr = dtService.NewRow();
-                    dr["ServiceName"] = "";
+                    // ServiceBase rejects an empty service name, so a fresh install starts under the assembly's name.
+                    dr["ServiceName"] = "TalriRel";
                     dr["ServerIP"] = "";
                     dtService.Rows.Add(dr);
 
@@ -271,6 +288,9 @@ namespace TalriRel.Settings
                     dtTimers.Columns.Add("FinInvoices", typeof(int));
                     dtTimers.Columns.Add("SalInvoices", typeof(int));
                     dtTimers.Columns.Add("BO2WMS", typeof(int));
+                    dtTimers.Columns.Add("WMSComInvoices", typeof(int));
+                    dtTimers.Columns.Add("WMSItemInvoices", typeof(int));
+                    dtTimers.Columns.Add("SyncBOtoPsDoc", typeof(int));
                     dtTimers.Columns.Add("PermanentUser", typeof(bool));
                     DataRow dr8 = dtTimers.NewRow();
                     // These are the default intervals: 300 for the first three entries and 10 for
@@ -284,6 +304,9 @@ namespace TalriRel.Settings
                     dr8["FinInvoices"] = 10;
                     dr8["SalInvoices"] = 10;
                     dr8["BO2WMS"] = 10;
+                    dr8["WMSComInvoices"] = 10;
+                    dr8["WMSItemInvoices"] = 10;
+                    dr8["SyncBOtoPsDoc"] = 10;
                     // PermanentUser is written as a bool, not a string, which keeps it consistent
                     // with its typed column.
                     dr8["PermanentUser"] = true;
@@ -328,12 +351,26 @@ namespace TalriRel.Settings
                     dr11["Kind"] = "";
                     dtFormTypes.Rows.Add(dr11);
 
+                    // IMAP mailbox that GetEmail.GetDalvovoEmail reads the online orders from.
+                    DataTable dtDalvovoEmail = new DataTable("DalvovoEmail");
+                    dtDalvovoEmail.Columns.Add("IMAPServer");
+                    dtDalvovoEmail.Columns.Add("Port", typeof(int));
+                    dtDalvovoEmail.Columns.Add("Email");
+                    dtDalvovoEmail.Columns.Add("Password");
+                    DataRow drDalvovoEmail = dtDalvovoEmail.NewRow();
+                    drDalvovoEmail["IMAPServer"] = "";
+                    drDalvovoEmail["Port"] = 0;
+                    drDalvovoEmail["Email"] = "";
+                    drDalvovoEmail["Password"] = "";
+                    dtDalvovoEmail.Rows.Add(drDalvovoEmail);
+
                     dsNewSettings.Tables.Add(dtTimers);
                     dsNewSettings.Tables.Add(dtMail);
                     // The Extra table holds three address columns, Email1 to Email3, each starting
                     // empty.
                     dsNewSettings.Tables.Add(dtExtra); //για 3 emails
                     dsNewSettings.Tables.Add(dtFormTypes);
+                    dsNewSettings.Tables.Add(dtDalvovoEmail);
 
                     using (System.IO.StreamWriter Stream = new System.IO.StreamWriter(AppDomain.CurrentDomain.BaseDirectory + @"\Xmls\Settings.xml", false))
                     {
