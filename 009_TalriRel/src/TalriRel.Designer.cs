@@ -1,8 +1,6 @@
 using TalriRel.Contracts;
 using TalriRel.Functions;
 using TalriRel.Connections;
-using TalriRel.Models;
-using TalriRel.Objects;
 using TalriRel.Settings;
 using NSBackOfficeService;
 using System.Data;

@@ -362,7 +362,7 @@ namespace TalriRel
                     global::TalriRel.Functions.SENSynchronisation.SyncItemInvoice();
                     break;
                 case SelectedBackOffice.Softone:
-                    SoftoneSynchronisation.SyncItemInvoice();
+                    SoftoneSynchronisation.SyncWMSItemInvoice();
                     break;
             }
         }
@@ -383,7 +383,7 @@ namespace TalriRel
                     global::TalriRel.Functions.SENSynchronisation.SyncComInvoice();
                     break;
                 case SelectedBackOffice.Softone:
-                    SoftoneSynchronisation.SyncComInvoice();
+                    SoftoneSynchronisation.SyncWMSComInvoice();
                     break;
             }
         }
@@ -435,7 +435,7 @@ namespace TalriRel
             switch ((SelectedBackOffice)int.Parse(ReadXml.Connection.Tables["BackOfficeType"].Rows[0]["BackOffice"].ToString()))
             {
                 case SelectedBackOffice.Galaxy:
-                    global::TalriRel.Functions.GalaxySynchronisation.SyncCus();
+                    global::TalriRel.Functions.GalaxySynchronisation.SendCustomers();
                     break;
                 case SelectedBackOffice.Pylon:
                     global::TalriRel.Functions.PylonSynchronisation.SyncCus();
@@ -445,7 +445,7 @@ namespace TalriRel
                     break;
                 // OneClick uses the Galaxy customer sync.
                 case SelectedBackOffice.OneClick:
-                    global::TalriRel.Functions.GalaxySynchronisation.SyncCus();
+                    global::TalriRel.Functions.GalaxySynchronisation.SendCustomers();
                     break;
                 case SelectedBackOffice.Softone:
                     SoftoneSynchronisation.SyncCus();

@@ -5,9 +5,7 @@ using DevExpress.XtraReports.UI;
 using MoreLinq;
 using QuariVik;
 using TalriRel.Connections;
-using TalriRel.Model;
 using TalriRel.Settings;
-using TalriRel.Steering.MobileService;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -20,13 +18,6 @@ namespace TalriRel.Functions
     partial class GalaxySynchronisation
     {
 
-        /// <summary>
-        /// Static flags shared by every caller in the process; they are plain bools with no lock,
-        /// so two threads can both read false before either sets true.
-        /// </summary>
-        private static bool isItemInvoiceBusy = false;
-        private static bool isWMSComInvoiceBusy = false;
-        private static bool isWMSItemInvoiceBusy = false;
         #region Metasximatismos
 
         public static int GalaxyMetasximatismos(DataTable LinesToInvoice, string FromInvoiceID, string ToInvoiceID, int FromInvoiceType, int ToInvoiceType)
@@ -449,7 +440,6 @@ namespace TalriRel.Functions
         {
             e.ConnectionParameters = new MsSqlConnectionParameters(ServerName, DatabaseName, UserID, Password, MsSqlAuthorizationType.SqlServer);
         }
-        static string ServerName, DatabaseName, UserID, Password;
 
         /// <summary>
         /// async void: the caller cannot await it, and a call that arrives while the flag is true
@@ -471,7 +461,7 @@ namespace TalriRel.Functions
                         new SqlCommand("tConmarkethOrder_InvoiceView_INSERT").ExecuteStoreProcedure();
 
                         DataTable results = new DataTable();
-                        using (var cmd = new SqlCommand("SELECT DISTINCT MasterId BOID FROM [SYNC].[tConmarkethOrder_InvoiceView];"))
+                        using (var cmd = new SqlCommand("SELECT DISTINCT MasterId BOID FROM [SYNC].[tConmarkethOrder_InvoiceView];", new Connection().MobileConnection()))
                         using (var da = new SqlDataAdapter(cmd))
                             da.Fill(results);
 
@@ -511,7 +501,7 @@ namespace TalriRel.Functions
                         new SqlCommand("tConmarkethOrder_InvoiceView_INSERT").ExecuteStoreProcedure();
 
                         DataTable results = new DataTable();
-                        using (var cmd = new SqlCommand("SELECT DISTINCT MasterId BOID FROM [SYNC].[tConmarkethOrder_InvoiceView];"))
+                        using (var cmd = new SqlCommand("SELECT DISTINCT MasterId BOID FROM [SYNC].[tConmarkethOrder_InvoiceView];", new Connection().MobileConnection()))
                         using (var da = new SqlDataAdapter(cmd))
                             da.Fill(results);
 

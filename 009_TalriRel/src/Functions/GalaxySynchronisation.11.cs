@@ -11,7 +11,6 @@ using System.Threading.Tasks;
 
 using TalriRel.Connections;
 using TalriRel.Settings;
-using TalriRel.RecurringDocs;
 using System.Security.Cryptography.X509Certificates;
 
 namespace TalriRel.Functions

@@ -1,5 +1,4 @@
 using TalriRel.Connections;
-using TalriRel.Models;
 using TalriRel.Settings;
 using System;
 using System.Data;
@@ -9,14 +8,8 @@ using System.Threading.Tasks;
 
 namespace TalriRel.Functions
 {
-    class GalaxySynchronisation
+    partial class GalaxySynchronisation
     {
-        /// <summary>
-        /// This is a re-entry guard shared by all calls. A call made while a run is in progress
-        /// returns at once and does nothing. The flag is reset after the awaited work, or in the
-        /// outer catch.
-        /// </summary>
-        private static bool isCusBuzy = false;
         /// <summary>
         /// Async void, so callers cannot await this method or observe its failures. Every exception
         /// is logged inside instead.

@@ -1,5 +1,4 @@
 using Oracle.ManagedDataAccess.Client;
-using Oracle.ManagedDataAccess.Types;
 using Newtonsoft.Json;
 using RestSharp;
 using SelreRa;
@@ -7,12 +6,8 @@ using System.Net.Mail;
 using DevExpress.XtraReports.UI;
 using System.Drawing.Printing;
 using System.ServiceProcess;
-using Ghostscript.NET.Rasterizer;
-using Ghostscript.NET;
-using SelreRa.Word;
 using System.Drawing.Imaging;
 using HtmlAgilityPack;
-using DevExpress.Printing;
 
 namespace TalriRel.Functions
 {

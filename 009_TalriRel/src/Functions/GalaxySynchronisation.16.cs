@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using TalriRel.Models;
 using System.Data.SqlClient;
 using TalriRel.Settings;
 using DalreTix.Sand.RemoteExt;
@@ -26,7 +25,7 @@ namespace TalriRel.Functions
             try
             {
                 DataSet ds = new DataSet();
-                XmlRead read = ReadXml.Galaxy;
+                DataTable read = ReadXml.Galaxy;
 
                 // This connection is shared by the whole run. Scalar queries open and close it
                 // around each call, and SqlDataAdapter.Fill opens and closes it by itself only if

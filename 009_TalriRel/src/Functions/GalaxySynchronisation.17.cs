@@ -7,7 +7,7 @@ using MailKit.Net.Imap;
 using MailKit.Search;
 namespace TalriRel.Functions
 {
-    class GalaxySynchronisation
+    partial class GalaxySynchronisation
     {
     }
     public static class GetEmail
@@ -22,7 +22,7 @@ namespace TalriRel.Functions
                     // Accept the server certificate only when validation reports no policy errors.
                     client.ServerCertificateValidationCallback = (s, c, h, e) => e == System.Net.Security.SslPolicyErrors.None;
 
-                    DataTable table = TalriRel.Settings.ReadXml.Settings.Tables["DalvovoEmail"];
+                    DataTable table = global::TalriRel.Settings.ReadXml.Settings.Tables["DalvovoEmail"];
 
                     client.Connect(table.Rows[0]["IMAPServer"].ToString(), int.Parse(table.Rows[0]["Port"].ToString()), true);
 

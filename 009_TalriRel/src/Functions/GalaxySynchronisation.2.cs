@@ -18,7 +18,6 @@ using MailKit.Net.Pop3;
 using MailKit.Net.Smtp;
 using MailKit.Search;
 using MimeKit;
-using Ghostscript.NET.Rasterizer;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Management;

@@ -6,31 +6,11 @@ using System.Threading.Tasks;
 
 using RestSharp;
 using TalriRel.Connections;
-using TalriRel.Security;
-using TalriRel.Models;
-using Models = TalriRel.Models;
-using TalriRel.Models.OfficeModels;
 using DevExpress.XtraReports.UI;
-using DevExpress.Printing.Core;
 using System.ServiceModel;
-using static TalriRel.Context;
-using TalriRel.Integrations.ViEsb;
 using QuariVik;
-using QuariVik.Models;
-using QuariVik.Services.IMAP;
-using QuariVik.Services.SMTP;
-using TalriRel.Model;
-using Ghostscript.NET;
-using Ghostscript.NET.Processor;
-using TalriRel.DIAVGEIA;
-using TalriRel.Integrations.ICS.Model;
-using TalriRel.Integrations.Viber.Model;
-using TalriRel.Integrations.Viber;
-using DalreTix.Communication.IoC;
 using SelreRa;
 using System.IO.Compression;
-using static TalriRel.Context.EntityTypes;
-using TalriRel.Integrations.Pagoi;
 
 namespace TalriRel.Functions
 {

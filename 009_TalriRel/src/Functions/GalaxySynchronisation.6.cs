@@ -7,11 +7,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Dynamic;
 using DalreTix.Sand.RemoteExt;
-using static TalleNoManagement.Management;
 using static TalriRel.Program;
-using TalleNoPrint;
 using TalriRel.Connections;
-using Ghostscript.NET.Processor;
 using HtmlAgilityPack;
 using QuariVik;
 using System.Collections.Concurrent;
@@ -43,7 +40,7 @@ namespace TalriRel.Functions
                     {
                         try
                         {
-                            _ = TalriRel.Settings.ReadXml.Galaxy;
+                            _ = global::TalriRel.Settings.ReadXml.Galaxy;
                             DataTable dt = new DataTable();
                             // The list of documents to send is read in one query, and this
                             // connection is closed before any document is processed.

@@ -12,12 +12,6 @@ namespace TalriRel.Functions
 {
     partial class GalaxySynchronisation
     {
-        /// <summary>
-        /// Guards against overlapping runs. It is set before the background work starts and cleared
-        /// on every exit path, so a call made while a run is busy returns at once without doing
-        /// anything.
-        /// </summary>
-        private static bool isWareHouseBalanceBusy;
 
         /// <summary>
         /// Callers cannot await this method or catch its exceptions, so every failure is caught and

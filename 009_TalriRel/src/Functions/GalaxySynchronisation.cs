@@ -2,10 +2,8 @@ using RestSharp;
 using System.Collections.Concurrent;
 using System.Configuration;
 using System.Transactions;
-using TalriRel.Models.Database;
 using Oracle.ManagedDataAccess.Client;
 using SelreRa;
-using TalriRel.Models;
 using System.Data.SqlClient;
 
 namespace TalriRel.Functions

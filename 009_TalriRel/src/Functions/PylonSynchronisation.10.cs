@@ -9,7 +9,6 @@ using Newtonsoft.Json.Linq;
 using MoreLinq;
 using TalriRel.Connections;
 using TalriRel.Entities;
-using TalriRel.Properties;
 using TalriRel.Settings;
 using Newtonsoft.Json;
 using System.Data.Odbc;

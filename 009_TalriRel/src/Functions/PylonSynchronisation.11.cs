@@ -1,4 +1,3 @@
-using DevExpress.XtraReports.Native;
 using DevExpress.XtraReports.UI;
 using TalriRel.Connections;
 using TalriRel.Settings;
@@ -13,7 +12,6 @@ using System.Management;
 using System.ServiceModel;
 using System.Threading.Tasks;
 using System.Web;
-using LicenceTalleno;
 
 namespace TalriRel.Functions
 {

@@ -448,7 +448,7 @@ namespace TalriRel.Functions
 
                                     // Only the first row's CompanyID is used. An empty Galaxy
                                     // table throws and skips this item.
-                                    DataTable tbgalaxy = TalriRel.Settings.ReadXml.Galaxy;
+                                    DataTable tbgalaxy = global::TalriRel.Settings.ReadXml.Galaxy;
 
                                     using (SqlConnection conn = new Connections.Connection().BackOfficeConnection())
                                     {

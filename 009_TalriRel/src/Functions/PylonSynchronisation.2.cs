@@ -5,7 +5,6 @@ using TalriRel.Connections;
 using TalriRel.Entities;
 using TalriRel.Settings;
 using Oracle.ManagedDataAccess.Client;
-using Oracle.ManagedDataAccess.Types;
 using QRCoder;
 using RestSharp;
 using SelreRa;

@@ -13,22 +13,16 @@ using Newtonsoft.Json;
 using System.ServiceModel.Web;
 using System.ServiceModel;
 using System.Runtime.Serialization.Json;
-using NorthLibrary;
 using QuariVik;
 using System.Security.Cryptography;
 using MoreLinq;
-using LicenceTalleno;
 using DalreTix.Sand.RemoteExt;
-using Ghostscript.NET.Rasterizer;
 using QRCoder;
-using QuariVik.Models;
 using TalriRel.Entities;
 using TalriRel.Connections;
-using TalriRel.Interfaces;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraReports.Parameters;
-using DevExpress.DataAccess.Json;
 
 namespace TalriRel.Functions
 {

@@ -8,12 +8,10 @@ using Newtonsoft.Json;
 using RestSharp;
 using System.Threading.Tasks;
 using System.Data.OleDb;
-using QuariVikService;
 using System.Net.NetworkInformation;
 using CrystalDecisions.Shared;
 using Oracle.ManagedDataAccess.Client;
 using CrystalDecisions.CrystalReports.Engine;
-using LicenceTalleno.Controls;
 using System.Xml.Serialization;
 using MimeKit.Encodings;
 using Newtonsoft.Json.Linq;
@@ -21,7 +19,6 @@ using System.Web;
 using TalriRel.Settings;
 using DevExpress.XtraReports.UI;
 using DevExpress.DataAccess.Sql;
-using DevExpress.XtraReports.Serialization;
 using HtmlAgilityPack;
 using MoreLinq;
 
@@ -57,7 +54,7 @@ namespace TalriRel.Functions
                             DataSet dsSmpBusinessConnect = new DataSet();
                             var galaxy = ReadXml.Galaxy;
 
-                            using (SqlConnection cnSmpBusinessConnect = new TalriRel.Connections.Connection().MobileConnection())
+                            using (SqlConnection cnSmpBusinessConnect = new global::TalriRel.Connections.Connection().MobileConnection())
                             {
                                 using (SqlCommand cmSmpBusinessConnect = new SqlCommand())
                                 {
@@ -96,7 +93,7 @@ namespace TalriRel.Functions
                                     try
                                     {
                                         string sCode = "";
-                                        using (SqlConnection cnKeyCodes = new TalriRel.Connections.Connection().BackOfficeConnection())
+                                        using (SqlConnection cnKeyCodes = new global::TalriRel.Connections.Connection().BackOfficeConnection())
                                         {
                                             using (SqlCommand cmKeyCodes = new SqlCommand())
                                             {
@@ -358,7 +355,7 @@ namespace TalriRel.Functions
                                                                                        .Sum(x => decimal.Parse(x["ITEMS"].ToString()));
 
 
-                                                    using (SqlConnection cnSetsto = new TalriRel.Connections.Connection().MobileConnection())
+                                                    using (SqlConnection cnSetsto = new global::TalriRel.Connections.Connection().MobileConnection())
                                                     {
                                                         SqlCommand cmSetSto = new SqlCommand();
                                                         cmSetSto.Connection = cnSetsto;
@@ -412,7 +409,7 @@ namespace TalriRel.Functions
                                             quantityPart = double.Parse(dtAddList.AsEnumerable().Where(x => x["SETID"].ToString() == part["SETID"].ToString())
                                                                                                 .First()["ITEMSSPECIAL"].ToString()); //quantity of parent
 
-                                            using (SqlConnection cnSetsto = new TalriRel.Connections.Connection().MobileConnection())
+                                            using (SqlConnection cnSetsto = new global::TalriRel.Connections.Connection().MobileConnection())
                                             {
                                                 SqlCommand cmSetSto = new SqlCommand();
                                                 cmSetSto.Connection = cnSetsto;
@@ -582,7 +579,7 @@ namespace TalriRel.Functions
                                             if (Invoiceresult.Status == "OK")
                                             {
                                                 string BOID = "";
-                                                using (SqlConnection cnSmpBusinessConnect3 = new TalriRel.Connections.Connection().BackOfficeConnection())
+                                                using (SqlConnection cnSmpBusinessConnect3 = new global::TalriRel.Connections.Connection().BackOfficeConnection())
                                                 {
                                                     using (SqlCommand cmSmpBusinessConnect3 = new SqlCommand())
                                                     {
@@ -604,7 +601,7 @@ namespace TalriRel.Functions
                                                 }
 
                                                 string BOCODE = string.Empty;
-                                                using (SqlConnection cnSmpBusinessConnect2 = new TalriRel.Connections.Connection().MobileConnection())
+                                                using (SqlConnection cnSmpBusinessConnect2 = new global::TalriRel.Connections.Connection().MobileConnection())
                                                 {
                                                     // A single document is marked by its ID. In a merge,
                                                     // every child of the parent is marked at once, which

@@ -1,6 +1,6 @@
 namespace TalriRel.Functions
 {
-    using TalriRel.Settings;
+    using global::TalriRel.Settings;
     using QuariVik;
     using Oracle.ManagedDataAccess.Client;
    

@@ -566,8 +566,5 @@ namespace TalriRel.Functions
                 isWMSItemInvoiceBusy = false;
             }
         }
-        static bool isWMSItemInvoiceBusy;
-        static string UserID;
-        static string Password;
     }
 }

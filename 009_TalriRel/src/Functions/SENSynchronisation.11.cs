@@ -7,24 +7,16 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Net.NetworkInformation;
 using System.Management;
-using TalriRel.WorkflowRES;
 using System.Data.Sql;
 using TalriRel.Connections;
-using DalreTix.Sand.RemoteExt.CntrModel;
 using System.Drawing.Printing;
-using TalriRel.Backoffice.Models;
 using DalreTix.Sand.RemoteExt;
 using System.Reflection.Emit;
-using TalriRel.Functions.Catalog;
 
 namespace TalriRel.Functions
 {
     internal partial class SENSynchronisation
     {
-        private static bool isComInvoiceBusy;
-        private static bool isWMSComInvoiceBusy;
-        private static string UserID;
-        private static string Password;                
 
         /// <summary>
         /// Runs one pass over the pending warehouse documents on a worker thread. The method is

@@ -5,11 +5,6 @@ using System.IO.Ports;
 using System.Linq;
 using Oracle.ManagedDataAccess.Client;
 using TalriRel.Connections;
-using TalriRel.Libraries.BackOffice;
-using TalriRel.Libraries.BackOffice.Upload;
-using TalriRel.Mobile.GPSService;
-using TalriRel.Galtator.Mobile;
-using TalriRel.WMS;
 using CrystalDecisions.CrystalReports.Engine;
 using TalriRel.Settings;
 using CrystalDecisions.Shared;
@@ -19,12 +14,6 @@ namespace TalriRel.Functions
 {
     partial class SENSynchronisation
     {
-        static bool isComInvoiceBusy = false;
-        private static bool isWMSPurInvoiceBusy = false;
-        private static string ServerName;
-        private static string DatabaseName;
-        private static string UserID;
-        private static string Password;
         public static async void SyncWMSPurInvoice()
         {
 
@@ -47,7 +36,7 @@ namespace TalriRel.Functions
 
                             //IsActive Initial Value
                             int IsActive = 0;
-                            using (var cd1 = new TalriRel.Connections.Connection().BackOfficeOraConnection())
+                            using (var cd1 = new global::TalriRel.Connections.Connection().BackOfficeOraConnection())
                             {
 
                                 using (OracleCommand cmd1 = new OracleCommand())
@@ -65,7 +54,7 @@ namespace TalriRel.Functions
                             }
 
                             //Make User Active
-                            using (var cd1 = new TalriRel.Connections.Connection().BackOfficeOraConnection())
+                            using (var cd1 = new global::TalriRel.Connections.Connection().BackOfficeOraConnection())
                             {
                                 using (OracleCommand cmd = new OracleCommand())
                                 {
@@ -78,7 +67,7 @@ namespace TalriRel.Functions
                                 }
                             }
 
-                            using (var cd = new TalriRel.Connections.Connection().MobileConnection())
+                            using (var cd = new global::TalriRel.Connections.Connection().MobileConnection())
                             {
                                 using (SqlCommand cmd = new SqlCommand())
                                 {
@@ -123,7 +112,7 @@ namespace TalriRel.Functions
                                         //if DOS id is empty
                                         if (wdocrow["DOSBOID"].ToString() == "")
                                         {
-                                            using (var cd1 = new TalriRel.Connections.Connection().BackOfficeOraConnection())
+                                            using (var cd1 = new global::TalriRel.Connections.Connection().BackOfficeOraConnection())
                                             {
 
                                                 using (OracleCommand cmd1 = new OracleCommand())
@@ -323,7 +312,7 @@ namespace TalriRel.Functions
                                                         //set ItemsFromWDOCs
                                                         setrow["ITEMS"] = SENDocuments.AsEnumerable().Where(x => x["SETID"].ToString() == setrow["SETID"].ToString() && x["STOID"].ToString() == setrow["STOID"].ToString()).Sum(x => decimal.Parse(x["ITEMS"].ToString()));
 
-                                                        using (var cd1 = new TalriRel.Connections.Connection().MobileConnection())
+                                                        using (var cd1 = new global::TalriRel.Connections.Connection().MobileConnection())
                                                         {
                                                             SqlCommand cmdwd = new SqlCommand();
                                                             cmdwd.Connection = cd1;
@@ -365,7 +354,7 @@ namespace TalriRel.Functions
                                                     // quantity error below is raised.
                                                     itemsfromWDOCS = double.Parse(SENSETDocumentsForCheck.AsEnumerable().Where(x => x["SETID"].ToString() == part["SETID"].ToString()).First()["ITEMSSPECIAL"].ToString());
 
-                                                    using (var cd1 = new TalriRel.Connections.Connection().MobileConnection())
+                                                    using (var cd1 = new global::TalriRel.Connections.Connection().MobileConnection())
                                                     {
                                                         SqlCommand cmdwd = new SqlCommand();
                                                         cmdwd.Connection = cd1;
@@ -468,7 +457,7 @@ namespace TalriRel.Functions
                                                             string lastDocNumber = "";
                                                             //Get Last Docid number
 
-                                                            using (var cd1bo = new TalriRel.Connections.Connection().BackOfficeOraConnection())
+                                                            using (var cd1bo = new global::TalriRel.Connections.Connection().BackOfficeOraConnection())
                                                             {
 
                                                                 using (OracleCommand cmd2 = new OracleCommand())
@@ -590,7 +579,7 @@ namespace TalriRel.Functions
 
                             // The user's Active flag is restored to its value from before the run.
                             // This is skipped if an exception escaped the loop earlier.
-                            using (var cd1 = new TalriRel.Connections.Connection().BackOfficeOraConnection())
+                            using (var cd1 = new global::TalriRel.Connections.Connection().BackOfficeOraConnection())
                             {
 
                                 using (OracleCommand cmd = new OracleCommand())

@@ -12,9 +12,8 @@ namespace TalriRel.Functions
     /// Copies pending production documents and their lines from the back-office Oracle database
     /// into the mobile SQL Server database.
     /// </summary>
-    class SENSynchronisation
+    partial class SENSynchronisation
     {
-        private static bool isSyncDocSaltProductionBusy = false;
 
         /// <summary>
         /// Starts one pass in the background and returns at the first await. A call made while a

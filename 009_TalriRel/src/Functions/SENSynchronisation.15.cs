@@ -1,4 +1,3 @@
-using Talleno;
 using Oracle.ManagedDataAccess.Client;
 using System;
 using System.Data;
@@ -7,15 +6,8 @@ using System.Threading.Tasks;
 
 namespace TalriRel.Functions
 {
-    class SENSynchronisation
+    partial class SENSynchronisation
     {
-        /// <summary>
-        /// Both flags are static, so every caller shares them across the process. isItemBusy guards
-        /// SendItems and isCusBusy guards SendCustomers.
-        /// </summary>
-        static bool isItemBusy = false;
-        static bool isCusBusy = false;
-        static string Password;
 
         /// <summary>
         /// async void cannot be awaited by the caller, so every exception must be caught inside the

@@ -1,5 +1,4 @@
 using TalriRel.Connections;
-using TalriRel.Functions.Sales;
 using TalriRel.Settings;
 using Oracle.ManagedDataAccess.Client;
 using SelreRa;
@@ -167,7 +166,7 @@ namespace TalriRel.Functions
                                         // The credentials for the ERP entity service come from the
                                         // first row of the SENConnection config table.
                                         var cnAr = ReadXml.Connection.Tables["SENConnection"].Rows[0];
-                                        var Objectt = new Entities();
+                                        var Objectt = new SelreRa.Entities();
                                         DataSet ds = new DataSet();
                                         var itemTable = new DataTable
                                         {
@@ -346,7 +345,7 @@ namespace TalriRel.Functions
                                             Console.WriteLine("MCIID= " + item["ItemID"].ToString());
                                             try
                                             {
-                                                Entities entity = new Entities();
+                                                SelreRa.Entities entity = new SelreRa.Entities();
                                                 // The mobile row is marked as sent only when
                                                 // SendBarcode returns true. On false it stays NEW
                                                 // and is sent again next run.

@@ -713,7 +713,7 @@ namespace TalriRel.Functions
                                     DataSet NewCustDs = new DataSet();
                                     NewCustDs.Tables.Add(NewCustRow);
                                     NewCustDs.Tables.Add(NewAddressRow);
-                                    var selreRa = new Entities();
+                                    var selreRa = new SelreRa.Entities();
                                     DataRow sqlRow = ReadXml.Connection.Tables["SENConnection"].Rows[0];
 
                                     DataTable GalaxyRow = ReadXml.Galaxy;

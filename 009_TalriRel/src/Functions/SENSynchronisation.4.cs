@@ -6,13 +6,8 @@ using System.Threading.Tasks;
 
 namespace TalriRel.Functions
 {
-    class SENSynchronisation
+    partial class SENSynchronisation
     {
-        /// <summary>
-        /// Set while a pass is running, so a call that arrives during a pass returns at once
-        /// instead of starting a second overlapping sync.
-        /// </summary>
-        static bool isSupBusy;
 
         /// <summary>
         /// Runs one full sync pass on a worker thread: the reference tables first (tax offices,

@@ -9,10 +9,8 @@ using SQLParameter = System.Data.SqlClient.SqlParameter;
 
 namespace TalriRel.Functions
 {
-    internal class SENSynchronisation
+    internal partial class SENSynchronisation
     {
-        private static bool isPurInvoiceBusy;
-        private static string Password;
 
         /// <summary>
         /// Entry point for the purchase sync. It is async void, so callers cannot await it or see

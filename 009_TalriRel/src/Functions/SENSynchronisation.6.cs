@@ -12,13 +12,6 @@ namespace TalriRel.Functions
 {
     partial class SENSynchronisation
     {
-        /// <summary>
-        /// Re-entry guard: a call that arrives while a run is in progress returns at once. A plain
-        /// static bool, so two threads checking at the same moment can both pass.
-        /// </summary>
-        private static bool isItemInvoiceBusy = false;
-
-        private static string Password;
 
         /// <summary>
         /// async void: callers cannot await this method or see its exceptions, so every failure has

@@ -1,10 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using TalriRel.Classes;
 using TalriRel.Connections;
-using TalriRel.Print;
 using TalriRel.Settings;
-using TalriRel.Settings.SetValues;
 using RestSharp;
 using SelreRa;
 using System;

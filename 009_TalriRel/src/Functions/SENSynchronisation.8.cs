@@ -10,7 +10,6 @@ using MimeKit;
 using MoreLinq;
 using System.Windows;
 using System.Windows.Controls;
-using LicenceTalleno.Restapi;
 
 namespace TalriRel.Functions
 {
@@ -23,7 +22,6 @@ namespace TalriRel.Functions
         /// Items warehouse sync method
         /// </summary>
 
-        static bool isWareHouseBalanceBusy;
         /// <summary>
         /// Callers cannot await this method, so any failure from the job is handled in the catch
         /// below.
@@ -39,7 +37,7 @@ namespace TalriRel.Functions
                     isWareHouseBalanceBusy = true;
                     await Task.Run(async () =>
                     {
-                        await RPAAutomations.AddAndSubItemsWarehouseMethod();
+                        await UpdateWareHouseBalanceAsync();
                     });
 
                 }

@@ -7,18 +7,13 @@ using Oracle.ManagedDataAccess.Client;
 using System.Data.SqlClient;
 using System.Data;
 using System.Xml.Linq;
-using TalriRel.ModelClasses;
 using System.Net.Mail;
 using TalriRel.Connections;
-using TalriRel.Models;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using System.Drawing.Printing;
 using TalriRel.Settings;
-using TalriRel.ModelClassesDapper;
 using DevExpress.XtraReports.UI;
-using Database;
-using Ghostscript.NET.Rasterizer;
 using MoreLinq;
 
 namespace TalriRel.Functions

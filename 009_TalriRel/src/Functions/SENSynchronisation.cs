@@ -1,7 +1,3 @@
-using TalleNoLICENCE;
-using TalriRel.Models.ExternalSystemModels.SEN;
-using TalriRel.Models;
-using TalriRel.Functions.Select;
 using DalreTix.Sand.RemoteExt;
 using System.Data.SqlClient;
 using System.Runtime.ConstrainedExecution;

@@ -35,7 +35,7 @@ namespace TalriRel.Functions
                 // blocks the calling thread until a user dismisses it.
                 Console.WriteLine(ex.Message);
                 Console.WriteLine(ex.StackTrace);
-                MessageBox.Show(ex.ToString(), "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
+                ShowErrorBox(ex);
             }
         }
         /// <summary>
@@ -64,7 +64,7 @@ namespace TalriRel.Functions
             {
                 Console.WriteLine(ex.Message);
                 Console.WriteLine(ex.StackTrace);
-                MessageBox.Show(ex.ToString(), "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
+                ShowErrorBox(ex);
             }
         }
         /// <summary>
@@ -93,8 +93,29 @@ namespace TalriRel.Functions
             {
                 Console.WriteLine(ex.Message);
                 Console.WriteLine(ex.StackTrace);
-                MessageBox.Show(ex.ToString(), "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
+                ShowErrorBox(ex);
             }
+        }
+
+        /// <summary>
+        /// The modal box needs WPF, which a host without it (the service under Mono) cannot load: there the
+        /// failure stays on the console only, instead of ending the calling job.
+        /// </summary>
+        private static void ShowErrorBox(Exception ex)
+        {
+            try
+            {
+                ShowWpfBox(ex);
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void ShowWpfBox(Exception ex)
+        {
+            MessageBox.Show(ex.ToString(), "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
         }
     }
 }

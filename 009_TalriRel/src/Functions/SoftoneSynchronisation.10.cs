@@ -293,7 +293,7 @@ namespace TalriRel.Functions
     {
       public string Status { get; set; }
 
-      public object Result { get; set; }
+      public dynamic Result { get; set; }
 
       public string Error { get; set; }
 

@@ -116,7 +116,7 @@ namespace TalriRel.Functions
                                 da.Fill(NewSto);
                             }
                             DataSet xmlCon = ReadXml.Connection;
-                            DataSet xmlGlx = ReadXml.Galaxy;
+                            DataTable xmlGlx = ReadXml.Galaxy;
                             // The ERP base URL and api code are read from the first
                             // PylonExtConnection row, so this throws if that table is empty. The
                             // requests below are sent through clientLogin, not through these
@@ -275,7 +275,7 @@ namespace TalriRel.Functions
                                 da.Fill(NewBRC);
                             }
                             DataSet xmlCon = ReadXml.Connection;
-                            DataSet xmlGlx = ReadXml.Galaxy;
+                            DataTable xmlGlx = ReadXml.Galaxy;
                             foreach (DataRow item in NewBRC.Rows)
                             {
                                 string response = string.Empty;

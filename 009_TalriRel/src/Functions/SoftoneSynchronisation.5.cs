@@ -1,8 +1,5 @@
 using TalriRel.Functions;
-using TalriRel.DalreTixEntities;
 using RestSharp;
-using DalreTix.Common;
-using DalreTix.MobileData.Framework;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -11,11 +8,9 @@ using System.Text;
 using System.Threading.Tasks;
 using Method = RestSharp.Method;
 using Newtonsoft.Json;
-using Servers.LibMobile.DataProviders;
 using TalriRel.Connections;
 using TalriRel.Settings;
 using TalriRel.Entities;
-using ErrorSending;
 
 namespace TalriRel.Functions
 {

@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Threading.Tasks;
-using TalleNoReadXml = TalriRel.Settings.ReadXml;
+using TalleNoReadXml = global::TalriRel.Settings.ReadXml;
 
 namespace TalriRel.Functions
 {

@@ -1,7 +1,4 @@
-using DevExpress.Printing.Core;
-using Microsoft.SqlServer.Management.Smo;
 using TalriRel.Connections;
-using TalriRel.Controller;
 using TalriRel.Entities;
 using TalriRel.Settings;
 using RestSharp;
@@ -13,35 +10,26 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using static TalriRel.Helper;
 using System.Windows.Controls;
-using SLMTRCLSLib;
 using CrystalDecisions.CrystalReports.Engine;
-using System.Windows.Forms;
 using DevExpress.XtraReports.UI;
 using Oracle.ManagedDataAccess.Client;
 using System.Web;
 using Encoding = System.Text.Encoding;
-using TalleNo.Licence;
 using System.Web.UI.WebControls;
 using Binding = System.Windows.Data.Binding;
 using System.Drawing.Imaging;
-using Ghostscript.NET.Rasterizer;
 using QuariVik;
 using Application = System.Windows.Application;
-using DevExpress.XtraEditors;
 using CrystalDecisions.Shared;
-using static TalriRel.Budget;
 using TalriRel.Functions;
 using Newtonsoft.Json;
 using MoreLinq;
 using HtmlAgilityPack;
 using System.Web.Mail;
 using DevExpress.DataAccess.Sql;
-using TalriRel.Entities.Collections;
 using TalriRel.Functions;
 using MailKit.Net.Smtp;
-using SoftoneSyncData;
 
 namespace TalriRel.Functions
 {

@@ -42,7 +42,7 @@ namespace TalriRel.Functions
                             DataSet ds = new DataSet();
                             // Unused here, but reading ReadXml.Galaxy runs before any database
                             // work, so a failure there ends the whole run in the inner catch.
-                            DataRow r = ReadXml.Galaxy;
+                            DataRow r = ReadXml.Galaxy.Rows[0];
 
 
                             using (SqlConnection conn = new Connections.Connection().MobileConnection())
@@ -391,7 +391,7 @@ namespace TalriRel.Functions
                                     // The document is retried on the next run.
                                     if (!String.IsNullOrEmpty(checks))
                                     {
-                                        TalriRel.Entities.SetError.NewError("SyncWMSItemInvoice", checks + "\nWDOCID: " + row["ID"], checks);
+                                        global::TalriRel.Functions.SetError.NewError("SyncWMSItemInvoice", checks + "\nWDOCID: " + row["ID"], checks);
                                         continue;
                                     }
 
@@ -651,7 +651,7 @@ namespace TalriRel.Functions
                                                     }
                                                     catch (Exception ex)
                                                     {
-                                                        TalriRel.Entities.SetError.NewError("PrintWMSItemInvoice", ex.ToString() + "\nWDOCID: " + row["ID"], ex.Message);
+                                                        global::TalriRel.Functions.SetError.NewError("PrintWMSItemInvoice", ex.ToString() + "\nWDOCID: " + row["ID"], ex.Message);
                                                     }
                                                 }
                                                 else
@@ -667,7 +667,7 @@ namespace TalriRel.Functions
                                             // The ERP answered without an id. The error is logged,
                                             // SENT stays 0, and the document is tried again on the
                                             // next run.
-                                            TalriRel.Entities.SetError.NewError("SyncWMSItemInvoice1", res.Error + "\nWDOCID: " + row["ID"], res.Error + "\nWDOCID: " + row["ID"]);
+                                            global::TalriRel.Functions.SetError.NewError("SyncWMSItemInvoice1", res.Error + "\nWDOCID: " + row["ID"], res.Error + "\nWDOCID: " + row["ID"]);
                                         }
 
                                     }
@@ -676,7 +676,7 @@ namespace TalriRel.Functions
                                 {
                                     // Any failure for one document is logged with its ID, and the
                                     // loop moves on to the next document.
-                                    TalriRel.Entities.SetError.NewError("SyncWMSItemInvoice", ex.ToString() + "\nWDOCID: " + row["ID"], ex.Message);
+                                    global::TalriRel.Functions.SetError.NewError("SyncWMSItemInvoice", ex.ToString() + "\nWDOCID: " + row["ID"], ex.Message);
 
                                 }
 
@@ -686,7 +686,7 @@ namespace TalriRel.Functions
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex);
-                            TalriRel.Entities.SetError.NewError("SyncWMSItemInvoice3", ex, ex.Message);
+                            global::TalriRel.Functions.SetError.NewError("SyncWMSItemInvoice3", ex, ex.Message);
                         }
 
 
@@ -703,7 +703,7 @@ namespace TalriRel.Functions
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
-                TalriRel.Entities.SetError.NewError("SyncWMSItemInvoice4", ex, ex.Message);
+                global::TalriRel.Functions.SetError.NewError("SyncWMSItemInvoice4", ex, ex.Message);
 
                 isWMSItemInvoiceBusy = false;
             }

@@ -85,7 +85,7 @@ namespace TalriRel.Functions
         {
           return DBNull.Value;
         }
-        using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+        using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
         {
           SqlCommand _SqlCommand = new SqlCommand();
           _SqlCommand.Connection = _SqlConnectionMobile;
@@ -138,7 +138,7 @@ namespace TalriRel.Functions
         DataTable dtWDot = new DataTable();
         DataTable dtWDot2 = new DataTable();
         DataTable dtWDot3 = new DataTable();
-        using (SqlConnection _SqlConnectionMobile1 = new TalriRel.Connections.Connection().MobileConnection())
+        using (SqlConnection _SqlConnectionMobile1 = new global::TalriRel.Connections.Connection().MobileConnection())
         {
           SqlCommand _SqlCommandWDot = new SqlCommand();
           _SqlCommandWDot.Connection = _SqlConnectionMobile1;
@@ -149,7 +149,7 @@ namespace TalriRel.Functions
             _DataAdapterWDot.Fill(dtWDot);
           }
         }
-        using (SqlConnection _SqlConnectionMobile2 = new TalriRel.Connections.Connection().MobileConnection())
+        using (SqlConnection _SqlConnectionMobile2 = new global::TalriRel.Connections.Connection().MobileConnection())
         {
           SqlCommand _SqlCommandWDot2 = new SqlCommand();
           _SqlCommandWDot2.Connection = _SqlConnectionMobile2;
@@ -160,7 +160,7 @@ namespace TalriRel.Functions
             _DataAdapterWDot.Fill(dtWDot2);
           }
         }
-        using (SqlConnection _SqlConnectionMobile3 = new TalriRel.Connections.Connection().MobileConnection())
+        using (SqlConnection _SqlConnectionMobile3 = new global::TalriRel.Connections.Connection().MobileConnection())
         {
           SqlCommand _SqlCommandWDot3 = new SqlCommand();
           _SqlCommandWDot3.Connection = _SqlConnectionMobile3;
@@ -180,7 +180,7 @@ namespace TalriRel.Functions
           if (!string.IsNullOrEmpty(item["WSTOID"].ToString()))
           {
             int rt = 0;
-            using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+            using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
             {
               SqlCommand _SqlCommand = new SqlCommand();
               _SqlCommand.Connection = _SqlConnectionMobile;
@@ -194,7 +194,7 @@ namespace TalriRel.Functions
             // row to add to.
             if (rt == 0)
             {
-              using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+              using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
               {
                 SqlCommand _SqlCommand = new SqlCommand();
                 _SqlCommand.Connection = _SqlConnectionMobile;
@@ -210,7 +210,7 @@ namespace TalriRel.Functions
             // string and throws.
             if (Boolean.Parse(dtWDot.Rows[0]["CREDIT"].ToString()))
             {
-              using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+              using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
               {
                 SqlCommand _SqlCommand = new SqlCommand();
                 _SqlCommand.Connection = _SqlConnectionMobile;
@@ -226,7 +226,7 @@ namespace TalriRel.Functions
             }
             if (Boolean.Parse(dtWDot.Rows[0]["DEBIT"].ToString()))
             {
-              using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+              using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
               {
                 SqlCommand _SqlCommand = new SqlCommand();
                 _SqlCommand.Connection = _SqlConnectionMobile;
@@ -245,7 +245,7 @@ namespace TalriRel.Functions
               int rt2 = 0;
               if (!string.IsNullOrEmpty(item["WSTOID2"].ToString()))
               {
-                using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+                using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
                 {
                   SqlCommand _SqlCommand = new SqlCommand();
                   _SqlCommand.Connection = _SqlConnectionMobile;
@@ -257,7 +257,7 @@ namespace TalriRel.Functions
                 }
                 if (rt2 == 0)
                 {
-                  using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+                  using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
                   {
                     SqlCommand _SqlCommand = new SqlCommand();
                     _SqlCommand.Connection = _SqlConnectionMobile;
@@ -271,7 +271,7 @@ namespace TalriRel.Functions
                 }
                 if (Boolean.Parse(dtWDot2.Rows[0]["DEBIT"].ToString()))
                 {
-                  using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+                  using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
                   {
                     SqlCommand _SqlCommand = new SqlCommand();
                     _SqlCommand.Connection = _SqlConnectionMobile;
@@ -285,7 +285,7 @@ namespace TalriRel.Functions
                 }
                 if (Boolean.Parse(dtWDot2.Rows[0]["CREDIT"].ToString()))
                 {
-                  using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+                  using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
                   {
                     SqlCommand _SqlCommand = new SqlCommand();
                     _SqlCommand.Connection = _SqlConnectionMobile;
@@ -331,7 +331,7 @@ namespace TalriRel.Functions
             bool SyncOnlyChangedItemsCode = false;
             try
             {
-              using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+              using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
               {
                 SqlCommand _SqlCommand = new SqlCommand();
                 _SqlCommand.Connection = _SqlConnectionMobile;
@@ -344,7 +344,7 @@ namespace TalriRel.Functions
                 }
                 _SqlConnectionMobile.Close();
               }
-              using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+              using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
               {
                 SqlCommand _SqlCommand = new SqlCommand();
                 _SqlCommand.Connection = _SqlConnectionMobile;
@@ -360,7 +360,7 @@ namespace TalriRel.Functions
                 _SqlConnectionMobile.Close();
               }
               DataTable _DataTableSto = new DataTable("NewSto");
-              using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+              using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
               {
                 SqlCommand _SqlCommandSto = new SqlCommand();
                 _SqlCommandSto.Connection = _SqlConnectionMobile;
@@ -385,7 +385,7 @@ namespace TalriRel.Functions
               foreach (DataRow DataRowSto in _DataTableSto.Rows)
               {
                 bool IsItemFree = false;
-                using (SqlConnection _SqlConnectionBO = new TalriRel.Connections.Connection().BackOfficeConnection())
+                using (SqlConnection _SqlConnectionBO = new global::TalriRel.Connections.Connection().BackOfficeConnection())
                 {
                   SqlCommand _SqlCommand = new SqlCommand();
                   _SqlCommand.Connection = _SqlConnectionBO;
@@ -418,7 +418,7 @@ namespace TalriRel.Functions
                       // cleared from the new list, so failed items are retried on the next run.
                       if (!string.IsNullOrEmpty(rr.id))
                       {
-                        using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+                        using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
                         {
                           SqlCommand _SqlCommand = new SqlCommand();
                           _SqlCommand.Connection = _SqlConnectionMobile;
@@ -457,7 +457,7 @@ namespace TalriRel.Functions
                   // item is marked as not new, without calling the API. This branch has no inner
                   // try, so a failure here ends the item phase for all remaining items.
                   string BOID = "";
-                  using (SqlConnection _SqlConnectionBO = new TalriRel.Connections.Connection().BackOfficeConnection())
+                  using (SqlConnection _SqlConnectionBO = new global::TalriRel.Connections.Connection().BackOfficeConnection())
                   {
                     SqlCommand _SqlCommand = new SqlCommand();
                     _SqlCommand.Connection = _SqlConnectionBO;
@@ -467,7 +467,7 @@ namespace TalriRel.Functions
                     BOID = _SqlCommand.ExecuteScalar().ToString();
                     _SqlConnectionBO.Close();
                   }
-                  using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+                  using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
                   {
                     SqlCommand _SqlCommand = new SqlCommand();
                     _SqlCommand.Connection = _SqlConnectionMobile;
@@ -490,7 +490,7 @@ namespace TalriRel.Functions
             try
             {
               DataTable _DataTableBrc = new DataTable("BRC");
-              using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+              using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
               {
                 SqlCommand _SqlCommandBrc = new SqlCommand();
                 _SqlCommandBrc.Connection = _SqlConnectionMobile;
@@ -513,7 +513,7 @@ namespace TalriRel.Functions
                 try
                 {
                   bool IsItemBarCodeFree = false;
-                  using (SqlConnection _SqlConnectionBO = new TalriRel.Connections.Connection().BackOfficeConnection())
+                  using (SqlConnection _SqlConnectionBO = new global::TalriRel.Connections.Connection().BackOfficeConnection())
                   {
                     SqlCommand _SqlCommand = new SqlCommand();
                     _SqlCommand.Connection = _SqlConnectionBO;
@@ -530,7 +530,7 @@ namespace TalriRel.Functions
                     try
                     {
                       DataTable dt = new DataTable();
-                      using (SqlConnection _SqlConnectionBO = new TalriRel.Connections.Connection().BackOfficeConnection())
+                      using (SqlConnection _SqlConnectionBO = new global::TalriRel.Connections.Connection().BackOfficeConnection())
                       {
                         SqlCommand _SqlCommand = new SqlCommand();
                         _SqlCommand.Connection = _SqlConnectionBO;
@@ -561,7 +561,7 @@ namespace TalriRel.Functions
                         if (!string.IsNullOrEmpty(rr.id))
                         {
                           string id = "";
-                          using (SqlConnection _SqlConnectionBO = new TalriRel.Connections.Connection().BackOfficeConnection())
+                          using (SqlConnection _SqlConnectionBO = new global::TalriRel.Connections.Connection().BackOfficeConnection())
                           {
                             SqlCommand _SqlCommand = new SqlCommand();
                             _SqlCommand.Connection = _SqlConnectionBO;
@@ -574,7 +574,7 @@ namespace TalriRel.Functions
                             id = _SqlCommand.ExecuteScalar().ToString();
                             _SqlConnectionBO.Close();
                           }
-                          using (SqlConnection _SqlConnectionMobile = new TalriRel.Connections.Connection().MobileConnection())
+                          using (SqlConnection _SqlConnectionMobile = new global::TalriRel.Connections.Connection().MobileConnection())
                           {
                             using (SqlCommand _SqlCommand = new SqlCommand())
                             {

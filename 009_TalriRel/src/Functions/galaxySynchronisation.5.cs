@@ -13,12 +13,6 @@ namespace TalriRel.Functions
     internal partial class GalaxySynchronisation
     {
         /// <summary>
-        /// Reentrancy guard so a timer tick that fires while a sync is still running is skipped
-        /// rather than started twice. It is a plain static bool with no lock, so two callers that
-        /// test it at the same moment can both pass.
-        /// </summary>
-        private static bool isFinInvoiceBusy = false;
-        /// <summary>
         /// Copies every unsent HDOC whose document type has SyncToBo=1 into the back office as a
         /// financial entry, one entry per document, and marks each posted document as sent. Because
         /// the method is async void, callers cannot await it, and exceptions are handled here.

@@ -27,7 +27,10 @@ namespace DevExpress.Diagram.Core
         AccentColor3,
         AccentColor4,
         AccentColor5,
-        AccentColor6
+        AccentColor6,
+        Color4,
+        Custom01,
+        Custom13
     }
 
     public enum Alignment
@@ -94,6 +97,8 @@ namespace DevExpress.Xpf.Diagram
             set => SetValue(StrokeProperty, value);
         }
 
+        public double StrokeThickness { get; set; } = 1.5;
+
         public DiagramThemeColorId? BackgroundId { get; set; }
         public DiagramThemeColorId? ForegroundId { get; set; }
         public DiagramThemeColorId? StrokeId { get; set; }
@@ -142,7 +147,7 @@ namespace DevExpress.Xpf.Diagram
         {
             var rect = new Rect(RenderSize);
             var fill = ReadLocalValue(BackgroundProperty) != DependencyProperty.UnsetValue ? Background : ThemeBrush(BackgroundId, Brushes.White);
-            var pen = new Pen(Stroke ?? ThemeBrush(StrokeId, Brushes.DimGray), 1.5);
+            var pen = new Pen(Stroke ?? ThemeBrush(StrokeId, Brushes.DimGray), StrokeThickness);
             if (Shape == BasicShapes.Ellipse)
                 drawingContext.DrawEllipse(fill, pen, new Point(rect.Width / 2, rect.Height / 2), rect.Width / 2, rect.Height / 2);
             else

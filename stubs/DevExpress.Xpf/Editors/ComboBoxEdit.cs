@@ -75,6 +75,13 @@ namespace DevExpress.Xpf.Editors
             set => SetValue(EditValueProperty, value);
         }
 
+        /// <summary>Any list, or a list source such as a DataTable (shown through its DataView).</summary>
+        public new object ItemsSource
+        {
+            get => base.ItemsSource;
+            set => base.ItemsSource = value is System.ComponentModel.IListSource source ? source.GetList() : (IEnumerable)value;
+        }
+
         public string DisplayMember
         {
             get => (string)GetValue(DisplayMemberProperty);

@@ -364,10 +364,29 @@ namespace DevExpress.Xpf.Grid
             CurrentColumn = column;
         }
 
+        private System.Windows.Controls.DockPanel hostPanel;
+
+        /// <summary>The panel shown: the view, with a detail control docked under it when there is one.</summary>
+        internal System.Windows.Controls.DockPanel HostPanel
+        {
+            get
+            {
+                if (hostPanel == null)
+                {
+                    hostPanel = new System.Windows.Controls.DockPanel();
+                    HostedChild = hostPanel;
+                }
+                return hostPanel;
+            }
+        }
+
         protected void AttachView(DataViewBase oldView, DataViewBase newView)
         {
             oldView?.Detach();
-            HostedChild = newView;
+            if (oldView != null)
+                HostPanel.Children.Remove(oldView);
+            if (newView != null)
+                HostPanel.Children.Add(newView);
             newView?.Attach(this);
         }
 
@@ -488,6 +507,9 @@ namespace DevExpress.Xpf.Grid
         {
             if (!syncingSelection)
                 ViewCore?.SelectItem(newValue);
+            var detail = (this as GridControl)?.DetailDescriptor;
+            if (detail?.DataControl != null)
+                detail.DataControl.ItemsSource = newValue == null ? null : MemberPath.GetValue(newValue, detail.ItemsSourcePath);
             SelectedItemChanged?.Invoke(this, new SelectedItemChangedEventArgs(this, oldValue, newValue));
         }
     }
@@ -515,7 +537,24 @@ namespace DevExpress.Xpf.Grid
             set => SetValue(ViewProperty, value);
         }
 
-        public DataControlDetailDescriptor DetailDescriptor { get; set; }
+        /// <summary>A child grid shown under this one for the selected row.</summary>
+        public DataControlDetailDescriptor DetailDescriptor
+        {
+            get => detailDescriptor;
+            set
+            {
+                if (detailDescriptor?.DataControl != null)
+                    HostPanel.Children.Remove(detailDescriptor.DataControl);
+                detailDescriptor = value;
+                if (value?.DataControl != null)
+                {
+                    System.Windows.Controls.DockPanel.SetDock(value.DataControl, System.Windows.Controls.Dock.Bottom);
+                    HostPanel.Children.Insert(0, value.DataControl);
+                }
+            }
+        }
+
+        private DataControlDetailDescriptor detailDescriptor;
 
         internal override IList<ColumnBase> ColumnsCore => new ColumnListAdapter<GridColumn>(Columns);
 

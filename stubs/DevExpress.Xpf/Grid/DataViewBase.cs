@@ -361,6 +361,8 @@ namespace DevExpress.Xpf.Grid
         /// <summary>A cell value formatted by the column's display format or mask (combo-box values by their display member).</summary>
         internal static string ValueText(ColumnBase column, object value)
         {
+            if (string.IsNullOrEmpty(column.FieldName))
+                return "";
             if (value == null || value == DBNull.Value)
                 return "";
             var settings = column.EditSettings;

@@ -222,6 +222,25 @@ namespace DevExpress.Xpf.Grid
     }
 
     public delegate void DragRecordOverEventHandler(object sender, DragRecordOverEventArgs e);
+
+    /// <summary>Asks for the value of an appearance property (Property) of a cell; a handler sets Result and Handled.</summary>
+    public class CustomCellAppearanceEventArgs : RoutedEventArgs
+    {
+        public CustomCellAppearanceEventArgs(DataViewBase view, int rowHandle, ColumnBase column, DependencyProperty property, object originalValue) : base(null, view)
+        {
+            RowHandle = rowHandle;
+            Column = column;
+            Property = property;
+            OriginalValue = originalValue;
+            Result = originalValue;
+        }
+
+        public int RowHandle { get; }
+        public ColumnBase Column { get; }
+        public DependencyProperty Property { get; }
+        public object OriginalValue { get; }
+        public object Result { get; set; }
+    }
 }
 
 namespace DevExpress.Xpf.Grid.TreeList
