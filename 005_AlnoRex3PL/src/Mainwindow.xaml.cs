@@ -8,8 +8,8 @@ using DevExpress.Xpf.WindowsUI;
 using AlnoRex3PL.Properties;
 using AlnoRex3PL.Entities;
 using AlnoRex3PL.Functions;
-using AlnoRex3PL.Models;
-using AlnoRex3PL.Settings;
+using AlnoRexWMS.Models;
+using AlnoRexWMS.Settings;
 using AlnoRex3PL.Windows;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -371,7 +371,7 @@ namespace AlnoRex3PL
             // Type is a shared field that every open handler overwrites before passing it to
             // TabModel.
             Type = "Print";
-            object content = new AlnoRex3PL.Views.PrintBrowser(this, Label);
+            object content = new AlnoRexWMS.Views.PrintBrowser(this, Label);
             TabModel trnPg = new TabModel("Εκτυπωτικά " + Label, DefaultBoolean.True, (UserControl)content, Type);
 
             Boolean founded = false;
@@ -460,7 +460,7 @@ namespace AlnoRex3PL
         private void OpenErrors(object sender, RoutedEventArgs e)
         {
             Type = "0";
-            object content = new AlnoRex3PL.Views.DynamicBrowser("Errors", this, Type);
+            object content = new AlnoRexWMS.Views.DynamicBrowser("Errors", this, Type);
             TabModel trnPg = new TabModel("Σφάλματα", DefaultBoolean.True, (UserControl)content, Type);
 
             Boolean founded = false;
@@ -489,7 +489,7 @@ namespace AlnoRex3PL
         private void OpenWDocUnsent(object sender, RoutedEventArgs e)
         {
             Type = "1";
-            object content = new AlnoRex3PL.Views.DoubleGridBrowser("WDocUnsent", this);
+            object content = new AlnoRexWMS.Views.DoubleGridBrowser("WDocUnsent", this);
             TabModel trnPg = new TabModel("Κολλημένα Παραστατικά", DefaultBoolean.True, (UserControl)content, Type);
 
             Boolean founded = false;
@@ -518,7 +518,7 @@ namespace AlnoRex3PL
         private void OpenTempDocBrowser(object sender, RoutedEventArgs e)
         {
             Type = "1";
-            object content = new AlnoRex3PL.Views.DoubleGridBrowser("ORGVW_TEMPDOC", this);
+            object content = new AlnoRexWMS.Views.DoubleGridBrowser("ORGVW_TEMPDOC", this);
             TabModel trnPg = new TabModel("Κολλημένα Παραστατικά BO-->WMS", DefaultBoolean.True, (UserControl)content, Type);
 
             Boolean founded = false;

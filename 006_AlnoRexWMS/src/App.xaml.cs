@@ -20,8 +20,6 @@ using System.Windows.Media.Animation;
 using IWshRuntimeLibrary;
 using File = System.IO.File;
 using System.Linq.Expressions;
-using DevExpress.Mvvm.Native;
-using DevExpress.Utils.CommonDialogs;
 using System.Windows.Interop;
 
 namespace AlnoRexWMS
@@ -41,18 +39,18 @@ namespace AlnoRexWMS
          
             //------ Copy all settings.settings when update -------------
             string currentVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            string lastRunVersion = Settings.Default.LastRunVersion;
+            string lastRunVersion = Properties.Settings.Default.LastRunVersion;
 
             // Any version change, up or down, triggers this, as does a first run with no stored
             // version. Saving the new version makes the upgrade run once per version.
             if (lastRunVersion != currentVersion)
             {
                 // Silent upgrade
-                Settings.Default.Upgrade();
+                Properties.Settings.Default.Upgrade();
 
                 // Update version
-                Settings.Default.LastRunVersion = currentVersion;
-                Settings.Default.Save();
+                Properties.Settings.Default.LastRunVersion = currentVersion;
+                Properties.Settings.Default.Save();
             }
 
             //------ Print option in the column menu of each table -------------

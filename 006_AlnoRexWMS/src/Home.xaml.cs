@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Xml.Serialization;
-using DevExpress.DataProcessing;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.LayoutControl;
@@ -14,8 +13,6 @@ using System.Net.Http;
 using AlnoRexWMS.Properties;
 using Newtonsoft.Json;
 using Oracle.ManagedDataAccess.Client;
-using DevExpress.Xpf.LayoutControl.Serialization.Internal;
-using DevExpress.Utils.CommonDialogs;
 using System.Security.Policy;
 using Microsoft.Win32;
 

@@ -19,7 +19,6 @@ using DevExpress.Mvvm;
 using DevExpress.Mvvm.POCO;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.WindowsUI;
 using AlnoRexWMS.Entities;
 using AlnoRexWMS.Functions;
@@ -27,6 +26,8 @@ using AlnoRexWMS.Models;
 using AlnoRexWMS.Settings;
 using AlnoRexWMS.Views;
 using AlnoRexWMS.Windows;
+using AlnoRexUser;
+using AlnoRexUser.Windows;
 using Binding = System.Windows.Data.Binding;
 using MenuItem = System.Windows.Controls.MenuItem;
 

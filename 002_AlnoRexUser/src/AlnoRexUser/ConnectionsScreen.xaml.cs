@@ -8,8 +8,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using LicenceTalleno;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
-using AlnoRexUser.Settings;
+using AlnoRexWMS.Models;
+using AlnoRexWMS.Settings;
 using Application = System.Windows.Application;
 using MessageBox = System.Windows.MessageBox;
 using RestSharp;
@@ -26,7 +26,7 @@ public partial class ConnectionsScreen : UserControl
     /// Owning window; the test handlers switch its connection indicators when a test throws.
     /// </summary>
     private readonly MainWindow parentWindow;
-    private readonly Functions.RestRequests request;
+    private readonly RestRequests request;
 
     /// <summary>
     /// The constructor
@@ -35,7 +35,7 @@ public partial class ConnectionsScreen : UserControl
     public ConnectionsScreen(MainWindow parentWindow)
     {
         InitializeComponent();
-        request = new Functions.RestRequests();
+        request = new RestRequests();
 
         this.parentWindow = parentWindow;
         // Set runs after the controls are built and the parent window is stored, because it fills

@@ -1,3 +1,4 @@
+using AlnoRexWMS.Views;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,9 +19,9 @@ using AlnoRex;
 using AlnoRex.Windows;
 using Newtonsoft.Json;
 using AlnoRexUser.Entities;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using AlnoRexUser.Properties;
-using AlnoRexUser.Settings;
+using AlnoRexWMS.Settings;
 using AlnoRexUser.Views;
 using AlnoRexUser.Windows;
 using DevExpress.Data;
@@ -33,7 +34,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.WindowsUI;
 using Application = System.Windows.Application;
-using CheckBox = DevExpress.Xpf.Editors.CheckBox;
 
 namespace AlnoRexUser
 {
@@ -720,7 +720,7 @@ namespace AlnoRexUser
         {
             Type myType;
             Type = "0";
-            myType = typeof(Views.Items);
+            myType = typeof(AlnoRexWMS.Views.Items);
             var myInstance = Activator.CreateInstance(myType, "Είδη", this);
 
 

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using AlnoRex.Functions;
-using AlnoRex.Settings;
+using AlnoRexWMS.Settings;
 using Oracle.DataAccess.Client;
 using DalreTix.Sand.RemoteExt.Transport;
 

@@ -1,6 +1,5 @@
-using DevExpress.Data.Filtering.Exceptions;
 using AlnoRex.Entities;
-using AlnoRex.Settings;
+using AlnoRexWMS.Settings;
 using Newtonsoft.Json;
 using RestSharp;
 using System;

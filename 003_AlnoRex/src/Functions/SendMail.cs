@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using AlnoRex.Settings;
+using AlnoRexWMS.Settings;
 using System.Net.Mail;
 using System.Net;
 using System.Windows;

@@ -1,7 +1,7 @@
 using DevExpress.Xpf.Core;
 using AlnoRex.Functions;
-using AlnoRex.Models;
-using AlnoRex.Settings;
+using AlnoRexWMS.Models;
+using AlnoRexWMS.Settings;
 using System;
 using System.Data;
 using System.Windows;

@@ -6,8 +6,8 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using AlnoRex.Functions;
-using AlnoRex.Models;
-using AlnoRex.Settings;
+using AlnoRexWMS.Models;
+using AlnoRexWMS.Settings;
 using Oracle.DataAccess.Client;
 
 namespace AlnoRex.Views

@@ -1,5 +1,5 @@
 using AlnoRex.Functions;
-using AlnoRex.Models;
+using AlnoRexWMS.Models;
 using System;
 using System.Windows;
 using System.Windows.Controls;

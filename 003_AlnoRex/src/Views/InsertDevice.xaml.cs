@@ -1,7 +1,7 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using AlnoRex.Functions;
-using AlnoRex.Models;
+using AlnoRexWMS.Models;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
@@ -77,6 +77,11 @@ namespace AlnoRex.Views
             public string MOBID { get; set; }
             public bool Active { get; set; }
         }
+        /// <summary>
+        /// The form the shared AuthenticateWindow (002) opens this screen with; it needs no window.
+        /// </summary>
+        public InsertDevice(MainWindow parentWindow) : this() { }
+
         public InsertDevice()
         {
             Types = new ObservableCollection<Model>();

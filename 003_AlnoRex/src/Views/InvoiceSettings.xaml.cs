@@ -4,7 +4,7 @@ using System.Data;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
-using AlnoRex.Models;
+using AlnoRexWMS.Models;
 
 namespace AlnoRex.Views
 {

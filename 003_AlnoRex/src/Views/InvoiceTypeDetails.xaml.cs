@@ -1,9 +1,8 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Helpers;
 using DevExpress.Xpf.Grid;
 using AlnoRex.Functions;
-using AlnoRex.Models;
+using AlnoRexWMS.Models;
 using RestSharp;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using DevExpress.Xpf.Core;
 using AlnoRex.Functions;
-using AlnoRex.Settings;
+using AlnoRexWMS.Settings;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using DevExpress.Xpf.Core;
 using AlnoRex.Functions;
-using AlnoRex.Models;
+using AlnoRexWMS.Models;
 
 namespace AlnoRex.Views
 {

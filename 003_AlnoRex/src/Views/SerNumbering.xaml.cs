@@ -1,5 +1,5 @@
 using AlnoRex;
-using AlnoRex.Models;
+using AlnoRexWMS.Models;
 using AlnoRex.Functions;
 using System;
 

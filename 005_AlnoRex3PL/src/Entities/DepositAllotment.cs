@@ -165,7 +165,7 @@ namespace AlnoRex3PL.Entities
                 FromDate = entity.FromDate.HasValue ? entity.FromDate.Value.ToString("yyyy-MM-ddTHH:mm:ss") : "",
                 ToDate = entity.ToDate.HasValue ? entity.ToDate.Value.ToString("yyyy-MM-ddTHH:mm:ss") : "",
                 State = entity.State,
-                Details = new List<DepositAllotmentDetail>()
+                Details = new List<TalriRel.Entities.DepositAllotmentDetail>()
             };
         }
     }

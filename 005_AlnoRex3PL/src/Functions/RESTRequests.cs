@@ -82,7 +82,7 @@ namespace AlnoRex3PL.Functions
         {
             try
             {
-                DataTable table = Settings.ReadXml.Connection.Tables["Service"];
+                DataTable table = AlnoRexWMS.Settings.ReadXml.Connection.Tables["Service"];
                 DataRow row = table.Rows[0];
                 string uri = row["ServerIP"].ToString();
                 client = new RestClient(uri);
@@ -95,10 +95,10 @@ namespace AlnoRex3PL.Functions
 
         private class LoginResult
         {
-            public Entities.User MobileLoginResult { get; set; }
+            public AlnoRexWMS.Entities.User MobileLoginResult { get; set; }
         }
 
-        public async Task<Entities.User> MobileLogin(string Username, string Password)
+        public async Task<AlnoRexWMS.Entities.User> MobileLogin(string Username, string Password)
         {
             if (!IsLoginBusy)
             {
@@ -287,9 +287,19 @@ namespace AlnoRex3PL.Functions
             public long UpdateDepositAllotmentResult { get; set; }
         }
 
+        private class GetUpdateQueryResult
+        {
+            public int UpdateQueryResult { get; set; }
+        }
+
+        private class GetRenderReportResult
+        {
+            public string RenderReportResult { get; set; }
+        }
+
         public class GetSaveServicesDotSettingsResult
         {
-            public int SaveServicesDotSettingsResult { get; set; }
+            public int SaveReplacementCustomVarResult { get; set; }
         }
 
         #endregion Oles oi metavlites pou sunartiseis sta MobileRequests.cs
@@ -611,6 +621,79 @@ namespace AlnoRex3PL.Functions
             IsDetailsBrowserBusy = false;
 
             return null;
+        }
+
+        /// <summary>
+        /// Runs the service's stored query CODE for the row ID (the stuck-documents screen cancels
+        /// and retries through it) and returns its integer answer; 0 also stands for any failure.
+        /// </summary>
+        public async Task<int> UpdateQuery(string CODE, string ID)
+        {
+            try
+            {
+                RestRequest UpdateQueryRequest = new RestRequest("UpdateQuery", Method.GET)
+                {
+                    Resource = "UpdateQuery?CODE={CODE}&ID={ID}"
+                };
+                UpdateQueryRequest.AddUrlSegment("CODE", CODE);
+                UpdateQueryRequest.AddUrlSegment("ID", ID);
+                UpdateQueryRequest.Timeout = 100000;
+
+                IRestResponse response = await client.ExecuteAsync(UpdateQueryRequest);
+                GetUpdateQueryResult result = await Task.Factory.StartNew(() => Newtonsoft.Json.JsonConvert.DeserializeObject<GetUpdateQueryResult>(response.Content));
+
+                return result.UpdateQueryResult;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex?.ToString());
+
+                SetError.NewError("UpdateQuery", ex?.ToString(), ex.Message);
+
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// Sends a report layout (XML, base64) to the service and returns a report holding the
+        /// document it rendered, or null on failure (the print window's DevExpress path).
+        /// </summary>
+        public async Task<DevExpress.XtraReports.UI.XtraReport> RenderReport(DevExpress.XtraReports.UI.XtraReport report)
+        {
+            try
+            {
+                string reportBase64;
+                using (MemoryStream ms = new MemoryStream())
+                {
+                    report.SaveLayoutToXml(ms);
+                    reportBase64 = Convert.ToBase64String(ms.ToArray());
+                }
+                RestRequest RenderReportRequest = new RestRequest("RenderReport", Method.POST)
+                {
+                    Resource = "RenderReport"
+                };
+                RenderReportRequest.AddHeader("Content-type", "application/json; charset=utf-8");
+                RenderReportRequest.AddJsonBody(new { Base64 = reportBase64 });
+                RenderReportRequest.Timeout = 100000;
+
+                IRestResponse response = await client.ExecuteAsync(RenderReportRequest);
+                GetRenderReportResult result = await Task.Factory.StartNew(() => Newtonsoft.Json.JsonConvert.DeserializeObject<GetRenderReportResult>(response.Content));
+
+                DevExpress.XtraReports.UI.XtraReport resultReport = new DevExpress.XtraReports.UI.XtraReport();
+                using (MemoryStream ms = new MemoryStream(Convert.FromBase64String(result.RenderReportResult)))
+                {
+                    resultReport.PrintingSystem.LoadDocument(ms);
+                }
+                return resultReport;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex?.ToString());
+
+                SetError.NewError("RenderReport", ex?.ToString(), ex.Message);
+
+                return null;
+            }
         }
 
         public async Task<int> ClearMbSyncErrorTypes(string Types)
@@ -1882,7 +1965,7 @@ namespace AlnoRex3PL.Functions
             }
         }
 
-        public async Task<long> UpdateDepositAllotment(Entities.DepositAllotmentDTO daDto)
+        public async Task<long> UpdateDepositAllotment(TalriRel.Entities.DepositAllotmentDTO daDto)
         {
             try
             {
@@ -1949,7 +2032,7 @@ namespace AlnoRex3PL.Functions
                 IRestResponse response = await client.ExecuteAsync(SaveReplacementCustomVarRequest);
                 GetSaveServicesDotSettingsResult result = await Task.Factory.StartNew(() => Newtonsoft.Json.JsonConvert.DeserializeObject<GetSaveServicesDotSettingsResult>(response.Content));
 
-                return result.SaveServicesDotSettingsResult;
+                return result.SaveReplacementCustomVarResult;
             }
             catch (WebException ex)
             {

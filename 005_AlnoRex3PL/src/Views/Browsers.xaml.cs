@@ -1,6 +1,6 @@
 using DevExpress.Xpf.Core;
 using AlnoRex3PL.Functions;
-using AlnoRex3PL.Models;
+using AlnoRexWMS.Models;
 using System;
 using System.Data;
 using System.Windows;

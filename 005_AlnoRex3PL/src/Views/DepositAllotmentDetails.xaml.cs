@@ -1,6 +1,6 @@
 using AlnoRex3PL.Entities;
 using AlnoRex3PL.Functions;
-using AlnoRex3PL.Models;
+using AlnoRexWMS.Models;
 using AlnoRex3PL.Windows;
 using System;
 using System.Collections.Generic;
@@ -245,8 +245,12 @@ namespace AlnoRex3PL.Views
                 DepositAllotmentDTO dto = DepositAllotment.ToDTO(DepositAllotment);
 
                 // All details go to the service, including deactivated rows hidden by the grid
-                // filter.
-                dto.Details = DaDetails.ToList();
+                // filter, as the service's detail records.
+                dto.Details = DaDetails.Select(d => new TalriRel.Entities.DepositAllotmentDetail
+                {
+                    ID = d.ID, DaID = d.DaID, STOID = d.STOID, InsuranceCost = d.InsuranceCost, Active = d.Active,
+                    State = d.State, StoCode = d.StoCode, StoDescription = d.StoDescription
+                }).ToList();
 
                 // A positive result is the record's ID. -2 and -3 each get their own message
                 // below, and any other non-positive value gets the generic failure message.

@@ -7,7 +7,7 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Core;
 using DevExpress.Data.Filtering;
 using DevExpress.Utils;
-using AlnoRex3PL.Models;
+using AlnoRexWMS.Models;
 using AlnoRex3PL.Functions;
 
 namespace AlnoRex3PL.Views

@@ -3,7 +3,7 @@ using DevExpress.Xpf.Grid;
 using LicenceTalleno;
 using AlnoRex3PL.Entities;
 using AlnoRex3PL.Functions;
-using AlnoRex3PL.Models;
+using AlnoRexWMS.Models;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -24,11 +24,11 @@ namespace AlnoRex3PL.Views
         System.Data.DataSet dsWDot;
         System.Data.DataSet dsSettings;
         System.Data.DataSet dsCustomVar;
-        System.Collections.ObjectModel.ObservableCollection<Entities.Model> _AllTypes;
-        System.Collections.ObjectModel.ObservableCollection<Entities.Model> _Days;
-        System.Collections.ObjectModel.ObservableCollection<Entities.Model> _Daysoff;
+        System.Collections.ObjectModel.ObservableCollection<AlnoRexWMS.Entities.Model> _AllTypes;
+        System.Collections.ObjectModel.ObservableCollection<AlnoRexWMS.Entities.Model> _Days;
+        System.Collections.ObjectModel.ObservableCollection<AlnoRexWMS.Entities.Model> _Daysoff;
 
-        public System.Collections.ObjectModel.ObservableCollection<Entities.Model> AllTypes
+        public System.Collections.ObjectModel.ObservableCollection<AlnoRexWMS.Entities.Model> AllTypes
         {
             get
             {
@@ -40,7 +40,7 @@ namespace AlnoRex3PL.Views
             }
         }
 
-        public System.Collections.ObjectModel.ObservableCollection<Entities.Model> Days
+        public System.Collections.ObjectModel.ObservableCollection<AlnoRexWMS.Entities.Model> Days
         {
             get
             {
@@ -52,7 +52,7 @@ namespace AlnoRex3PL.Views
             }
         }
 
-        public System.Collections.ObjectModel.ObservableCollection<Entities.Model> Daysoff
+        public System.Collections.ObjectModel.ObservableCollection<AlnoRexWMS.Entities.Model> Daysoff
         {
             get
             {
@@ -90,9 +90,9 @@ namespace AlnoRex3PL.Views
                 // makes sure it does.
                 request = new RestRequests();
 
-                AllTypes = new System.Collections.ObjectModel.ObservableCollection<Entities.Model>();
-                Days = new System.Collections.ObjectModel.ObservableCollection<Entities.Model>();
-                Daysoff = new System.Collections.ObjectModel.ObservableCollection<Entities.Model>();
+                AllTypes = new System.Collections.ObjectModel.ObservableCollection<AlnoRexWMS.Entities.Model>();
+                Days = new System.Collections.ObjectModel.ObservableCollection<AlnoRexWMS.Entities.Model>();
+                Daysoff = new System.Collections.ObjectModel.ObservableCollection<AlnoRexWMS.Entities.Model>();
 
                 using (new WaitCursor())
                 {

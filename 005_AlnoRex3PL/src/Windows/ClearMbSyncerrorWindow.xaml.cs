@@ -1,7 +1,7 @@
 using DevExpress.Xpf.Core;
 using AlnoRex3PL.Entities;
 using AlnoRex3PL.Functions;
-using AlnoRex3PL.Models;
+using AlnoRexWMS.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

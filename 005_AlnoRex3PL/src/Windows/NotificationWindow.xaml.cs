@@ -26,7 +26,7 @@ namespace AlnoRex3PL.Windows
         {
             try
             {
-                using (new Models.WaitCursor())
+                using (new AlnoRexWMS.Models.WaitCursor())
                 {
                     dsNotifications = new System.Data.DataSet();
                     string username = (parentWindow.currentUser.Username ?? "").Replace("'", "''");

@@ -47,7 +47,7 @@ namespace AlnoRex3PL.Windows
 
             try
             {
-                using (new Models.WaitCursor())
+                using (new AlnoRexWMS.Models.WaitCursor())
                 {
                     dsItems = new DataSet();
                     var parameters = await request.GetServiceXml("Parameters");

@@ -2,7 +2,7 @@ using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using DevExpress.Xpf.Editors;
 using AlnoRex3PL.Functions;
-using AlnoRex3PL.Models;
+using AlnoRexWMS.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -20,7 +20,7 @@ namespace AlnoRex3PL.Windows
     public partial class PrintCopiesWindow
     {
 
-        ObservableCollection<AlnoRex3PL.Entities.Item> Items;
+        ObservableCollection<AlnoRexWMS.Entities.Item> Items;
         string Form;
         string Printer;
         string formpath;
@@ -30,9 +30,9 @@ namespace AlnoRex3PL.Windows
 
 
         RestRequests request;
-        public PrintCopiesWindow(ObservableCollection<AlnoRex3PL.Entities.Item> Items, string folder)
+        public PrintCopiesWindow(ObservableCollection<AlnoRexWMS.Entities.Item> Items, string folder)
         {
-            this.Items = new ObservableCollection<Entities.Item>(Items.Select(i => i.Copy()));
+            this.Items = new ObservableCollection<AlnoRexWMS.Entities.Item>(Items.Select(i => i.Copy()));
             this.folder = folder;
             request = new RestRequests();
             InitializeComponent();
@@ -70,7 +70,7 @@ namespace AlnoRex3PL.Windows
                 gcItems.Columns["SNCode"].Header = "S/N";
                 gcItems.Columns["SNCode"].Visible = true;
 
-                foreach (Entities.Item i in Items)
+                foreach (AlnoRexWMS.Entities.Item i in Items)
                 {
                     i.Quantity = 1;
                 }
@@ -86,7 +86,7 @@ namespace AlnoRex3PL.Windows
         {
             try
             {
-                foreach (Entities.Item invoiceRow in Items)
+                foreach (AlnoRexWMS.Entities.Item invoiceRow in Items)
                 {
                     string ID = invoiceRow.ID;
                     int Copies = 0;
@@ -95,7 +95,7 @@ namespace AlnoRex3PL.Windows
                     {
                         using (new WaitCursor())
                         {
-                            DataTable dtGlx = Settings.ReadXml.Galaxy;
+                            DataTable dtGlx = AlnoRexWMS.Settings.ReadXml.Galaxy;
                             DataRow drGlx = dtGlx.Rows[0];
                             DiskFileDestinationOptions CrDiskFileDestinationOptions = new DiskFileDestinationOptions();
                             HTMLFormatOptions CrFormatTypeOptions = new HTMLFormatOptions();
@@ -103,7 +103,7 @@ namespace AlnoRex3PL.Windows
 
                             cryRpt.Load(Properties.Settings.Default.RptPath + folder + "\\" + cbForm.EditValue.ToString());
                             DataTable dtConG = new DataTable();
-                            dtConG = Settings.ReadXml.Connection.Tables["MobileConnection"];
+                            dtConG = AlnoRexWMS.Settings.ReadXml.Connection.Tables["MobileConnection"];
                             DataRow row = dtConG.Rows[0];
 
                             cryRpt.SetDatabaseLogon(row["UserID"].ToString().Trim(), row["Password"].ToString().Trim());

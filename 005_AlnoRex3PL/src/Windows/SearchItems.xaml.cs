@@ -4,7 +4,7 @@ using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
 using AlnoRex3PL.Entities;
 using AlnoRex3PL.Functions;
-using AlnoRex3PL.Models;
+using AlnoRexWMS.Models;
 using AlnoRex3PL.Views;
 using System;
 using System.Data;

@@ -1,6 +1,6 @@
 using AlnoRex3PL.Entities;
 using AlnoRex3PL.Functions;
-using AlnoRex3PL.Models;
+using AlnoRexWMS.Models;
 using Newtonsoft.Json;
 using System;
 using System.Collections.ObjectModel;

@@ -1,5 +1,5 @@
 using AlnoRex3PL.Functions;
-using AlnoRex3PL.Models;
+using AlnoRexWMS.Models;
 using System;
 using System.Data;
 using System.Windows;

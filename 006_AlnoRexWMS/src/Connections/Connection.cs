@@ -3,8 +3,6 @@ using System.Data;
 using System.Windows;
 using System.Data.SqlClient;
 using AlnoRexWMS.Functions;
-using DalreTix.Sand.RemoteExt.Connection;
-using DalreTix.Sand.RemoteExt.Mapping;
 using DalreTix.Sand.RemoteExt.Transport;
 using DalreTix.Sand.RemoteExt;
 using Oracle.ManagedDataAccess.Client;

@@ -1,9 +1,5 @@
 using System;
-using AlnoRexWMS.Classes;
 using AlnoRexWMS.Entities;
-using DalreTix.Sand.RemoteExt.Connection;
-using DalreTix.Sand.RemoteExt.Mapping;
-using DalreTix.Sand.RemoteExt.Transport;
 using System.Windows;
 using System.Collections.ObjectModel;
 using System.Data.SqlClient;

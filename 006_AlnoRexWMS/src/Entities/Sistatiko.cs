@@ -1,8 +1,4 @@
-using AlnoRexWMS.Classes;
 using AlnoRexWMS.Entities;
-using DalreTix.Sand.RemoteExt.Connection;
-using DalreTix.Sand.RemoteExt.Mapping;
-using DalreTix.Sand.RemoteExt.Transport;
 using System.Windows;
 using System.Data.SqlClient;
 using AlnoRexWMS.Functions;

@@ -7,7 +7,7 @@ namespace AlnoRexWMS.Entities
     /// <summary>
     /// usertype is not filled from MBUSerTypeID here. It stays null until a caller assigns it.
     /// </summary>
-    public class User
+    public partial class User
     {
         public string ID { get; set; }
         public string Username { get; set; }

@@ -10,7 +10,7 @@ namespace AlnoRexWMS.Entities
     /// decimal and quality lines use double, so values moving between them need explicit
     /// conversion. Item raises no change notifications.
     /// </summary>
-    public class Item
+    public partial class Item
     {
         public string ID { get; set; }
         public string Code { get; set; }

@@ -1,4 +1,3 @@
-using AlnoRexWMS.DAL;
 using AlnoRexWMS.Entities;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -8,7 +8,6 @@ using Newtonsoft.Json.Serialization;
 using DevExpress.Data.Filtering;
 using System.Windows;
 using AlnoRexWMS.Entities;
-using AlnoRexWMS.Classes;
 using System.IO;
 using System.Data;
 using Newtonsoft.Json.Linq;

@@ -1,8 +1,3 @@
-using DevExpress.Xpo.DB.Helpers;
-using AlnoRexWMS.Storage;
-using AlnoRexWMS.Edit.Core;
-using AlnoRexWMS.Core;
-using AlnoRexWMS.Cashier;
 using System;
 using System.Data;
 using System.IO;
@@ -10,12 +5,7 @@ using System.Net;
 using System.Net.Security;
 using System.Threading.Tasks;
 using System.Xml;
-using AlnoRexWMS.Correlation;
-using AlnoRexWMS.Production;
 using Newtonsoft.Json;
-using AlnoRexWMS.Warehouse;
-using AlnoRexWMS.Utilities;
-using DevExpress.Xpo.DB;
 
 using CrystalDecisions.Shared;
 using RestSharp;

@@ -1,7 +1,6 @@
 using LicenceTalleno;
 using Newtonsoft.Json;
 using RestSharp;
-using DalreTix.Sand.RemoteExt.Azure.LinkedServices;
 using System.Data;
 using System.Net;
 using System.Threading.Tasks; 

@@ -604,9 +604,9 @@ namespace AlnoRexWMS.Functions
                         macAddress
                     });
 
-                    // This call goes through EvdarioClient, not client, so it uses that client's
+                    // This call goes through OrganotikiClient, not client, so it uses that client's
                     // base URL and settings.
-                    var response = await EvdarioClient.ExecuteTaskAsync(CheckDeviceRequest);
+                    var response = await OrganotikiClient.ExecuteTaskAsync(CheckDeviceRequest);
                     var result = await Task.Factory.StartNew(() => JsonConvert.DeserializeObject<GetCheckforUpdatesResult>(response.Content));
                     IsCheckDeviceBusy = false;
                     return result.CheckforUpdatesResult;
@@ -651,14 +651,14 @@ namespace AlnoRexWMS.Functions
                 try
                 {
                     // The path "ItemImage" carries no item key, so which image comes back is
-                    // decided entirely by the server side of EvdarioClient.
+                    // decided entirely by the server side of OrganotikiClient.
                     GetImageRequest = new RestRequest("ItemImage", Method.GET);
                     GetImageRequest.Resource = "ItemImage";
                     GetImageRequest.Timeout = 100000;
                     GetImageRequest.AddHeader("Content-type", "application/json; charset=utf-8");
                     // This is the raw response body as bytes, with no JSON step. It uses
-                    // EvdarioClient, like CheckDevice.
-                    var response =  EvdarioClient.DownloadData(GetImageRequest);
+                    // OrganotikiClient, like CheckDevice.
+                    var response =  OrganotikiClient.DownloadData(GetImageRequest);
 
                     IsGetImageBusy = false;
                     return response;

@@ -293,7 +293,9 @@ namespace AlnoRexWMS.Functions
                 this.client = new RestClient(ip);
 
 
-                OrganotikiClient = new RestClient("http://192.168.2.153:8581/CommunicationsManager");
+                // The CommunicationsManager address is a setting; left empty it is the service's own address.
+                string organotikiUrl = Properties.Settings.Default.OrganotikiClientUrl;
+                OrganotikiClient = new RestClient(string.IsNullOrEmpty(organotikiUrl) ? ip : organotikiUrl);
                 OrganotikiClient.Encoding = System.Text.Encoding.UTF8;
             }
             catch (Exception e)

@@ -1,4 +1,3 @@
-using DevExpress.Utils.Native;
 using System;
 using System.Data;
 using System.IO;

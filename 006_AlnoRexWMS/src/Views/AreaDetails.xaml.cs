@@ -15,12 +15,9 @@ using System.Windows.Input;
 using System.Windows.Media;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Bars;
-using static AlnoRexWMS.Views.Create_BoM;
-using static AlnoRexWMS.Views.Create_Customer;
 using Brushes = System.Windows.Media.Brushes;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
-using static AlnoRexWMS.Views.ItemDetails2;
 using System.Net.Http.Headers;
 
 namespace AlnoRexWMS.Views

@@ -1,4 +1,3 @@
-using DevExpress.Data.PivotGrid;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;

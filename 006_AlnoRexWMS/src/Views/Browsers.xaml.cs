@@ -1,5 +1,6 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
+using AlnoRexWMS.Functions;
 using AlnoRexWMS.Models;
 using System;
 using System.Data;
@@ -10,7 +11,7 @@ namespace AlnoRexWMS.Views
 {
     public partial class Browsers : UserControl
     {
-        Functions.RestRequests request;
+        RestRequests request;
 
         DataSet dsBrowser;
         DataSet dsBrowserTypes;
@@ -33,7 +34,7 @@ namespace AlnoRexWMS.Views
             {
                 using (new Models.WaitCursor())
                 {
-                    request = new Functions.RestRequests();
+                    request = new RestRequests();
                     dsBrowser = new DataSet();
 
                     dsBrowser = await request.FillMobileCombobox("brw.ID,brw.Code,brw.Notes,brm.Code+ ' - ' +brm.Notes as BrmID,brw.Query,brw.Active", "BRW inner join brm on brm.id=brw.brmid where brm.Program='WMS'");
@@ -49,7 +50,7 @@ namespace AlnoRexWMS.Views
             }
             catch (Exception ex)
             {
-                Functions.SetError.NewError("InitializeBrowser", ex?.ToString() ?? "", ex.Message);
+                SetError.NewError("InitializeBrowser", ex?.ToString() ?? "", ex.Message);
 
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
 
@@ -66,7 +67,7 @@ namespace AlnoRexWMS.Views
             }
             catch (Exception ex)
             {
-                Functions.SetError.NewError("ExportButton_Click", ex?.ToString() ?? "", ex.Message);
+                SetError.NewError("ExportButton_Click", ex?.ToString() ?? "", ex.Message);
 
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
             }

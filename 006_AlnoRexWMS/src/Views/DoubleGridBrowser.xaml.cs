@@ -1,6 +1,7 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using AlnoRexWMS.Models;
+using AlnoRexWMS.Functions;
 using System;
 using System.Data;
 using System.Linq;
@@ -11,7 +12,7 @@ namespace AlnoRexWMS.Views
 {
     public partial class DoubleGridBrowser : UserControl
     {
-        Functions.RestRequests request;
+        RestRequests request;
 
         DataSet dsBrowser;
         DataSet dsDetailsBrowser;
@@ -23,7 +24,7 @@ namespace AlnoRexWMS.Views
         {
             this.Code = Code;
             this.parentWindow = parentWindow;
-            request = new Functions.RestRequests();
+            request = new RestRequests();
             InitializeComponent();
             Set();
         }
@@ -87,7 +88,7 @@ namespace AlnoRexWMS.Views
             catch (Exception ex)
             {
 
-                Functions.SetError.NewError("InitializeDoubleBrowser", ex?.ToString() ?? "", ex.Message);
+                SetError.NewError("InitializeDoubleBrowser", ex?.ToString() ?? "", ex.Message);
 
 
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
@@ -106,6 +107,9 @@ namespace AlnoRexWMS.Views
                     DataRowView drv = gcItems.SelectedItem as DataRowView;
 
                     string nID = drv.Row["ID"].ToString();
+#if !NO_INVOICEDETAILS
+                    // Clients that link this view without the WMS document screen (InvoiceDetails)
+                    // build with NO_INVOICEDETAILS: there the double-click opens nothing.
                     try
                     {
                         TabModel Tab = new TabModel($"Παραστατικό:" + nID.ToString(), DevExpress.Utils.DefaultBoolean.True, new InvoiceDetails("WDOD_FROM_WDOC", nID, parentWindow, "1", this), "1");
@@ -138,12 +142,13 @@ namespace AlnoRexWMS.Views
                     catch (Exception ex)
                     {
 
-                        Functions.SetError.NewError("OpenDetailsBrowser", ex?.ToString() ?? "", ex.Message);
+                        SetError.NewError("OpenDetailsBrowser", ex?.ToString() ?? "", ex.Message);
 
 
                         DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
 
                     }
+#endif
 
 
 
@@ -151,7 +156,7 @@ namespace AlnoRexWMS.Views
             }
             catch (Exception ex)
             {
-                Functions.SetError.NewError("OpenDetailBrowser", ex?.ToString() ?? "", ex.Message);
+                SetError.NewError("OpenDetailBrowser", ex?.ToString() ?? "", ex.Message);
 
 
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
@@ -192,7 +197,7 @@ namespace AlnoRexWMS.Views
             {
 
 
-                Functions.SetError.NewError("RowChangeError", ex?.ToString() ?? "", ex.Message);
+                SetError.NewError("RowChangeError", ex?.ToString() ?? "", ex.Message);
 
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
 
@@ -233,7 +238,7 @@ namespace AlnoRexWMS.Views
             }
             catch (Exception ex)
             {
-                Functions.SetError.NewError("CancelWDoc", ex?.ToString() ?? "", ex.Message);
+                SetError.NewError("CancelWDoc", ex?.ToString() ?? "", ex.Message);
 
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
 
@@ -268,7 +273,7 @@ namespace AlnoRexWMS.Views
             }
             catch (Exception ex)
             {
-                Functions.SetError.NewError("CancelWDoc", ex?.ToString() ?? "", ex.Message);
+                SetError.NewError("CancelWDoc", ex?.ToString() ?? "", ex.Message);
 
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
 
@@ -288,7 +293,7 @@ namespace AlnoRexWMS.Views
             }
             catch (Exception ex)
             {
-                Functions.SetError.NewError("ExportButton_Click", ex?.ToString() ?? "", ex.Message);
+                SetError.NewError("ExportButton_Click", ex?.ToString() ?? "", ex.Message);
 
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
             }
@@ -302,7 +307,7 @@ namespace AlnoRexWMS.Views
             }
             catch (Exception ex)
             {
-                Functions.SetError.NewError("ExportButton_Click", ex?.ToString() ?? "", ex.Message);
+                SetError.NewError("ExportButton_Click", ex?.ToString() ?? "", ex.Message);
 
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
             }

@@ -1,4 +1,5 @@
 using DevExpress.Xpf.Core;
+using AlnoRexWMS.Functions;
 using System;
 using System.Data;
 using System.Reflection.Emit;
@@ -9,7 +10,7 @@ namespace AlnoRexWMS.Views
 {
     public partial class DynamicBrowser : UserControl
     {
-        Functions.RestRequests request;
+        RestRequests request;
 
         DataSet dsBrowser;
 
@@ -23,7 +24,7 @@ namespace AlnoRexWMS.Views
             this.parentWindow = parentWindow;
             this.Type = Type;
 
-            request = new Functions.RestRequests();
+            request = new RestRequests();
             InitializeComponent();
             Set();
         }
@@ -84,7 +85,7 @@ namespace AlnoRexWMS.Views
             catch (Exception ex)
             {
 
-                Functions.SetError.NewError("InitializeBrowser", ex?.ToString() ?? "", ex.Message);
+                SetError.NewError("InitializeBrowser", ex?.ToString() ?? "", ex.Message);
 
 
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);

@@ -1,11 +1,9 @@
-using DevExpress.Printing.Core.Native;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.ConditionalFormatting;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
-using DevExpress.XtraPrinting.BarCode;
 using AlnoRexWMS.Entities;
 using AlnoRexWMS.Functions;
 using AlnoRexWMS.Models;
@@ -23,6 +21,8 @@ using System.Windows.Media.TextFormatting;
 
 namespace AlnoRexWMS.Views
 {
+    using Settings = AlnoRexWMS.Properties.Settings;
+
     /// <summary>
     /// Interaction logic for InventoryCommand.xaml
     /// </summary>

@@ -13,6 +13,8 @@ using System.Windows.Input;
 
 namespace AlnoRexWMS.Views
 {
+    using Settings = AlnoRexWMS.Properties.Settings;
+
     /// <summary>
     /// Interaction logic for InventoryExport.xaml
     /// </summary>

@@ -19,7 +19,6 @@ using DevExpress.Mvvm;
 using Microsoft.Win32;
 using CrystalDecisions.Shared;
 using System.ComponentModel.Design;
-using DevExpress.Mvvm.Native;
 
 namespace AlnoRexWMS.Views
 {

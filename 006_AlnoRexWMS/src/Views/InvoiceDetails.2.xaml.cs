@@ -1,13 +1,6 @@
-using DevExpress.Data.Helpers;
-using DevExpress.Utils.Extensions;
-using DevExpress.Utils.Internal;
-using DevExpress.Xpf.Editors.Helpers;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
-using DevExpress.Xpf.Reports.UserDesigner.Extensions;
-using AlnoRexWMS.Controllers;
 using AlnoRexWMS.Entities;
-using AlnoRexWMS.Enum;
 using AlnoRexWMS.Functions;
 using AlnoRexWMS.Models;
 using AlnoRexWMS.Properties;
@@ -25,6 +18,8 @@ using System.Windows.Controls;
 
 namespace AlnoRexWMS.Views
 {
+    using Settings = AlnoRexWMS.Properties.Settings;
+
     /// <summary>
     /// Interaction logic for InvoiceDetails.xaml
     /// </summary>

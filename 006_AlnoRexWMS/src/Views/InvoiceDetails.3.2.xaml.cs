@@ -547,44 +547,5 @@ namespace AlnoRexWMS.Views
             }
         }
 
-        private void newInvoiceClick(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                Type type = typeof(InvoiceDetails);
-                // Needs a constructor taking the main window and the invoices window. The view is
-                // built even when an existing tab is reused instead.
-                var view = (UserControl)Activator.CreateInstance(type, new object[] { this.parentWindow, this.invoicesWindow });
-                // The label includes the time of day, so each click normally gives a new title. An
-                // existing tab is reused only when its title matches exactly.
-                string label = "Νέο παραστατικό: " + DateTime.Now.ToLongTimeString();
-                Models.TabModel tab = new Models.TabModel(label, DevExpress.Utils.DefaultBoolean.True, view, "1");
-                bool exists = false;
-                foreach (Models.TabModel tb in parentWindow.Tabs)
-                {
-                    if (tb.Title == label)
-                    {
-                        tab = tb;
-                        exists = true;
-                        break;
-                    }
-                }
-                if (exists)
-                {
-                    parentWindow.tbcMain.SelectedItem = tab;
-                }
-                else
-                {
-                    this.parentWindow.Tabs.Add(tab);
-                    parentWindow.tbcMain.SelectedItem = tab;
-                }
-            }
-            catch (Exception ex)//logEvent
-            {
-                SetError.NewError("OpenDetailsBrowser", ex?.ToString() ?? "", ex.Message);
-                DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
-            }
-        }
-
     }
 }

@@ -19,7 +19,6 @@ using DevExpress.Xpf.Editors;
 using AlnoRexWMS.Windows;
 using AlnoRexWMS.Entities;
 using AlnoRexWMS.Functions;
-using AlnoRexWMS.Controls;
 
 namespace AlnoRexWMS.Views
 {
@@ -263,7 +262,7 @@ namespace AlnoRexWMS.Views
                 {
                     // Labels are printed for the line's myItem ID, so a line without myItem throws
                     // into the catch.
-                    PrintInvoiceLineWindow printWindow = new PrintInvoiceLineWindow("Labels", row.myItem.ID);
+                    PrintWindow printWindow = new PrintWindow("Labels", row.myItem.ID);
                     printWindow.ShowDialog();
                 }
             }

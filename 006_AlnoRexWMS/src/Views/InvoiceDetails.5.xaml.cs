@@ -1,14 +1,12 @@
 using DevExpress.Xpf.Core.ConditionalFormatting;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
-using AlnoRexWMS.ClassConnection;
 using AlnoRexWMS.Functions;
 using System;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Core;
-using AlnoRexWMS.CustomControls;
 using System.Data.Common;
 
 namespace AlnoRexWMS.Views

@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using AlnoRexWMS.Communication;
 using AlnoRexWMS.Entities;
 using AlnoRexWMS.Functions;
 using System;
@@ -31,8 +30,6 @@ using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using DevExpress.Xpf.Printing;
 using System.Windows.Threading;
-using Dates = AlnoRexWMS.Entities.Dates;
-using Login = AlnoRexWMS.Entities.Login;
 using CheckBox = System.Windows.Controls.CheckBox;
 using Application = System.Windows.Application;
 

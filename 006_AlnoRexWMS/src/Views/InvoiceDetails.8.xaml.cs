@@ -2,9 +2,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Printing;
 using AlnoRexWMS.Functions;
 using AlnoRexWMS.Models;
-using Talleno.Sand;
-using Reports;
-using DalreTix.Sand.VISION.Modules.Order;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -32,8 +29,8 @@ namespace AlnoRexWMS.Views
                 // The new tab and its InvoiceDetails are built before the lookup; if a matching
                 // tab exists, this instance is replaced by that tab.
                 TabModel _tabModelDetails = new TabModel("Παραστατικό:" + _cv_ID, DevExpress.Utils.DefaultBoolean.True, 
-                        invoicesWindow == null ? new InvoiceDetails(doExecute: "DOD_FROM_DOC", invoiceId: _cv_ID, window: parentWindow, chkLib: "1") : 
-                        new InvoiceDetails(doExecute: "DOD_FROM_DOC", invoiceId: _cv_ID, window: parentWindow, chkLib: "1",invoicesWindow: invoicesWindow), "1");
+                        invoicesWindow == null ? new InvoiceDetails("DOD_FROM_DOC", _cv_ID, parentWindow, "1") : 
+                        new InvoiceDetails("DOD_FROM_DOC", _cv_ID, parentWindow, "1", invoicesWindow), "1");
 
                 bool alreadyExists = false;
                 foreach (var item in this.parentWindow.Tabs)

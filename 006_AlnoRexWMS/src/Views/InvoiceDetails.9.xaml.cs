@@ -1,14 +1,8 @@
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Docking;
-using DevExpress.Xpo;
-using AlnoRexWMS.Code_Files;
-using AlnoRexWMS.Code_Files.Dialogs;
-using AlnoRexWMS.Code_Files.JSON;
-using AlnoRexWMS.Code_Files.MySqlDAL;
 using AlnoRexWMS.Entities;
 using AlnoRexWMS.Functions;
-using AlnoRexWMS.ViewModels;
 using Oracle.ManagedDataAccess.Client;
 using RestSharp;
 using System;

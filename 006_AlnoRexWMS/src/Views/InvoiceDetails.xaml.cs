@@ -7,7 +7,6 @@ using AlnoRexWMS.Functions;
 using System.Collections.ObjectModel;
 using Newtonsoft.Json;
 using System.Data;
-using AlnoRexWMS.Utils;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using Newtonsoft.Json.Linq;
@@ -36,6 +35,7 @@ namespace AlnoRexWMS.Views
       public virtual bool isNew { get; set; }
       public string cusid;
       public ObservableCollection<Model> Departments { get; set; }
+      public ObservableCollection<Model> Pallets { get; set; }
 
 
       /// <summary>

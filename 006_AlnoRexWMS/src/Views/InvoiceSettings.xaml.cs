@@ -2,7 +2,6 @@ using DevExpress.Utils;
 using DevExpress.Xpf.PdfViewer;
 using AlnoRexWMS.Entities;
 using AlnoRexWMS.Models;
-using AlnoRexWMS.Views.DialogsForm;
 using AlnoRexWMS.Windows;
 using System;
 using System.Collections.Generic;

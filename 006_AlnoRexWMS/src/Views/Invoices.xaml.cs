@@ -6,7 +6,6 @@ using CrystalDecisions.Shared;
 using Functions = AlnoRexWMS.Functions;
 using Models = AlnoRexWMS.Models;
 using Settings = AlnoRexWMS.Settings;
-using Properties = AlnoRexWMS.Properties;
 using Windows = AlnoRexWMS.Windows;
 using DevExpress.XtraReports.UI;
 using DevExpress.Xpf.Printing;

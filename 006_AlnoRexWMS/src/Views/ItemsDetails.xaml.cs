@@ -617,7 +617,11 @@ namespace AlnoRexWMS.Views
             {
 
                 DataRowView row = gcWMS.SelectedItem as System.Data.DataRowView;
+#if NO_INVOICEDETAILS
+                Type type = null; // a host without 006's WMS screens (NO_INVOICEDETAILS) has no ShelfDetails
+#else
                 var type = typeof(AlnoRexWMS.Views.ShelfDetails);
+#endif
                 var view = Activator.CreateInstance(type, new object[] { row["ShelfID"].ToString(), parentWindow });
                 TabModel tabInfo = new TabModel("Ράφι:" + row["ShelfID"].ToString(), DevExpress.Utils.DefaultBoolean.True, (UserControl)view, "0");
                 bool found = false;
@@ -897,7 +901,7 @@ namespace AlnoRexWMS.Views
             try
             {
                 DataRowView row = gcLot.SelectedItem as System.Data.DataRowView;
-                var type = typeof(AlnoRexWMS.Views.LotDetails);
+                var type = typeof(LotDetails);
                 var view = Activator.CreateInstance(type, new object[] { row["ID"].ToString(), parentWindow });
                 TabModel tabInfo = new TabModel("Παρτίδα:" + row["ID"].ToString(), DevExpress.Utils.DefaultBoolean.True, (UserControl)view, "0");
                 bool found = false;
@@ -935,7 +939,11 @@ namespace AlnoRexWMS.Views
             try
             {
                 DataRowView row = gcSN.SelectedItem as System.Data.DataRowView;
+#if NO_INVOICEDETAILS
+                Type type = null; // a host without 006's WMS screens (NO_INVOICEDETAILS) has no SerialNumberDetails
+#else
                 var type = typeof(AlnoRexWMS.Views.SerialNumberDetails);
+#endif
                 var view = Activator.CreateInstance(type, new object[] { row["ID"].ToString(), parentWindow });
                 TabModel tabInfo = new TabModel("Serial Number:" + row["ID"].ToString(), DevExpress.Utils.DefaultBoolean.True, (UserControl)view, "0");
                 bool found = false;
@@ -975,7 +983,11 @@ namespace AlnoRexWMS.Views
 
                 DataRowView row = gcWDOD.SelectedItem as System.Data.DataRowView;
                 string wdocID = row.Row["WDOCID"].ToString();
+#if NO_INVOICEDETAILS
+                Type type = null; // a host without 006's WMS screens (NO_INVOICEDETAILS) has no InvoiceDetails
+#else
                 var type = typeof(AlnoRexWMS.Views.InvoiceDetails);
+#endif
                 var view = Activator.CreateInstance(type, new object[] { "DOD_FROM_DOC", wdocID, parentWindow, "1" });
                 TabModel tabInfo = new TabModel("Παραστατικό:" + wdocID, DevExpress.Utils.DefaultBoolean.True, (UserControl)view, "1");
                 bool found = false;

@@ -12,7 +12,6 @@ using CrystalDecisions.Shared;
 using CrystalDecisions.CrystalReports.Engine;
 using DevExpress.Xpf.Bars;
 using AlnoRexWMS.Functions;
-using AlnoRexWMS.Properties;
 using AlnoRexWMS.Models;
 using DevExpress.Xpf.Editors;
 using AlnoRexWMS.Windows;

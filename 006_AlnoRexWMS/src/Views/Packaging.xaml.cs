@@ -19,7 +19,6 @@ using System.IO;
 using System.Drawing.Printing;
 using AlnoRexWMS.Properties;
 using DevExpress.XtraReports.UI;
-using DevExpress.Xpf.DocumentViewer;
 using DevExpress.Xpf.Printing;
 using DevExpress.DataAccess.Sql;
 using DevExpress.XtraReports.Parameters;

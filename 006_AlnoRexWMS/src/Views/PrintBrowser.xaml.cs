@@ -41,7 +41,7 @@ namespace AlnoRexWMS.Views
                     // The path is built by plain concatenation, so RptPath must end with a
                     // separator. Only files directly inside the folder are read, with no extension
                     // filter.
-                    var filePaths = Directory.GetFiles(AlnoRexWMS.Properties.Settings.Default.RptPath + folder + @"\");
+                    var filePaths = Directory.GetFiles(Properties.Settings.Default.RptPath + folder + @"\");
                     ObservableCollection<ReportModel> filenames = new ObservableCollection<ReportModel>();
                     foreach (var file in filePaths)
                     {

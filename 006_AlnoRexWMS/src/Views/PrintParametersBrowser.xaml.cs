@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using AlnoRexWMS.Controllers;
 using AlnoRexWMS.Functions;
 using AlnoRexWMS.Models;
 using System;

@@ -11,7 +11,6 @@ using System.Windows.Shapes;
 using System.Windows.Interop;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using Talleno.Licence;
 
 
 using DevExpress.Xpf.Editors;
@@ -20,7 +19,6 @@ using DevExpress.Utils;
 using DevExpress.Xpf.Grid;
 
 using System.Windows.Forms;
-using AlnoRexWMS.Resources.Language;
 using CrystalDecisions.Windows.Forms;
 using AlnoRexWMS.Windows;
 using AlnoRexWMS.Models;

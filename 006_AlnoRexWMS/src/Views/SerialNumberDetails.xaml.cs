@@ -17,6 +17,8 @@ using System.Windows.Input;
 
 namespace AlnoRexWMS.Views
 {
+    using Settings = AlnoRexWMS.Properties.Settings;
+
     /// <summary>
     /// Interaction logic for SerialNumberDetails.xaml
     /// </summary>

@@ -16,6 +16,8 @@ using AlnoRexWMS.Models;
 using AlnoRexWMS.Windows;
 namespace AlnoRexWMS.Views
 {
+    using Settings = AlnoRexWMS.Properties.Settings;
+
     /// <summary>
     /// Interaction logic for ShelfDetails.xaml
     /// </summary>

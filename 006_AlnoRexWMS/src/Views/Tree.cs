@@ -2,7 +2,6 @@ using DevExpress.Xpf.Core;
 using AlnoRexWMS.Entities;
 using AlnoRexWMS.Functions;
 using AlnoRexWMS.Models;
-using AlnoRexWMS.Printing.Reports;
 using AlnoRexWMS.Windows;
 using System;
 using System.Collections.Generic;

@@ -12,8 +12,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using DevExpress.Data.Access;
-using DevExpress.Xpo.DB.Helpers;
 
 namespace AlnoRexWMS.Views
 {

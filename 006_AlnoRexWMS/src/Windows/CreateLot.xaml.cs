@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Core;
 using AlnoRexWMS.Functions;
-using AlnoRexWMS.Others;
 using System;
 
 using System.Windows;
@@ -125,7 +124,7 @@ namespace AlnoRexWMS.Windows
         {
             try
             {
-                var siWindow = new Others.SearchItems(this, teItemCode.Text, teItemDescr.Text);
+                var siWindow = new SearchItems(this, teItemCode.Text, teItemDescr.Text);
                 // ShowDialog blocks until the search window is closed.
                 siWindow.ShowDialog();
                 

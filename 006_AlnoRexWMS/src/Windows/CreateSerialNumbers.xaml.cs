@@ -8,7 +8,6 @@ using System.Linq;
 using System.ComponentModel;
 using System.Data;
 using AlnoRexWMS.Functions;
-using DevExpress.Xpo;
 using System.Collections.ObjectModel;
 using DevExpress.Data.Filtering;
 using System.Text;

@@ -1,9 +1,7 @@
-using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Core;
 using AlnoRexWMS.Entities;
 using AlnoRexWMS.Functions;
 using AlnoRexWMS.Models;
-using AlnoRexWMS.ViewModels;
 using AlnoRexWMS.Windows;
 using System;
 using System.Collections.Generic;

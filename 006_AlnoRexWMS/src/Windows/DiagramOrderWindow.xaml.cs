@@ -1,5 +1,4 @@
 using DevExpress.Diagram.Core;
-using DevExpress.Diagram.Core.Layout;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Diagram;
 using AlnoRexWMS.Functions;

@@ -1,5 +1,4 @@
 using System;
-using DevExpress.Mvvm.Native;
 using DevExpress.XtraPrinting;
 using AlnoRexWMS.Entities;
 using AlnoRexWMS.Functions;
@@ -21,6 +20,8 @@ using DevExpress.Xpf.Grid;
 
 namespace AlnoRexWMS.Windows
 {
+    using Settings = AlnoRexWMS.Properties.Settings;
+
     /// <summary>
     /// Interaction logic for InvoiceTransformationWindow.xaml
     /// </summary>

@@ -134,8 +134,13 @@ namespace AlnoRexWMS.Windows
             var cb = sender as ComboBoxEdit;
             if (cb != null) cb.IsPopupOpen = true;
         }
+        /// <summary>
+        /// A host whose print menu also opens DevExpress reports here implements this (002).
+        /// </summary>
+        partial void PrintXtraReport(bool preview);
         private async void BtnPrint_Click(object sender, RoutedEventArgs e)
         {
+            if (reportDocument == null) { PrintXtraReport(false); return; }
             try
             {
                 using (WaitCursor wait = new WaitCursor())
@@ -183,12 +188,13 @@ namespace AlnoRexWMS.Windows
             catch (Exception ex)
             {
                 // The full exception text is logged before the short message is shown.
-                Functions.SetError.NewError("PrintError", ex?.ToString() ?? "", ex.Message);
+                SetError.NewError("PrintError", ex?.ToString() ?? "", ex.Message);
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
         private async void BtnPreview_Click(object sender, RoutedEventArgs e)
         {
+            if (reportDocument == null) { PrintXtraReport(true); return; }
             try
             {
                 using (WaitCursor wait = new WaitCursor())
@@ -247,7 +253,7 @@ namespace AlnoRexWMS.Windows
             }
             catch (Exception ex)
             {
-                Functions.SetError.NewError("PreviewClick", ex?.ToString() ?? "", ex.Message);
+                SetError.NewError("PreviewClick", ex?.ToString() ?? "", ex.Message);
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }

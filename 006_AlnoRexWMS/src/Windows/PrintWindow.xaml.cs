@@ -43,7 +43,7 @@ namespace AlnoRexWMS.Windows
         public string folder { get; set; }
         public ObservableCollection<ReportModel> listParameters { get; set; }
         List<String> forms;
-        Functions.RestRequests request;
+        RestRequests request;
         DataSet parameters;
         private string ServerName;
         private string DatabaseName;
@@ -59,7 +59,7 @@ namespace AlnoRexWMS.Windows
         {
             this.parameter = parameter;
             this.folder = folder;
-            request = new Functions.RestRequests();
+            request = new RestRequests();
             // Set must run after InitializeComponent because it fills the named combo boxes.
             InitializeComponent();
             Set();
@@ -232,7 +232,7 @@ namespace AlnoRexWMS.Windows
             catch (Exception ex)
             {
                 // Logs the full exception text under a tag before showing the message.
-                Functions.SetError.NewError("PrintError", ex?.ToString(), ex.Message);
+                SetError.NewError("PrintError", ex?.ToString(), ex.Message);
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
@@ -335,7 +335,7 @@ namespace AlnoRexWMS.Windows
             }
             catch (Exception ex)
             {
-                Functions.SetError.NewError("PreviewClick", ex?.ToString(), ex.Message);
+                SetError.NewError("PreviewClick", ex?.ToString(), ex.Message);
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
@@ -378,7 +378,7 @@ namespace AlnoRexWMS.Windows
                 }
                 catch (Exception ex)
                 {
-                    Functions.SetError.NewError("PreviewDevExpress", ex?.ToString(), ex.Message);
+                    SetError.NewError("PreviewDevExpress", ex?.ToString(), ex.Message);
                     DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
@@ -423,7 +423,7 @@ namespace AlnoRexWMS.Windows
                 }
                 catch (Exception ex)
                 {
-                    Functions.SetError.NewError("PreviewDevExpress", ex?.ToString(), ex.Message);
+                    SetError.NewError("PreviewDevExpress", ex?.ToString(), ex.Message);
                     DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
@@ -513,7 +513,7 @@ namespace AlnoRexWMS.Windows
             }
             catch (Exception ex)
             {
-                Functions.SetError.NewError("Form_SelectedIndexChanged", ex?.ToString(), ex.Message);
+                SetError.NewError("Form_SelectedIndexChanged", ex?.ToString(), ex.Message);
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }

@@ -5,7 +5,6 @@ using AlnoRexWMS.Entities;
 using AlnoRexWMS.Models;
 using AlnoRexWMS.Views;
 using AlnoRexWMS.Windows;
-using AlnoRexWMS.Windows.Others;
 using System;
 using System.Collections.ObjectModel;
 using System.Data;
@@ -94,7 +93,7 @@ namespace AlnoRexWMS.Windows
             }
             catch (Exception ex)
             {
-                SetError.NewError(methodName: "InitializeSearchCustomer", message: ex?.ToString(), subject: ex.Message);
+                SetError.NewError("InitializeSearchCustomer", ex?.ToString(), ex.Message);
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }

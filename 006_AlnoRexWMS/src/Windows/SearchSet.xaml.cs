@@ -5,7 +5,6 @@ using AlnoRexWMS.Entities;
 using AlnoRexWMS.Models;
 using AlnoRexWMS.Views;
 using AlnoRexWMS.Windows;
-using AlnoRexWMS.Windows.Others;
 using System;
 using System.Collections.ObjectModel;
 using System.Data;
@@ -80,7 +79,7 @@ namespace AlnoRexWMS.Windows
             }
             catch (Exception ex)
             {
-                SetError.NewError(methodName: "InitializeSearchSet", message: ex?.ToString(), subject: ex.Message);
+                SetError.NewError("InitializeSearchSet", ex?.ToString(), ex.Message);
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }

@@ -66,7 +66,7 @@ namespace AlnoRexWMS.Windows
             }
             catch (Exception ex)
             {
-                SetError.NewError(methodName: "InitializeSearchSupplier", message: ex?.ToString(), subject: ex.Message);
+                SetError.NewError("InitializeSearchSupplier", ex?.ToString(), ex.Message);
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }

@@ -134,7 +134,7 @@ namespace AlnoRexWorkflows.Functions
         {
             try
             {
-                DataTable Dt = Settings.ReadXml.Connection.Tables["Service"];
+                DataTable Dt = ReadXml.Connection.Tables["Service"];
                 DataRow row = Dt.Rows[0];
                 string ServerIP = row["ServerIP"].ToString();
                 client = new RestClient(ServerIP);
@@ -146,7 +146,7 @@ namespace AlnoRexWorkflows.Functions
         }
         #endregion
         #region MobileLogin 
-        public async Task<Entities.User> MobileLogin(string Username,string Password,string DepartmentID)
+        public async Task<User> MobileLogin(string Username,string Password,string DepartmentID)
         {
             if (IsLoginBusy == false)
             {
@@ -552,6 +552,39 @@ namespace AlnoRexWorkflows.Functions
                 IsClearMbSyncErrorTypesBusy = false;
                 return 0;
             }
+        }
+        #endregion
+        #region UpdateQuery
+        /// <summary>
+        /// Runs the service's stored query CODE for the row ID (the stuck-documents screen, the
+        /// linked DoubleGridBrowser, cancels and retries documents through it); 0 on failure.
+        /// </summary>
+        public async Task<int> UpdateQuery(string CODE, string ID)
+        {
+            try
+            {
+                RestRequest UpdateQueryRequest = new RestRequest("UpdateQuery", Method.GET)
+                {
+                    Resource = "UpdateQuery?CODE={CODE}&ID={ID}"
+                };
+                UpdateQueryRequest.AddUrlSegment("CODE", CODE);
+                UpdateQueryRequest.AddUrlSegment("ID", ID);
+                UpdateQueryRequest.Timeout = 100000;
+
+                var response = await client.ExecuteAsync(UpdateQueryRequest);
+                GetUpdateQueryResult result = await Task.Factory.StartNew(() => (JsonConvert.DeserializeObject<GetUpdateQueryResult>(response.Content)));
+                return result.UpdateQueryResult;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.ToString());
+                SetError.NewError("UpdateQuery", ex.ToString(), ex.Message);
+                return 0;
+            }
+        }
+        private class GetUpdateQueryResult
+        {
+            public int UpdateQueryResult { get; set; }
         }
         #endregion
         #region GetMacAddress

@@ -1,6 +1,5 @@
 using DevExpress.DataAccess.ConnectionParameters;
 using DevExpress.DataAccess.Sql;
-using DevExpress.Mvvm.Native;
 using DevExpress.Utils;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
@@ -9,9 +8,9 @@ using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using AlnoRexWorkflows.Properties;
-using AlnoRexWorkflows.Settings;
+using AlnoRexWMS.Settings;
 using AlnoRexWorkflows.Windows;
 using System;
 using System.Collections.Generic;

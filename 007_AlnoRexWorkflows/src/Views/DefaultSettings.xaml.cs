@@ -9,7 +9,7 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Core;
 using AlnoRexWorkflows.Entities;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 
 namespace AlnoRexWorkflows.Views
 {

@@ -1,7 +1,7 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using AlnoRexWorkflows.Windows;
 using System;
 using System.ComponentModel;

@@ -1,5 +1,4 @@
 using DevExpress.Diagram.Core;
-using DevExpress.Diagram.Core.Layout;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Diagram;
@@ -9,7 +8,7 @@ using DevExpress.Xpf.Grid.TreeList;
 using DevExpress.Xpf.LayoutControl;
 using AlnoRexWorkflows.Entities;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using AlnoRexWorkflows.Windows;
 using System;
 using System.Collections.Generic;

@@ -3,9 +3,9 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraReports.UI;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using AlnoRexWorkflows.Properties;
-using AlnoRexWorkflows.Settings;
+using AlnoRexWMS.Settings;
 using AlnoRexWorkflows.Views;
 using AlnoRexWorkflows.Windows;
 using System;
@@ -162,10 +162,10 @@ namespace AlnoRexWorkflows.Views
 
                 var instance = Activator.CreateInstance(TabType, "WDOC", ID, parentWindow, "1", this);
 
-                AlnoRexWorkflows.Models.TabModel tab = new AlnoRexWorkflows.Models.TabModel("Παραστατικό:" + ID, DevExpress.Utils.DefaultBoolean.True, (UserControl)instance, "1");
+                TabModel tab = new TabModel("Παραστατικό:" + ID, DevExpress.Utils.DefaultBoolean.True, (UserControl)instance, "1");
 
                 bool found = false;
-                foreach (AlnoRexWorkflows.Models.TabModel tabmodel in parentWindow.Tabs)
+                foreach (TabModel tabmodel in parentWindow.Tabs)
                 {
                     if (tabmodel.Title == "Παραστατικό:" + ID)
                     {

@@ -4,7 +4,7 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
 using AlnoRexWorkflows.Entities;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using AlnoRexWorkflows.Windows;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Data;
 using DevExpress.Xpf.Core;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 
 namespace AlnoRexWorkflows.Windows
 {

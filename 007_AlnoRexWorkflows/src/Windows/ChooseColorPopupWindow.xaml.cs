@@ -16,7 +16,7 @@ using System.IO;
 using DevExpress.Xpf.Grid;
 using AlnoRexWorkflows.Entities;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using Decimal = System.Decimal;
 using TextBox = System.Windows.Controls.TextBox;
 using System.Data.SqlClient;
@@ -24,7 +24,7 @@ using DevExpress.Xpf.Core;
 using System.Reflection.Emit;
 using System.Runtime.ExceptionServices;
 using DevExpress.Xpf.Editors;
-using AlnoRexWorkflows.Settings;
+using AlnoRexWMS.Settings;
 
 
 namespace AlnoRexWorkflows.Windows
@@ -366,7 +366,7 @@ namespace AlnoRexWorkflows.Windows
 
                         // The Crystal report logs on with the UserID and Password from the first
                         // MobileConnection row.
-                        DataTable connection = Settings.ReadXml.Connection.Tables["MobileConnection"];
+                        DataTable connection = ReadXml.Connection.Tables["MobileConnection"];
                         DataRow connrow = connection.Rows[0];
                         using (CrystalDecisions.CrystalReports.Engine.ReportDocument rep = new CrystalDecisions.CrystalReports.Engine.ReportDocument())
                         {

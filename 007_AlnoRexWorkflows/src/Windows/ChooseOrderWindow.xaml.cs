@@ -1,7 +1,7 @@
 using DevExpress.Xpf.Core;
 using AlnoRexWorkflows.Entities;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using AlnoRexWorkflows.Properties;
 using AlnoRexWorkflows.Views;
 using System;

@@ -15,7 +15,7 @@ namespace AlnoRexWorkflows.Windows
     public partial class ClearMbSyncerrorWindow : ThemedWindow
     {
         private RestRequests request;
-        public ObservableCollection<Entities.Model> types { get; set; }
+        public ObservableCollection<Model> types { get; set; }
         public ClearMbSyncerrorWindow()
         {
             request = new RestRequests();
@@ -27,13 +27,13 @@ namespace AlnoRexWorkflows.Windows
         {
             try
             {
-                types = new ObservableCollection<Entities.Model>();
+                types = new ObservableCollection<Model>();
                 DataSet ds = await request.FillMobileCombobox("Type,count(*)", "Mbsyncerror group by type order by type");
                 if (ds!=null && ds.Tables.Count>0)
                 {
                     foreach (DataRow row in ds.Tables[0].Rows)
                     {
-                        types.Add(new Entities.Model { 
+                        types.Add(new Model { 
                             ID = "'"+row[0].ToString().Replace("'", "''")+"'",
                             Description = row[0].ToString() + "("+row[1].ToString()+")"
                         });

@@ -2,7 +2,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using AlnoRexWorkflows.Entities;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using System;
 using System.Collections.ObjectModel;
 using System.Data;
@@ -13,7 +13,7 @@ namespace AlnoRexWorkflows.Windows
     public partial class CreateDepartment : ThemedWindow
     {
         private RestRequests request;
-        private ObservableCollection<Entities.Model> WARS { get; set; }
+        private ObservableCollection<Model> WARS { get; set; }
         Views.DepartmentsBrowser departmentsBrowser;
         public CreateDepartment(Views.DepartmentsBrowser departmentsBrowser)
         {
@@ -29,11 +29,11 @@ namespace AlnoRexWorkflows.Windows
         {
             try
             {
-                WARS = new ObservableCollection<Entities.Model>();
+                WARS = new ObservableCollection<Model>();
                 DataSet dsWar = await request.FillMobileCombobox("ID,Code+ ' - ' +Notes as Description", "WAR where active=1 order by Code");
                 foreach (DataRow row in dsWar.Tables[0].Rows)
                 {
-                    WARS.Add(new Entities.Model
+                    WARS.Add(new Model
                     {
                         ID = row["ID"].ToString().ToUpper(),
                         Description = row["Description"].ToString(),

@@ -2,7 +2,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using AlnoRexWorkflows.Entities;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using System;
 using System.Windows;
 using System.Windows.Input;

@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Diagram;
-using AlnoRexWorkflows.Classes;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using AlnoRexWorkflows.Views;
 using RestSharp.Authenticators;
 using System;

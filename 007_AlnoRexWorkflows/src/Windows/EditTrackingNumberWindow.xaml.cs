@@ -1,6 +1,6 @@
 using DevExpress.Xpf.Core;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using System;
 using System.Data;
 using System.Windows;

@@ -17,9 +17,9 @@ using DevExpress.XtraReports.UI;
 using Microsoft.Win32;
 using AlnoRexWorkflows.Entities;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using AlnoRexWorkflows.Properties;
-using AlnoRexWorkflows.Settings;
+using AlnoRexWMS.Settings;
 using AlnoRexWorkflows.Views;
 
 namespace AlnoRexWorkflows.Windows

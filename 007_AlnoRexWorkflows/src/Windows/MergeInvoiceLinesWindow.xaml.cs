@@ -1,7 +1,6 @@
-using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Core;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using AlnoRexWorkflows.Views;
 using System;
 using System.Data;
@@ -137,12 +136,12 @@ namespace AlnoRexWorkflows.Windows
                         "left join WSTO ON WSTO.ID=d.WSTOID left join SHELF ON SHELF.ID=WSTO.SHELFID left join WSTO wsto2 ON WSTO2.ID=d.WSTOID2 left join SHELF SHELF2 ON SHELF2.ID=wsto2.SHELFID Where d.ID in (" + IDs + ")");
                         foreach (DataRow row in dsDOD.Tables[0].Rows)
                         {
-                            Entities.Item item = new Entities.Item()
+                            Item item = new Item()
                             {
                                 ID = string.IsNullOrEmpty(row["ID"].ToString()) ? "" : row["ID"].ToString(),
-                                myItem = new Entities.MyItem() { ID = string.IsNullOrEmpty(row["STOID"].ToString()) ? "" : row["STOID"].ToString() },
-                                myShelf = new Entities.MyShelf() { ID = string.IsNullOrEmpty(row["ID_ΡΑΦΙΟΥ"].ToString()) ? "" : row["ID_ΡΑΦΙΟΥ"].ToString(), Code = string.IsNullOrEmpty(row["ΚΩΔΙΚΟΣ_ΡΑΦΙΟΥ"].ToString()) ? "" : row["ΚΩΔΙΚΟΣ_ΡΑΦΙΟΥ"].ToString() },
-                                myShelf2 = new Entities.MyShelf() { ID = string.IsNullOrEmpty(row["ID_ΡΑΦΙΟΥ2"].ToString()) ? "" : row["ID_ΡΑΦΙΟΥ2"].ToString(), Code = string.IsNullOrEmpty(row["ΚΩΔΙΚΟΣ_ΡΑΦΙΟΥ2"].ToString()) ? "" : row["ΚΩΔΙΚΟΣ_ΡΑΦΙΟΥ2"].ToString() },
+                                myItem = new MyItem() { ID = string.IsNullOrEmpty(row["STOID"].ToString()) ? "" : row["STOID"].ToString() },
+                                myShelf = new MyShelf() { ID = string.IsNullOrEmpty(row["ID_ΡΑΦΙΟΥ"].ToString()) ? "" : row["ID_ΡΑΦΙΟΥ"].ToString(), Code = string.IsNullOrEmpty(row["ΚΩΔΙΚΟΣ_ΡΑΦΙΟΥ"].ToString()) ? "" : row["ΚΩΔΙΚΟΣ_ΡΑΦΙΟΥ"].ToString() },
+                                myShelf2 = new MyShelf() { ID = string.IsNullOrEmpty(row["ID_ΡΑΦΙΟΥ2"].ToString()) ? "" : row["ID_ΡΑΦΙΟΥ2"].ToString(), Code = string.IsNullOrEmpty(row["ΚΩΔΙΚΟΣ_ΡΑΦΙΟΥ2"].ToString()) ? "" : row["ΚΩΔΙΚΟΣ_ΡΑΦΙΟΥ2"].ToString() },
                                 Code = string.IsNullOrEmpty(row["STOCODE"].ToString()) ? "" : row["STOCODE"].ToString(),
                                 Discount = string.IsNullOrEmpty(row["Discount"].ToString()) ? 0 : float.Parse(row["Discount"].ToString()),
                                 Description = string.IsNullOrEmpty(row["STONOTES"].ToString()) ? "" : row["STONOTES"].ToString(),

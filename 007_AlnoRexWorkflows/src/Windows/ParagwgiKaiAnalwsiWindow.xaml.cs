@@ -3,9 +3,9 @@ using CrystalDecisions.Shared;
 using DevExpress.Xpf.Editors;
 using AlnoRexWorkflows.Entities;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using AlnoRexWorkflows.Properties;
-using AlnoRexWorkflows.Settings;
+using AlnoRexWMS.Settings;
 using AlnoRexWorkflows.Views;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -495,7 +495,7 @@ namespace AlnoRexWorkflows.Windows
                     foreach (DataRowView row in rows)
                     {
                         DataSet dsItem = await request.FillMobileCombobox("sto.ID,dbo.GetBalanceSto(sto.ID) as Balance,sto.Notes as Description,Price,DiscA,sto.Active,isLotTracking,isSNTracking,PPEHID,ItemNature.Description as ItemNature", "sto left join ItemNature on ItemNature.ID=sto.ItemnatureID where sto.code='" + row.Row["Κωδικός"].ToString().Replace("'", "''") + "' and sto.Active=1 and sto.deleted=0");
-                        AlnoRexWorkflows.Entities.MyShelf myShelf = new AlnoRexWorkflows.Entities.MyShelf() ;
+                        MyShelf myShelf = new MyShelf() ;
                         if(Shelves.Count==1)
                         {
                             myShelf.ID = Shelves[0].ID;
@@ -519,7 +519,7 @@ namespace AlnoRexWorkflows.Windows
                             Price = string.IsNullOrEmpty(dsItem.Tables[0].Rows[0]["Price"].ToString()) ? 0f :
                                float.Parse(dsItem.Tables[0].Rows[0]["Price"].ToString()),
                             myShelf = myShelf,
-                            myShelf2 = new AlnoRexWorkflows.Entities.MyShelf(),
+                            myShelf2 = new MyShelf(),
                             DiscountA = string.IsNullOrEmpty(dsItem.Tables[0].Rows[0]["DiscA"].ToString()) ? 0 :
                            float.Parse(dsItem.Tables[0].Rows[0]["DiscA"].ToString()),
                             Quantity = 1,
@@ -556,7 +556,7 @@ namespace AlnoRexWorkflows.Windows
                     {
                         DataSet dsItem = await request.FillMobileCombobox("sto.ID,dbo.GetBalanceSto(sto.ID) as Balance,sto.Notes as Description,Price,DiscA,sto.Active,isLotTracking,isSNTracking,PPEHID,ItemNature.Description as ItemNature", "sto left join ItemNature on ItemNature.ID=sto.ItemnatureID where sto.code='" + row.Row["Κωδικός"].ToString().Replace("'", "''") + "' ");
 
-                        AlnoRexWorkflows.Entities.MyShelf myShelf = new AlnoRexWorkflows.Entities.MyShelf();
+                        MyShelf myShelf = new MyShelf();
                         if (Shelves.Count == 1)
                         {
                             myShelf.ID = Shelves[0].ID;
@@ -589,7 +589,7 @@ namespace AlnoRexWorkflows.Windows
                         dsItem.Tables[0].Rows[0]["Description"].ToString(),
                             Price = finalPrice,
                             myShelf = myShelf,
-                            myShelf2 = new AlnoRexWorkflows.Entities.MyShelf(),
+                            myShelf2 = new MyShelf(),
                             DiscountA = 0,
                             Quantity = 1,
                             QuantityB = 0,
@@ -621,7 +621,7 @@ namespace AlnoRexWorkflows.Windows
                     foreach (DataRowView row in rows)
                     {
                         DataSet dsShelf = new DataSet();
-                        AlnoRexWorkflows.Entities.MyShelf myshelf = new AlnoRexWorkflows.Entities.MyShelf();
+                        MyShelf myshelf = new MyShelf();
                         DataSet dsItem = await request.FillMobileCombobox("sto.ID,dbo.GetBalanceSto(sto.ID) as Balance,sto.Notes as Description,Price,DiscA,sto.Active,isLotTracking,isSNTracking,PPEHID,ItemNature.Description as ItemNature", "sto left join ItemNature on ItemNature.ID=sto.ItemnatureID where sto.code='" + row.Row[0].ToString().Replace("'", "''") + "'");
                        
                         if (row.Row.Table.Columns.Count > 2)
@@ -666,7 +666,7 @@ namespace AlnoRexWorkflows.Windows
                       dsItem.Tables[0].Rows[0]["Description"].ToString(),
                             Price = Price,
                             myShelf = myshelf,
-                            myShelf2 = new AlnoRexWorkflows.Entities.MyShelf(),
+                            myShelf2 = new MyShelf(),
                             DiscountA = string.IsNullOrEmpty(dsItem.Tables[0].Rows[0]["DiscA"].ToString()) ? 0 :
                          float.Parse(dsItem.Tables[0].Rows[0]["DiscA"].ToString()),
                             Quantity = float.Parse(row.Row[1].ToString()),
@@ -1112,7 +1112,7 @@ namespace AlnoRexWorkflows.Windows
 
                     {
                         Item newitem = item.Copy();
-                        newitem.myShelf = new AlnoRexWorkflows.Entities.MyShelf();
+                        newitem.myShelf = new MyShelf();
                         if (Shelves.Count == 1)
                         {
                             newitem.myShelf.ID = Shelves[0].ID;
@@ -1144,7 +1144,7 @@ namespace AlnoRexWorkflows.Windows
                 {
                     foreach (Item item in paragwgiItems)
                     {
-                        item.myShelf = new AlnoRexWorkflows.Entities.MyShelf() { ID = cbShelfChoose.EditValue.ToString() }; 
+                        item.myShelf = new MyShelf() { ID = cbShelfChoose.EditValue.ToString() }; 
                     }
                 }
                 try
@@ -1190,7 +1190,7 @@ namespace AlnoRexWorkflows.Windows
                     DataSet dsItem = await request.FillMobileCombobox("sto.ID,dbo.GetBalanceSto(sto.ID) as Balance,sto.Notes as Description,Price,DiscA,sto.Active,isLotTracking,isSNTracking,PPEHID,ItemNature.Description as ItemNature", "sto left join ItemNature on ItemNature.ID=sto.ItemnatureID where sto.code='" + (item.Code ?? "").Replace("'", "''") + "' ");
 
 
-                    AlnoRexWorkflows.Entities.MyShelf myShelf = new AlnoRexWorkflows.Entities.MyShelf();
+                    MyShelf myShelf = new MyShelf();
                     if (Shelves.Count == 1)
                     {
                         myShelf.ID = Shelves[0].ID;
@@ -1212,7 +1212,7 @@ namespace AlnoRexWorkflows.Windows
                     dsItem.Tables[0].Rows[0]["Description"].ToString(),
                         Price = item.Price,
                         myShelf = myShelf,
-                        myShelf2 = new AlnoRexWorkflows.Entities.MyShelf(),
+                        myShelf2 = new MyShelf(),
                         DiscountA = item.DiscountA,
                         Discount = item.Discount,
                         Quantity = item.Quantity - item.PQuantity,
@@ -1347,7 +1347,7 @@ namespace AlnoRexWorkflows.Windows
                     PrintDevExpressRowBackground(itemId, snCode, formName, printerName, Copies);
                     return;
                 }
-                DataTable dtConn = AlnoRexWorkflows.Settings.ReadXml.Connection.Tables["MobileConnection"];
+                DataTable dtConn = ReadXml.Connection.Tables["MobileConnection"];
                 DataRow conn = dtConn.Rows[0];
 
                 using (ReportDocument doc = new ReportDocument())

@@ -1,6 +1,6 @@
 using DevExpress.Xpf.Bars;
 using AlnoRexWorkflows.Entities;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using AlnoRexWorkflows.Views;
 using System;
 using System.Collections.ObjectModel;
@@ -23,19 +23,19 @@ namespace AlnoRexWorkflows.Windows
         string EntoliMetakinisisID;
         string KatastrofiID;
         InvoiceDetails invoiceDetails;
-        public ObservableCollection<Entities.Model> Shelves { get; set; }
-        public ObservableCollection<Entities.Model> Departments;
+        public ObservableCollection<Model> Shelves { get; set; }
+        public ObservableCollection<Model> Departments;
         MainWindow parentWindow;
-        private ObservableCollection<Entities.Item> selectedItems;
-        private ObservableCollection<Entities.Item> selectedItemsFromPrevious;
-        public RemoveSerialNumbersWindow(MainWindow parentWindow, InvoiceDetails invoiceDetails, string DOCID, ObservableCollection<Entities.Item> selectedItems)
+        private ObservableCollection<Item> selectedItems;
+        private ObservableCollection<Item> selectedItemsFromPrevious;
+        public RemoveSerialNumbersWindow(MainWindow parentWindow, InvoiceDetails invoiceDetails, string DOCID, ObservableCollection<Item> selectedItems)
         {
             this.DOCID = DOCID;
             this.selectedItemsFromPrevious = new ObservableCollection<Item>(selectedItems.Where(x => x.Quantity - x.PQuantity > 0).Select(i => i.Copy()));
             this.parentWindow = parentWindow;
             this.invoiceDetails = invoiceDetails;
             this.request = new AlnoRexWorkflows.Functions.RestRequests();
-            Departments = new ObservableCollection<Entities.Model>();
+            Departments = new ObservableCollection<Model>();
             InitializeComponent();
             Set();
         }
@@ -48,7 +48,7 @@ namespace AlnoRexWorkflows.Windows
                 DataSet dsDp = await request.FillMobileCombobox("ID,Description,ISFINALDEST,WARID", "WFDepartment where active=1 order by Description");
                 foreach (DataRow row in dsDp.Tables[0].Rows)
                 {
-                    Departments.Add(new Entities.Model
+                    Departments.Add(new Model
                     {
                         ID = row["ID"].ToString(),
                         Description = row["Description"].ToString(),
@@ -87,7 +87,7 @@ namespace AlnoRexWorkflows.Windows
                 teNotesChange.Text = invoiceDetails.invoice.Notes;
 
 
-                Shelves = new ObservableCollection<Entities.Model>();
+                Shelves = new ObservableCollection<Model>();
                 Shelves.Clear();
                 string WARIDForShelves = invoiceDetails.invoice.DeliveryWarehouseID != null && invoiceDetails.invoice.DeliveryWarehouseID != "" ? invoiceDetails.invoice.DeliveryWarehouseID : invoiceDetails.invoice.WarehouseID;
 
@@ -96,7 +96,7 @@ namespace AlnoRexWorkflows.Windows
                 {
                     foreach (DataRow row in dsShelves.Tables[0].Rows)
                     {
-                        Shelves.Add(new Entities.Model
+                        Shelves.Add(new Model
                         {
                             ID = row["ID"].ToString().ToLower(),
                             Description = row["Code"].ToString() + "(" + row["notes"].ToString() + ")",
@@ -222,7 +222,7 @@ namespace AlnoRexWorkflows.Windows
                     invoiceChange.CreatedUsername = parentWindow.currentUser.FullName;
                     if (cbDep.EditValue != null)
                     {
-                        invoiceChange.DeliveryWarehouseID = (cbDep.SelectedItem as Entities.Model).Number1;
+                        invoiceChange.DeliveryWarehouseID = (cbDep.SelectedItem as Model).Number1;
                         invoiceChange.DeliveryDepartmentID = cbDep.EditValue.ToString();
                     }
                     invoiceChange.Lines = selectedItems;

@@ -3,7 +3,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.XtraReports.UI;
 using AlnoRexWorkflows.Entities;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using AlnoRexWorkflows.Views;
 using RestSharp;
 using System;

@@ -8,7 +8,7 @@ using AlnoRexWorkflows.Entities;
 using AlnoRexWorkflows.Functions;
 using AlnoRexWorkflows.Views;
 using System.Windows;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using System.Windows.Controls;
 
 

@@ -139,7 +139,7 @@ namespace AlnoRexWorkflows.Windows
         {
             try
             {
-                using var wait = new Models.WaitCursor();
+                using var wait = new WaitCursor();
                 string message = "";
 
                 if (cbType.EditValue == null)

@@ -1,6 +1,6 @@
 using DevExpress.Xpf.Grid;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -15,7 +15,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Grid.Native;
 
 namespace AlnoRexWorkflows.Windows
 {

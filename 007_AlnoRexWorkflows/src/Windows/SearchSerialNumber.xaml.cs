@@ -1,7 +1,7 @@
 using DevExpress.Xpf.Grid;
 using AlnoRexWorkflows.Entities;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using System;
 using System.Collections.ObjectModel;
 using System.Data;

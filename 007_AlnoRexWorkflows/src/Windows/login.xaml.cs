@@ -1,6 +1,6 @@
 using AlnoRexWorkflows.Entities;
 using AlnoRexWorkflows.Functions;
-using AlnoRexWorkflows.Models;
+using AlnoRexWMS.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -17,7 +17,7 @@ using AlnoRexWorkflows.Properties;
 using DevExpress.Xpf.Core;
 using LicenceTalleno;
 using Keys = System.Windows.Forms.Keys;
-using AlnoRexWorkflows.Settings;
+using AlnoRexWMS.Settings;
 
 namespace AlnoRexWorkflows.Windows
 {
@@ -209,6 +209,14 @@ namespace AlnoRexWorkflows.Windows
             {
                Console.WriteLine(e);
             }
+        }
+        /// <summary>
+        /// The licence window (002, linked) opens the program through this name once a licence is
+        /// activated.
+        /// </summary>
+        public void OpenTallenoUser(User user)
+        {
+            OpenWorkflows(user);
         }
         private void TePreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {

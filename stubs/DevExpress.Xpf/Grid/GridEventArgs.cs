@@ -223,6 +223,41 @@ namespace DevExpress.Xpf.Grid
 
     public delegate void DragRecordOverEventHandler(object sender, DragRecordOverEventArgs e);
 
+    /// <summary>A row as a cell template sees it.</summary>
+    public class RowData
+    {
+        public RowData(object row, int rowHandle)
+        {
+            Row = row;
+            RowHandle = rowHandle;
+        }
+
+        public object Row { get; }
+        public int RowHandle { get; }
+    }
+
+    /// <summary>A cell as a cell template sees it: its row, column and value.</summary>
+    public class GridCellData
+    {
+        public GridCellData(RowData rowData, ColumnBase column, object value)
+        {
+            RowData = rowData;
+            Column = column;
+            Value = value;
+        }
+
+        public RowData RowData { get; }
+        public ColumnBase Column { get; }
+        public object Value { get; set; }
+    }
+
+    public class EditGridCellData : GridCellData
+    {
+        public EditGridCellData(RowData rowData, ColumnBase column, object value) : base(rowData, column, value)
+        {
+        }
+    }
+
     /// <summary>Asks for the value of an appearance property (Property) of a cell; a handler sets Result and Handled.</summary>
     public class CustomCellAppearanceEventArgs : RoutedEventArgs
     {

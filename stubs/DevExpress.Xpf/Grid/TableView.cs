@@ -148,6 +148,8 @@ namespace DevExpress.Xpf.Grid
         public event GridRowValidationEventHandler ValidateRow;
         public event InvalidRowExceptionEventHandler InvalidRowException;
         public event RowEventHandler RowUpdated;
+        /// <summary>Asks the handlers for a cell's appearance value (see CustomCellAppearanceEventArgs).</summary>
+        public event System.EventHandler<CustomCellAppearanceEventArgs> CustomCellAppearance;
 
         public void BestFitColumns()
         {
@@ -222,6 +224,16 @@ namespace DevExpress.Xpf.Grid
             DockPanel.SetDock(toolbar, Dock.Top);
             ((DockPanel)HostedChild).Children.Insert(0, toolbar);
             dataGrid.MouseDoubleClick += OnMouseDoubleClick;
+            // A button in a cell (a CellTemplate) acts on its row, so pressing it first selects that row.
+            dataGrid.PreviewMouseLeftButtonDown += (s, e) =>
+            {
+                var element = e.OriginalSource as DependencyObject;
+                if (Keyboard.Modifiers != ModifierKeys.None || FindAncestor<ButtonBase>(element) == null)
+                    return;
+                var row = RowFromElement(element);
+                if (row != null && !Equals(DataControl?.SelectedItem, row))
+                    SelectItem(row);
+            };
             dataGrid.InitializingNewItem += (s, e) =>
             {
                 NewItem = e.NewItem;

@@ -109,6 +109,25 @@ namespace DevExpress.Mvvm
     }
 }
 
+namespace DevExpress.Mvvm.DataAnnotations
+{
+    /// <summary>Marks a view-model property as bindable (change-notifying).</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class BindablePropertyAttribute : Attribute
+    {
+        public BindablePropertyAttribute()
+        {
+        }
+
+        public BindablePropertyAttribute(bool isBindable)
+        {
+            IsBindable = isBindable;
+        }
+
+        public bool IsBindable { get; } = true;
+    }
+}
+
 namespace DevExpress.Mvvm.POCO
 {
     public static class ViewModelSource

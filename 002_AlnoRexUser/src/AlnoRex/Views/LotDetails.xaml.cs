@@ -1,11 +1,13 @@
+using AlnoRexWMS.Windows;
+using AlnoRexWMS.Views;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using AlnoRexUser;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
-using AlnoRexUser.VGrid;
+using AlnoRexWMS.Models;
+using AlnoRexWMS.VGrid;
 using AlnoRexUser.Views;
 using AlnoRexUser.Windows;
 using System;

@@ -10,7 +10,7 @@ using DevExpress.Xpf.Editors;
 using AlnoRexUser;
 using AlnoRexUser.Entities;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 
 namespace AlnoRex.Views
 {

@@ -9,7 +9,7 @@ using DevExpress.Xpf.Grid;
 using AlnoRexUser;
 using AlnoRexUser.Entities;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 
 namespace AlnoRex.Views
 {

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using AlnoRexUser.Entities;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using AlnoRexUser.Functions;
 using AlnoRexUser;
 using Models = AlnoRexUser.Entities.Model;

@@ -40,7 +40,7 @@ namespace AlnoRex.Windows
                 Unis = new ObservableCollection<Model>();
                 Natures = new ObservableCollection<Model>();
 
-                int bo = int.Parse(AlnoRexUser.Settings.ReadXml.Connection.Tables["BackOfficeType"].Rows[0]["BackOffice"].ToString());
+                int bo = int.Parse(AlnoRexWMS.Settings.ReadXml.Connection.Tables["BackOfficeType"].Rows[0]["BackOffice"].ToString());
 
                 DataSet dsUnis = new DataSet();
                 DataSet dsNatures = await request.FillMobileCombobox("ID,Description", $"ItemNature where active=1");

@@ -1,13 +1,12 @@
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
 using System;
 using System.Data;
 using System.Windows;
 using AlnoRexUser.Entities;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 
 namespace AlnoRex.Windows
 {

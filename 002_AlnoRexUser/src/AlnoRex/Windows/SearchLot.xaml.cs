@@ -7,7 +7,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using AlnoRexUser.Entities;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 
 namespace AlnoRex.Windows
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Settings;
+using AlnoRexWMS.Settings;
 using System.Data.SqlClient;
 using Oracle.DataAccess.Client;
 

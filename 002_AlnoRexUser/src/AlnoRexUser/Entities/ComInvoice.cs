@@ -1,4 +1,3 @@
-using AlnoRexUser.Modules.ComDocs.Models;
 using System;
 using System.Collections.ObjectModel;
 

@@ -1,4 +1,3 @@
-using AlnoRexUser.Modules.ItemInvoice.Models;
 using System;
 using System.Collections.ObjectModel;
 

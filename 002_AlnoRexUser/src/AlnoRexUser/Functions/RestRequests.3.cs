@@ -3,11 +3,9 @@ namespace AlnoRexUser.Functions {
     using Oracle.DataAccess.Client;
     using Newtonsoft.Json;
     using System.Data;
-    using AlnoRexUser.Definitions;
     using AlnoRexUser.Properties;
     using DevExpress.Xpf.Core;
     using AlnoRexUser.Views;
-    using AlnoRexUser.Classes;
     using LicenceTalleno;
     using DevExpress.Mvvm.UI;
     using DevExpress.Xpf.Printing;

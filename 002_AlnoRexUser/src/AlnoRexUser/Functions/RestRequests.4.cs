@@ -1,4 +1,3 @@
-using AlnoRexUser.Views.Dialogs.Lots;
 using Newtonsoft.Json;
 using RestSharp;
 using System;

@@ -5,14 +5,9 @@ using RestSharp.Authenticators;
 using System.Data;
 using System.IO;
 using System.Net;
-using SimpleServices.DTO;
 using AlnoRexUser.Entities;
-using AlnoRex.DataControl.Functions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using AlnoRexUser.Dialogs;
-using DalreTixRemotingExtExample.Functions;
-using AlnoRex.DataControl;
 
 
 namespace AlnoRexUser.Functions

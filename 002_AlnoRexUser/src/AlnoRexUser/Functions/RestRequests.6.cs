@@ -1,4 +1,3 @@
-using AlnoRexUser.DialogForms;
 using AlnoRexUser.Entities;
 using Newtonsoft.Json;
 using RestSharp;
@@ -16,41 +15,6 @@ namespace AlnoRexUser.Functions
     {
 
         #region Mobile Sand
-        /// <summary>
-        /// One client serves every method; each request carries only a relative resource.
-        /// </summary>
-        private RestSharp.RestClient client;
-
-        private RestRequest PostAddSetItemRequest;
-        private RestRequest GetServiceFilesRequest;
-        private RestRequest SaveXPrintCollectionsFormVariablesRequest;
-        private RestRequest EnableOrDisableItemCustomerRequest;
-        private RestRequest ClearMbSyncErrorTypesRequest;
-        private RestRequest SendDocToAADERequest;
-        private RestRequest SaveQuickPlanRequest;
-        private RestRequest QuickDocRequest;
-        private RestRequest SearchAppointmentsRequest;
-        private RestRequest RenderReportRequest;
-        private RestRequest SavePrintParametersRequest;
-        private RestRequest InsertInventoryToERPRequest;
-
-
-
-
-
-        private bool IsPostAddSetItemBusy;
-        private bool IsGetServiceFilesBusy;
-        private bool IsSaveXPrintCollectionsFormVariablesBusy;
-        private bool IsEnableOrDisableItemCustomerBusy;
-        private bool IsClearMbSyncErrorTypesBusy;
-        private bool IsSendDocToAADEBusy;
-        private bool IsSaveQuickPlanBusy;
-        private bool IsQuickDocBusy;
-        private bool IsSearchAppointmentsBusy;
-        private bool IsRenderReportBusy;
-        private bool IsSavePrintParametersBusy;
-        private bool IsInsertInventoryToERPBusy;
-
         /// <summary>
         /// Response wrapper. The service nests its payload under a property named after the
         /// operation, so the property name here must match that JSON key.

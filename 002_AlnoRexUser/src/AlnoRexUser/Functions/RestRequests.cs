@@ -7,7 +7,7 @@ using RestSharp;
 using System.Windows;
 using Newtonsoft.Json;
 using AlnoRexUser.Entities;
-using AlnoRexUser.Settings;
+using AlnoRexWMS.Settings;
 
 namespace AlnoRexUser.Functions
 {

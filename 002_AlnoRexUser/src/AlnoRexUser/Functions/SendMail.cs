@@ -1,4 +1,3 @@
-using AlnoRexUser.DataSets.DsADBTableAdapters;
 using AlnoRexUser.Functions;
 using System;
 using System.Collections.Generic;
@@ -29,7 +28,7 @@ namespace AlnoRexUser.Functions
         {
             try
             {
-                DataSet Ds = Settings.ReadXml.Settings;
+                DataSet Ds = AlnoRexWMS.Settings.ReadXml.Settings;
                 Console.WriteLine("DsSettings Tables=" + Ds.Tables.Count.ToString());
                 DataTable Mail = Ds.Tables["Mail"];
                 // Only the first settings row is used. An empty Mail table throws here, which is
@@ -85,7 +84,7 @@ namespace AlnoRexUser.Functions
         {
             try
             {
-                DataSet Ds = Settings.ReadXml.Settings;
+                DataSet Ds = AlnoRexWMS.Settings.ReadXml.Settings;
                 DataTable Mail = Ds.Tables["Mail"];
                 DataRow Row = Mail.Rows[0];
                 MailMessage Message = new MailMessage();

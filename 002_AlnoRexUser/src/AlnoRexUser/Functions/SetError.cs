@@ -1,5 +1,4 @@
 using AlnoRexUser.Connections;
-using AlnoRexUser.DataSets.DsMobileTableAdapters;
 using System;
 using System.Windows;
 

@@ -1,6 +1,7 @@
+using AlnoRexWMS.Windows;
 using DevExpress.Xpf.Core;
 using Microsoft.Win32;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using AlnoRexUser.Windows;
 using System;
 using System.Collections.Generic;
@@ -45,7 +46,7 @@ namespace AlnoRexUser.Views
         {
             try
             {
-                int backofficeType = int.Parse(AlnoRexUser.Settings.ReadXml.Connection.Tables["BackOfficeType"].Rows[0]["BackOffice"].ToString());
+                int backofficeType = int.Parse(AlnoRexWMS.Settings.ReadXml.Connection.Tables["BackOfficeType"].Rows[0]["BackOffice"].ToString());
                 if (backofficeType != 0 && backofficeType != 1)
                 {
                     btnSendToERP.IsEnabled = false;

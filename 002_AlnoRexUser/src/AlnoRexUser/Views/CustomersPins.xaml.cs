@@ -63,7 +63,7 @@ namespace AlnoRexUser.Views
         {
             try
             {
-                using (new Models.WaitCursor())
+                using (new AlnoRexWMS.Models.WaitCursor())
                 {
                     ds = new System.Data.DataSet();
 

@@ -2,11 +2,11 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Collections.Generic;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using System.Collections.ObjectModel;
 using DevExpress.Xpf.Printing;
 using System.Data;
-using AlnoRexUser.Settings;
+using AlnoRexWMS.Settings;
 using AlnoRexUser.Functions;
 
 namespace AlnoRexUser.Views

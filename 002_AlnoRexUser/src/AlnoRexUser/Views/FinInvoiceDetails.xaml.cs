@@ -2,8 +2,8 @@ using DevExpress.Utils;
 using DevExpress.XtraReports.UI;
 using AlnoRexUser.Entities;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
-using AlnoRexUser.Settings;
+using AlnoRexWMS.Models;
+using AlnoRexWMS.Settings;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -18,8 +18,6 @@ using DataViewBase = DevExpress.Xpf.Grid.DataViewBase;
 using System.Linq;
 using DevExpress.Xpf.Grid;
 using CrystalDecisions.Shared;
-using Constraint = CrystalDecisions.Shared.Constraint;
-using Table = CrystalDecisions.CrystalReports.Engine.Table;
 
 namespace AlnoRexUser.Views
 {
@@ -408,7 +406,7 @@ namespace AlnoRexUser.Views
         {
             try
             {
-                var dtGlx = Settings.ReadXml.Galaxy;
+                var dtGlx = AlnoRexWMS.Settings.ReadXml.Galaxy;
                 var drGlx = dtGlx.Rows[0];
                 var PrintFormName = dataRow["PrintFormName"].ToString();
                 // The printer name is resolved per document type and per company site, with the

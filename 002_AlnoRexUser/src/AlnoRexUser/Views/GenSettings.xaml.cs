@@ -1,8 +1,8 @@
 using DevExpress.Xpf.Core;
 using AlnoRexUser.Entities;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
-using AlnoRexUser.Settings;
+using AlnoRexWMS.Models;
+using AlnoRexWMS.Settings;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -75,7 +75,7 @@ namespace AlnoRexUser.Views
 
                 using (new WaitCursor())
                 {
-                    System.Data.DataTable tableSettings = Settings.ReadXml.Galaxy;
+                    System.Data.DataTable tableSettings = AlnoRexWMS.Settings.ReadXml.Galaxy;
 
                     // These strings are the values stored under SearchImageMethod; a stored value
                     // not in this list is still assigned to EditValue on load.

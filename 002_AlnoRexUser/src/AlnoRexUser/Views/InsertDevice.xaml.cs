@@ -2,7 +2,7 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using AlnoRexUser.Entities;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using AlnoRexUser.Properties;
 using System;
 using System.Collections.Generic;

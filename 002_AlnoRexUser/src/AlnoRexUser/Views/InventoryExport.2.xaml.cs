@@ -1,7 +1,7 @@
 using DevExpress.Data;
 using DevExpress.Xpf.Grid;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using AlnoRexUser.Properties;
 using Newtonsoft.Json;
 using System;

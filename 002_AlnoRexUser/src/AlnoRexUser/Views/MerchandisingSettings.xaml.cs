@@ -7,7 +7,7 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 
 namespace AlnoRexUser.Views
 {

@@ -1,7 +1,7 @@
 using DevExpress.Xpf.Core;
 using AlnoRexUser.Entities;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,8 +1,9 @@
+using AlnoRexWMS.Windows;
 using CrystalDecisions.CrystalReports.Engine;
 using DevExpress.Xpf.Core;
 using DevExpress.XtraReports.UI;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using AlnoRexUser.Windows;
 using System;
 using System.Collections.ObjectModel;

@@ -3,7 +3,7 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,8 +1,8 @@
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
-using AlnoRexUser.Settings;
+using AlnoRexWMS.Models;
+using AlnoRexWMS.Settings;
 using System;
 using System.Collections.ObjectModel;
 using System.Data;

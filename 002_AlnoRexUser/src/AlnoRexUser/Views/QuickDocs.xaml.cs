@@ -1,7 +1,7 @@
 using DevExpress.Xpf.Core;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
-using AlnoRexUser.Settings;
+using AlnoRexWMS.Models;
+using AlnoRexWMS.Settings;
 using System;
 using System.Data;
 using System.IO;

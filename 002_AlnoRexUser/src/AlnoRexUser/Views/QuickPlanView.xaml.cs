@@ -1,7 +1,7 @@
 using DevExpress.Xpf.Bars;
 using AlnoRexUser.Entities;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;

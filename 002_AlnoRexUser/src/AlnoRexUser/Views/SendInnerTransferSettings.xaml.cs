@@ -1,6 +1,6 @@
 using DevExpress.Xpf.Core;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using System;
 using System.Data;
 using System.Linq;

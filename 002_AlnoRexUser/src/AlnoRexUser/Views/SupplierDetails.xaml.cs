@@ -1,3 +1,4 @@
+using AlnoRexWMS.Windows;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -9,7 +10,7 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 using System.Data;
 using DevExpress.Xpf.Grid;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using AlnoRexUser.Windows;
 
 using AlnoRexUser.Functions;

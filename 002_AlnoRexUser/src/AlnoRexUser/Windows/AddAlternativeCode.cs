@@ -1,3 +1,4 @@
+using AlnoRexWMS.Views;
 using System;
 using System.Data;
 using System.Net.NetworkInformation;

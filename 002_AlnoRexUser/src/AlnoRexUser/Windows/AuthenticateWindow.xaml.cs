@@ -4,13 +4,12 @@ using System.Net.Http;
 using DevExpress.Xpf.Core;
 using Newtonsoft.Json;
 using RestSharp;
-using DevExpress.XtraPrintingLinks;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
 using AlnoRexUser.Views;
 using DevExpress.XtraReports;
 using System.Data.SqlClient;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using DevExpress.Xpf.Editors;
 
 namespace AlnoRexUser.Windows

@@ -7,10 +7,9 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Shapes;
 using System.Net.Http;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using System.Diagnostics;
 using DevExpress.Xpf.Core;
-using DevExpress.XtraPrinting.Native;
 using LicenceTalleno;
 using System.IO;
 using AlnoRexUser.Functions;
@@ -18,7 +17,7 @@ using System.Runtime.CompilerServices;
 using AlnoRexUser.Entities;
 using System.Text;
 using DevExpress.Xpf.Printing;
-using AlnoRexUser.Settings;
+using AlnoRexWMS.Settings;
 
 namespace AlnoRexUser.Windows
 {

@@ -6,13 +6,12 @@ using System.Net.Http;
 using DevExpress.Xpf.Core;
 using Newtonsoft.Json;
 using RestSharp;
-using DevExpress.XtraPrintingLinks;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
 using AlnoRexUser.Views;
 using DevExpress.XtraReports;
 using System.Data.SqlClient;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using DevExpress.Xpf.Editors;
 using DevExpress.DataAccess.Sql;
 using DevExpress.DataAccess.ConnectionParameters;
@@ -94,14 +93,14 @@ namespace AlnoRexUser.Windows
                         {
                             using (new WaitCursor())
                             {
-                                DataTable dtGlx = AlnoRexUser.Settings.ReadXml.Galaxy;
+                                DataTable dtGlx = AlnoRexWMS.Settings.ReadXml.Galaxy;
                                 DataRow rowGlx = dtGlx.Rows[0];
                                 DiskFileDestinationOptions CrDiskFileDestinationOptions = new DiskFileDestinationOptions();
                                 HTMLFormatOptions CrFormatTypeOptions = new HTMLFormatOptions();
                                 ReportDocument cryRpt = new ReportDocument();
                                 cryRpt.Load(formpath);
                                 DataTable dtConG = new DataTable();
-                                dtConG = AlnoRexUser.Settings.ReadXml.Connection.Tables["MobileConnection"];
+                                dtConG = AlnoRexWMS.Settings.ReadXml.Connection.Tables["MobileConnection"];
                                 DataRow row = dtConG.Rows[0];
 
                                 cryRpt.SetDatabaseLogon(row["UserID"].ToString().Trim(), row["Password"].ToString().Trim());

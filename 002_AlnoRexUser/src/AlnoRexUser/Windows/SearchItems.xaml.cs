@@ -1,3 +1,4 @@
+using AlnoRexWMS.Windows;
 using DevExpress.Xpf.Core;
 using System;
 using System.Collections.ObjectModel;
@@ -9,7 +10,7 @@ using System.Windows.Input;
 using DevExpress.Xpf.Grid;
 using AlnoRexUser.Views;
 using AlnoRexUser.Functions;
-using AlnoRexUser.Models;
+using AlnoRexWMS.Models;
 using AlnoRex.Windows;
 using DevExpress.Xpf.Editors.Settings;
 using AlnoRexUser.Entities;
