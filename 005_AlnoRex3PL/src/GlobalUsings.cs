@@ -7,7 +7,6 @@ global using ParameterBrowser = AlnoRex3PL.Windows.ParameterBrowser;
 global using RestRequests = AlnoRex3PL.Functions.RestRequests;
 global using SetError = AlnoRex3PL.Functions.SetError;
 global using User = AlnoRexWMS.Entities.User;
-global using UserType = AlnoRexWMS.Entities.UserType;
 global using Model = AlnoRexWMS.Entities.Model;
 global using Item = AlnoRexWMS.Entities.Item;
 global using BrowserDetails = AlnoRexWMS.Views.BrowserDetails;

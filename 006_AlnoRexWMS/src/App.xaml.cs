@@ -39,18 +39,18 @@ namespace AlnoRexWMS
          
             //------ Copy all settings.settings when update -------------
             string currentVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            string lastRunVersion = Properties.Settings.Default.LastRunVersion;
+            string lastRunVersion = AlnoRexWMS.Properties.Settings.Default.LastRunVersion;
 
             // Any version change, up or down, triggers this, as does a first run with no stored
             // version. Saving the new version makes the upgrade run once per version.
             if (lastRunVersion != currentVersion)
             {
                 // Silent upgrade
-                Properties.Settings.Default.Upgrade();
+                AlnoRexWMS.Properties.Settings.Default.Upgrade();
 
                 // Update version
-                Properties.Settings.Default.LastRunVersion = currentVersion;
-                Properties.Settings.Default.Save();
+                AlnoRexWMS.Properties.Settings.Default.LastRunVersion = currentVersion;
+                AlnoRexWMS.Properties.Settings.Default.Save();
             }
 
             //------ Print option in the column menu of each table -------------

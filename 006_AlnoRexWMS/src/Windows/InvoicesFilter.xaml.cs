@@ -87,7 +87,7 @@ namespace AlnoRexWMS.Windows
                 war2id = war2id.Remove(war2id.Length - 1);
 
 
-            parentWindow.Search(dSql, teCusName.Text,teCusCode.Text, teSupName.Text,teSupCode.Text , teDateFrom.Text, teDateTo.Text, warid,war2id,parentWindow.cbViews.EditValue == null ? "" : parentWindow.cbViews.EditValue.ToString(),parentWindow.parentWindow.currentUser.Username);
+            parentWindow.Search(dSql, teCusName.Text, teCusCode.Text, "", teSupName.Text, teSupCode.Text, "", teDateFrom.Text, teDateTo.Text, warid, war2id, "", "",parentWindow.cbViews.EditValue == null ? "" : parentWindow.cbViews.EditValue.ToString(),parentWindow.parentWindow.currentUser.Username);
           
             Close();
            
@@ -132,7 +132,7 @@ namespace AlnoRexWMS.Windows
                 if (!string.IsNullOrEmpty(war2id))
                     war2id = war2id.Remove(war2id.Length - 1);
 
-                parentWindow.Search(dSql, teCusName.Text, teCusCode.Text, teSupName.Text, teSupCode.Text, teDateFrom.Text, teDateTo.Text, warid,war2id, parentWindow.cbViews.EditValue == null ? "" : parentWindow.cbViews.EditValue.ToString(), parentWindow.parentWindow.currentUser.Username);
+                parentWindow.Search(dSql, teCusName.Text, teCusCode.Text, "", teSupName.Text, teSupCode.Text, "", teDateFrom.Text, teDateTo.Text, warid, war2id, "", "", parentWindow.cbViews.EditValue == null ? "" : parentWindow.cbViews.EditValue.ToString(), parentWindow.parentWindow.currentUser.Username);
 
                 Close();
             }

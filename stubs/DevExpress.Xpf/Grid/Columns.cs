@@ -10,11 +10,26 @@ using DevExpress.Xpf.Editors.Settings;
 
 namespace DevExpress.Xpf.Grid
 {
-    public abstract class ColumnBase : FrameworkContentElement
+    public abstract class BaseColumn : FrameworkContentElement
+    {
+        public static readonly DependencyProperty VisibleProperty = DependencyProperty.Register(
+            nameof(Visible), typeof(bool), typeof(BaseColumn), new PropertyMetadata(true, (d, e) => ((BaseColumn)d).OnVisibleChanged()));
+
+        public bool Visible
+        {
+            get => (bool)GetValue(VisibleProperty);
+            set => SetValue(VisibleProperty, value);
+        }
+
+        internal virtual void OnVisibleChanged()
+        {
+        }
+    }
+
+    public abstract class ColumnBase : BaseColumn
     {
         public static readonly DependencyProperty FieldNameProperty = Register(nameof(FieldName), typeof(string), null);
         public static readonly DependencyProperty HeaderProperty = Register(nameof(Header), typeof(object), null);
-        public static readonly DependencyProperty VisibleProperty = Register(nameof(Visible), typeof(bool), true);
         public static readonly DependencyProperty VisibleIndexProperty = Register(nameof(VisibleIndex), typeof(int), -1);
         public static readonly DependencyProperty WidthProperty = Register(nameof(Width), typeof(double), double.NaN);
         public static readonly DependencyProperty ReadOnlyProperty = Register(nameof(ReadOnly), typeof(bool), false);
@@ -42,12 +57,6 @@ namespace DevExpress.Xpf.Grid
 
         /// <summary>The header text shown (the Header, or the field name when there is none).</summary>
         public object HeaderCaption => Header ?? FieldName;
-
-        public bool Visible
-        {
-            get => (bool)GetValue(VisibleProperty);
-            set => SetValue(VisibleProperty, value);
-        }
 
         public int VisibleIndex
         {
@@ -130,6 +139,8 @@ namespace DevExpress.Xpf.Grid
         internal IColumnOwner Owner { get; set; }
 
         private void OnColumnChanged(DependencyProperty property) => Owner?.OnColumnChanged(this, property);
+
+        internal override void OnVisibleChanged() => OnColumnChanged(VisibleProperty);
 
         public override string ToString() => Convert.ToString(HeaderCaption);
     }

@@ -28,11 +28,17 @@ namespace DevExpress.Xpf.Grid
         public static readonly DependencyProperty ShowTotalSummaryProperty = DependencyProperty.Register(
             nameof(ShowTotalSummary), typeof(bool), typeof(DataViewBase), new PropertyMetadata(false, (d, e) => ((DataViewBase)d).RefreshSummary()));
 
+        public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register(
+            nameof(Header), typeof(object), typeof(DataViewBase), new PropertyMetadata(null, (d, e) => ((DataViewBase)d).header.Content = e.NewValue));
+
         private readonly DockPanel root = new DockPanel();
+        private readonly ContentControl header = new ContentControl { Focusable = false, Margin = new Thickness(2) };
         private readonly WrapPanel summaryPanel = new WrapPanel { Margin = new Thickness(2) };
 
         protected DataViewBase()
         {
+            DockPanel.SetDock(header, Dock.Top);
+            root.Children.Add(header);
             DockPanel.SetDock(summaryPanel, Dock.Bottom);
             root.Children.Add(summaryPanel);
             HostedChild = root;
@@ -41,6 +47,13 @@ namespace DevExpress.Xpf.Grid
         }
 
         public DataControlBase DataControl { get; private set; }
+
+        /// <summary>A caption shown above the rows.</summary>
+        public object Header
+        {
+            get => GetValue(HeaderProperty);
+            set => SetValue(HeaderProperty, value);
+        }
 
         public bool AllowEditing
         {

@@ -33,6 +33,7 @@ namespace DevExpress.Xpf.Core.ConditionalFormatting
         public FontStyle? FontStyle { get; set; }
         public double? FontSize { get; set; }
         public TextDecorationCollection TextDecorations { get; set; }
+        public ImageSource Icon { get; set; }
 
         protected override Freezable CreateInstanceCore() => new Format();
     }

@@ -44,7 +44,8 @@ namespace DevExpress.Xpf.Grid
     {
         Default,
         Always,
-        Never
+        Never,
+        HotKey
     }
 
     public enum CardLayout

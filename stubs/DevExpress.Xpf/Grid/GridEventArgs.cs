@@ -247,6 +247,7 @@ namespace DevExpress.Xpf.Grid
         }
 
         public RowData RowData { get; }
+        public object Row => RowData?.Row;
         public ColumnBase Column { get; }
         public object Value { get; set; }
     }

@@ -349,7 +349,7 @@ namespace DevExpress.Xpf.Grid
                 CanUserResize = !column.FixedWidth,
                 CanUserSort = column.AllowSorting != DevExpress.Utils.DefaultBoolean.False && !string.IsNullOrEmpty(column.FieldName),
                 SortMemberPath = column.FieldName,
-                CellTemplate = column.CellTemplate ?? CellTemplates.Display(this, column),
+                CellTemplate = column.CellTemplate != null ? CellTemplates.Custom(this, column) : CellTemplates.Display(this, column),
                 CellEditingTemplate = column.CellTemplate == null ? CellTemplates.Editing(this, column) : null
             };
             shown.HeaderStyle = new Style(typeof(DataGridColumnHeader));
@@ -582,6 +582,7 @@ namespace DevExpress.Xpf.Grid
                     case nameof(Format.Foreground): result = format?.Foreground; break;
                     case nameof(Format.FontWeight): result = format?.FontWeight; break;
                     case nameof(Format.TextDecorations): result = format?.TextDecorations; break;
+                    case nameof(Format.Icon): result = format?.Icon; break;
                 }
                 if (result != null)
                     return result;
@@ -625,7 +626,28 @@ namespace DevExpress.Xpf.Grid
             }
             if (settings is ButtonEditSettings && !(settings is ComboBoxEditSettings))
                 return Template(EditorFor(view, column, true));
+            if (view.FormatConditions.Any(c => c.ActualFormat?.Icon != null))
+            {
+                var panel = new FrameworkElementFactory(typeof(StackPanel));
+                panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+                var icon = new FrameworkElementFactory(typeof(Image));
+                icon.SetBinding(Image.SourceProperty, new Binding { Converter = new FormatConverter(view, column, nameof(Format.Icon)) });
+                icon.SetValue(FrameworkElement.MaxHeightProperty, 16.0);
+                icon.SetValue(FrameworkElement.MaxWidthProperty, 16.0);
+                panel.AppendChild(icon);
+                panel.AppendChild(text);
+                return new DataTemplate { VisualTree = panel };
+            }
             return new DataTemplate { VisualTree = text };
+        }
+
+        /// <summary>The column's own CellTemplate, shown with the cell's data (row, column, value) as its data context.</summary>
+        public static DataTemplate Custom(DataViewBase view, ColumnBase column)
+        {
+            var presenter = new FrameworkElementFactory(typeof(ContentPresenter));
+            presenter.SetBinding(ContentPresenter.ContentProperty, new Binding { Converter = new CellDataConverter(view, column) });
+            presenter.SetValue(ContentPresenter.ContentTemplateProperty, column.CellTemplate);
+            return new DataTemplate { VisualTree = presenter };
         }
 
         public static DataTemplate Editing(DataViewBase view, ColumnBase column) => Template(EditorFor(view, column, false));
@@ -711,6 +733,26 @@ namespace DevExpress.Xpf.Grid
             }
 
             public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => DataViewBase.ValueText(column, value);
+
+            public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => Binding.DoNothing;
+        }
+
+        private sealed class CellDataConverter : IValueConverter
+        {
+            private readonly DataViewBase view;
+            private readonly ColumnBase column;
+
+            public CellDataConverter(DataViewBase view, ColumnBase column)
+            {
+                this.view = view;
+                this.column = column;
+            }
+
+            public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+            {
+                var row = view.ItemToRow(value);
+                return new EditGridCellData(new RowData(row, view.GetRowHandle(row)), column, MemberPath.GetValue(row, column.FieldName));
+            }
 
             public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => Binding.DoNothing;
         }

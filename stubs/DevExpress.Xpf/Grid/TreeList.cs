@@ -56,6 +56,12 @@ namespace DevExpress.Xpf.Grid
         public int ActualLevel => ParentNode == null ? 0 : ParentNode.ActualLevel + 1;
         public int Level => ActualLevel;
         public int RowHandle { get; internal set; } = DataControlBase.InvalidRowHandle;
+
+        /// <summary>The node's index among the shown nodes (-1 when it is inside a collapsed node).</summary>
+        public int VisibleIndex => RowHandle < 0 ? -1 : RowHandle;
+
+        /// <summary>The parent node (null for a root).</summary>
+        public TreeListNode VisibleParent => ParentNode;
         public ImageSource Image { get; set; }
 
         public bool IsExpanded
