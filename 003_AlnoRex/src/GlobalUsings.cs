@@ -7,6 +7,7 @@ global using LogIn = AlnoRex3PL.Windows.LogIn;
 global using RestRequests = AlnoRex.Functions.RestRequests;
 global using SetError = AlnoRex.Functions.SetError;
 global using User = AlnoRex.Entities.User;
+global using InsertDevice = AlnoRex.Views.InsertDevice;
 global using Properties = AlnoRex.Properties;
 global using DoubleGridBrowser = AlnoRexWMS.Views.DoubleGridBrowser;
 global using ConnectionsScreen = AlnoRexUser.ConnectionsScreen;

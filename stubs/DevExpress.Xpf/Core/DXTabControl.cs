@@ -137,6 +137,13 @@ namespace DevExpress.Xpf.Core
 
         protected override DependencyObject GetContainerForItemOverride() => new DXTabItem();
 
+        /// <summary>The item template is the tab content's template; ItemHeaderTemplate is the header's.</summary>
+        protected override void OnItemTemplateChanged(DataTemplate oldItemTemplate, DataTemplate newItemTemplate)
+        {
+            base.OnItemTemplateChanged(oldItemTemplate, newItemTemplate);
+            ContentTemplate = newItemTemplate;
+        }
+
         protected override bool IsItemItsOwnContainerOverride(object item) => item is TabItem;
 
         protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
@@ -182,7 +189,7 @@ namespace DevExpress.Xpf.Core
                 tab.Header = item;
             bool hideButton = View != null && View.ShowsHideButton && !(tab is DXTabItem dx && dx.AllowHide == DevExpress.Utils.DefaultBoolean.False);
             if (!hideButton)
-                return ItemHeaderTemplate ?? tab.HeaderTemplate;
+                return ItemHeaderTemplate;
             var panel = new FrameworkElementFactory(typeof(StackPanel));
             panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
             var presenter = new FrameworkElementFactory(typeof(ContentPresenter));

@@ -1,9 +1,9 @@
-// Stands in for the DevExpress 21.2 tree helper extension GetParent (DevExpress.Xpf.Core.Native): the logical
+// Stands in for the DevExpress 21.2 tree helper extension GetParent (DevExpress.Xpf.Core): the logical
 // parent of an element, or its visual parent when it has none.
 using System.Windows;
 using System.Windows.Media;
 
-namespace DevExpress.Xpf.Core.Native
+namespace DevExpress.Xpf.Core
 {
     public static class LayoutHelper
     {

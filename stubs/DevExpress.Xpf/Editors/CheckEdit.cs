@@ -10,8 +10,7 @@ namespace DevExpress.Xpf.Editors
 {
     public class CheckEdit : CheckBox
     {
-        public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(
-            nameof(EditValue), typeof(object), typeof(CheckEdit),
+        public static readonly DependencyProperty EditValueProperty = BaseEdit.EditValueProperty.AddOwner(typeof(CheckEdit),
             new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((CheckEdit)d).OnEditValueChanged(e.OldValue, e.NewValue)));
 
         public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(
@@ -83,8 +82,7 @@ namespace DevExpress.Xpf.Editors
 
     public class DateEdit : DatePicker
     {
-        public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(
-            nameof(EditValue), typeof(object), typeof(DateEdit),
+        public static readonly DependencyProperty EditValueProperty = BaseEdit.EditValueProperty.AddOwner(typeof(DateEdit),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((DateEdit)d).OnEditValueChanged(e.OldValue, e.NewValue)));
 
         public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(
@@ -202,8 +200,7 @@ namespace DevExpress.Xpf.Editors
         public static readonly DependencyProperty SourceProperty = DependencyProperty.Register(
             nameof(Source), typeof(ImageSource), typeof(ImageEdit), new PropertyMetadata(null, (d, e) => ((ImageEdit)d).image.Source = (ImageSource)e.NewValue));
 
-        public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(
-            nameof(EditValue), typeof(object), typeof(ImageEdit),
+        public static readonly DependencyProperty EditValueProperty = BaseEdit.EditValueProperty.AddOwner(typeof(ImageEdit),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ImageEdit)d).OnEditValueChanged(e.NewValue)));
 
         public static readonly DependencyProperty StretchProperty = DependencyProperty.Register(

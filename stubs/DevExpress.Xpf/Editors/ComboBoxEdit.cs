@@ -14,8 +14,7 @@ namespace DevExpress.Xpf.Editors
 {
     public class ComboBoxEdit : ComboBox
     {
-        public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(
-            nameof(EditValue), typeof(object), typeof(ComboBoxEdit),
+        public static readonly DependencyProperty EditValueProperty = BaseEdit.EditValueProperty.AddOwner(typeof(ComboBoxEdit),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ComboBoxEdit)d).OnEditValueChanged(e.OldValue, e.NewValue)));
 
         public static readonly DependencyProperty DisplayMemberProperty = DependencyProperty.Register(

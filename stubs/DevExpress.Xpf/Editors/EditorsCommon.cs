@@ -70,6 +70,13 @@ namespace DevExpress.Xpf.Editors
 
     public delegate void EditValueChangedEventHandler(object sender, EditValueChangedEventArgs e);
 
+    /// <summary>The editors' shared EditValue property (each editor adds itself as an owner).</summary>
+    public static class BaseEdit
+    {
+        public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(
+            "EditValue", typeof(object), typeof(BaseEdit), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+    }
+
     internal static class MemberPath
     {
         /// <summary>The value of member (a property or a DataRowView column) of item; the item itself when member is empty.</summary>

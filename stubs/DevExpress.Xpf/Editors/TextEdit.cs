@@ -12,8 +12,7 @@ namespace DevExpress.Xpf.Editors
 {
     public class TextEdit : TextBox
     {
-        public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(
-            nameof(EditValue), typeof(object), typeof(TextEdit),
+        public static readonly DependencyProperty EditValueProperty = BaseEdit.EditValueProperty.AddOwner(typeof(TextEdit),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((TextEdit)d).OnEditValueChanged(e.OldValue, e.NewValue)));
 
         public static readonly DependencyProperty MaskTypeProperty = DependencyProperty.Register(
@@ -171,8 +170,7 @@ namespace DevExpress.Xpf.Editors
 
     public class PasswordBoxEdit : HostControl
     {
-        public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(
-            nameof(EditValue), typeof(object), typeof(PasswordBoxEdit),
+        public static readonly DependencyProperty EditValueProperty = BaseEdit.EditValueProperty.AddOwner(typeof(PasswordBoxEdit),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((PasswordBoxEdit)d).OnEditValueChanged(e)));
 
         private readonly PasswordBox box = new PasswordBox();

@@ -48,7 +48,7 @@ namespace DevExpress.Xpf.Grid
             nameof(AutoGenerateColumns), typeof(AutoGenerateColumnsMode), typeof(DataControlBase), new PropertyMetadata(AutoGenerateColumnsMode.None));
 
         public static readonly DependencyProperty FilterStringProperty = DependencyProperty.Register(
-            nameof(FilterString), typeof(string), typeof(DataControlBase), new PropertyMetadata(null, (d, e) => ((DataControlBase)d).ApplyFilter()));
+            nameof(FilterString), typeof(string), typeof(DataControlBase), new PropertyMetadata(null, (d, e) => ((DataControlBase)d).OnFilterStringChanged()));
 
         private readonly ObservableCollection<object> selectedItems = new ObservableCollection<object>();
         private bool syncingSelection;
@@ -442,6 +442,13 @@ namespace DevExpress.Xpf.Grid
             ViewCore?.OnDataSourceChanged();
         }
 
+        private void OnFilterStringChanged()
+        {
+            ApplyFilter();
+            ViewCore?.RefreshSummary();
+            FilterChanged?.Invoke(this, new RoutedEventArgs(null, this));
+        }
+
         /// <summary>Adds a column for each field of the rows that no column shows yet (unless AutoGenerateColumns is None).</summary>
         private void GenerateColumns()
         {
@@ -500,7 +507,6 @@ namespace DevExpress.Xpf.Grid
                     view.RowFilter = "";
                 }
             }
-            FilterChanged?.Invoke(this, new RoutedEventArgs(null, this));
         }
 
         private void OnSelectedItemChanged(object oldValue, object newValue)

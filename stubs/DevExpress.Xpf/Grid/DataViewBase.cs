@@ -42,7 +42,11 @@ namespace DevExpress.Xpf.Grid
             DockPanel.SetDock(summaryPanel, Dock.Bottom);
             root.Children.Add(summaryPanel);
             HostedChild = root;
-            FormatConditions.CollectionChanged += (s, e) => RefreshRows();
+            FormatConditions.CollectionChanged += (s, e) =>
+            {
+                RebuildColumns();
+                RefreshRows();
+            };
             RowCellMenuCustomizations.CollectionChanged += (s, e) => UpdateContextMenu();
         }
 

@@ -51,6 +51,7 @@ namespace DevExpress.Xpf.Grid
         private DataGrid dataGrid;
         private bool rebuilding;
         private object editOldValue;
+        private Style rowStyle;
 
         public TableView()
         {
@@ -244,7 +245,7 @@ namespace DevExpress.Xpf.Grid
             dataGrid.CellEditEnding += OnCellEditEnding;
             dataGrid.RowEditEnding += OnRowEditEnding;
             dataGrid.CurrentCellChanged += (s, e) => OnCurrentChanged();
-            dataGrid.LoadingRow += (s, e) => e.Row.Style = BuildRowStyle();
+            dataGrid.LoadingRow += (s, e) => e.Row.Style = rowStyle ?? (rowStyle = BuildRowStyle());
             dataGrid.GroupStyle.Add(GroupStyle.Default);
             return dataGrid;
         }
@@ -271,6 +272,7 @@ namespace DevExpress.Xpf.Grid
             if (dataGrid == null || rebuilding)
                 return;
             rebuilding = true;
+            rowStyle = null;
             try
             {
                 dataGrid.Columns.Clear();
