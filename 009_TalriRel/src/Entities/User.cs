@@ -4,10 +4,10 @@ using System.Runtime.Serialization;
 namespace TalriRel.Entities
 {
     /// <summary>
-    /// Internal class, not visible outside this assembly.
+    /// The signed-in user's record, as MobileLogin returns it to the clients.
     /// </summary>
     [DataContract]
-    class User
+    public class User
     {
         [DataMember]
         public string ID { get; set; }

@@ -1,0 +1,80 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel.Web;
+using Newtonsoft.Json.Linq;
+using RestSharp;
+using TalriRel.Settings;
+using Xunit;
+
+namespace TalriRel.Tests
+{
+    /// <summary>
+    /// Routes that only the back-office (002), 3PL (005) or workflows (007) client calls, sent as their
+    /// RestRequests send them (RestSharp 106, their JSON bodies) to a host on 127.0.0.1 whose mobile
+    /// database is a closed port: each answers under the key the client reads, with its failure value.
+    /// </summary>
+    [Collection("TalriRel service")]
+    public class RestClientRoutesTests : IDisposable
+    {
+        private readonly WebServiceHost host;
+        private readonly RestClient client;
+
+        public RestClientRoutesTests()
+        {
+            ReadXml.IsXmlsExist();
+            ReadXml.ReadConnections();
+            ReadXml.Connection.Tables["MobileConnection"].Rows[0]["DataSource"] = "127.0.0.1,1;Connect Timeout=2";
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/MobStoreService";
+            probe.Stop();
+            host = new WebServiceHost(typeof(NSBackOfficeService.MobStoreManager), new Uri(url));
+            host.AddServiceEndpoint(typeof(global::TalriRel.Contracts.IMobStoreService), new System.ServiceModel.WebHttpBinding(), "");
+            host.Open();
+            client = new RestClient(url);
+        }
+
+        public void Dispose() => host.Abort();
+
+        private JToken Post(string route, object body, string resultKey)
+        {
+            var request = new RestRequest(route, Method.POST);
+            request.AddJsonBody(body);
+            IRestResponse response = client.Execute(request);
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            return JObject.Parse(response.Content)[resultKey];
+        }
+
+        [Fact]
+        public void BackOfficeRoutesAnswerUnderTheKeysTheClientReads()
+        {
+            // 002 reads GetItemInvoicetypes' answer as GetItemInvoiceTypesResult: null, no database.
+            IRestResponse types = client.Execute(new RestRequest("GetItemInvoicetypes", Method.GET));
+            Assert.Equal(JTokenType.Null, JObject.Parse(types.Content)["GetItemInvoiceTypesResult"].Type);
+
+            // The XVAN report screen's flat body, with bool0 left null as 002's SummaryReport sends it.
+            var report = new { ID = "", WarehouseID = "1", CDate = "13/05/2024 10:00", SummaryDate = "05/13/2024", TotalValue = 0m, bool0 = (bool?)null,
+                Number0 = 0m, hasBeenOpened = false, Lines = new[] { new { ID = "17", MBID = "", Quantity = 2f, Price = 1.5f } } };
+            Assert.Equal(0, (int)Post("PostInsertSummaryReport", report, "InsertSummaryReportResult"));
+        }
+
+        [Fact]
+        public void ThreePLContractSaveAnswersZeroWithoutTheDatabase()
+        {
+            var contract = new { ID = 0L, Code = "C1", Description = "Συμβόλαιο", Active = true, Notes = "", CDO = false, CodeDescription = "C1 Συμβόλαιο" };
+            Assert.Equal(0L, (long)Post("TPL_UpdateContract", new { contract }, "UpdateContractResult"));
+        }
+
+        [Fact]
+        public void WorkflowsDocumentsWithNullFlagsAreReadAndAnswered()
+        {
+            // 007 sends its orders' flags as bool? and Status as text; null ones must not stop the service.
+            var order = new { ID = Guid.NewGuid().ToString(), Type = "3", Status = "0", bool0 = (bool?)null, isCancelRules = (bool?)null, fromMerge = (bool?)null,
+                Source = 9, Discount = 0m, isMail = false, FirstInvoiceID = "40",
+                Lines = new[] { new { ID = "41", myItem = new { ID = "17" }, Quantity = 2f, PQuantity = 1f, ISREJECTED = false, bool0 = (bool?)null } } };
+            Assert.Equal(0, (int)Post("SaveParagwgiAndAnalwsi", new { paragwgi = order, analwsi = order, mode = 0 }, "SaveParagwgiAndAnalwsiResult"));
+            Assert.Equal("0", (string)Post("PostAddUserToDepartment", new { UserIDs = "1,2", DepartmentID = "3" }, "AddUserToDepartmentResult"));
+        }
+    }
+}
