@@ -37,48 +37,40 @@ namespace NSBackOfficeService
         /// <summary>Saves a contract's services; a removed one takes its price scales with it.</summary>
         public bool TPL_SaveContractServices(List<LinkContractService> services)
         {
-            try
-            {
-                return WmsTransaction(transaction =>
+            return ThreePLSave("TPL_SaveContractServices", services, "TPL_LinkContractService",
+                "delete from TPL_ScaleCollection where LSCID=@ID; delete from TPL_LinkContractService where ID=@ID", service => service.State, service => service.ID,
+                service => new Dictionary<string, object>
                 {
-                    foreach (LinkContractService service in services)
-                        if (service.State == -1)
-                            WmsExecute(transaction, "delete from TPL_ScaleCollection where LSCID=@ID; delete from TPL_LinkContractService where ID=@ID", WmsParam("@ID", service.ID));
-                        else
-                            BackOfficeSave(transaction, "TPL_LinkContractService", service.ID, new Dictionary<string, object>
-                            {
-                                { "ContractID", service.ContractID }, { "ServiceID", service.ServiceID }, { "ChargeMethodID", service.ChargeMethodID },
-                                { "UnitPrice", service.UnitPrice }, { "Base", service.Base }, { "Round", (int)service.Round }, { "ScaleType", (int)service.ScaleType }
-                            });
-                    return true;
+                    { "ContractID", service.ContractID }, { "ServiceID", service.ServiceID }, { "ChargeMethodID", service.ChargeMethodID },
+                    { "UnitPrice", service.UnitPrice }, { "Base", service.Base }, { "Round", (int)service.Round }, { "ScaleType", (int)service.ScaleType }
                 });
-            }
-            catch (Exception ex)
-            {
-                SetLog.NewError("TPL_SaveContractServices", ex, ex.Message);
-                return false;
-            }
         }
 
         /// <summary>Saves the price scales of a contract's service.</summary>
         public bool TPL_SaveScaleCollections(List<ScaleCollection> scales)
         {
+            return ThreePLSave("TPL_SaveScaleCollections", scales, "TPL_ScaleCollection", "delete from TPL_ScaleCollection where ID=@ID", scale => scale.State, scale => scale.ID,
+                scale => new Dictionary<string, object> { { "LSCID", scale.LSCID }, { "FromQty", scale.FromQty }, { "UnitPrice", scale.UnitPrice } });
+        }
+
+        /// <summary>Saves a list's rows in one transaction: a removed one (State -1) is deleted by deleteSql, any other saved. False on failure.</summary>
+        private static bool ThreePLSave<T>(string route, List<T> rows, string table, string deleteSql, Func<T, int> state, Func<T, long> id, Func<T, Dictionary<string, object>> values)
+        {
             try
             {
                 return WmsTransaction(transaction =>
                 {
-                    foreach (ScaleCollection scale in scales)
-                        if (scale.State == -1)
-                            WmsExecute(transaction, "delete from TPL_ScaleCollection where ID=@ID", WmsParam("@ID", scale.ID));
+                    foreach (T row in rows)
+                        if (state(row) == -1)
+                            WmsExecute(transaction, deleteSql, WmsParam("@ID", id(row)));
                         else
-                            BackOfficeSave(transaction, "TPL_ScaleCollection", scale.ID, new Dictionary<string, object>
-                                { { "LSCID", scale.LSCID }, { "FromQty", scale.FromQty }, { "UnitPrice", scale.UnitPrice } });
+                            BackOfficeSave(transaction, table, id(row), values(row));
                     return true;
                 });
             }
             catch (Exception ex)
             {
-                SetLog.NewError("TPL_SaveScaleCollections", ex, ex.Message);
+                SetLog.NewError(route, ex, ex.Message);
                 return false;
             }
         }
