@@ -6,6 +6,7 @@ namespace AlnoRexWMS.Entities
 {
     /// <summary>
     /// Quantity is a double here, unlike the float on Item and the decimal on Sistatiko.
+    /// Date and Time are separate strings; Quantity is the only numeric field.
     /// </summary>
     public class QualityInvoiceLine
     {

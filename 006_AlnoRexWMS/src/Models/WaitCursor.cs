@@ -13,6 +13,7 @@ namespace AlnoRexWMS.Models
 
         public WaitCursor()
         {
+            // Saving the prior override lets nested using blocks restore cursors in reverse order.
             _previousCursor = Mouse.OverrideCursor;
             Mouse.OverrideCursor = Cursors.Wait;
         }
