@@ -71,6 +71,80 @@ namespace AlnoRexWMS.Views
             }
             TotalChanged();
         }
+        private async void GrvRows_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            try
+            {
+                var focusedRow = gcItems.GetFocusedRow();
+                Item focusedItem = focusedRow as Item;
+                if (focusedItem != null)
+                {
+
+
+                    var view = (TableView)sender;
+                    var fieldName = DataControlBase.CurrentColumnProperty.Name;
+                    if (focusedItem.myItem == null && view.FocusedColumn.FieldName != "Code" && view.FocusedColumn.FieldName != "Description")
+                    {
+                        e.Handled = true;
+                    }
+                    if (e.Key == Key.Return)
+                    {
+
+                        if (AllowEdit)
+                        {
+                            if (this.gcItems.View.FocusedRowHandle == GridControl.NewItemRowHandle && e.Key == Key.Return)
+                            {
+                                string code = "", descr = "";
+                                if (view.FocusedColumn.FieldName == "Code")
+                                    code = (string.IsNullOrEmpty(focusedItem.Code)) ? "" : focusedItem.Code;
+                                else if (view.FocusedColumn.FieldName == "Description")
+                                    descr = (string.IsNullOrEmpty(focusedItem.Description)) ? "" : focusedItem.Description;
+                                var ds = await request.SearchItems(code, descr, "", parentWindow.currentUser.Username, "", "");
+                                if (ds != null)
+                                {
+                                    if (ds.Tables[0].Rows.Count == 1)
+                                    {
+                                        ObservableCollection<DataRowView> rows = new ObservableCollection<DataRowView>();
+                                        DataRowView drv = ds.Tables[0].DefaultView[ds.Tables[0].Rows.IndexOf(ds.Tables[0].Rows[0])];
+                                        rows.Add(drv);
+                                        AddItem(rows, 1);
+                                    }
+                                    else
+                                    {
+                                        SearchItems searchItems = new SearchItems(this);
+                                        searchItems.teCode.Text = code;
+                                        searchItems.teDescr.Text = descr;
+                                        searchItems.Search();
+                                        searchItems.ShowDialog();
+                                    }
+                                }
+                                else
+                                {
+                                    SearchItems searchItems = new SearchItems(this);
+                                    searchItems.teCode.Text = code;
+                                    searchItems.teDescr.Text = descr;
+                                    searchItems.Search();
+                                    searchItems.ShowDialog();
+                                }
+                            }
+                            TotalChanged();
+                        }
+                    }
+                }
+                else if (e.Key == Key.Return)
+                {
+                    if (string.IsNullOrEmpty(this.BOID))
+                    {
+                        SearchItems searchItems = new SearchItems(this);
+                        searchItems.ShowDialog();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex);
+            }
+        }
         public async void SelectSNInsert(ObservableCollection<DataRowView> rows, int mode = 0)
         {
             try
