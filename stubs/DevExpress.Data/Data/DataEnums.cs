@@ -60,8 +60,6 @@ namespace DevExpress.Data
         public int RowHandle { get; }
         public object FieldValue { get; }
         public object TotalValue { get; set; }
-        public bool TotalValueReady { get; set; }
-        public bool IsTotalSummary { get; } = true;
     }
 
     public delegate void CustomSummaryEventHandler(object sender, CustomSummaryEventArgs e);

@@ -18,7 +18,7 @@ namespace DevExpress.DataAccess.ConnectionParameters
         public string DatabaseName { get; set; }
         public string UserName { get; set; }
         public string Password { get; set; }
-        public MsSqlAuthorizationType AuthorizationType { get; set; }
+        internal MsSqlAuthorizationType AuthorizationType { get; set; }
     }
 
     public class MsSqlConnectionParameters : SqlServerConnectionParametersBase
@@ -37,7 +37,7 @@ namespace DevExpress.DataAccess.ConnectionParameters
         }
 
         /// <summary>The SQL Server connection string these settings describe.</summary>
-        public string ToConnectionString()
+        internal string ToConnectionString()
         {
             var builder = new System.Data.SqlClient.SqlConnectionStringBuilder();
             builder.DataSource = ServerName ?? "";

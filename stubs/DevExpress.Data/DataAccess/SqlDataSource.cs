@@ -7,13 +7,11 @@ namespace DevExpress.DataAccess.Sql
 {
     public class ConfigureDataConnectionEventArgs : EventArgs
     {
-        public ConfigureDataConnectionEventArgs(string connectionName, DataConnectionParametersBase connectionParameters)
+        public ConfigureDataConnectionEventArgs(DataConnectionParametersBase connectionParameters)
         {
-            ConnectionName = connectionName;
             ConnectionParameters = connectionParameters;
         }
 
-        public string ConnectionName { get; }
         public DataConnectionParametersBase ConnectionParameters { get; set; }
     }
 
@@ -27,7 +25,7 @@ namespace DevExpress.DataAccess.Sql
             ConnectionParameters = connectionParameters;
         }
 
-        public string Name { get; set; }
+        internal string Name { get; set; }
         public DataConnectionParametersBase ConnectionParameters { get; set; }
     }
 
@@ -43,8 +41,8 @@ namespace DevExpress.DataAccess.Sql
             Connection = new SqlDataConnection(connectionName, connectionParameters);
         }
 
-        public string Name { get; set; }
-        public string ConnectionName { get; set; }
+        internal string Name { get; set; }
+        internal string ConnectionName { get; set; }
         public SqlDataConnection Connection { get; set; }
 
         public event ConfigureDataConnectionEventHandler ConfigureDataConnection;
@@ -53,9 +51,9 @@ namespace DevExpress.DataAccess.Sql
         /// Raises ConfigureDataConnection so the caller may replace the connection, then opens it to check it
         /// (the report's data is fetched on this connection).
         /// </summary>
-        public void Fill()
+        internal void Fill()
         {
-            var args = new ConfigureDataConnectionEventArgs(ConnectionName, Connection?.ConnectionParameters);
+            var args = new ConfigureDataConnectionEventArgs(Connection?.ConnectionParameters);
             ConfigureDataConnection?.Invoke(this, args);
             if (Connection == null)
                 Connection = new SqlDataConnection(ConnectionName, args.ConnectionParameters);

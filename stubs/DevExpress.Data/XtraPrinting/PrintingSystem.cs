@@ -24,15 +24,15 @@ namespace DevExpress.XtraPrinting
     public class PrintingSystemBase
     {
         /// <summary>The rendered document: one list of text lines per page.</summary>
-        public List<List<string>> Pages { get; } = new List<List<string>>();
+        internal List<List<string>> Pages { get; } = new List<List<string>>();
 
         public bool ShowPrintStatusDialog { get; set; } = true;
 
         public event PrintDocumentEventHandler StartPrint;
 
-        public bool Document_IsEmpty => Pages.Count == 0;
+        internal bool Document_IsEmpty => Pages.Count == 0;
 
-        public void ClearContent() => Pages.Clear();
+        internal void ClearContent() => Pages.Clear();
 
         /// <summary>Loads a document written by SaveDocument.</summary>
         public void LoadDocument(Stream stream)
@@ -50,12 +50,6 @@ namespace DevExpress.XtraPrinting
             }
         }
 
-        public void LoadDocument(string filePath)
-        {
-            using (var stream = File.OpenRead(filePath))
-                LoadDocument(stream);
-        }
-
         public void SaveDocument(Stream stream)
         {
             var root = new XElement("Document");
@@ -70,7 +64,7 @@ namespace DevExpress.XtraPrinting
         }
 
         /// <summary>Sends the document's pages to the printer (the default printer when printerName is empty).</summary>
-        public void Print(string printerName)
+        internal void Print(string printerName)
         {
             using (var document = new PrintDocument())
             {

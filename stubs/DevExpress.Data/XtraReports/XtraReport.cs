@@ -13,14 +13,13 @@ using DevExpress.XtraReports.Parameters;
 
 namespace DevExpress.XtraReports.UI
 {
-    public class XtraReport : IDisposable
+    public class XtraReport
     {
         private PrintingSystemBase printingSystem;
 
         public string Name { get; set; }
         public string DisplayName { get; set; }
         public object DataSource { get; set; }
-        public string DataMember { get; set; }
         public string PrinterName { get; set; }
         public ParameterCollection Parameters { get; } = new ParameterCollection();
 
@@ -33,8 +32,6 @@ namespace DevExpress.XtraReports.UI
                 LoadLayoutFromXml(stream);
         }
 
-        public void LoadLayout(Stream stream) => LoadLayoutFromXml(stream);
-
         public void LoadLayoutFromXml(Stream stream)
         {
             var root = XDocument.Load(stream).Root;
@@ -42,7 +39,6 @@ namespace DevExpress.XtraReports.UI
                 throw new InvalidDataException("The layout is not a report layout.");
             Name = (string)root.Attribute("Name");
             DisplayName = (string)root.Attribute("DisplayName") ?? Name;
-            DataMember = (string)root.Attribute("DataMember");
             DataSource = null;
             var source = root.Element("SqlDataSource");
             if (source != null)
@@ -81,8 +77,6 @@ namespace DevExpress.XtraReports.UI
             var root = new XElement("XtraReport",
                 new XAttribute("Name", Name ?? ""),
                 new XAttribute("DisplayName", DisplayName ?? Name ?? ""));
-            if (DataMember != null)
-                root.Add(new XAttribute("DataMember", DataMember));
             if (DataSource is SqlDataSource source)
             {
                 var element = new XElement("SqlDataSource",
@@ -139,10 +133,6 @@ namespace DevExpress.XtraReports.UI
             if (PrintingSystem.Document_IsEmpty)
                 CreateDocument();
             PrintingSystem.Print(string.IsNullOrEmpty(printerName) ? PrinterName : printerName);
-        }
-
-        public void Dispose()
-        {
         }
 
         private static object ConvertValue(string text, Type type)

@@ -95,7 +95,7 @@ namespace DevExpress.Xpf.Bars
         public event ItemClickEventHandler ItemClick;
         public event ItemClickEventHandler ItemDoubleClick;
 
-        public void PerformClick() => ItemClick?.Invoke(this, new ItemClickEventArgs(this, this));
+        internal void PerformClick() => ItemClick?.Invoke(this, new ItemClickEventArgs(this, this));
 
         internal void PerformDoubleClick() => ItemDoubleClick?.Invoke(this, new ItemClickEventArgs(this, this));
 

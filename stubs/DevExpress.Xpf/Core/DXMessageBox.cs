@@ -18,14 +18,8 @@ namespace DevExpress.Xpf.Core
         public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult) =>
             MessageBox.Show(messageBoxText, caption, button, icon, defaultResult);
 
-        public static MessageBoxResult Show(Window owner, string messageBoxText) => MessageBox.Show(owner, messageBoxText);
 
-        public static MessageBoxResult Show(Window owner, string messageBoxText, string caption) => MessageBox.Show(owner, messageBoxText, caption);
 
-        public static MessageBoxResult Show(Window owner, string messageBoxText, string caption, MessageBoxButton button) =>
-            MessageBox.Show(owner, messageBoxText, caption, button);
 
-        public static MessageBoxResult Show(Window owner, string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon) =>
-            MessageBox.Show(owner, messageBoxText, caption, button, icon);
     }
 }

@@ -79,14 +79,6 @@ namespace DevExpress.Xpf.Core
 
     public class DXTabItem : TabItem
     {
-        public static readonly DependencyProperty AllowHideProperty = DependencyProperty.Register(
-            nameof(AllowHide), typeof(DevExpress.Utils.DefaultBoolean), typeof(DXTabItem), new PropertyMetadata(DevExpress.Utils.DefaultBoolean.Default));
-
-        public DevExpress.Utils.DefaultBoolean AllowHide
-        {
-            get => (DevExpress.Utils.DefaultBoolean)GetValue(AllowHideProperty);
-            set => SetValue(AllowHideProperty, value);
-        }
     }
 
     public class DXTabControl : TabControl
@@ -119,7 +111,7 @@ namespace DevExpress.Xpf.Core
         public event TabControlTabHiddenEventHandler TabHidden;
 
         /// <summary>Hides the tab of that item (after TabHiding, unless canceled) and raises TabHidden.</summary>
-        public void HideTabItem(object item)
+        internal void HideTabItem(object item)
         {
             int index = Items.IndexOf(item);
             if (index < 0)
@@ -187,7 +179,7 @@ namespace DevExpress.Xpf.Core
         {
             if (tab.Header == null && !(item is TabItem))
                 tab.Header = item;
-            bool hideButton = View != null && View.ShowsHideButton && !(tab is DXTabItem dx && dx.AllowHide == DevExpress.Utils.DefaultBoolean.False);
+            bool hideButton = View != null && View.ShowsHideButton;
             if (!hideButton)
                 return ItemHeaderTemplate;
             var panel = new FrameworkElementFactory(typeof(StackPanel));

@@ -10,6 +10,13 @@ namespace DevExpress.Xpf.Core.Native
     {
         private UIElement hostedChild;
 
+        protected HostControl()
+        {
+            // The hosted element takes the focus, not the host.
+            Focusable = false;
+            IsTabStop = false;
+        }
+
         protected UIElement HostedChild
         {
             get => hostedChild;

@@ -29,8 +29,6 @@ namespace DevExpress.Xpf.Core
     {
         public static Uri GetImageUri(string image) =>
             new Uri("pack://application:,,,/DevExpress.Images;component/" + (image ?? "").Replace('\\', '/').TrimStart('/'), UriKind.Absolute);
-
-        public static ImageSource GetImageSource(string image) => Native.WpfSvgRenderer.Placeholder(16);
     }
 }
 

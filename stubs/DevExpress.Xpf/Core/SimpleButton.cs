@@ -72,12 +72,6 @@ namespace DevExpress.Xpf.Core
             set => SetValue(PopupContentProperty, value);
         }
 
-        public bool IsPopupOpen
-        {
-            get => popup.IsOpen;
-            set => popup.IsOpen = value;
-        }
-
         protected override void OnClick()
         {
             base.OnClick();

@@ -68,8 +68,6 @@ namespace DevExpress.Diagram.Core
         public string Id { get; }
 
         public static ConnectorType Straight { get; } = new ConnectorType("Straight");
-        public static ConnectorType RightAngle { get; } = new ConnectorType("RightAngle");
-        public static ConnectorType Curved { get; } = new ConnectorType("Curved");
 
         public override string ToString() => Id;
     }
@@ -307,18 +305,10 @@ namespace DevExpress.Xpf.Diagram
                 {
                     if (!(connector.BeginItem is DiagramItem begin) || !(connector.EndItem is DiagramItem end))
                         continue;
-                    var pen = new Pen(connector.Stroke ?? Brushes.DimGray, 1.5);
+                    var pen = new Pen(connector.Stroke ?? Brushes.DimGray, connector.StrokeThickness);
                     var from = new Point(begin.Position.X + begin.Width / 2, begin.Position.Y + begin.Height);
                     var to = new Point(end.Position.X + end.Width / 2, end.Position.Y);
-                    if (connector.Type == ConnectorType.RightAngle)
-                    {
-                        double middle = (from.Y + to.Y) / 2;
-                        drawingContext.DrawLine(pen, from, new Point(from.X, middle));
-                        drawingContext.DrawLine(pen, new Point(from.X, middle), new Point(to.X, middle));
-                        drawingContext.DrawLine(pen, new Point(to.X, middle), to);
-                    }
-                    else
-                        drawingContext.DrawLine(pen, from, to);
+                    drawingContext.DrawLine(pen, from, to);
                     DrawArrowHead(drawingContext, pen, from, to);
                 }
             }

@@ -12,6 +12,6 @@ namespace DevExpress.Xpf.Editors
         public event RoutedEventHandler Click;
 
         /// <summary>Raises Click, as pressing the button does.</summary>
-        public void RaiseClick(object source) => Click?.Invoke(source ?? this, new RoutedEventArgs(null, source ?? this));
+        internal void RaiseClick(object source) => Click?.Invoke(source ?? this, new RoutedEventArgs(null, source ?? this));
     }
 }

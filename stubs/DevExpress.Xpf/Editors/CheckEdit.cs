@@ -159,8 +159,6 @@ namespace DevExpress.Xpf.Editors
 
         public event EditValueChangedEventHandler EditValueChanged;
 
-        public void ShowPopup() => IsPopupOpen = true;
-
         protected override void OnCalendarOpened(RoutedEventArgs e)
         {
             if (IsReadOnly)

@@ -201,10 +201,6 @@ namespace DevExpress.Xpf.Editors
         public event RoutedEventHandler SelectedIndexChanged;
         public event EditValueChangedEventHandler EditValueChanged;
 
-        public void ShowPopup() => IsDropDownOpen = true;
-
-        public void ClosePopup() => IsDropDownOpen = false;
-
         public void UnselectAllItems()
         {
             selectedItems.Clear();

@@ -121,16 +121,10 @@ namespace DevExpress.Xpf.Grid
 
         public UnboundColumnType UnboundType { get; set; } = UnboundColumnType.Bound;
 
-        public string UnboundExpression { get; set; }
-
         /// <summary>The type of the field's values, when the rows tell it.</summary>
         public Type FieldType { get; internal set; } = typeof(object);
 
-        public ColumnSortOrder SortOrder { get; set; }
-
-        public int SortIndex { get; set; } = -1;
-
-        public int GroupIndex { get; set; } = -1;
+        internal ColumnSortOrder SortOrder { get; set; }
 
         /// <summary>Whether cells of this column can be edited.</summary>
         internal bool IsEditable(bool viewAllowsEditing) =>
@@ -181,7 +175,6 @@ namespace DevExpress.Xpf.Grid
         public string FieldName { get; set; }
         public SummaryItemType SummaryType { get; set; } = SummaryItemType.Sum;
         public string DisplayFormat { get; set; }
-        public string ShowInColumn { get; set; }
     }
 
     public class GridSummaryItem : SummaryItemBase

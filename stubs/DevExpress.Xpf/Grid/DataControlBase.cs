@@ -35,9 +35,6 @@ namespace DevExpress.Xpf.Grid
             nameof(SelectedItem), typeof(object), typeof(DataControlBase),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((DataControlBase)d).OnSelectedItemChanged(e.OldValue, e.NewValue)));
 
-        public static readonly DependencyProperty CurrentItemProperty = DependencyProperty.Register(
-            nameof(CurrentItem), typeof(object), typeof(DataControlBase), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
-
         public static readonly DependencyProperty CurrentColumnProperty = DependencyProperty.Register(
             nameof(CurrentColumn), typeof(ColumnBase), typeof(DataControlBase), new PropertyMetadata(null));
 
@@ -88,12 +85,6 @@ namespace DevExpress.Xpf.Grid
                 syncingSelection = false;
                 ViewCore?.SelectItems(selectedItems);
             }
-        }
-
-        public object CurrentItem
-        {
-            get => GetValue(CurrentItemProperty);
-            set => SetValue(CurrentItemProperty, value);
         }
 
         public ColumnBase CurrentColumn
@@ -173,21 +164,10 @@ namespace DevExpress.Xpf.Grid
         public int GetRowHandleByVisibleIndex(int visibleIndex) =>
             visibleIndex >= 0 && visibleIndex < VisibleRowCount ? visibleIndex : InvalidRowHandle;
 
-        public int GetRowVisibleIndexByHandle(int rowHandle) => rowHandle;
-
-        public int GetRowHandleByListIndex(int listIndex)
-        {
-            if (!(DataSource is IList list) || listIndex < 0 || listIndex >= list.Count)
-                return InvalidRowHandle;
-            return ViewCore?.ShownItems.IndexOf(list[listIndex]) ?? InvalidRowHandle;
-        }
-
         public int[] GetSelectedRowHandles() =>
             selectedItems.Select(i => ViewCore?.ShownItems.IndexOf(i) ?? -1).Where(h => h >= 0).ToArray();
 
         public object GetCellValue(int rowHandle, string fieldName) => MemberPath.GetValue(GetRow(rowHandle), fieldName);
-
-        public object GetCellValue(int rowHandle, ColumnBase column) => GetCellValue(rowHandle, column?.FieldName);
 
         public void SetCellValue(int rowHandle, string fieldName, object value)
         {
@@ -198,32 +178,13 @@ namespace DevExpress.Xpf.Grid
             ViewCore?.OnCellValueSet(row);
         }
 
-        public void SetCellValue(int rowHandle, ColumnBase column, object value) => SetCellValue(rowHandle, column?.FieldName, value);
-
-        public void SelectAll() => SelectedItems = ViewCore?.ShownItems.Cast<object>().ToList();
-
         public void UnselectAll() => SelectedItems = null;
 
-        public void SelectItem(int rowHandle)
+        internal void SelectItem(int rowHandle)
         {
             var row = GetRow(rowHandle);
             if (row != null && !selectedItems.Contains(row))
                 selectedItems.Add(row);
-        }
-
-        public void UnselectItem(int rowHandle)
-        {
-            var row = GetRow(rowHandle);
-            if (row != null)
-                selectedItems.Remove(row);
-        }
-
-        public void BeginSelection()
-        {
-        }
-
-        public void EndSelection()
-        {
         }
 
         public void GroupBy(string fieldName) => GroupBy(fieldName, true);
@@ -238,19 +199,13 @@ namespace DevExpress.Xpf.Grid
             ViewCore.OnGroupingChanged(expand);
         }
 
-        public void GroupBy(ColumnBase column) => GroupBy(column?.FieldName);
-
-        public void ClearGrouping() => ViewCore?.CollectionView?.GroupDescriptions.Clear();
+        internal void ClearGrouping() => ViewCore?.CollectionView?.GroupDescriptions.Clear();
 
         public void ExpandAllGroups() => ViewCore?.OnGroupingChanged(true);
 
-        public void CollapseAllGroups() => ViewCore?.OnGroupingChanged(false);
-
         public void SortBy(ColumnBase column, ColumnSortOrder sortOrder) => SortBy(column?.FieldName, sortOrder);
 
-        public void SortBy(ColumnBase column) => SortBy(column?.FieldName, ColumnSortOrder.Ascending);
-
-        public void SortBy(string fieldName, ColumnSortOrder sortOrder)
+        internal void SortBy(string fieldName, ColumnSortOrder sortOrder)
         {
             var view = ViewCore?.CollectionView;
             if (view == null || !view.CanSort || string.IsNullOrEmpty(fieldName))
@@ -336,12 +291,6 @@ namespace DevExpress.Xpf.Grid
             ViewCore?.RebuildColumns();
         }
 
-        public void RestoreLayoutFromXml(string path)
-        {
-            using (var stream = File.OpenRead(path))
-                RestoreLayoutFromStream(stream);
-        }
-
         internal void RaiseCustomSummary(CustomSummaryEventArgs e) => CustomSummary?.Invoke(this, e);
 
         internal bool HasCustomSummaryHandler => CustomSummary != null;
@@ -358,11 +307,7 @@ namespace DevExpress.Xpf.Grid
             SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs(this, action, controllerRow));
         }
 
-        internal void OnViewCurrentItemChanged(object item, ColumnBase column)
-        {
-            CurrentItem = item;
-            CurrentColumn = column;
-        }
+        internal void OnViewCurrentItemChanged(object item, ColumnBase column) => CurrentColumn = column;
 
         private System.Windows.Controls.DockPanel hostPanel;
 

@@ -50,7 +50,7 @@ namespace DevExpress.Xpf.Grid
             RowCellMenuCustomizations.CollectionChanged += (s, e) => UpdateContextMenu();
         }
 
-        public DataControlBase DataControl { get; private set; }
+        internal DataControlBase DataControl { get; private set; }
 
         /// <summary>A caption shown above the rows.</summary>
         public object Header
@@ -142,7 +142,7 @@ namespace DevExpress.Xpf.Grid
             return rowHandle >= 0 && rowHandle < items.Count && items[rowHandle] != System.Windows.Data.CollectionView.NewItemPlaceholder ? items[rowHandle] : null;
         }
 
-        public int GetRowHandle(object row) => row == null ? DataControlBase.InvalidRowHandle : ShownItems.IndexOf(row);
+        internal int GetRowHandle(object row) => row == null ? DataControlBase.InvalidRowHandle : ShownItems.IndexOf(row);
 
         public bool IsRowSelected(int rowHandle)
         {
@@ -151,8 +151,6 @@ namespace DevExpress.Xpf.Grid
         }
 
         public void SelectRow(int rowHandle) => DataControl?.SelectItem(rowHandle);
-
-        public void UnselectRow(int rowHandle) => DataControl?.UnselectItem(rowHandle);
 
         public void ClearSelection() => DataControl?.UnselectAll();
 

@@ -30,7 +30,6 @@ namespace DevExpress.Xpf.Core.ConditionalFormatting
         public Brush Background { get; set; }
         public Brush Foreground { get; set; }
         public FontWeight? FontWeight { get; set; }
-        public FontStyle? FontStyle { get; set; }
         public double? FontSize { get; set; }
         public TextDecorationCollection TextDecorations { get; set; }
         public ImageSource Icon { get; set; }
@@ -53,7 +52,7 @@ namespace DevExpress.Xpf.Grid
         public abstract bool Matches(object row);
 
         /// <summary>The format to paint with: Format, else the one the predefined name describes.</summary>
-        public Format ActualFormat => Format ?? PredefinedFormats.Get(PredefinedFormatName);
+        internal Format ActualFormat => Format ?? PredefinedFormats.Get(PredefinedFormatName);
     }
 
     public class FormatCondition : FormatConditionBase
@@ -166,9 +165,6 @@ namespace DevExpress.Xpf.Grid
                     break;
                 case "BoldText":
                     format.FontWeight = FontWeights.Bold;
-                    break;
-                case "ItalicText":
-                    format.FontStyle = FontStyles.Italic;
                     break;
                 case "StrikethroughText":
                     format.TextDecorations = TextDecorations.Strikethrough;

@@ -17,9 +17,8 @@ namespace DevExpress.Xpf.Grid
 
         public int RowHandle { get; }
         public ColumnBase Column { get; }
-        public bool InRow { get; }
-        public bool InRowCell => InRow && Column != null;
-        public bool InColumnHeader { get; internal set; }
+        internal bool InRow { get; }
+        internal bool InColumnHeader { get; set; }
     }
 
     public class TableViewHitInfo : GridViewHitInfoBase
@@ -147,7 +146,6 @@ namespace DevExpress.Xpf.Grid
 
         public ExceptionMode ExceptionMode { get; set; } = ExceptionMode.DisplayError;
         public string ErrorText { get; set; }
-        public string WindowCaption { get; set; }
     }
 
     public delegate void InvalidRowExceptionEventHandler(object sender, InvalidRowExceptionEventArgs e);

@@ -168,15 +168,9 @@ namespace DevExpress.Xpf.Grid
 
         public void ShowEditor() => dataGrid?.BeginEdit();
 
-        public void HideEditor() => dataGrid?.CancelEdit(DataGridEditingUnit.Cell);
-
-        public void PostEditor() => dataGrid?.CommitEdit(DataGridEditingUnit.Cell, true);
-
-        public bool CommitEditing() => dataGrid == null || dataGrid.CommitEdit(DataGridEditingUnit.Row, true);
+        internal bool CommitEditing() => dataGrid == null || dataGrid.CommitEdit(DataGridEditingUnit.Row, true);
 
         public void CancelRowChanges() => dataGrid?.CancelEdit(DataGridEditingUnit.Row);
-
-        public void CancelRowEdit() => CancelRowChanges();
 
         /// <summary>Removes the row from the rows (a table row is deleted).</summary>
         public void DeleteRow(int rowHandle)
@@ -191,15 +185,6 @@ namespace DevExpress.Xpf.Grid
             else if (DataControl?.DataSource is IList list && !list.IsReadOnly && !list.IsFixedSize)
                 list.Remove(row);
             RefreshSummary();
-        }
-
-        public void AddNewRow()
-        {
-            if (CollectionView is IEditableCollectionView editable && editable.CanAddNew)
-            {
-                NewItem = editable.AddNew();
-                InitNewRow?.Invoke(this, new InitNewRowEventArgs(this, DataControlBase.NewItemRowHandle, NewItem));
-            }
         }
 
         public TableViewHitInfo CalcHitInfo(DependencyObject element)
@@ -515,7 +500,7 @@ namespace DevExpress.Xpf.Grid
                 var invalid = new InvalidRowExceptionEventArgs(this, handle, row, Convert.ToString(validation.ErrorContent, CultureInfo.CurrentCulture));
                 InvalidRowException?.Invoke(this, invalid);
                 if (invalid.ExceptionMode == ExceptionMode.DisplayError)
-                    MessageBox.Show(Window.GetWindow(this), invalid.ErrorText ?? "", invalid.WindowCaption ?? "");
+                    MessageBox.Show(Window.GetWindow(this), invalid.ErrorText ?? "");
                 else if (invalid.ExceptionMode == ExceptionMode.ThrowException)
                     throw new InvalidOperationException(invalid.ErrorText);
                 return;

@@ -50,7 +50,7 @@ namespace DevExpress.Xpf.Grid
         }
 
         public object Content { get; set; }
-        public TreeListNode ParentNode { get; internal set; }
+        internal TreeListNode ParentNode { get; set; }
         public TreeListNodeCollection Nodes { get; } = new TreeListNodeCollection();
         public bool HasChildren => Nodes.Count > 0;
         public int ActualLevel => ParentNode == null ? 0 : ParentNode.ActualLevel + 1;
@@ -93,16 +93,14 @@ namespace DevExpress.Xpf.Grid
 
         internal event EventHandler ExpandedChanged;
 
-        internal double Indent => ActualLevel * 16;
-
-        public void ExpandAll()
+        internal void ExpandAll()
         {
             IsExpanded = true;
             foreach (var node in Nodes)
                 node.ExpandAll();
         }
 
-        public void CollapseAll()
+        internal void CollapseAll()
         {
             IsExpanded = false;
             foreach (var node in Nodes)
@@ -206,12 +204,10 @@ namespace DevExpress.Xpf.Grid
 
         public bool AllowDragDrop { get; set; }
 
-        public bool AutoExpandAllNodes { get; set; }
-
         /// <summary>The root nodes.</summary>
         public TreeListNodeCollection Nodes { get; } = new TreeListNodeCollection();
 
-        public TreeListControl DataControlTree => DataControl as TreeListControl;
+        internal TreeListControl DataControlTree => DataControl as TreeListControl;
 
         public new event TreeListCellValueChangedEventHandler CellValueChanged;
         public event TreeListCellValidationEventHandler ValidateCell;
@@ -223,20 +219,13 @@ namespace DevExpress.Xpf.Grid
 
         public int GetNodeVisibleIndex(TreeListNode node) => node == null ? -1 : shownNodes.IndexOf(node);
 
-        public TreeListNode GetNodeByContent(object content) => allNodes.FirstOrDefault(n => Equals(n.Content, content));
+        internal TreeListNode GetNodeByContent(object content) => allNodes.FirstOrDefault(n => Equals(n.Content, content));
 
         public void ExpandNode(int rowHandle)
         {
             var node = GetNodeByRowHandle(rowHandle);
             if (node != null)
                 node.IsExpanded = true;
-        }
-
-        public void CollapseNode(int rowHandle)
-        {
-            var node = GetNodeByRowHandle(rowHandle);
-            if (node != null)
-                node.IsExpanded = false;
         }
 
         public void ExpandAllNodes()
@@ -389,9 +378,6 @@ namespace DevExpress.Xpf.Grid
                 else
                     Nodes.Add(node);
             }
-            if (AutoExpandAllNodes)
-                foreach (var node in allNodes)
-                    node.IsExpanded = true;
             UpdateShownNodes();
         }
 
@@ -456,7 +442,7 @@ namespace DevExpress.Xpf.Grid
             var panel = new FrameworkElementFactory(typeof(StackPanel));
             panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
             var indent = new FrameworkElementFactory(typeof(FrameworkElement));
-            indent.SetBinding(WidthProperty, new Binding(nameof(TreeListNode.Indent)));
+            indent.SetBinding(WidthProperty, new Binding(nameof(TreeListNode.ActualLevel)) { Converter = new IndentConverter() });
             panel.AppendChild(indent);
             var expander = new FrameworkElementFactory(typeof(ToggleButton));
             expander.SetBinding(ToggleButton.IsCheckedProperty, new Binding(nameof(TreeListNode.IsExpanded)) { Mode = BindingMode.TwoWay });
@@ -531,6 +517,14 @@ namespace DevExpress.Xpf.Grid
             if (target != null)
                 target.IsExpanded = true;
             RefreshRows();
+        }
+
+        /// <summary>The indentation of a node's level.</summary>
+        private sealed class IndentConverter : IValueConverter
+        {
+            public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => (value is int level ? level : 0) * 16.0;
+
+            public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => Binding.DoNothing;
         }
 
         private static bool IsDescendant(TreeListNode node, TreeListNode ancestor)

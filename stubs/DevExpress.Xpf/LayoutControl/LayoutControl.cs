@@ -170,6 +170,8 @@ namespace DevExpress.Xpf.LayoutControl
 
         public LayoutItem()
         {
+            Focusable = false;
+            IsTabStop = false;
             HorizontalContentAlignment = HorizontalAlignment.Stretch;
             VerticalContentAlignment = VerticalAlignment.Stretch;
             BuildTemplate();

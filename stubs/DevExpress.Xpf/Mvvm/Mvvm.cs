@@ -105,7 +105,6 @@ namespace DevExpress.Mvvm
     public interface INotificationService
     {
         INotification CreatePredefinedNotification(string text1, string text2, string text3, ImageSource image = null);
-        INotification CreateCustomNotification(object viewModel);
     }
 }
 
@@ -115,16 +114,6 @@ namespace DevExpress.Mvvm.DataAnnotations
     [AttributeUsage(AttributeTargets.Property)]
     public class BindablePropertyAttribute : Attribute
     {
-        public BindablePropertyAttribute()
-        {
-        }
-
-        public BindablePropertyAttribute(bool isBindable)
-        {
-            IsBindable = isBindable;
-        }
-
-        public bool IsBindable { get; } = true;
     }
 }
 
@@ -243,28 +232,22 @@ namespace DevExpress.Mvvm.UI
     /// <summary>Shows notifications as small windows in the bottom-right corner of the screen for a few seconds.</summary>
     public class NotificationService : ServiceBase, INotificationService
     {
-        public TimeSpan PredefinedNotificationDuration { get; set; } = TimeSpan.FromSeconds(6);
+        private static readonly TimeSpan Duration = TimeSpan.FromSeconds(6);
 
         public INotification CreatePredefinedNotification(string text1, string text2, string text3, ImageSource image = null) =>
-            new ToastNotification(this, new[] { text1, text2, text3 }.Where(t => !string.IsNullOrEmpty(t)).ToArray(), image, null);
-
-        public INotification CreateCustomNotification(object viewModel) => new ToastNotification(this, new string[0], null, viewModel);
+            new ToastNotification(new[] { text1, text2, text3 }.Where(t => !string.IsNullOrEmpty(t)).ToArray(), image);
 
         private sealed class ToastNotification : INotification
         {
-            private readonly NotificationService service;
             private readonly string[] lines;
             private readonly ImageSource image;
-            private readonly object content;
             private Window window;
             private TaskCompletionSource<NotificationResult> result;
 
-            public ToastNotification(NotificationService service, string[] lines, ImageSource image, object content)
+            public ToastNotification(string[] lines, ImageSource image)
             {
-                this.service = service;
                 this.lines = lines;
                 this.image = image;
-                this.content = content;
             }
 
             public Task<NotificationResult> ShowAsync()
@@ -280,7 +263,7 @@ namespace DevExpress.Mvvm.UI
                     DockPanel.SetDock(picture, Dock.Left);
                     panel.Children.Add(picture);
                 }
-                panel.Children.Add(content == null ? (UIElement)text : new ContentControl { Content = content });
+                panel.Children.Add(text);
                 var area = SystemParameters.WorkArea;
                 window = new Window
                 {
@@ -300,7 +283,7 @@ namespace DevExpress.Mvvm.UI
                     window.Top = area.Bottom - window.ActualHeight - 8;
                 };
                 window.Show();
-                var timer = new DispatcherTimer { Interval = service.PredefinedNotificationDuration };
+                var timer = new DispatcherTimer { Interval = Duration };
                 timer.Tick += (s, e) =>
                 {
                     timer.Stop();
@@ -324,14 +307,13 @@ namespace DevExpress.Mvvm.UI
     public class BooleanToVisibilityConverter : IValueConverter
     {
         public bool Inverse { get; set; }
-        public bool HiddenInsteadOfCollapsed { get; set; }
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             bool flag = value is bool b && b;
             if (Inverse)
                 flag = !flag;
-            return flag ? Visibility.Visible : HiddenInsteadOfCollapsed ? Visibility.Hidden : Visibility.Collapsed;
+            return flag ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

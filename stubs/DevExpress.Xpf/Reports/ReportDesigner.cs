@@ -152,13 +152,13 @@ namespace DevExpress.Xpf.Reports.UserDesigner
 
         public ReadOnlyObservableCollection<ReportDesignerDocument> Documents { get; }
 
-        public ReportDesignerDocument ActiveDocument => (tabs.SelectedItem as TabItem)?.Tag as ReportDesignerDocument;
+        private ReportDesignerDocument ActiveDocument => (tabs.SelectedItem as TabItem)?.Tag as ReportDesignerDocument;
 
         public event ReportDesignerDocumentClosingEventHandler DocumentClosing;
 
-        public ReportDesignerDocument OpenDocument(XtraReport report) => Add(new ReportDesignerDocument(this, report, null));
+        private ReportDesignerDocument OpenDocument(XtraReport report) => Add(new ReportDesignerDocument(this, report, null));
 
-        public ReportDesignerDocument OpenDocument(string filePath)
+        private ReportDesignerDocument OpenDocument(string filePath)
         {
             var report = new XtraReport();
             report.LoadLayout(filePath);

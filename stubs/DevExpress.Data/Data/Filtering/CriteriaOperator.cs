@@ -25,7 +25,7 @@ namespace DevExpress.Data.Filtering
         /// The DataView RowFilter for a criteria text: the [Field] comparisons pass as they are, and the
         /// Contains/StartsWith/EndsWith functions become LIKE patterns.
         /// </summary>
-        public static string ToDataViewFilter(string criteria)
+        internal static string ToDataViewFilter(string criteria)
         {
             if (string.IsNullOrWhiteSpace(criteria))
                 return null;
@@ -56,39 +56,12 @@ namespace DevExpress.Data.Filtering
         }
     }
 
-    public enum BinaryOperatorType
-    {
-        Equal,
-        NotEqual,
-        Greater,
-        Less,
-        LessOrEqual,
-        GreaterOrEqual
-    }
-
-    /// <summary>A comparison of a field with a value, e.g. [Active] = True.</summary>
+    /// <summary>An equality of a field with a value, e.g. [Active] = True.</summary>
     public class BinaryOperator : CriteriaOperator
     {
-        public BinaryOperator(string propertyName, object value) : this(propertyName, value, BinaryOperatorType.Equal)
+        public BinaryOperator(string propertyName, object value)
+            : base("[" + propertyName + "] = " + FormatValue(value))
         {
-        }
-
-        public BinaryOperator(string propertyName, object value, BinaryOperatorType type)
-            : base("[" + propertyName + "] " + Symbol(type) + " " + FormatValue(value))
-        {
-        }
-
-        private static string Symbol(BinaryOperatorType type)
-        {
-            switch (type)
-            {
-                case BinaryOperatorType.NotEqual: return "<>";
-                case BinaryOperatorType.Greater: return ">";
-                case BinaryOperatorType.Less: return "<";
-                case BinaryOperatorType.LessOrEqual: return "<=";
-                case BinaryOperatorType.GreaterOrEqual: return ">=";
-                default: return "=";
-            }
         }
     }
 }

@@ -72,7 +72,7 @@ namespace DevExpress.Xpf.Editors.Settings
         public event RoutedEventHandler DefaultButtonClick;
 
         /// <summary>Raises DefaultButtonClick for the cell editor's button.</summary>
-        public void RaiseDefaultButtonClick(object source) => DefaultButtonClick?.Invoke(source, new RoutedEventArgs(null, source));
+        internal void RaiseDefaultButtonClick(object source) => DefaultButtonClick?.Invoke(source, new RoutedEventArgs(null, source));
 
         protected override Freezable CreateInstanceCore() => new ButtonEditSettings();
     }
