@@ -1,10 +1,6 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
-using System.ServiceModel.Web;
 using Newtonsoft.Json.Linq;
 using RestSharp;
-using TalriRel.Settings;
 using Xunit;
 
 namespace TalriRel.Tests
@@ -15,43 +11,15 @@ namespace TalriRel.Tests
     /// database is a closed port: each answers under the key the client reads, with its failure value.
     /// </summary>
     [Collection("TalriRel service")]
-    public class RestClientRoutesTests : IDisposable
+    public class RestClientRoutesTests : RestHostTests
     {
-        private readonly WebServiceHost host;
-        private readonly RestClient client;
-
-        public RestClientRoutesTests()
-        {
-            ReadXml.IsXmlsExist();
-            ReadXml.ReadConnections();
-            ReadXml.Connection.Tables["MobileConnection"].Rows[0]["DataSource"] = "127.0.0.1,1;Connect Timeout=2";
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/MobStoreService";
-            probe.Stop();
-            host = new WebServiceHost(typeof(NSBackOfficeService.MobStoreManager), new Uri(url));
-            host.AddServiceEndpoint(typeof(global::TalriRel.Contracts.IMobStoreService), new System.ServiceModel.WebHttpBinding(), "");
-            host.Open();
-            client = new RestClient(url);
-        }
-
-        public void Dispose() => host.Abort();
-
-        private JToken Post(string route, object body, string resultKey)
-        {
-            var request = new RestRequest(route, Method.POST);
-            request.AddJsonBody(body);
-            IRestResponse response = client.Execute(request);
-            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-            return JObject.Parse(response.Content)[resultKey];
-        }
+        private JToken Post(string route, object body, string resultKey) => Result(route, Method.POST, resultKey, body);
 
         [Fact]
         public void BackOfficeRoutesAnswerUnderTheKeysTheClientReads()
         {
             // 002 reads GetItemInvoicetypes' answer as GetItemInvoiceTypesResult: null, no database.
-            IRestResponse types = client.Execute(new RestRequest("GetItemInvoicetypes", Method.GET));
-            Assert.Equal(JTokenType.Null, JObject.Parse(types.Content)["GetItemInvoiceTypesResult"].Type);
+            Assert.Equal(JTokenType.Null, Result("GetItemInvoicetypes", Method.GET, "GetItemInvoiceTypesResult").Type);
 
             // The XVAN report screen's flat body, with bool0 left null as 002's SummaryReport sends it.
             var report = new { ID = "", WarehouseID = "1", CDate = "13/05/2024 10:00", SummaryDate = "05/13/2024", TotalValue = 0m, bool0 = (bool?)null,

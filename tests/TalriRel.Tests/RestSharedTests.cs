@@ -1,10 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.ServiceModel.Web;
-using System.Text;
 using DevExpress.XtraReports.UI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -19,49 +16,8 @@ namespace TalriRel.Tests
     /// (RestSharp 106, the same resources, url segments and JSON bodies) from a host on 127.0.0.1.
     /// </summary>
     [Collection("TalriRel service")]
-    public class RestSharedTests : IDisposable
+    public class RestSharedTests : RestHostTests
     {
-        private readonly WebServiceHost host;
-        private readonly RestClient client;
-
-        public RestSharedTests()
-        {
-            string xmls = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Xmls");
-            if (Directory.Exists(xmls))
-                Directory.Delete(xmls, true);
-            ReadXml.IsXmlsExist();
-            ReadXml.ReadConnections();
-            ReadXml.ReadSettings();
-            foreach (var table in new[] { "MobileConnection", "GalaxyConnection" })
-                ReadXml.Connection.Tables[table].Rows[0]["DataSource"] = "127.0.0.1,1;Connect Timeout=2";
-
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/MobStoreService";
-            probe.Stop();
-            host = new WebServiceHost(typeof(NSBackOfficeService.MobStoreManager), new Uri(url));
-            host.AddServiceEndpoint(typeof(global::TalriRel.Contracts.IMobStoreService), new System.ServiceModel.WebHttpBinding(), "");
-            host.Open();
-            client = new RestClient(url);
-        }
-
-        public void Dispose()
-        {
-            host.Abort();
-        }
-
-        private JObject Send(string resource, Method method, object body = null, params string[] segments)
-        {
-            var request = new RestRequest(method) { Resource = resource };
-            for (int i = 0; i < segments.Length; i += 2)
-                request.AddUrlSegment(segments[i], segments[i + 1]);
-            if (body != null)
-                request.AddJsonBody(body);
-            IRestResponse response = client.Execute(request);
-            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-            return JObject.Parse(response.Content);
-        }
-
         [Fact]
         public void LicenceIsRefusedAndServiceFilesAreListed()
         {
@@ -110,15 +66,25 @@ namespace TalriRel.Tests
             var saved = Send("SaveMBSettings", Method.POST, new { ds = JsonConvert.SerializeObject(settings, Formatting.Indented) });
             Assert.Equal(0, (int)saved["SaveMBSettingsResult"]);
 
+            // A document as the WMS (006) and workflows (007) clients send it: a new one with the GUID 007 gives it, Status
+            // as text, flags as bool? left null. The service reads it and answers, and goes on answering.
             var invoice = new
             {
-                ID = "", Type = "3", Date = "05-06-2024", Status = 0, Discount = 0m, bool0 = false,
-                Lines = new[] { new { ID = (string)null, ItemID = "17", Quantity = 2.5f, PQuantity = 0f, ISREJECTED = false, bool0 = (bool?)null, Code = "A1" } }
+                ID = Guid.NewGuid().ToString(), Type = "3", Date = "05-06-2024", Status = "0", Discount = 0m, isMail = false, bool0 = (bool?)null,
+                isCancelRules = (bool?)null, isInProgress = (bool?)null, fromMerge = (bool?)null,
+                Lines = new[] { new { ID = Guid.NewGuid().ToString(), ItemID = "17", Quantity = 2.5f, PQuantity = 0f, ISREJECTED = false, bool0 = (bool?)null, Code = "A1" } }
             };
-            var posted = Send("PostMobInsertWMSInvoiceFromPC", Method.POST, new { objInvoice = invoice });
-            Assert.Equal(0, (int)posted["InsertWMSInvoiceFromPCResult"]);
-            var checkedInvoice = Send("PostMobCheckWMSInvoice", Method.POST, new { WMSInvoice = invoice });
-            Assert.Equal(JTokenType.Null, checkedInvoice["CheckWMSInvoiceResult"].Type);
+            Assert.Equal(0, (int)Result("PostMobInsertWMSInvoiceFromPC", Method.POST, "InsertWMSInvoiceFromPCResult", new { objInvoice = invoice }));
+            Assert.Equal(JTokenType.Null, Result("PostMobCheckWMSInvoice", Method.POST, "CheckWMSInvoiceResult", new { WMSInvoice = invoice }).Type);
+            Assert.Equal(JTokenType.Null, Result("PostMobCheckWMSInvoice", Method.POST, "CheckWMSInvoiceResult", new { wmsinvoice = invoice }).Type);
+
+            // 003 puts the checked rows of a back-office view into the bucket of that CODE (its INSERT for those BOIDs).
+            ReadXml.ReadBackOfficeTablesSync();
+            DataRow bucket = ReadXml.BackOfficeTablesSync.Tables["Buckets"].Rows[0];
+            bucket["CODE"] = "Κουβάς Ειδών";
+            bucket["INSERT"] = "insert into ORGTB_ITEM select newid(),boid,1,getdate() from ORGVW_ITEM";
+            Assert.Equal(0, (int)Result("InsertClickedItems", Method.POST, "InsertClickedItemsResult",
+                new { CODE = "Κουβάς Ειδών", IDLIST = new List<string> { "'3'", "'7'" } }));
         }
     }
 }

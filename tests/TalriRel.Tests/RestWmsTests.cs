@@ -1,13 +1,9 @@
 using System;
 using System.Data;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.ServiceModel.Web;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using RestSharp;
-using TalriRel.Settings;
 using Xunit;
 
 namespace TalriRel.Tests
@@ -17,45 +13,8 @@ namespace TalriRel.Tests
     /// segments and JSON bodies) to a host on 127.0.0.1, with the mobile database on a closed port.
     /// </summary>
     [Collection("TalriRel service")]
-    public class RestWmsTests : IDisposable
+    public class RestWmsTests : RestHostTests
     {
-        private readonly WebServiceHost host;
-        private readonly RestClient client;
-
-        public RestWmsTests()
-        {
-            ReadXml.IsXmlsExist();
-            ReadXml.ReadConnections();
-            ReadXml.Connection.Tables["MobileConnection"].Rows[0]["DataSource"] = "127.0.0.1,1;Connect Timeout=2";
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/MobStoreService";
-            probe.Stop();
-            host = new WebServiceHost(typeof(NSBackOfficeService.MobStoreManager), new Uri(url));
-            host.AddServiceEndpoint(typeof(global::TalriRel.Contracts.IMobStoreService), new System.ServiceModel.WebHttpBinding(), "");
-            host.Open();
-            client = new RestClient(url);
-        }
-
-        public void Dispose() => host.Abort();
-
-        private IRestResponse Send(string resource, Method method, object body = null, params string[] segments)
-        {
-            var request = new RestRequest(method) { Resource = resource };
-            for (int i = 0; i < segments.Length; i += 2)
-                request.AddUrlSegment(segments[i], segments[i + 1]);
-            if (body != null)
-                request.AddJsonBody(body);
-            IRestResponse response = client.Execute(request);
-            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-            return response;
-        }
-
-        private JToken Result(string resource, Method method, string result, object body = null, params string[] segments)
-        {
-            return JObject.Parse(Send(resource, method, body, segments).Content)[result];
-        }
-
         [Fact]
         public void FoldersAndPicturesNeedNoDatabase()
         {
@@ -85,10 +44,10 @@ namespace TalriRel.Tests
                 Method.GET, "SearchInvoicesResult", null, "DotIDs", "1,2", "CusName", "", "CusCode", "", "CusAFM", "", "SupName", "", "SupCode", "", "SupAFM", "",
                 "DateFrom", "05-01-2024", "DateTo", "", "WarIDs", "", "War2IDs", "", "WDOCID", "", "BOCODE", "", "BRWID", "4", "USERNAME", "u").Type);
 
-            // The serial-number screen's document, with the client's own member types (Status as text, flags as booleans).
+            // The serial-number screen's document, with the client's own member types (Status as text, flags as bool?, null here).
             var invoice = new
             {
-                ID = Guid.NewGuid().ToString(), Device = "PCUserDevice", Type = "7", Status = "0", isMail = false, isPrint = false, bool0 = false, fromMerge = false,
+                ID = Guid.NewGuid().ToString(), Device = "PCUserDevice", Type = "7", Status = (string)null, isMail = false, isPrint = false, bool0 = (bool?)null, fromMerge = (bool?)null,
                 WarehouseID = "1", CreatedUsername = "u", Discount = 0m, Number0 = 0m, Source = 0,
                 Lines = new[] { new { myItem = new { ID = "17" }, myShelf = new { ID = "5", Code = (string)null }, SNCode = "SN-1", Quantity = 1f, ISREJECTED = false, bool0 = (bool?)null } }
             };

@@ -1,9 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Reflection;
 using System.ServiceModel.Web;
 using System.Threading;
@@ -26,15 +24,7 @@ namespace TalriRel.Tests
 
         public ServiceTests()
         {
-            if (Directory.Exists(XmlsDir))
-                Directory.Delete(XmlsDir, true);
-            ReadXml.IsXmlsExist();
-            ReadXml.ReadConnections();
-            ReadXml.ReadSettings();
-            // No SQL Server here: the mobile and back-office databases point at a closed port on this machine,
-            // with a short connect timeout so each failed connection is quick.
-            foreach (var table in new[] { "MobileConnection", "GalaxyConnection" })
-                ReadXml.Connection.Tables[table].Rows[0]["DataSource"] = "127.0.0.1,1;Connect Timeout=2";
+            RestHostTests.ResetSettings();
         }
 
         public void Dispose()
@@ -51,15 +41,6 @@ namespace TalriRel.Tests
         {
             using (var writer = new StreamWriter(Path.Combine(XmlsDir, "Connection.xml"), false))
                 ReadXml.Connection.WriteXml(writer, XmlWriteMode.WriteSchema);
-        }
-
-        private static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
         }
 
         private static object StaticField(string type, string field)
@@ -95,7 +76,7 @@ namespace TalriRel.Tests
         [Fact]
         public async System.Threading.Tasks.Task StartOpensTheRestHostOnTheLoopbackServerIP()
         {
-            string url = "http://127.0.0.1:" + FreePort() + "/MobStoreService";
+            string url = "http://127.0.0.1:" + RestHostTests.FreePort() + "/MobStoreService";
             ReadXml.Connection.Tables["Service"].Rows[0]["ServerIP"] = url;
             SaveConnections();
 

@@ -26,6 +26,11 @@ namespace TalriRel.Contracts
         [WebGet(UriTemplate = "UpdateBackOffice?CODE={CODE}&Type={Type}&QueryType={QueryType}", BodyStyle = WebMessageBodyStyle.Wrapped, ResponseFormat = WebMessageFormat.Json)]
         int UpdateBackOffice(string CODE, string Type, string QueryType);
 
+        /// <summary>Puts the checked rows of a back-office view (their BOIDs) into a bucket.</summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", UriTemplate = "InsertClickedItems", BodyStyle = WebMessageBodyStyle.WrappedResponse, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        int InsertClickedItems(InsertClickedItemsRequest request);
+
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "ManualItemSync", BodyStyle = WebMessageBodyStyle.Wrapped, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
         int ManualItemSync(string CatID);

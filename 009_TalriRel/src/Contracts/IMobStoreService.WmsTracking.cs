@@ -30,7 +30,7 @@ namespace TalriRel.Contracts
 
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "SaveSerialNumbers", BodyStyle = WebMessageBodyStyle.Wrapped, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        int SaveSerialNumbers(WMSInvoice _invoice);
+        int SaveSerialNumbers(WorkflowInvoice _invoice);
 
         [OperationContract]
         [WebGet(UriTemplate = "SearchPallets?CODE={CODE}&BRWID={BRWID}&USERNAME={USERNAME}", BodyStyle = WebMessageBodyStyle.Wrapped, ResponseFormat = WebMessageFormat.Json)]

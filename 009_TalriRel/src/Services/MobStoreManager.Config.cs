@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Text.RegularExpressions;
 using TalriRel;
 using TalriRel.Connections;
 using TalriRel.Functions;
@@ -10,6 +13,14 @@ using TalriRel.Settings;
 
 namespace NSBackOfficeService
 {
+    /// <summary>InsertClickedItems' body: the bucket's CODE and the BOIDs of the checked rows, each in single quotes.</summary>
+    [DataContract]
+    public class InsertClickedItemsRequest
+    {
+        [DataMember] public string CODE { get; set; }
+        [DataMember] public List<string> IDLIST { get; set; }
+    }
+
     /// <summary>
     /// The routes that only the configuration client (003_AlnoRex) calls: the back-office tables it syncs by hand
     /// (BackOfficeTablesSync.xml), views and buckets, manual syncs and the settings screens' saves.
@@ -84,23 +95,44 @@ namespace NSBackOfficeService
         /// <summary>Fills a bucket (QueryType 1: its INSERT) or empties it (QueryType 2: its UPDATE) on the back office: 1, or 0.</summary>
         public int UpdateBackOffice(string CODE, string Type, string QueryType)
         {
-            try
+            return SharedTest("UpdateBackOffice", () => ConfigBackOfficeExecute(ConfigBackOfficeRow(Type, CODE)[QueryType == "1" ? "INSERT" : "UPDATE"].ToString(), null));
+        }
+
+        /// <summary>
+        /// Puts the rows checked in a back-office view (IDLIST: their BOIDs, each in quotes) into the bucket CODE: the
+        /// bucket's INSERT, which queues the rows of its back-office view, for those BOIDs only. 1, or 0.
+        /// </summary>
+        public int InsertClickedItems(InsertClickedItemsRequest request)
+        {
+            return SharedTest("InsertClickedItems", () => ConfigBackOfficeExecute(ConfigBackOfficeRow("Buckets", request.CODE)["INSERT"].ToString(),
+                request.IDLIST ?? new List<string>()));
+        }
+
+        /// <summary>Runs the statement on the back office; given BOIDs, only on those rows (BOID IN the list, each a parameter).</summary>
+        private static bool ConfigBackOfficeExecute(string sql, List<string> boids)
+        {
+            using (DbConnection connection = SharedBackOfficeConnection())
+            using (DbCommand command = connection.CreateCommand())
             {
-                string sql = ConfigBackOfficeRow(Type, CODE)[QueryType == "1" ? "INSERT" : "UPDATE"].ToString();
-                using (DbConnection connection = SharedBackOfficeConnection())
-                using (DbCommand command = connection.CreateCommand())
+                if (boids != null)
                 {
-                    command.CommandText = sql;
-                    connection.Open();
-                    command.ExecuteNonQuery();
+                    bool sqlServer = command is SqlCommand;
+                    var marks = new List<string>();
+                    foreach (string boid in boids)
+                    {
+                        DbParameter parameter = command.CreateParameter();
+                        parameter.ParameterName = (sqlServer ? "@" : "") + "BOID" + marks.Count;
+                        parameter.Value = boid.Trim().Trim('\'');
+                        command.Parameters.Add(parameter);
+                        marks.Add((sqlServer ? "@" : ":") + "BOID" + marks.Count);
+                    }
+                    sql += (Regex.IsMatch(sql, @"\bwhere\b", RegexOptions.IgnoreCase) ? " AND " : " WHERE ") + "BOID IN (" + (marks.Count == 0 ? "NULL" : string.Join(", ", marks)) + ")";
                 }
-                return 1;
+                command.CommandText = sql;
+                connection.Open();
+                command.ExecuteNonQuery();
             }
-            catch (Exception ex)
-            {
-                SetLog.NewError("UpdateBackOffice", ex, ex.Message);
-                return 0;
-            }
+            return true;
         }
 
         /// <summary>Starts the item sync of the back office, from the category the screen chose (the Galaxy settings' CategoryID).</summary>

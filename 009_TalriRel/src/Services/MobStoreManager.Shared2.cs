@@ -206,15 +206,17 @@ namespace NSBackOfficeService
         [DataMember] public string formname { get; set; }
     }
 
-    /// <summary>A WMS document: the WMS client names it objInvoice (save) or wmsinvoice (check), Workflows WMSInvoice.</summary>
+    /// <summary>
+    /// A WMS document: the WMS client names it objInvoice (save) or wmsinvoice (check), Workflows WMSInvoice. Both send
+    /// its flags as bool? and Status as text, so it is read as a WorkflowInvoice (members as text) and made a WMSInvoice.
+    /// </summary>
     [DataContract]
     public class WMSInvoiceRequest
     {
-        [DataMember(Name = "objInvoice")] public WMSInvoice objInvoice { get; set; }
-        [DataMember(Name = "wmsinvoice")] public WMSInvoice wmsinvoice { get; set; }
-        [DataMember(Name = "WMSInvoice")] public WMSInvoice WMSInvoice { get; set; }
+        [DataMember] public WorkflowInvoice objInvoice, wmsinvoice;
+        [DataMember(Name = "WMSInvoice")] public WorkflowInvoice workflowsInvoice;
 
-        internal WMSInvoice Invoice => objInvoice ?? wmsinvoice ?? WMSInvoice;
+        internal WMSInvoice Invoice => (objInvoice ?? wmsinvoice ?? workflowsInvoice).ToInvoice();
     }
 
     /// <summary>The POST routes that two or more clients call: saves of their DataSets, items, lots and WMS documents.</summary>
@@ -558,7 +560,8 @@ namespace NSBackOfficeService
                 return WmsTransaction(transaction =>
                 {
                     var header = SharedHeaderColumns(invoice);
-                    object id = WmsNoId(invoice.ID) ? null : (object)long.Parse(invoice.ID);
+                    // A new document (or line) comes with no ID, or with the GUID the client gave it (007).
+                    object id = long.TryParse(invoice.ID, out long number) && number > 0 ? (object)number : null;
                     if (id == null || !SharedUpdateRow(transaction, "WDOC", id, header))
                     {
                         header["DELETED"] = false;
@@ -568,7 +571,7 @@ namespace NSBackOfficeService
                     foreach (WMSInvoiceLine line in invoice.Lines ?? new List<WMSInvoiceLine>())
                     {
                         var columns = SharedLineColumns(line, id);
-                        if (WmsNoId(line.ID) || !SharedUpdateRow(transaction, "WDOD", long.Parse(line.ID), columns))
+                        if (!long.TryParse(line.ID, out long lineId) || lineId <= 0 || !SharedUpdateRow(transaction, "WDOD", lineId, columns))
                         {
                             columns["DELETED"] = false;
                             SharedInsert(transaction, "WDOD", columns, "CDATE");

@@ -61,10 +61,11 @@ namespace NSBackOfficeService
         /// warehouse, one line per item and serial number on the chosen shelf, each serial number made when the item
         /// lacks it (new, for the back office); the lines are booked into stock. Returns the document's ID, 0 on failure.
         /// </summary>
-        public int SaveSerialNumbers(WMSInvoice _invoice)
+        public int SaveSerialNumbers(WorkflowInvoice request)
         {
             try
             {
+                WMSInvoice _invoice = request.ToInvoice();
                 DataTable stock = WmsStockLines();
                 object wdocId = WmsTransaction(transaction =>
                 {

@@ -278,15 +278,15 @@ namespace NSBackOfficeService
     }
 
     /// <summary>
-    /// An order (WMSInvoice) as the workflows client sends it. Its members arrive as text, because
-    /// the client sends bool0-5, isCancelRules, isInProgress, fromMerge and Status as null, which
+    /// An order (WMSInvoice) as the workflows and WMS clients send it. Its members arrive as text, because
+    /// the clients send bool0-5, isCancelRules, isInProgress, fromMerge and Status as null, which
     /// 009's WMSInvoice (bool/int members) cannot take; ToInvoice makes the WMSInvoice of them.
     /// </summary>
     [DataContract]
     public class WorkflowInvoice
     {
         [DataMember] public string ID, Device, Type, Payment, ShippingMethodID, CustomerID, AddressID, SupplierID, SupAddressID, Date, Time, SerID, SerNumber,
-            SellerID, isMail, isPrint, Notes, Discount, DiscountPercentage, CounterID, CountNum, Description, WarehouseID, DeliveryWarehouseID, DepartmentID,
+            SellerID, UserID, isMail, isPrint, Notes, Discount, DiscountPercentage, CounterID, CountNum, Description, WarehouseID, DeliveryWarehouseID, DepartmentID,
             DeliveryDepartmentID, String0, String1, String2, String3, String4, String5, String6, Number0, Number1, Number2, Number3, Number4, Number5, Number6,
             bool0, bool1, bool2, bool3, bool4, bool5, Date0, Date1, Date2, isCancelRules, isInProgress, CreatedUsername, UpdatedUsername, LastDevice, isSystem,
             SystemNotes, Status, Source, FirstInvoiceID, fromMerge, TrackingNumber;
