@@ -1,6 +1,11 @@
-// The client screens this part links from 006_AlnoRexWMS (see AlnoRexUser.csproj) name their host's
-// main window, settings and screens; in this build those names stand for this client's own classes.
+// The client screens this part links from 006_AlnoRexWMS, and the login it links from 005 (see
+// AlnoRexUser.csproj), name their host's main window, settings and screens; in this build those names
+// stand for this client's own classes.
 global using MainWindow = AlnoRexUser.MainWindow;
+global using LogIn = AlnoRex3PL.Windows.LogIn;
+global using LicencingWindow = AlnoRexUser.Windows.LicencingWindow;
+global using RestRequests = AlnoRexUser.Functions.RestRequests;
+global using User = AlnoRexUser.Entities.User;
 global using Properties = AlnoRexUser.Properties;
 global using BalancesExport = AlnoRexUser.Views.BalancesExport;
 global using LotDetails = AlnoRex.Views.LotDetails;
