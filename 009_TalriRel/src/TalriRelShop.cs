@@ -362,7 +362,7 @@ namespace TalriRel
                     global::TalriRel.Functions.SENSynchronisation.SyncItemInvoice();
                     break;
                 case SelectedBackOffice.Softone:
-                    SoftoneSynchronisation.SyncWMSItemInvoice();
+                    SoftoneSynchronisation.SyncItemInvoice();
                     break;
             }
         }
@@ -383,7 +383,7 @@ namespace TalriRel
                     global::TalriRel.Functions.SENSynchronisation.SyncComInvoice();
                     break;
                 case SelectedBackOffice.Softone:
-                    SoftoneSynchronisation.SyncWMSComInvoice();
+                    SoftoneSynchronisation.SyncComInvoice();
                     break;
             }
         }

@@ -176,6 +176,17 @@ namespace TalriRel.Tests
             Assert.Contains("SendCustomers", log);
         }
 
+        [Theory]
+        [InlineData("SyncComInvoice", "isComInvoiceBusy")]
+        [InlineData("SyncItemInvoice", "isItemInvoiceBusy")]
+        public void DocumentTimersOfSoftoneRunItsDocumentSyncsNotTheWmsOnes(string handler, string busyFlag)
+        {
+            string log = RunTimerHandler("4", handler, "SoftoneSynchronisation", busyFlag);
+            Assert.Contains("SoftoneSynchronisation.SendDocuments", log);
+            Assert.Contains("<" + handler + ">", log);
+            Assert.Contains("SqlException", log);
+        }
+
         [Fact]
         public void MailReaderWithDefaultSettingsGivesAnEmptySet()
         {

@@ -195,11 +195,11 @@ namespace NSBackOfficeService
                     case 20: GalaxySynchronisation.SyncComInvoice(); return true;
                     case 21: PylonSynchronisation.SyncComInvoice(); return true;
                     case 22: SENSynchronisation.SyncComInvoice(); return true;
-                    case 24: SoftoneSynchronisation.SyncWMSComInvoice(); return true;
+                    case 24: SoftoneSynchronisation.SyncComInvoice(); return true;
                     case 30: GalaxySynchronisation.SyncItemInvoice(); return true;
                     case 31: PylonSynchronisation.SyncItemInvoice(); return true;
                     case 32: SENSynchronisation.SyncItemInvoice(); return true;
-                    case 34: SoftoneSynchronisation.SyncWMSItemInvoice(); return true;
+                    case 34: SoftoneSynchronisation.SyncItemInvoice(); return true;
                     case 42: SENSynchronisation.SyncPurInvoice(); return true;
                     default: return false;
                 }
