@@ -139,6 +139,19 @@ namespace AlnoRexWorkflows.Tests
         }
 
         [Fact]
+        public async Task SyncErrorTypesAreSentAsTypes()
+        {
+            using (FakeService service = new FakeService("{\"ClearMbSyncErrorTypesResult\":1}"))
+            {
+                int result = await ClientFor(service).ClearMbSyncErrorTypes("'SyncBO2WMS','SyncWMS2BO'");
+
+                Assert.Equal(1, result);
+                Assert.Equal("/MobStoreService/ClearMbSyncErrorTypes", service.PathAndQuery);
+                Assert.Equal("'SyncBO2WMS','SyncWMS2BO'", (string)JObject.Parse(service.Body)["Types"]);
+            }
+        }
+
+        [Fact]
         public async Task UsersAreAddedToADepartment()
         {
             using (FakeService service = new FakeService("{\"AddUserToDepartmentResult\":\"2\"}"))

@@ -1,10 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization.Json;
+using System.Text;
 using DevExpress.XtraReports.UI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using NSBackOfficeService;
 using RestSharp;
 using TalriRel.Settings;
 using Xunit;
@@ -49,6 +55,33 @@ namespace TalriRel.Tests
             Assert.Contains("WDOC 42", System.Text.Encoding.UTF8.GetString(document));
             using (var stream = new MemoryStream(document))
                 new XtraReport().PrintingSystem.LoadDocument(stream);
+        }
+
+        private static object Call(string method, params object[] arguments)
+        {
+            return typeof(MobStoreManager).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, arguments);
+        }
+
+        [Fact]
+        public void SettingsBodiesAndSyncErrorTypesAreReadAsTheClientsSendThem()
+        {
+            // 007 posts SaveMBSettings, SaveBrowsers and SaveBrowsersLayout as { Parameter = DataSet text }, read here as WCF reads the bare body.
+            var body = new MemoryStream(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { Parameter = "{\"Table1\":[]}" })));
+            var request = (SharedDataRequest)new DataContractJsonSerializer(typeof(SharedDataRequest)).ReadObject(body);
+            Assert.Equal("{\"Table1\":[]}", typeof(SharedDataRequest).GetProperty("Json", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(request));
+
+            // ClearMbSyncErrorTypes' IN list: the clients' quoted types (quotes doubled), each bound as a parameter.
+            var parameters = new List<SqlParameter>();
+            Assert.Equal("@Type0,@Type1", Call("SharedQuotedList", parameters, "Type", "'SyncBO2WMS','It''s, odd'"));
+            Assert.Equal(new object[] { "SyncBO2WMS", "It's, odd" }, parameters.Select(p => p.Value));
+        }
+
+        [Fact]
+        public void APcClientsDocumentPutsNoDeviceNameIntoTheDeviceKey()
+        {
+            var header = (Dictionary<string, object>)Call("SharedHeaderColumns", new global::TalriRel.Entities.WMSInvoice { Device = "PCUserDevice", Type = "3" });
+            Assert.False(header.ContainsKey("MOBID"));
+            Assert.Equal("PCUserDevice", header["LastDevice"]);
         }
 
         [Fact]

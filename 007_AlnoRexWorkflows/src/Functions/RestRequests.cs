@@ -518,7 +518,7 @@ namespace AlnoRexWorkflows.Functions
                     };
                     ClearMbSyncErrorTypesRequest.Timeout = 100000;
                     ClearMbSyncErrorTypesRequest.AddHeader("Content-type", "application/json; charset=utf-8");
-                    var bodyObject = new { Parameter = Types };
+                    var bodyObject = new { Types = Types };
                     ClearMbSyncErrorTypesRequest.AddJsonBody(bodyObject);
 
                     var response = await client.ExecuteTaskAsync(ClearMbSyncErrorTypesRequest);

@@ -38,7 +38,7 @@ namespace NSBackOfficeService
 
         public string GetSalesmen()
         {
-            return WmsQuery("GetSalesmen", "select ID, NAME from SLM where ACTIVE=1 order by NAME", NoTableNames);
+            return WmsQuery("GetSalesmen", "select ID, NAME as firstname from SLM where ACTIVE=1 order by NAME", NoTableNames);
         }
 
         public string GetPaymentMethods()

@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
+using System.Text.RegularExpressions;
 using DevExpress.DataAccess.ConnectionParameters;
 using DevExpress.DataAccess.Sql;
 using DevExpress.XtraReports.UI;
@@ -58,10 +59,11 @@ namespace NSBackOfficeService
         [DataMember] public string DataSetAsString { get; set; }
         [DataMember] public string dataString { get; set; }
         [DataMember] public string jsonTest { get; set; }
+        [DataMember] public string Parameter { get; set; }
         [DataMember] public string CODE { get; set; }
         [DataMember] public string type { get; set; }
 
-        internal string Json => data ?? ds ?? arrayToStringResult ?? DataSetAsString ?? dataString ?? jsonTest;
+        internal string Json => data ?? ds ?? arrayToStringResult ?? DataSetAsString ?? dataString ?? jsonTest ?? Parameter;
     }
 
     [DataContract]
@@ -245,12 +247,14 @@ namespace NSBackOfficeService
             }
         }
 
-        /// <summary>Deletes the sync errors of the types the client lists (its quoted IN list): 1, or 0.</summary>
+        /// <summary>Deletes the sync errors of the types the client lists (its quoted IN list, each bound as a parameter): 1, or 0.</summary>
         public int ClearMbSyncErrorTypes(string Types)
         {
             try
             {
-                return WmsTransaction(transaction => { WmsExecute(transaction, "DELETE FROM MBSyncError WHERE Type IN (" + Types + ")"); return 1; });
+                var parameters = new List<SqlParameter>();
+                string types = SharedQuotedList(parameters, "Type", Types);
+                return WmsTransaction(transaction => { WmsExecute(transaction, "DELETE FROM MBSyncError WHERE Type IN (" + types + ")", parameters.ToArray()); return 1; });
             }
             catch (Exception ex)
             {
@@ -315,15 +319,16 @@ namespace NSBackOfficeService
             });
         }
 
-        /// <summary>The grid layout of a browser for each user of the rows (BRWLayout): 1, or 0.</summary>
+        /// <summary>The grid layout of a browser (BRWID rows) or of a document type (WDOTID rows) for each user of the rows (BRWLayout): 1, or 0.</summary>
         public int SaveBrowsersLayout(SharedDataRequest request)
         {
             return SharedSave("SaveBrowsersLayout", request.Json, (transaction, set) =>
             {
+                string key = set.Tables[0].Columns.Contains("WDOTID") ? "WDOTID" : "BRWID";
                 foreach (DataRow row in set.Tables[0].Rows)
-                    WmsExecute(transaction, "UPDATE BRWLayout SET LAYOUT = @LAYOUT WHERE BRWID = @BRWID AND USERNAME = @USERNAME; "
-                        + "IF @@ROWCOUNT = 0 INSERT INTO BRWLayout (BRWID, USERNAME, LAYOUT) VALUES (@BRWID, @USERNAME, @LAYOUT)",
-                        WmsParam("@BRWID", row["BRWID"]), WmsParam("@USERNAME", row["USERNAME"]), WmsParam("@LAYOUT", row["LAYOUT"]));
+                    WmsExecute(transaction, "UPDATE BRWLayout SET LAYOUT = @LAYOUT WHERE " + key + " = @KEY AND USERNAME = @USERNAME; "
+                        + "IF @@ROWCOUNT = 0 INSERT INTO BRWLayout (" + key + ", USERNAME, LAYOUT) VALUES (@KEY, @USERNAME, @LAYOUT)",
+                        WmsParam("@KEY", row[key]), WmsParam("@USERNAME", row["USERNAME"]), WmsParam("@LAYOUT", row["LAYOUT"]));
                 return 1;
             });
         }
@@ -602,6 +607,14 @@ namespace NSBackOfficeService
             }
         }
 
+        /// <summary>The parameters of a client's list of quoted SQL texts ('a','it''s'), each bound as text: "@prefix0,...", "NULL" when empty.</summary>
+        private static string SharedQuotedList(List<SqlParameter> parameters, string prefix, string list)
+        {
+            foreach (Match text in Regex.Matches(list ?? "", "'((?:[^']|'')*)'"))
+                parameters.Add(new SqlParameter("@" + prefix + parameters.Count, text.Groups[1].Value.Replace("''", "'")));
+            return parameters.Count == 0 ? "NULL" : string.Join(",", parameters.Select(p => p.ParameterName));
+        }
+
         /// <summary>Saves every row into the table (WmsSaveRow: the table's columns the rows hold, by ID): 1.</summary>
         private static int SharedSaveRows(SqlTransaction transaction, DataTable rows, string table)
         {
@@ -681,7 +694,7 @@ namespace NSBackOfficeService
                 ["STATUS"] = invoice.Status, ["DESCRIPTION"] = invoice.Description, ["COUNTNUM"] = invoice.CountNum, ["ISPRINT"] = SharedFlag(invoice.isPrint),
                 ["ISEMAIL"] = SharedFlag(invoice.isMail), ["isCancelRules"] = invoice.isCancelRules, ["isInProgress"] = invoice.isInProgress,
                 ["CreatedUsername"] = invoice.CreatedUsername, ["UpdatedUsername"] = invoice.UpdatedUsername, ["LastDevice"] = invoice.LastDevice ?? invoice.Device,
-                ["MOBID"] = invoice.Device, ["SystemNotes"] = invoice.SystemNotes, ["PDOCID"] = invoice.FirstInvoiceID, ["DPTID1"] = invoice.DepartmentID,
+                ["SystemNotes"] = invoice.SystemNotes, ["PDOCID"] = invoice.FirstInvoiceID, ["DPTID1"] = invoice.DepartmentID,
                 ["DPTID2"] = invoice.DeliveryDepartmentID, ["BDATE"] = WmsDate(invoice.Date)
             };
             string[] strings = { invoice.String0, invoice.String1, invoice.String2, invoice.String3, invoice.String4, invoice.String5, invoice.String6 };

@@ -315,11 +315,11 @@ namespace NSBackOfficeService
             return lines;
         }
 
-        /// <summary>Books document lines into the stock of the shelves (WST) by the document type, as the syncs do.</summary>
+        /// <summary>Books document lines (their mobile LOTID/SNID as they are) into the stock of the shelves (WST) by the document type, as the syncs do.</summary>
         private static void WmsUpdateStock(DataTable lines, object warId, object wdotId)
         {
             if (lines.Rows.Count > 0)
-                GalaxySynchronisation.UpdateWST(lines, Convert.ToString(warId), Convert.ToString(wdotId));
+                PylonSynchronisation.UpdateWST(lines, Convert.ToString(warId), Convert.ToString(wdotId));
         }
 
         /// <summary>The stock rows (WST) of the item/shelf records that the condition on wsto, shelf, war or sto selects.</summary>

@@ -74,7 +74,7 @@ namespace NSBackOfficeService
             return WmsQuery("GetWMSInvoiceLines",
                 "SELECT wdod.ID, wdod.ParentDODID, wdod.WSTOID, wdod.WSTOID2, (SELECT ISNULL(SUM(wst.IDEBIT - wst.ICREDIT), 0) FROM WST wst WHERE wst.WSTOID = wdod.WSTOID) AS Balance, "
                 + "uni.NAME AS UNINAME, uni2.NAME AS UNINAME2, sto.ID AS ID_ΕΙΔΟΥΣ, sto.CODE AS ΚΩΔΙΚΟΣ_ΕΙΔΟΥΣ, sto.NOTES AS ΕΙΔΟΣ, "
-                + "(SELECT TOP 1 BARCODE FROM BRC WHERE BRC.STOID = sto.ID AND BRC.DELETED = 0) AS ΕΝΕΡΓΟΣ_ΚΩΔΙΚΟΣ, shelf.ID AS ID_ΡΑΦΙΟΥ, shelf.CODE AS ΚΩΔΙΚΟΣ_ΡΑΦΙΟΥ, "
+                + "sto.ACTIVE AS ΕΝΕΡΓΟΣ_ΚΩΔΙΚΟΣ, shelf.ID AS ID_ΡΑΦΙΟΥ, shelf.CODE AS ΚΩΔΙΚΟΣ_ΡΑΦΙΟΥ, "
                 + "shelf2.ID AS ID_ΡΑΦΙΟΥ2, shelf2.CODE AS ΚΩΔΙΚΟΣ_ΡΑΦΙΟΥ2, wsto.PALLETID, wsto2.PALLETID AS PALLETID2, wdod.ITEMS AS ΠΟΣΟΤΗΤΑ, wdod.ITEMSB AS ΠΟΣΟΤΗΤΑ_B, "
                 + "wdod.PITEMS, wdod.PITEMSB, wdod.PRICE AS ΤΙΜΗ, wdod.DISCOUNT_A AS ΕΚΠΤΩΣΗ_Α, wdod.DISCOUNT AS ΕΚΠΤΩΣΗ, wdod.NOTES, wdod.NOTES2, wdod.CDATE, "
                 + "wdod.LOTID AS LotID, lot.CODE AS LotCode, wdod.SNID, sn.CODE AS SNCode, wdod.SETID AS SetID, st.CODE AS SetCode, st.NOTES AS SetNotes, "

@@ -118,7 +118,7 @@ namespace NSBackOfficeService
         {
             return WmsQuery("GetWMSPackageLines",
                 "SELECT d.ID, d.STOID, sto.ID AS ID_ΕΙΔΟΥΣ, sto.CODE AS ΚΩΔΙΚΟΣ_ΕΙΔΟΥΣ, sto.NOTES AS ΕΙΔΟΣ, "
-                + "(SELECT TOP 1 BARCODE FROM BRC WHERE BRC.STOID = sto.ID AND BRC.DELETED = 0) AS ΕΝΕΡΓΟΣ_ΚΩΔΙΚΟΣ, d.ITEMS AS ΠΟΣΟΤΗΤΑ, d.ITEMSB AS ΠΟΣΟΤΗΤΑ_B, "
+                + "sto.ACTIVE AS ΕΝΕΡΓΟΣ_ΚΩΔΙΚΟΣ, d.ITEMS AS ΠΟΣΟΤΗΤΑ, d.ITEMSB AS ΠΟΣΟΤΗΤΑ_B, "
                 + "d.PITEMS, d.PITEMSB, d.NOTES, d.NOTES2, d.CDATE, dbo.getbalancesto(sto.ID) AS Balance FROM PKGDOD d INNER JOIN STO sto ON sto.ID = d.STOID WHERE d.PkgDOCID=@ID;"
                 + "SELECT brc.STOID, brc.BARCODE AS Barcode FROM BRC brc WHERE brc.DELETED = 0 AND brc.STOID IN (SELECT STOID FROM PKGDOD WHERE PkgDOCID=@ID);"
                 + "SELECT ID, ParentID, Code, Description AS Descr, Type, Quantity AS ITEMS, StoID AS STOID, Notes FROM PKGTREE WHERE PkgDOCID=@ID ORDER BY Outline",
