@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using AlnoRex3PL.Tests;
 using AlnoRexUser.Entities;
 using AlnoRexUser.Functions;
+using AlnoRexUser.Views;
 using AlnoRexWMS.Settings;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -98,6 +99,27 @@ namespace AlnoRexUser.Tests
                 Assert.Equal("r1", (string)body["ID"]);
                 Assert.Equal("A-40", (string)body["Lines"][0]["Code"]);
                 Assert.Equal(3, (float)body["Lines"][0]["Quantity"]);
+            }
+        }
+
+        [Fact]
+        public async Task AReopenedDocumentIsSavedAgainWithItsLinesSecondQuantityDiscountAndLot()
+        {
+            // GetInvoiceLines answers with the columns the service selects from DOD (and LOT.CODE).
+            string lines = "<NewDataSet><Table><ID>5</ID><STOID>40</STOID><CODE>A-40</CODE><ITEMS>3</ITEMS><ITEMSB>6</ITEMSB><PRICE>2</PRICE>" +
+                "<DISC>1</DISC><DISCOUNT_A>10</DISCOUNT_A><LOTID>77</LOTID><LOTCODE>L-77</LOTCODE></Table></NewDataSet>";
+            ObservableCollection<Item> read;
+            using (FakeService service = new FakeService(new JObject { ["GetInvoiceLinesResult"] = lines }.ToString()))
+                read = ScreenTools.ReadLines(await ClientFor(service.Url).GetInvoiceLines("9"));
+
+            using (FakeService service = new FakeService("{\"InsertComInvoiceResult\":1}"))
+            {
+                Assert.Equal(1, await ClientFor(service.Url).PostComInvoice(new ComInvoice { ID = "9", Lines = read }));
+                JToken line = JObject.Parse(service.Body)["cominvoice"]["Lines"][0];
+                Assert.Equal("5", (string)line["MBID"]);
+                Assert.Equal(6, (float)line["QuantityB"]);
+                Assert.Equal(10, (float)line["DiscountA"]);
+                Assert.Equal("77", (string)line["LotID"]);
             }
         }
 

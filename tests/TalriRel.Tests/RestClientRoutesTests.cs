@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using Newtonsoft.Json.Linq;
 using RestSharp;
 using Xunit;
@@ -22,9 +23,17 @@ namespace TalriRel.Tests
             Assert.Equal(JTokenType.Null, Result("GetItemInvoicetypes", Method.GET, "GetItemInvoiceTypesResult").Type);
 
             // The XVAN report screen's flat body, with bool0 left null as 002's SummaryReport sends it.
-            var report = new { ID = "", WarehouseID = "1", CDate = "13/05/2024 10:00", SummaryDate = "05/13/2024", TotalValue = 0m, bool0 = (bool?)null,
+            var report = new { ID = "", WarehouseID = "1", CDate = "13/05/2024 10:00", SummaryDate = "13/05/24", TotalValue = 0m, bool0 = (bool?)null,
                 Number0 = 0m, hasBeenOpened = false, Lines = new[] { new { ID = "17", MBID = "", Quantity = 2f, Price = 1.5f } } };
             Assert.Equal(0, (int)Post("PostInsertSummaryReport", report, "InsertSummaryReportResult"));
+        }
+
+        [Fact]
+        public void TheXvanSummaryDateIsStoredAsTheDayFirstDateTheClientSends()
+        {
+            // 002's SummaryReport sends 4 May 2024 as "04/05/24"; PostInsertSummaryReport stores SUMMARYDATE through this.
+            var date = typeof(NSBackOfficeService.MobStoreManager).GetMethod("BackOfficeSummaryDate", BindingFlags.NonPublic | BindingFlags.Static);
+            Assert.Equal(new DateTime(2024, 5, 4), date.Invoke(null, new object[] { "04/05/24" }));
         }
 
         [Fact]

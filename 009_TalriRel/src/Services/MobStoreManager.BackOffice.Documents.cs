@@ -100,11 +100,11 @@ namespace NSBackOfficeService
 
         #region Documents
 
-        /// <summary>A document's live lines: ID (the line), STOID, CODE, DESCRIPTION, ITEMS, PRICE, DISC, as the document screens read them.</summary>
+        /// <summary>A document's live lines: ID (the line), STOID, CODE, DESCRIPTION, ITEMS, ITEMSB, PRICE, DISC, DISCOUNT_A, LOTID, LOTCODE, as the document screens read them.</summary>
         public string GetInvoiceLines(string DOCID)
         {
-            return WmsQuery("GetInvoiceLines", "select DOD.ID, DOD.STOID, STO.CODE, STO.NOTES as DESCRIPTION, DOD.ITEMS, DOD.ITEMSB, DOD.PRICE, DOD.DISCOUNT as DISC, DOD.DISCOUNT_A " +
-                "from DOD inner join STO on STO.ID=DOD.STOID where DOD.DOCID=@DOCID and isnull(DOD.DELETED,0)=0 order by DOD.ID", NoTableNames, WmsParam("@DOCID", DOCID));
+            return WmsQuery("GetInvoiceLines", "select DOD.ID, DOD.STOID, STO.CODE, STO.NOTES as DESCRIPTION, DOD.ITEMS, DOD.ITEMSB, DOD.PRICE, DOD.DISCOUNT as DISC, DOD.DISCOUNT_A, DOD.LOTID, LOT.CODE as LOTCODE " +
+                "from DOD inner join STO on STO.ID=DOD.STOID left join LOT on LOT.ID=DOD.LOTID where DOD.DOCID=@DOCID and isnull(DOD.DELETED,0)=0 order by DOD.ID", NoTableNames, WmsParam("@DOCID", DOCID));
         }
 
         /// <summary>Saves a commercial document (a new one when ID is empty) with its lines; 1 on success.</summary>
@@ -149,7 +149,7 @@ namespace NSBackOfficeService
                         BackOfficeSave(transaction, "DOD", line.MBID, new Dictionary<string, object>
                         {
                             { "DOCID", docId }, { "STOID", line.ID }, { "ITEMS", line.Quantity }, { "ITEMSB", line.QuantityB }, { "PRICE", line.Price },
-                            { "DISCOUNT", line.Discount }, { "DISCOUNT_A", line.DiscountA }, { "WARID", warid }, { "DELETED", 0 }
+                            { "DISCOUNT", line.Discount }, { "DISCOUNT_A", line.DiscountA }, { "LOTID", line.LotID }, { "WARID", warid }, { "DELETED", 0 }
                         });
                     return 1;
                 });
@@ -220,11 +220,11 @@ namespace NSBackOfficeService
             }
         }
 
-        /// <summary>The summary date, which 002 sends as MM/dd/yyyy.</summary>
+        /// <summary>The summary date, which 002's SummaryReport sends as dd/MM/yy.</summary>
         private static object BackOfficeSummaryDate(string text)
         {
             DateTime date;
-            return DateTime.TryParseExact(text, "MM/dd/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out date) ? date : BackOfficeDate(text);
+            return DateTime.TryParseExact(text, "dd/MM/yy", CultureInfo.InvariantCulture, DateTimeStyles.None, out date) ? date : BackOfficeDate(text);
         }
 
         public int RemoveItemFromSummaryReport(string XSRDID)

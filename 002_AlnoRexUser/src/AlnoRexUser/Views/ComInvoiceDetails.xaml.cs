@@ -68,8 +68,8 @@ namespace AlnoRexUser.Views
                     cbDot.EditValue = ScreenTools.Text(doc, "DOTID");
                     cbCusSite.EditValue = ScreenTools.Text(doc, "ADRID");
                     cbWar.EditValue = ScreenTools.Text(doc, "WARID");
-                    cbPayment.EditValue = ScreenTools.Text(doc, "PAYMENTID", "PAYID");
-                    cbShipping.EditValue = ScreenTools.Text(doc, "SHIPPINGMETHODID", "SHMID");
+                    cbPayment.EditValue = ScreenTools.Text(doc, "PAYID");
+                    cbShipping.EditValue = ScreenTools.Text(doc, "MBShippingMethodID");
                     cbSlm.EditValue = ScreenTools.Text(doc, "SLMID");
                     teNotes.Text = ScreenTools.Text(doc, "NOTES");
                     DateTime date;
@@ -184,12 +184,6 @@ namespace AlnoRexUser.Views
         {
             Item line = gcItems.SelectedItem as Item;
             if (line != null) new SearchLot(this, line.ID).ShowDialog();
-        }
-
-        private async void SendAADEClick(object sender, RoutedEventArgs e)
-        {
-            string message = await request.SendDocToAADE(ID);
-            DXMessageBox.Show(message ?? "", "ΑΑΔΕ", MessageBoxButton.OK, message != null && message.StartsWith("0#") ? MessageBoxImage.Error : MessageBoxImage.Information);
         }
 
         private void PrintClick(object sender, RoutedEventArgs e)

@@ -59,16 +59,16 @@ namespace AlnoRexUser.Views
                     }
                     DataSet ds = await request.FillMobileCombobox("*", "doc where id='" + ID.Replace("'", "''") + "'");
                     DataRow doc = ds.Tables[0].Rows[0];
-                    supplierID = ScreenTools.Text(doc, "SUPID", "SUPPLIERID");
+                    supplierID = ScreenTools.Text(doc, "MBSupplierID");
                     DataSet dsSupplier = await request.FillMobileCombobox("CODE,NAME", "MBSupplier where ID='" + supplierID.Replace("'", "''") + "'");
                     DataRow supplier = dsSupplier != null && dsSupplier.Tables.Count > 0 && dsSupplier.Tables[0].Rows.Count > 0 ? dsSupplier.Tables[0].Rows[0] : null;
                     teSup.Text = ScreenTools.Text(supplier, "CODE") + " " + ScreenTools.Text(supplier, "NAME");
                     getSupplierSites();
                     cbDot.EditValue = ScreenTools.Text(doc, "DOTID");
-                    cbSupSite.EditValue = ScreenTools.Text(doc, "SUPADRID", "SUPSITEID");
+                    cbSupSite.EditValue = ScreenTools.Text(doc, "MBSupplierSiteID");
                     cbWar.EditValue = ScreenTools.Text(doc, "WARID");
-                    cbPayment.EditValue = ScreenTools.Text(doc, "PAYMENTID", "PAYID");
-                    cbShipping.EditValue = ScreenTools.Text(doc, "SHIPPINGMETHODID", "SHMID");
+                    cbPayment.EditValue = ScreenTools.Text(doc, "PAYID");
+                    cbShipping.EditValue = ScreenTools.Text(doc, "MBShippingMethodID");
                     teNotes.Text = ScreenTools.Text(doc, "NOTES");
                     DateTime date;
                     if (DateTime.TryParse(ScreenTools.Text(doc, "CDATE"), out date)) teDate.DateTime = date;

@@ -60,7 +60,7 @@ namespace AlnoRexUser.Views
                     DataRow doc = ds.Tables[0].Rows[0];
                     cbDot.EditValue = ScreenTools.Text(doc, "DOTID");
                     cbWar.EditValue = ScreenTools.Text(doc, "WARID");
-                    cbWar2.EditValue = ScreenTools.Text(doc, "WAR2ID", "DELIVERYWARID");
+                    cbWar2.EditValue = ScreenTools.Text(doc, "WARID2");
                     teNotes.Text = ScreenTools.Text(doc, "NOTES");
                     DateTime date;
                     if (DateTime.TryParse(ScreenTools.Text(doc, "CDATE"), out date)) teDate.DateTime = date;

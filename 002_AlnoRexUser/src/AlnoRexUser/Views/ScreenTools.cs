@@ -143,8 +143,10 @@ namespace AlnoRexUser.Views
                     Code = Text(row, "CODE", "STOCODE", "Κωδικός"),
                     Description = Text(row, "DESCRIPTION", "NOTES", "STONOTES", "Περιγραφή"),
                     Quantity = Number(row, "ITEMS", "QUANTITY", "Ποσότητα"),
+                    QuantityB = Number(row, "ITEMSB"),
                     Price = Number(row, "PRICE", "Τιμή"),
                     Discount = Number(row, "DISC", "DISCOUNT"),
+                    DiscountA = Number(row, "DISCOUNT_A"),
                     LotID = Text(row, "LOTID"),
                     LotCode = Text(row, "LOTCODE"),
                     Active = true
