@@ -78,7 +78,7 @@ namespace AlnoRex3PL.Views
             try
             {
                 var selected = gcItems.SelectedItem as System.Data.DataRowView;
-                var content = new BrowserDetails(selected["ID"].ToString(), parentWindow);
+                var content = new BrowserDetails(selected["ID"].ToString(), parentWindow, "Workflows");
                 var newTab = new TabModel("Προβολή:" + selected["ID"].ToString(), DevExpress.Utils.DefaultBoolean.False, content, "0");
                 // The title "Προβολή:" plus the ID acts as a key. A tab with that exact title is
                 // reselected, and the BrowserDetails built above goes unused.
@@ -118,7 +118,7 @@ namespace AlnoRex3PL.Views
             {
                 // An empty ID opens a blank form. This path never looks for an existing tab, so
                 // each click adds one.
-                var content = new BrowserDetails("", parentWindow);
+                var content = new BrowserDetails("", parentWindow, "Workflows");
                 var newTab = new TabModel("Νέα Προβολή", DevExpress.Utils.DefaultBoolean.False, content, "0");
                 this.parentWindow.Tabs.Add(newTab);
                 this.parentWindow.tbcMain.SelectedItem = newTab;

@@ -38,6 +38,7 @@ namespace AlnoRexWMS.Views
                     AllowEdit = false;
 
                     Pallets = new ObservableCollection<Model>();
+                    OnPropertyChanged("Pallets");
                     Pallets.Clear();
                     Shelves.Clear();
                     statuses.Clear();

@@ -617,11 +617,9 @@ namespace AlnoRexWMS.Views
             {
 
                 DataRowView row = gcWMS.SelectedItem as System.Data.DataRowView;
-#if NO_INVOICEDETAILS
-                Type type = null; // a host without 006's WMS screens (NO_INVOICEDETAILS) has no ShelfDetails
-#else
+#if !NO_INVOICEDETAILS
+                // A host without 006's WMS screens (NO_INVOICEDETAILS) has no ShelfDetails: there the double-click opens nothing.
                 var type = typeof(AlnoRexWMS.Views.ShelfDetails);
-#endif
                 var view = Activator.CreateInstance(type, new object[] { row["ShelfID"].ToString(), parentWindow });
                 TabModel tabInfo = new TabModel("Ράφι:" + row["ShelfID"].ToString(), DevExpress.Utils.DefaultBoolean.True, (UserControl)view, "0");
                 bool found = false;
@@ -648,6 +646,7 @@ namespace AlnoRexWMS.Views
                     parentWindow.CurrentTab = tabInfo;
                 }
 
+#endif
             }
             catch (Exception ex)
             {
@@ -939,11 +938,9 @@ namespace AlnoRexWMS.Views
             try
             {
                 DataRowView row = gcSN.SelectedItem as System.Data.DataRowView;
-#if NO_INVOICEDETAILS
-                Type type = null; // a host without 006's WMS screens (NO_INVOICEDETAILS) has no SerialNumberDetails
-#else
+#if !NO_INVOICEDETAILS
+                // A host without 006's WMS screens (NO_INVOICEDETAILS) has no SerialNumberDetails: there the double-click opens nothing.
                 var type = typeof(AlnoRexWMS.Views.SerialNumberDetails);
-#endif
                 var view = Activator.CreateInstance(type, new object[] { row["ID"].ToString(), parentWindow });
                 TabModel tabInfo = new TabModel("Serial Number:" + row["ID"].ToString(), DevExpress.Utils.DefaultBoolean.True, (UserControl)view, "0");
                 bool found = false;
@@ -969,6 +966,7 @@ namespace AlnoRexWMS.Views
                     parentWindow.tbcMain.SelectedItem = tabInfo;
                     parentWindow.CurrentTab = tabInfo;
                 }
+#endif
             }
             catch (Exception ex)
             {
@@ -983,11 +981,9 @@ namespace AlnoRexWMS.Views
 
                 DataRowView row = gcWDOD.SelectedItem as System.Data.DataRowView;
                 string wdocID = row.Row["WDOCID"].ToString();
-#if NO_INVOICEDETAILS
-                Type type = null; // a host without 006's WMS screens (NO_INVOICEDETAILS) has no InvoiceDetails
-#else
+#if !NO_INVOICEDETAILS
+                // A host without 006's WMS screens (NO_INVOICEDETAILS) has no InvoiceDetails: there the double-click opens nothing.
                 var type = typeof(AlnoRexWMS.Views.InvoiceDetails);
-#endif
                 var view = Activator.CreateInstance(type, new object[] { "DOD_FROM_DOC", wdocID, parentWindow, "1" });
                 TabModel tabInfo = new TabModel("Παραστατικό:" + wdocID, DevExpress.Utils.DefaultBoolean.True, (UserControl)view, "1");
                 bool found = false;
@@ -1012,6 +1008,7 @@ namespace AlnoRexWMS.Views
                     parentWindow.tbcMain.SelectedItem = tabInfo;
                 }
 
+#endif
             }
             catch (Exception ex)
             {

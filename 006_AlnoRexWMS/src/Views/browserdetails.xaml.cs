@@ -26,13 +26,16 @@ namespace AlnoRexWMS.Views
         DataSet dsBrowser;
         DataSet dsUsers;
         string ID;
+        string Program;
         public ObservableCollection<Model> BrowserTypes;
         public ObservableCollection<Model> Users;
         bool isSystem;
-        public BrowserDetails(String ID, MainWindow mainWindow)
+        // Program: that of the list that opens this screen (its view types are offered); WMS for 006's.
+        public BrowserDetails(String ID, MainWindow mainWindow, string Program = "WMS")
         {
             parentWindow = mainWindow;
             this.ID = ID;
+            this.Program = Program;
             this.InitializeComponent();
             DataContext = this;
             this.Set();
@@ -49,7 +52,7 @@ namespace AlnoRexWMS.Views
                 Users = new ObservableCollection<Model>();
                 using (new WaitCursor())
                 {
-                    dsBrowserTypes = await request.FillMobileCombobox("ID,Code+ ' - ' +Notes as Description", "BRM where active=1 and Program='WMS'");
+                    dsBrowserTypes = await request.FillMobileCombobox("ID,Code+ ' - ' +Notes as Description", "BRM where active=1 and Program='" + Program + "'");
                     foreach (DataRow row in dsBrowserTypes.Tables[0].Rows)
                     {
                         BrowserTypes.Add(new Model() { ID = row["ID"].ToString().ToLower(), Description = row["Description"].ToString() });

@@ -138,6 +138,8 @@ namespace AlnoRexWorkflows.Views
             this.DataContext = this;
             SetWDOC();
         }
+        // The linked DoubleGridBrowser (006) opens a stuck document with these; it shows it as (ID, parentWindow) does.
+        public InvoiceDetails(string Code, string ID, MainWindow parentWindow, string Type, DoubleGridBrowser doubleGridBrowser) : this(ID, parentWindow) { }
         public InvoiceDetails(string ID,MainWindow parentWindow)
         {
             this.parentWindow = parentWindow;
