@@ -128,6 +128,23 @@ namespace AlnoRexWMS.Settings
                     ds4R["Username"] = "";
                     ds4R["Password"] = "";
                     ds4.Rows.Add(ds4R);
+
+                    // The Pylon and SoftOne API log-ins: the Connections screen and WriteConnections read both tables.
+                    DataTable ds5 = new DataTable("PylonExtConnection");
+                    ds5.Columns.Add("baseUrl");
+                    ds5.Columns.Add("username");
+                    ds5.Columns.Add("password");
+                    ds5.Columns.Add("apicode");
+                    ds5.Columns.Add("applicationname");
+                    ds5.Columns.Add("databasealias");
+                    ds5.Rows.Add("", "", "", "", "", "");
+
+                    DataTable ds6 = new DataTable("Soft1ExtConnection");
+                    ds6.Columns.Add("baseUrl");
+                    ds6.Columns.Add("username");
+                    ds6.Columns.Add("password");
+                    ds6.Columns.Add("appID");
+                    ds6.Rows.Add("", "", "", "");
                     #endregion
 
                     // The order of these adds is the order of the tables in the file and in the
@@ -138,6 +155,8 @@ namespace AlnoRexWMS.Settings
                     ds1.Tables.Add(ds2);
                     ds1.Tables.Add(ds3);
                     ds1.Tables.Add(ds4);
+                    ds1.Tables.Add(ds5);
+                    ds1.Tables.Add(ds6);
 
                     // XmlWriteMode.WriteSchema embeds the column definitions, so ReadXml rebuilds
                     // the same tables even when a row is deleted by hand.
@@ -169,6 +188,8 @@ namespace AlnoRexWMS.Settings
                     dsG.Columns.Add("CompanySite");
                     dsG.Columns.Add("AlwaysPrint");
                     dsG.Columns.Add("InnerTransferPrint");
+                    // The financial hierarchy that 003's back-office settings screen reads and saves.
+                    dsG.Columns.Add("OikonomikiIerarxiaID");
 
                     DataRow dsGR = dsG.NewRow();
                     dsGR["CompanyID"] = "";
@@ -189,6 +210,7 @@ namespace AlnoRexWMS.Settings
                     dsGR["CompanySite"] = "";
                     dsGR["AlwaysPrint"] = "0";
                     dsGR["InnerTransferPrint"] = "0";
+                    dsGR["OikonomikiIerarxiaID"] = "";
                     dsG.Rows.Add(dsGR);
                     #endregion
 

@@ -132,6 +132,7 @@ namespace AlnoRexWMS.Settings
             GalaxyElement.SetElementValue("CompanySite", GalaxyTable.Rows[0]["CompanySite"]);
             GalaxyElement.SetElementValue("AlwaysPrint", GalaxyTable.Rows[0]["AlwaysPrint"]);
             GalaxyElement.SetElementValue("CodeMaskNewCustomer", GalaxyTable.Rows[0]["CodeMaskNewCustomer"]);
+            GalaxyElement.SetElementValue("OikonomikiIerarxiaID", GalaxyTable.Rows[0]["OikonomikiIerarxiaID"]);
 
             Con.Save(AppDomain.CurrentDomain.BaseDirectory + "\\Xmls\\BackOffice.xml");
             ReadXml.ReadGalaxy();

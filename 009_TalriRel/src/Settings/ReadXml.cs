@@ -31,9 +31,9 @@ namespace TalriRel.Settings
         #region Files
         /// <summary>
         /// This runs at start. It creates each missing configuration file with one blank row per
-        /// table, so every later read finds the tables and columns it expects. Connection.xml is
-        /// the only file that is upgraded in place when it already exists. The other files are left
-        /// untouched once present.
+        /// table, so every later read finds the tables and columns it expects. Connection.xml (its
+        /// tables) and BackOffice.xml (its financial hierarchy column) are upgraded in place, new or
+        /// old. The other files are left untouched once present.
         /// </summary>
         public static void IsXmlsExist()
         {
@@ -148,7 +148,7 @@ namespace TalriRel.Settings
                         dsNewConnection.WriteXml(Stream, XmlWriteMode.WriteSchema);
                     }
                 }
-                else
+                // A file just written is read and upgraded as an existing one, so it gains the tables below too.
                 {
                     // Clearing first drops the rows already held, so the read below does not
                     // append a second copy of each row. Tables and columns already in the set stay
@@ -201,9 +201,8 @@ namespace TalriRel.Settings
                         dsConnection.Tables.Add(dtSoft1ExtConnection);
                     }
 
-                    // The file is overwritten with the merged set on every start where it already
-                    // exists, not only when a table was added. Any hand edits are kept only if
-                    // they survived the read above.
+                    // The file is overwritten with the merged set on every start, not only when a
+                    // table was added. Any hand edits are kept only if they survived the read above.
                     using (System.IO.StreamWriter Stream = new System.IO.StreamWriter(AppDomain.CurrentDomain.BaseDirectory + @"\Xmls\Connection.xml", false))
                     {
                         dsConnection.WriteXml(Stream, XmlWriteMode.WriteSchema);
@@ -262,6 +261,21 @@ namespace TalriRel.Settings
                         // leaves out descendant tables, and the table name "Galaxy" becomes the
                         // element the matching read expects.
                         dtGalaxy.WriteXml(Stream, XmlWriteMode.WriteSchema, false);
+                    }
+                }
+
+                // The SEN syncs read the financial hierarchy that 003's back-office settings save: a file without its
+                // column (an older one, or one just written) gains it empty, as Connection.xml gains its tables.
+                DataTable dtBackOffice = new DataTable();
+                dtBackOffice.ReadXml(AppDomain.CurrentDomain.BaseDirectory + @"Xmls\BackOffice.xml");
+                if (!dtBackOffice.Columns.Contains("OikonomikiIerarxiaID"))
+                {
+                    dtBackOffice.Columns.Add("OikonomikiIerarxiaID");
+                    foreach (DataRow row in dtBackOffice.Rows)
+                        row["OikonomikiIerarxiaID"] = "";
+                    using (System.IO.StreamWriter Stream = new System.IO.StreamWriter(AppDomain.CurrentDomain.BaseDirectory + @"\Xmls\BackOffice.xml", false))
+                    {
+                        dtBackOffice.WriteXml(Stream, XmlWriteMode.WriteSchema, false);
                     }
                 }
                 #endregion
