@@ -68,7 +68,7 @@ namespace AlnoRexUser.Views
                     cbDot.EditValue = ScreenTools.Text(doc, "DOTID");
                     cbCusSite.EditValue = ScreenTools.Text(doc, "ADRID");
                     cbWar.EditValue = ScreenTools.Text(doc, "WARID");
-                    cbPayment.EditValue = ScreenTools.Text(doc, "PAYID");
+                    cbPayment.EditValue = ScreenTools.Text(doc, "PAYMENTID", "PAYID");
                     cbShipping.EditValue = ScreenTools.Text(doc, "MBShippingMethodID");
                     cbSlm.EditValue = ScreenTools.Text(doc, "SLMID");
                     teNotes.Text = ScreenTools.Text(doc, "NOTES");

@@ -67,7 +67,7 @@ namespace AlnoRexUser.Views
                     cbDot.EditValue = ScreenTools.Text(doc, "DOTID");
                     cbSupSite.EditValue = ScreenTools.Text(doc, "MBSupplierSiteID");
                     cbWar.EditValue = ScreenTools.Text(doc, "WARID");
-                    cbPayment.EditValue = ScreenTools.Text(doc, "PAYID");
+                    cbPayment.EditValue = ScreenTools.Text(doc, "PAYMENTID", "PAYID");
                     cbShipping.EditValue = ScreenTools.Text(doc, "MBShippingMethodID");
                     teNotes.Text = ScreenTools.Text(doc, "NOTES");
                     DateTime date;
