@@ -31,6 +31,19 @@ namespace EvriNo.Base.Tests
         }
 
         [Fact]
+        public void NextDateInListedMonthAndWeekdayCanBeTheFirstOfTheMonth()
+        {
+            // Wednesday 10 January 2024, February only, Thursdays (4): Thursday 1 February 2024
+            Assert.Equal(new DateTime(2024, 2, 1), gbDateFuncs.GetNextDateInDaysOfWeek(new DateTime(2024, 1, 10), new List<int> { 2 }, null, new List<int> { 4 }));
+        }
+
+        [Fact]
+        public void NextDateInListedMonthAndDayCanBeTheFirstOfTheMonth()
+        {
+            Assert.Equal(new DateTime(2024, 2, 1), gbDateFuncs.GetNextDateInDays(new DateTime(2024, 1, 10), new List<int> { 2 }, new List<int> { 1 }));
+        }
+
+        [Fact]
         public void NextDateInMonthsStartsOnTheFirstOfTheMonth()
         {
             Assert.Equal(new DateTime(2024, 3, 1), gbDateFuncs.GetNextDateInMonths(new DateTime(2024, 1, 31), new List<int> { 3 }));

@@ -77,6 +77,7 @@ namespace EvriNo.Base.Functions
                     // Week and weekday flags are refreshed after the jump so the steps below use
                     // the new date.
                     weekOK = DateMatchesWeekOfMonth(date, lWeeks);
+                    dayOfWeekOK = DateMatchesDayOfWeek(date, lDaysOfWeek);
                 }
 
                 if (!weekOK)
@@ -115,6 +116,7 @@ namespace EvriNo.Base.Functions
                 if (!monthOK)
                 {
                     date = GetNextDateInMonths(date, lMonths);
+                    dayOK = DateMatchesDays(date, lDays);
                 }
 
                 if (!dayOK)
