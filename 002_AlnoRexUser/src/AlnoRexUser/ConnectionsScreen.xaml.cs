@@ -235,10 +235,9 @@ public partial class ConnectionsScreen : UserControl
             row["ServerIP"] = teIpService.Text.Trim() + "/MobStoreService";
 
             row = tblMob.Rows[0];
-            // SelectedItem must not be null here. An empty server or database selection throws,
-            // and the whole save is abandoned.
-            row["DataSource"] = cbxMobDataSource.SelectedItem.ToString();
-            row["InitialCatalog"] = cbxDatabase.SelectedItem.ToString();
+            // An empty server or database selection keeps the value already stored in the row.
+            row["DataSource"] = cbxMobDataSource.SelectedItem?.ToString() ?? row["DataSource"].ToString();
+            row["InitialCatalog"] = cbxDatabase.SelectedItem?.ToString() ?? row["InitialCatalog"].ToString();
             row["UserID"] = tbxMobUsername.Text.Trim();
             row["Password"] = tbxMobPassword.Password.Trim();
 
@@ -554,13 +553,14 @@ public partial class ConnectionsScreen : UserControl
     /// <param name="e">Some informations about the executed event</param>
     private void CbxDatabase_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
     {
+        string selectedDb = cbxDatabase.SelectedItem?.ToString();
         try
         {
             List<string> dbs = new List<string>();
 
-            // The server, username and password are all required. If any is empty, the list is
-            // replaced by an empty one. A null server selection throws and is handled in the catch
-            // below.
+            // The server, username and password are all required. If any is empty, the list keeps
+            // only the current selection. A null server selection throws and is handled in the
+            // catch below.
             if(!string.IsNullOrEmpty(cbxMobDataSource.SelectedItem.ToString()) && !string.IsNullOrEmpty(tbxMobUsername.Text.Trim()) && !string.IsNullOrEmpty(tbxMobPassword.Password.Trim()))
             {
                 SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder
@@ -595,13 +595,17 @@ public partial class ConnectionsScreen : UserControl
                 }
             }
             
+            if (dbs.Count == 0 && selectedDb != null)
+                dbs.Add(selectedDb);
             cbxDatabase.ItemsSource = dbs;
+            cbxDatabase.SelectedItem = selectedDb;
         }
         catch (Exception ex)
         {
             Console.WriteLine(ex);
-            // On any failure the box is left empty, and the saved catalog no longer shows.
-            cbxDatabase.ItemsSource = null;
+            // On any failure the box keeps only the catalog that was selected.
+            cbxDatabase.ItemsSource = selectedDb == null ? null : new List<string> { selectedDb };
+            cbxDatabase.SelectedItem = selectedDb;
         }
     }
 
@@ -612,6 +616,7 @@ public partial class ConnectionsScreen : UserControl
     /// <param name="e">Some informations about the executed event</param>
     private void CbxGlxInitialCatalog_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
     {
+        string selectedDb = cbxGlxInitialCatalog.SelectedItem?.ToString();
         try
         {
             List<string> dbs = new List<string>();
@@ -646,12 +651,16 @@ public partial class ConnectionsScreen : UserControl
                 }
             }
             
+            if (dbs.Count == 0 && selectedDb != null)
+                dbs.Add(selectedDb);
             cbxGlxInitialCatalog.ItemsSource = dbs;
+            cbxGlxInitialCatalog.SelectedItem = selectedDb;
         }
         catch (Exception ex)
         {
             Console.WriteLine(ex);
-            cbxGlxInitialCatalog.ItemsSource = null;
+            cbxGlxInitialCatalog.ItemsSource = selectedDb == null ? null : new List<string> { selectedDb };
+            cbxGlxInitialCatalog.SelectedItem = selectedDb;
         }
     }
 
