@@ -59,6 +59,24 @@ namespace AlnoRexUser.Tests
         }
 
         [Fact]
+        public async Task ADocumentPostedWhileOneIsRunningIsRefusedEveryTime()
+        {
+            using (FakeService service = new FakeService("{\"InsertComInvoiceResult\":1}"))
+            {
+                RestRequests request = ClientFor(service.Url);
+                Task<int> first = request.PostComInvoice(new ComInvoice { ID = "9" });
+                int second = await request.PostComInvoice(new ComInvoice { ID = "9" });
+                Task<int> third = request.PostComInvoice(new ComInvoice { ID = "9" });
+
+                Assert.Equal(0, second);
+                // Refused at once, with nothing sent, as the second was.
+                Assert.True(third.IsCompleted);
+                Assert.Equal(0, await third);
+                Assert.Equal(1, await first);
+            }
+        }
+
+        [Fact]
         public async Task NoServiceGivesNoUser()
         {
             Assert.Null(await ClientFor("http://127.0.0.1:1/MobStoreService").MobileLogin("eleni", "pass"));

@@ -96,7 +96,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSearchLotBusy = false;
                 return null;
             }
         }
@@ -164,7 +163,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsCustomerSitesBusy = false;
                 return null;
             }
         }
@@ -230,7 +228,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSupplierSitesBusy = false;
                 return null;
             }
         }
@@ -296,7 +293,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsComInvoiceTypesBusy = false;
                 return null;
             }
         }
@@ -363,7 +359,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsItemInvoiceTypesBusy = false;
                 return null;
             }
         }
@@ -426,7 +421,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsGetWarehouseBusy = false;
                 return null;
             }
         }
@@ -489,7 +483,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsGetShippingMethodBusy = false;
                 return null;
             }
         }
@@ -552,7 +545,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsGetSalesmenBusy = false;
                 return null;
             }
         }
@@ -615,7 +607,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsGetPaymentMethodsBusy = false;
                 return null;
             }
         }
@@ -687,7 +678,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSearchItemsBusy = false;
                 return null;
             }
         }
@@ -783,7 +773,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsPostComInvoiceBusy = false;
                 return 0;
             }
         }
@@ -861,7 +850,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsPostItemInvoiceBusy = false;
                 return 0;
             }
         }
