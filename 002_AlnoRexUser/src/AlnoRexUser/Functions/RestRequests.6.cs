@@ -114,7 +114,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsPostAddSetItemBusy = false;
                 return null;
             }
         }
@@ -186,7 +185,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsGetServiceFilesBusy = false;
                 return null;
             }
         }
@@ -266,8 +264,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSaveXPrintCollectionsFormVariablesBusy = false;
-
                 return 0;
             }
         }
@@ -344,7 +340,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsEnableOrDisableItemCustomerBusy = false;
                 return 0;
             }
         }
@@ -407,7 +402,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsClearMbSyncErrorTypesBusy = false;
                 return 0;
             }
         }
@@ -480,7 +474,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSendDocToAADEBusy = false;
                 return "0#Busy";
             }
         }
@@ -550,7 +543,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSaveQuickPlanBusy = false;
                 return "0#Busy";
             }
         }
@@ -635,7 +627,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsQuickDocBusy = false;
                 return null;
             }
         }
@@ -718,7 +709,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSearchAppointmentsBusy = false;
                 return null;
             }
         }
@@ -815,7 +805,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsRenderReportBusy = false;
                 return null;
             }
         }
@@ -890,8 +879,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSavePrintParametersBusy = false;
-
                 return 0;
             }
         }
@@ -959,7 +946,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsInsertInventoryToERPBusy = false;
                 return 0;
             }
         }
