@@ -2154,20 +2154,20 @@ namespace AlnoRexUser
                     nfBadge.Visibility = Visibility.Visible;
 
                     // Now check for new messages and show a notification
-                    if (!string.IsNullOrEmpty(NotificationsIDs))
+                    if (NotificationsIDs != null)
                     {
-                        // This query builds a comma-separated list of this user's notification IDs
+                        // This query builds a comma-separated list of this user's unread notification IDs
                         // that are not already in NotificationsIDs. FOR XML PATH('') joins the
                         // rows as ",12,15", and STUFF(list,1,1,'') removes the leading comma,
-                        // giving "12,15". The enclosing check is needed because an empty
-                        // NotificationsIDs would produce "id not in()", which the server rejects.
-                        var dsNotifications = await request.FillMobileCombobox("stuff(list,1,1,'') from (select  ',' + cast(Notifications.ID as varchar(16)) as [text()]", "Notifications where ForUser='" + (currentUser.Username ?? "").Replace("'", "''") + "' and isdeleted=0 and id not in(" + NotificationsIDs + ") for xml path('')) as Sub(list)");
+                        // giving "12,15". The "id not in" clause is left out when NotificationsIDs
+                        // is empty, because "id not in()" is rejected by the server.
+                        var dsNotifications = await request.FillMobileCombobox("stuff(list,1,1,'') from (select  ',' + cast(Notifications.ID as varchar(16)) as [text()]", "Notifications where ForUser='" + (currentUser.Username ?? "").Replace("'", "''") + "' and isdeleted=0 and isread=0" + (NotificationsIDs == "" ? "" : " and id not in(" + NotificationsIDs + ")") + " for xml path('')) as Sub(list)");
                         if (!string.IsNullOrEmpty(dsNotifications.Tables[0].Rows[0][0].ToString()))
                         {
                             // NotificationsIDs grows by appending each new batch, so IDs already
                             // shown are excluded from the next poll. For example, "3,7" plus a
                             // batch of "12,15" becomes "3,7,12,15".
-                            NotificationsIDs = NotificationsIDs + "," + dsNotifications.Tables[0].Rows[0][0].ToString();
+                            NotificationsIDs = (NotificationsIDs == "" ? "" : NotificationsIDs + ",") + dsNotifications.Tables[0].Rows[0][0].ToString();
                             // Only the batch found in this poll is loaded. Each of its rows raises
                             // one pop-up, with the notification text and its CDATE value.
                             var dsNewNotification = await request.FillMobileCombobox("CDATE,Notification", "Notifications where ID in(" + dsNotifications.Tables[0].Rows[0][0].ToString() + ")");
@@ -2207,7 +2207,7 @@ namespace AlnoRexUser
                 // Collects the IDs of notifications that are unread when this runs, in the same
                 // ",id,id" form with the leading comma stripped. CheckNotifications later treats
                 // only IDs outside this list as new. An empty result leaves NotificationsIDs
-                // empty, and then no pop-ups are raised.
+                // empty, and then every later unread notification counts as new.
                 var dsNotifications = await request.FillMobileCombobox("stuff(list,1,1,'') from (select  ',' + cast(Notifications.ID as varchar(16)) as [text()]", "Notifications where ForUser='" + (currentUser.Username ?? "").Replace("'", "''") + "' and isdeleted=0 and isread=0 for xml path('')) as Sub(list)");
                 // This runs again on every Set, including Refresh, and replaces the list with
                 // whatever is unread at that moment.
