@@ -84,7 +84,7 @@ namespace AlnoRexUser
                         return null;
                     }
                 }
-                else { IsGetItemDetailsBusy = false; return null; }
+                else { return null; }
             }
             #endregion
             #region CUSTOMER DETAILS
@@ -149,7 +149,7 @@ namespace AlnoRexUser
                         return null;
                     }
                 }
-                else { IsGetCustomerDetailsBusy = false; return null; }
+                else { return null; }
             }
             #endregion
             #region FILLMOBILECOMBOBOX
@@ -271,7 +271,7 @@ namespace AlnoRexUser
                         return null;
                     }
                 }
-                else { IsFillBackOfficeComboboxBusy = false; return null; }
+                else { return null; }
 
             }
             #endregion
@@ -387,7 +387,7 @@ namespace AlnoRexUser
                         return null;
                     }
                 }
-                else { IsPostAddBarcodeBusy = false; return null; }
+                else { return null; }
             }
             #endregion
             #region CREATE NEW CUSTOMER
@@ -438,7 +438,7 @@ namespace AlnoRexUser
                         return null;
                     }
                 }
-                else { IsPostCreateCustomerBusy = false; return null; }
+                else { return null; }
             }
             #endregion
             #region GET CUSTOMER BY AADE
@@ -482,7 +482,7 @@ namespace AlnoRexUser
                         return null;
                     }
                 }
-                else { IsPostGetCustomerByAADEBusy = false; return null; }
+                else { return null; }
             }
             #endregion 
             #endregion
@@ -547,7 +547,7 @@ namespace AlnoRexUser
                         return 0;
                     }
                 }
-                else { IsSaveLinkShippingPaymentBusy = false; return 0; }
+                else { return 0; }
             }
             #endregion
             #region SaveMBSettings
@@ -609,7 +609,7 @@ namespace AlnoRexUser
                         return 0;
                     }
                 }
-                else { IsSaveMBSettingsBusy = false; return 0; }
+                else { return 0; }
             }
             #endregion
             #region POST REMOVE BARCODE
@@ -655,7 +655,7 @@ namespace AlnoRexUser
                         return 0;
                     }
                 }
-                else { IsPostRemoveBarcodeBusy = false; return 0; }
+                else { return 0; }
             }
             #endregion
             #region UPDATE ITEM ALTER CODES
@@ -707,7 +707,7 @@ namespace AlnoRexUser
                         return null;
                     }
                 }
-                else { IsUpdateItemAlterCodesBusy = false; return null; }
+                else { return null; }
             }
 
             #endregion
