@@ -280,7 +280,7 @@ namespace AlnoRexUser.Views
                     strCsv = strCsv.Remove(strCsv.Length - 1);
 
                     System.IO.StreamWriter file = null;
-                    file = new StreamWriter(dlg.FileName, true, Encoding.Default);
+                    file = new StreamWriter(dlg.FileName, false, Encoding.Default);
 
                     file.WriteLine(strCsv);
 
