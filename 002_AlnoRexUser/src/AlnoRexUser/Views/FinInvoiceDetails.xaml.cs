@@ -85,6 +85,7 @@ namespace AlnoRexUser.Views
             request = new RestRequests();
             InitializeComponent();
             this.DataContext=this;
+            this.isNew = string.IsNullOrEmpty(ID);
             Set();
         }
 
@@ -129,9 +130,8 @@ namespace AlnoRexUser.Views
                         this.dataRow = ds.Tables[0].Rows[0];
                         cusid = dataRow["CUSID"].ToString();
                         // bool.Parse accepts only True or False, ignoring case and surrounding
-                        // spaces. An empty Sent value throws FormatException, which ends up in the
-                        // catch of Set.
-                        this.isSent = bool.Parse(dataRow["Sent"]?.ToString());
+                        // spaces. An empty Sent value counts as not sent.
+                        this.isSent = !string.IsNullOrEmpty(dataRow["Sent"]?.ToString()) && bool.Parse(dataRow["Sent"].ToString());
                         // Settled documents are found through HDOC.TABLETID matched against
                         // DOC.FINVOICEID, not through the HDOC id itself. The quoted aliases
                         // become the column headers, because gcDOC auto-generates its columns.
@@ -148,9 +148,8 @@ namespace AlnoRexUser.Views
                         }
 
                     }
-                    // isNew is false unless a caller sets it, and the constructor does not. This
-                    // branch reads dataRow, so it needs the header row loaded above. With an empty
-                    // ID, dataRow is still null here and the catch reports the exception.
+                    // The constructor sets isNew when ID is empty. This branch reads dataRow, so
+                    // it needs the header row loaded above.
                     if (isNew == false)
                     { 
                         // Date and Time come from today, not from CDATE. DateTime.Today has no
@@ -348,11 +347,12 @@ namespace AlnoRexUser.Views
                     Banks.Add(new Model
                     {ID  = row["ID"].ToString(), Description = row["DESCRIPTION"]?.ToString() });
                 }
+                OnPropertyChanged("Banks");
             }
         }
 
         /// <summary>
-        /// Sums line values as float using the current culture, e.g. "10" and "2,5" give 12,5 under
+        /// Sums line values as decimal using the current culture, e.g. "10" and "2,5" give 12,5 under
         /// a comma-decimal culture. A line whose Value is empty or unparsable throws, so only the
         /// error box shows and teTotal keeps its previous text.
         /// </summary>
@@ -360,10 +360,10 @@ namespace AlnoRexUser.Views
         {
             try
             {
-                float tot = 0;
+                decimal tot = 0;
                 foreach (FinInvoice.FinInvoiceLine line in lines)
                 {
-                    tot += float.Parse(line.Value);
+                    tot += decimal.Parse(line.Value, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands);
                 }
                 if(teTotal!=null)teTotal.Text = tot.ToString();
             }
@@ -416,7 +416,7 @@ namespace AlnoRexUser.Views
                 // treated as DevExpress layouts, and .rpt names go to Crystal Reports.
                 if (!string.IsNullOrEmpty(PrintFormName) && !string.IsNullOrEmpty(printername))
                 {
-                    if (!PrintFormName.EndsWith(".rpt"))
+                    if (!PrintFormName.EndsWith(".rpt", StringComparison.OrdinalIgnoreCase))
                     {
                         // This call is not awaited. Errors raised after its first await are caught
                         // and reported inside PrintDevExpress, not by the catch below.
