@@ -173,7 +173,7 @@ namespace AlnoRexUser.Views
 
                             string[] strlist = select.Split(splitArray,StringSplitOptions.RemoveEmptyEntries);
 
-                            if (strlist.Length > 0)
+                            if (strlist.Length > 1)
                             {
                                 where = " doc.dotid = " + DotInventory + " and doc.warid = " + cbWarehouses.EditValue.ToString() + " ";
 
@@ -278,7 +278,7 @@ namespace AlnoRexUser.Views
 
                     System.IO.StreamWriter csv = null;
 
-                    csv = new System.IO.StreamWriter(sfv.FileName, true, System.Text.Encoding.Default);
+                    csv = new System.IO.StreamWriter(sfv.FileName, false, System.Text.Encoding.Default);
 
                     csv.WriteLine(columns);
 
