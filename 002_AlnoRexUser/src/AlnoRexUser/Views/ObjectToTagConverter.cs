@@ -23,7 +23,11 @@ namespace AlnoRexUser.Views
             try
             {
                 var newCol = new ObservableCollection<String>();
-                List<object> list = value as List<object>;
+                System.Collections.IEnumerable list = value as System.Collections.IEnumerable;
+                if (list == null)
+                {
+                    return newCol;
+                }
                 foreach (string item in list)
                 {
                     newCol.Add(item);
