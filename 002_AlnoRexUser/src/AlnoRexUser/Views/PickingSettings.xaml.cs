@@ -427,14 +427,14 @@ namespace AlnoRexUser.Views
                             // Courier service IDs are joined with ';' and each one, including the
                             // last, keeps its trailing separator, for example 2 and 5 become
                             // "2;5;". An empty list gives "".
-                            for (int i = 0; i < m.DefaultValues.Count; i++)
+                            for (int i = 0; m.DefaultValues != null && i < m.DefaultValues.Count; i++)
                             {
                                 defValues += m.DefaultValues[i] + ";";
                             }
                             dtr["defaultCourierServices"] = defValues;
 
                             string disValues = string.Empty;
-                            for (int i = 0; i < m.DissalowedValues.Count; i++)
+                            for (int i = 0; m.DissalowedValues != null && i < m.DissalowedValues.Count; i++)
                             {
                                 disValues += m.DissalowedValues[i] + ";";
                             }
