@@ -25,6 +25,11 @@ namespace DevExpress.XtraReports.UI
 
         public PrintingSystemBase PrintingSystem => printingSystem ?? (printingSystem = new PrintingSystem());
 
+        public void Dispose()
+        {
+            printingSystem = null;
+        }
+
         /// <summary>Loads a layout saved by SaveLayoutToXml from a file.</summary>
         public void LoadLayout(string fileName)
         {

@@ -37,7 +37,7 @@ namespace AlnoRexUser.Views
 
                     foreach (var file in files)
                     {
-                        if (file.EndsWith(".rpt"))
+                        if (file.EndsWith(".rpt", StringComparison.OrdinalIgnoreCase))
                         {
                             var rptReportDocument = new ReportDocument();
                             rptReportDocument.Load(file);
@@ -46,7 +46,15 @@ namespace AlnoRexUser.Views
                         else
                         {
                             var rptReportDevexpress = new DevExpress.XtraReports.UI.XtraReport();
-                            rptReportDevexpress.LoadLayout(file);
+                            try
+                            {
+                                rptReportDevexpress.LoadLayout(file);
+                            }
+                            catch (Exception)
+                            {
+                                rptReportDevexpress.Dispose();
+                                continue;
+                            }
                             collection.Add(new ReportModel { AA = collection.Count + 1, reportDevexpress = rptReportDevexpress, Title = rptReportDevexpress.DisplayName, Subject = rptReportDevexpress.DisplayName, Comments = rptReportDevexpress.DisplayName });
                         }
                     }
