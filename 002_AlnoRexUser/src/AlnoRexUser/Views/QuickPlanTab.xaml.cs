@@ -111,6 +111,8 @@ namespace AlnoRexUser.Views
                     {
                         bool found = false;
                         DataSet dsItem = await request.FillMobileCombobox("ID,CODE,Notes as Description,Price,DiscA,Active", "sto where code='"+row.Row[0].ToString().Replace("'", "''")+"'");
+                        if (dsItem == null || dsItem.Tables.Count == 0 || dsItem.Tables[0].Rows.Count == 0)
+                            continue;
                         foreach (QuickPlanDD item in lines)
                         {
                             if (item.StoID == dsItem.Tables[0].Rows[0]["ID"].ToString())
@@ -287,8 +289,10 @@ namespace AlnoRexUser.Views
                             hdr = Source.ReadToEnd().ToString();
 
                             var rows = hdr.Split(new char[] { '\n' });
-                            for (int i = 0; i < rows.Count() - 1; i++)
+                            for (int i = 0; i < rows.Count(); i++)
                             {
+                                if (i > 0 && string.IsNullOrWhiteSpace(rows[i]))
+                                    continue;
                                 string[] columns = rows[i].Split(new char[] { ';' });
                                 if (i == 0)
                                 {
