@@ -72,7 +72,7 @@ namespace AlnoRexUser.Views
                     quickPlan.QuickPlanDs = new ObservableCollection<QuickPlanD>();
 
                     // Ordering by TabIndex keeps the tabs in the order in which save wrote them.
-                    DataSet dsQPD = await request.FillMobileCombobox("*", "QuickPlanD where QuickPlanID=" + quickPlan.ID + " and isActive=1 order by TabIndex");
+                    DataSet dsQPD = await request.FillMobileCombobox("*", "QuickPlanD where QuickPlanID='" + quickPlan.ID + "' and isActive=1 order by TabIndex");
                     foreach (DataRow row in dsQPD.Tables[0].Rows)
                     {
                         QuickPlanD quickPlanD = new QuickPlanD();
@@ -84,7 +84,7 @@ namespace AlnoRexUser.Views
 
                         // The inner join with sto means that an item whose StoID has no sto row is
                         // not loaded.
-                        DataSet dsQPDD = await request.FillMobileCombobox("QuickPlanDD.*,sto.code StoCode,sto.notes StoNotes", "QuickPlanDD inner join sto on sto.id=stoid where QuickPlanDID=" + quickPlanD.ID + " and isActive=1 order by ItemIndex");
+                        DataSet dsQPDD = await request.FillMobileCombobox("QuickPlanDD.*,sto.code StoCode,sto.notes StoNotes", "QuickPlanDD inner join sto on sto.id=stoid where QuickPlanDID='" + quickPlanD.ID + "' and isActive=1 order by ItemIndex");
                         foreach (DataRow dataRow in dsQPDD.Tables[0].Rows)
                         {
                             QuickPlanDD quickPlanDD = new QuickPlanDD();
@@ -167,10 +167,22 @@ namespace AlnoRexUser.Views
 
                 if (selectedTab != null)
                 {
-                    // The new tab is given the same QuickPlanTab instance as the selected tab, not
-                    // a copy of it. Both tabs therefore show and edit the same title, ID and item
-                    // list.
-                    TabModel tab = new TabModel("Tab " + count.ToString(), DevExpress.Utils.DefaultBoolean.False, selectedTab.Content, "0");
+                    // The new tab gets its own QuickPlanTab with the title and items of the selected
+                    // tab, and an empty ID so that save gives it a fresh one.
+                    QuickPlanTab sourceTab = selectedTab.Content as QuickPlanTab;
+                    object copyInstance = Activator.CreateInstance(typeof(QuickPlanTab), new object[2] { parentWindow, this });
+                    QuickPlanTab copyTab = (QuickPlanTab)copyInstance;
+                    copyTab.teTitle.Text = sourceTab.teTitle.Text;
+                    foreach (QuickPlanDD line in sourceTab.lines)
+                    {
+                        copyTab.lines.Add(new QuickPlanDD
+                        {
+                            StoID = line.StoID,
+                            StoCode = line.StoCode,
+                            StoNotes = line.StoNotes
+                        });
+                    }
+                    TabModel tab = new TabModel("Tab " + count.ToString(), DevExpress.Utils.DefaultBoolean.False, copyTab, "0");
                     tabControl.Items.Add(tab);
                     tabControl.SelectedItem = tab;
                 }
