@@ -76,6 +76,7 @@ namespace AlnoRexUser.Windows
         private void GrvRows_MouseDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
             DataRowView row = gcSuppliers.SelectedItem as DataRowView;
+            if (row == null) return;
             // The result table must contain ID, ΚΩΔΙΚΟΣ and ΟΝΟΜΑ, because the row indexer throws
             // on a missing column.
             comInvoicePurchasesDetails.supplierID = row["ID"].ToString();
