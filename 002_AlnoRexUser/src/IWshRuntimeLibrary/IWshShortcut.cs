@@ -11,6 +11,7 @@ namespace IWshRuntimeLibrary
     [
         ComImport,
         DefaultMember("FullName"),
+        InterfaceType(ComInterfaceType.InterfaceIsIDispatch),
         Guid("F935DC23-1CF0-11D0-ADB9-00C04FD58A0B")
     ]
     public interface IWshShortcut
