@@ -164,10 +164,11 @@ namespace AlnoRex
                     // Local long-date format, refreshed on each Set.
                     Date = DateTime.Now.ToLongDateString();
 
-                    // Tabs is replaced, not cleared, and rebound to tbcMain further down, so a
+                    // Tabs is replaced, not cleared, and rebound to tbcMain at once, so a
                     // Refresh drops every open tab. CurrentTab still points at the old tab object,
                     // which the new collection does not contain.
                     Tabs = new ObservableCollection<TabModel>();
+                    tbcMain.ItemsSource = Tabs;
 
                     DataTable dtServerIP = ReadXml.Connection.Tables["Service"];
                     DataRow drServerIP = dtServerIP.Rows[0];
