@@ -137,7 +137,7 @@ namespace AlnoRex.Views
                     cbOikonomikiIerarxia.ItemsSource = ds.Tables["OikonomikesIerarxies"].AsDataView();
                     cbOikonomikiIerarxia.DisplayMemberPath = "DESCRIPTION";
                     cbOikonomikiIerarxia.SelectedValuePath = "ID";
-                    if (!string.IsNullOrEmpty(backofficeSettings.Rows[0]["OikonomikiIerarxiaID"].ToString()))
+                    if (backofficeSettings.Columns.Contains("OikonomikiIerarxiaID") && !string.IsNullOrEmpty(backofficeSettings.Rows[0]["OikonomikiIerarxiaID"].ToString()))
                         cbOikonomikiIerarxia.SelectedValue = backofficeSettings.Rows[0]["OikonomikiIerarxiaID"].ToString();
 
                     // Settings files written before the mask existed lack this column. Adding it
