@@ -69,6 +69,8 @@ namespace AlnoRex.Views
                 {
                     foreach (DataRow r in dsErrorsTranslates.Tables[0].Rows)
                     {
+                        if (r.RowState == DataRowState.Deleted)
+                            continue;
                         // An empty cell (DBNull) converts to "", so it counts as missing. The loop
                         // stops at the first bad row, so only one message is shown.
                         if (string.IsNullOrEmpty(r["SearchText"].ToString()))
@@ -85,6 +87,9 @@ namespace AlnoRex.Views
 
                     if (string.IsNullOrEmpty(message))
                     {
+                        // Deleted rows can't be read when the set is serialized, so they are
+                        // dropped first.
+                        dsErrorsTranslates.AcceptChanges();
                         result = await request.SaveErrorTranslations(dsErrorsTranslates);
                         // Only a result of 1 counts as saved.
                         if (result == 1)
