@@ -489,6 +489,7 @@ namespace AlnoRex.Views
                     dt.Columns.Add("specialInvoiceCategory");
                     DataRow dtr = dt.NewRow();
                     dtr["ID"] = ID;
+                    dtr["CODE"] = teCode.Text;
                     dtr["TTCID"] = cbTTC.EditValue == null ? (string)null : cbTTC.EditValue.ToString();
                     dtr["TTSID"] = cbTTS.EditValue == null ? (string)null : cbTTS.EditValue.ToString();
                     dtr["TTSID2"] = cbTTS2.EditValue == null ? (string)null : cbTTS2.EditValue.ToString();
