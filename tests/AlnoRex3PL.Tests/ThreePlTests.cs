@@ -67,6 +67,16 @@ namespace AlnoRex3PL.Tests
             line.ServiceID = 9;
             Assert.Equal("", line.ServiceDescription);
         }
+
+        [Fact]
+        public void InvoiceDateWrittenBackAsShownKeepsItsDay()
+        {
+            WMSInvoice invoice = new WMSInvoice { Date0 = "03/04/2024" };
+
+            invoice.Date0 = invoice.Date0;
+
+            Assert.Equal("04/03/24", invoice.Date0);
+        }
     }
 
     /// <summary>

@@ -718,6 +718,8 @@ namespace AlnoRex3PL.Entities
             // is stored as "04/03/24". The same text read day first would give a different date.
             set
             {
+                if (value == _Date0)
+                    return;
                 try
                 {
                     var en_us = new CultureInfo("en-us");
@@ -775,6 +777,8 @@ namespace AlnoRex3PL.Entities
             }
             set
             {
+                if (value == _Date1)
+                    return;
                 try
                 {
                     var en_us = new CultureInfo("en-us");
@@ -829,6 +833,8 @@ namespace AlnoRex3PL.Entities
             }
             set
             {
+                if (value == _Date2)
+                    return;
                 try
                 {
                     var en_us = new CultureInfo("en-us");
