@@ -301,21 +301,21 @@ namespace AlnoRex3PL
                     nfBadge.Visibility = Visibility.Visible;
 
                     //check for new notifications
-                    if (!String.IsNullOrEmpty(this.NotificationsIDs))
+                    if (this.NotificationsIDs != null)
                     {
                         // Lists undeleted ids not yet known, whether read or not. FOR XML PATH('')
                         // joins the rows and STUFF drops the leading comma: ids 17 and 18 give
                         // ",17,18" and then "17,18". The subquery opened in the first argument is
-                        // closed in the second, so the two only make sense together. The non-empty
-                        // check above is needed because "not in()" with an empty list is not valid
-                        // SQL.
-                        DataSet dsNotifications = await request.FillMobileCombobox("stuff(list,1,1,'') from (select  ',' + cast(Notifications.ID as varchar(16)) as [text()]", "Notifications where ForUser='" + SqlText(currentUser.Username) + "' and isdeleted=0 and id not in(" + this.NotificationsIDs + ") for xml path('')) as Sub(list)");
+                        // closed in the second, so the two only make sense together. The id filter
+                        // is left out when the list is empty because "not in()" with an empty list
+                        // is not valid SQL.
+                        DataSet dsNotifications = await request.FillMobileCombobox("stuff(list,1,1,'') from (select  ',' + cast(Notifications.ID as varchar(16)) as [text()]", "Notifications where ForUser='" + SqlText(currentUser.Username) + "' and isdeleted=0" + (String.IsNullOrEmpty(this.NotificationsIDs) ? "" : " and id not in(" + this.NotificationsIDs + ")") + " for xml path('')) as Sub(list)");
                         if (!String.IsNullOrEmpty(dsNotifications.Tables[0].Rows[0][0].ToString()))
                         {
                             // Appending the new ids means each notification pops up at most once
                             // per session. NotificationsIDs must stay a comma-separated list of
                             // integers because it is pasted into the IN clause.
-                            this.NotificationsIDs += "," + dsNotifications.Tables[0].Rows[0][0].ToString();
+                            this.NotificationsIDs = (String.IsNullOrEmpty(this.NotificationsIDs) ? "" : this.NotificationsIDs + ",") + dsNotifications.Tables[0].Rows[0][0].ToString();
 
                             DataSet dsNewNotification = await request.FillMobileCombobox("CDATE,Notification", "Notifications where ID in(" + dsNotifications.Tables[0].Rows[0][0].ToString() + ")");
 
@@ -1060,15 +1060,15 @@ namespace AlnoRex3PL
         }
 
         /// <summary>
-        /// Records the ids of the user's unread notifications at login as the known set, so these
-        /// never pop up. When there are none, the query returns NULL, DBNull.ToString() gives an
-        /// empty string, and CheckNotifications then skips the new-notification lookup.
+        /// Records the ids of the user's undeleted notifications, read or not, as the known set, so
+        /// these never pop up. When there are none, the query returns NULL, DBNull.ToString() gives
+        /// an empty string, and CheckNotifications then looks up every undeleted notification.
         /// </summary>
         public async void GetNotifications()
         {
             try
             {
-                DataSet dsNotifications = await request.FillMobileCombobox("stuff(list,1,1,'') from (select  ',' + cast(Notifications.ID as varchar(16)) as [text()]", "Notifications where ForUser='" + SqlText(currentUser.Username) + "' and isdeleted=0 and isread=0 for xml path('')) as Sub(list)");
+                DataSet dsNotifications = await request.FillMobileCombobox("stuff(list,1,1,'') from (select  ',' + cast(Notifications.ID as varchar(16)) as [text()]", "Notifications where ForUser='" + SqlText(currentUser.Username) + "' and isdeleted=0 for xml path('')) as Sub(list)");
                 NotificationsIDs = dsNotifications.Tables[0].Rows[0][0].ToString();
             }
             catch (Exception ex)
