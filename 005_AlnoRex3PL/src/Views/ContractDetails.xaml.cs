@@ -371,21 +371,33 @@ namespace AlnoRex3PL.Views
                 return;
             }
 
-            var ds = await request.FillMobileCombobox(
-                "*", $"TPL_ScaleCollection WHERE LSCID = {SelectedService.ID}");
+            var service = SelectedService;
+            try
+            {
+                var ds = await request.FillMobileCombobox(
+                    "*", $"TPL_ScaleCollection WHERE LSCID = {service.ID}");
 
-            ScaleItems = new ObservableCollection<ScaleCollection>(
-                ds.Tables[0].AsEnumerable()
-                    .OrderBy(r => r["FromQty"] != DBNull.Value ? Convert.ToDecimal(r["FromQty"]) : -1)
-                    .Select(r => new ScaleCollection
-                    {
-                        ID = r["ID"] != DBNull.Value ? Convert.ToInt64(r["ID"]) : 0,
-                        LSCID = SelectedService.ID,
-                        FromQty = Convert.ToDecimal(r["FromQty"]),
-                        UnitPrice = Convert.ToDecimal(r["UnitPrice"]),
-                        State = 1
-                    })
-            );
+                if (service != SelectedService)
+                    return;
+
+                ScaleItems = new ObservableCollection<ScaleCollection>(
+                    ds.Tables[0].AsEnumerable()
+                        .OrderBy(r => r["FromQty"] != DBNull.Value ? Convert.ToDecimal(r["FromQty"]) : -1)
+                        .Select(r => new ScaleCollection
+                        {
+                            ID = r["ID"] != DBNull.Value ? Convert.ToInt64(r["ID"]) : 0,
+                            LSCID = service.ID,
+                            FromQty = Convert.ToDecimal(r["FromQty"]),
+                            UnitPrice = Convert.ToDecimal(r["UnitPrice"]),
+                            State = 1
+                        })
+                );
+            }
+            catch (Exception ex)
+            {
+                SetError.NewError("LoadScalesForService", ex?.ToString(), ex.Message);
+                DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
     }
 }
