@@ -261,6 +261,7 @@ namespace AlnoRex3PL.Views
                     if (contractID == 0)
                     {
                         DepositAllotment.ID = updateResult;
+                        ID = updateResult.ToString();
                     }
 
                     DXMessageBox.Show("Επιτυχής αποθήκευση συμβολαίου!", "Επιτυχία!", MessageBoxButton.OK, MessageBoxImage.Information);
