@@ -18,6 +18,7 @@ namespace AlnoRex3PL.Windows
     {
         RestRequests request;
         public String StoID { get; set; }
+        public System.Data.DataRowView SelectedRow { get; private set; }
         DataSet dsItems;
 
         int mode;
@@ -85,7 +86,9 @@ namespace AlnoRex3PL.Windows
         {
             ObservableCollection<System.Data.DataRowView> rows = new ObservableCollection<System.Data.DataRowView>();
             System.Data.DataRowView drv = gcSN.SelectedItem as System.Data.DataRowView;
+            if (drv == null) return;
             rows.Add(drv);
+            SelectedRow = drv;
             this.Close();
         }
 
@@ -121,6 +124,7 @@ namespace AlnoRex3PL.Windows
             else
             {
                 rows.Add(drv);
+                SelectedRow = drv;
                 this.Close();
             }
         }
