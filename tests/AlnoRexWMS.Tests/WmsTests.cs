@@ -1,4 +1,6 @@
 using System.Data;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using AlnoRex3PL.Tests;
 using AlnoRexWMS.Entities;
@@ -20,11 +22,16 @@ namespace AlnoRexWMS.Tests
 
         private static RestRequests ClientFor(FakeService service)
         {
+            return ClientFor(service.Url);
+        }
+
+        private static RestRequests ClientFor(string url)
+        {
             DataSet connection = new DataSet();
             DataTable table = connection.Tables.Add("Service");
             table.Columns.Add("ServerIP");
             table.Columns.Add("ServiceName");
-            table.Rows.Add(service.Url, "TalriRel");
+            table.Rows.Add(url, "TalriRel");
             ReadXml.Connection = connection;
             return new RestRequests();
         }
@@ -134,6 +141,23 @@ namespace AlnoRexWMS.Tests
                 AssertRows(await ClientFor(service).SearchPallets("P1", "", "maria"));
                 Assert.Equal("/MobStoreService/SearchPallets?CODE=P1&BRWID=&USERNAME=maria", service.PathAndQuery);
             }
+        }
+
+        [Fact]
+        public async Task PalletsAreNotCreatedAgainWhileACreateIsPending()
+        {
+            // This listener takes the connection and never answers, so the first create stays pending.
+            TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            RestRequests client = ClientFor("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/MobStoreService");
+
+            Task<string> first = client.PostCreatePallets("P", "", "1", "maria", "1", "9", 2);
+            Assert.Equal("0#Busy", await client.PostCreatePallets("P", "", "1", "maria", "1", "9", 2));
+            Task<string> third = client.PostCreatePallets("P", "", "1", "maria", "1", "9", 2);
+            silent.Stop();
+
+            Assert.Equal("0#Busy", await third);
+            await first;
         }
 
         [Fact]

@@ -87,7 +87,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSavePalletsBusy = false;
                 return 0;
             }
         }
@@ -150,7 +149,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSavePalletLookUpBusy = false;
                 return 0;
             }
         }
@@ -221,7 +219,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchHistoryPalletBusy = false;
                 return null;
             }
         }
@@ -300,7 +297,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsRenderReportBusy = false;
                 return null;
             }
         }
@@ -362,7 +358,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCreatePalletsBusy = false;
                 return "0#Busy";
             }
         }
@@ -421,7 +416,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSavePrintParametersBusy = false;
                 return 0;
             }
         }
@@ -482,7 +476,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsAssignInvoicesToUserBusy = false;
                 return 0;
             }
         }
@@ -534,7 +527,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCheckInactivePalletBusy = false;
                 return null;
             }
         }
@@ -584,7 +576,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsInactivePalletBusy = false;
                 return 0;
             }
         }
