@@ -103,8 +103,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveWSEDBusy = false;
-
                 // When a call is already in flight, this path returns 0 without sending a request.
                 return 0;
             }
@@ -180,8 +178,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveWarehouseBusy = false;
-
                 return 0;
             }
         }
@@ -252,8 +248,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveTTSSettingsBusy = false;
-
                 return 0;
             }
         }
@@ -324,8 +318,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsWMSVariablesBusy = false;
-
                 return 0;
             }
         }
@@ -398,8 +390,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsWMSRulesBusy = false;
-
                 return 0;
             }
         }
@@ -471,8 +461,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsBO2WMSBusy = false;
-
                 return 0;
             }
         }
@@ -545,8 +533,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsWMS2BOBusy = false;
-
                 return 0;
             }
         }
@@ -647,7 +633,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchItemsBusy = false;
                 return null;
             }
         }
@@ -727,8 +712,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetItemDetailsBusy = false;
-
                 return null;
             }
         }
@@ -813,8 +796,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchCustomersBusy = false;
-
 
                 return null;
             }
@@ -898,8 +879,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchSuppliersBusy = false;
-
 
                 return null;
             }
