@@ -89,7 +89,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostAddBarcodeBusy = false;
                 return null;
             }
         }
@@ -154,7 +153,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveShelvesBusy = false;
                 return 0;
             }
         }
@@ -233,7 +231,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchInvoicesBusy = false;
                 return null;
             }
         }
@@ -301,7 +298,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchShelvesBusy = false;
                 return null;
             }
         }
@@ -364,7 +360,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsWMSInvoiceLinesBusy = false;
                 return null;
             }
         }
@@ -486,7 +481,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostWMSInvoiceBusy = false;
                 return 0;
             }
         }
@@ -547,7 +541,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveMBSettingsBusy = false;
                 return 0;
             }
         }
@@ -613,7 +606,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSetErrorBusy = false;
                 return 0;
             }
         }
@@ -669,7 +661,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsCheckMobileConnectionBusy = false;
                 return 0;
             }
         }
@@ -725,7 +716,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsCheckBackOfficeConnectionBusy = false;
                 return 0;
             }
         }
@@ -778,7 +768,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsRExTestBusy = false;
                 return 0;
             }
         }
@@ -831,7 +820,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSENTestBusy = false;
                 return 0;
             }
         }
