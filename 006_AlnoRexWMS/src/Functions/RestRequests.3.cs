@@ -90,7 +90,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchSuppliersBusy = false;
                 return null;
             }
         }
@@ -153,7 +152,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetItemDetailsBusy = false;
                 return null;
             }
         }
@@ -235,7 +233,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostAddBarcodeBusy = false;
                 return null;
             }
         }
@@ -306,7 +303,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveShelvesBusy = false;
                 return 0;
             }
         }
@@ -386,7 +382,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchInvoicesBusy = false;
                 return null;
             }
         }
@@ -453,7 +448,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchShelvesBusy = false;
                 return null;
             }
         }
@@ -516,7 +510,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsWMSInvoiceLinesBusy = false;
                 return null;
             }
         }
@@ -640,7 +633,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostWMSInvoiceBusy = false;
                 return 0;
             }
         }
@@ -704,7 +696,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveMBSettingsBusy = false;
                 return 0;
             }
         }
@@ -765,7 +756,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSetErrorBusy = false;
                 return 0;
             }
         }
