@@ -78,7 +78,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsCheckMobileConnectionBusy = false;
                 return 0;
             }
         }
@@ -131,7 +130,6 @@ namespace AlnoRexWMS.Functions
 			}
 			else
 			{
-				IsCheckBackOfficeConnectionBusy = false;
 				return 0;
 			}
 		}
@@ -182,7 +180,6 @@ namespace AlnoRexWMS.Functions
 			}
 			else
 			{
-				IsRExTestBusy = false;
 				return 0;
 			}
 		}
@@ -233,7 +230,6 @@ namespace AlnoRexWMS.Functions
 			}
 			else
 			{
-				IsSENTestBusy = false;
 				return 0;
 			}
 		}
@@ -284,7 +280,6 @@ namespace AlnoRexWMS.Functions
 			}
 			else
 			{
-				IsPylonTestBusy = false;
 				return 0;
 			}
 		}
@@ -335,7 +330,6 @@ namespace AlnoRexWMS.Functions
 			}
 			else
 			{
-				IsSoft1TestBusy = false;
 				return 0;
 			}
 		}
@@ -397,7 +391,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsRemoveItemFromWDodBusy = false;
                 return 0;
             }
         }
@@ -520,7 +513,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCheckWMSInvoiceBusy = false;
                 return null;
             }
         }
@@ -585,7 +577,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsWDotRuleBusy = false;
                 return 0;
             }
 
@@ -657,7 +648,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetServiceXmlBusy = false;
                 return null;
             }
 
@@ -721,7 +711,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsUpdateQueryBusy = false;
                 return 0;
             }
 
@@ -787,7 +776,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetServiceFilesBusy = false;
                 return null;
             }
 
@@ -849,7 +837,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetServiceFoldersBusy = false;
                 return null;
             }
 
