@@ -72,7 +72,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCreateShelfBusy = false;
                 return null;
             }
         }
@@ -126,7 +125,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCreateAreaBusy = false;
                 return null;
             }
         }
@@ -180,7 +178,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCheckDeleteWMSInvoiceBusy = false;
                 return null;
             }
         }
@@ -232,7 +229,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsDeleteWMSInvoiceBusy = false;
                 return 0;
             }
         }
@@ -284,7 +280,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsEpikairopoiisiWMSInvoiceBusy = false;
                 return 0;
             }
         }
@@ -352,7 +347,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveBrowsersBusy = false;
                 return 0;
             }
         }
@@ -414,7 +408,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveBrowsersLayoutBusy = false;
                 return 0;
             }
         }
@@ -467,7 +460,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostAddSetItemBusy = false;
                 return null;
             }
         }
@@ -534,7 +526,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveInventoryCommandBusy = false;
                 return 0;
             }
         }
@@ -603,7 +594,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsActionInventoryCommandBusy = false;
                 return null;
             }
         }
@@ -675,7 +665,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetSetKitArragmentBusy = false;
                 return null;
             }
         }
@@ -750,7 +739,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchHistoryItemBusy = false;
                 return null;
             }
         }
@@ -805,7 +793,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsRemoveItemShelfBusy = false;
                 return null;
             }
         }
