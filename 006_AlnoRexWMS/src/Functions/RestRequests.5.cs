@@ -84,7 +84,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsBO2WMSAllowedTypesBusy = false;
                 return 0;
             }
         }
@@ -149,7 +148,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveWMSUsersBusy = false;
                 return 0;
             }
         }
@@ -208,7 +206,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCreateItemBusy = false;
                 return null;
             }
         }
@@ -262,7 +259,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCreateShelfBusy = false;
                 return null;
             }  
         }
@@ -317,7 +313,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCreateAreaBusy = false;
                 return null;
             }  
         }
@@ -372,7 +367,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCheckDeleteWMSInvoiceBusy = false;
                 return null;
             }
         }
@@ -426,7 +420,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsDeleteWMSInvoiceBusy = false;
                 return 0;
             }
         }
@@ -480,7 +473,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsEpikairopoiisiWMSInvoiceBusy = false;
                 return 0;
             }
         }
@@ -544,7 +536,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveBrowsersBusy = false;
                 return 0;
             }
         }
@@ -605,7 +596,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveBrowsersLayoutBusy = false;
                 return 0;
             }
         }
@@ -661,7 +651,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostAddSetItemBusy = false;
                 return null;
             }
         }
@@ -726,7 +715,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveInventoryCommandBusy = false;
                 return 0;
             }
         }
@@ -792,7 +780,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsActionInventoryCommandBusy = false;
                 return null;
             }
         }
