@@ -76,7 +76,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsUpdateItemBalanceDetailsBusy = false;
                 return 0;
             }
 
@@ -139,7 +138,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsUpdateItemDimensionsDetailsBusy = false;
                 return 0;
             }
 
@@ -206,7 +204,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsActionNotificationBusy = false;
                 return null;
             }
         }
@@ -267,7 +264,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCheckCancelWMSInvoiceBusy = false;
                 return null;
             }
         }
@@ -328,7 +324,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsCancelWMSInvoiceBusy = false;
                 return 0;
             }
 
@@ -399,7 +394,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveWMSTypesBusy = false;
                 return 0;
             }
         }
@@ -458,7 +452,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsCheckDeviceBusy = false;
                 return null;
             }
 
@@ -514,7 +507,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetImageBusy = false;
                 return null;
             }
         }
@@ -594,7 +586,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchPackagingBusy = false;
                 return null;
             }
 
@@ -672,7 +663,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchLotBusy = false;
                 return null;
             }
 
@@ -743,7 +733,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsCheckForOpenPackagingBusy = false;
                 return "0#ERROR";
             }
         }
@@ -812,7 +801,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsOpenPackagingBusy = false;
                 return null;
             }
         }
@@ -887,8 +875,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsWMSPackageLinesBusy = false;
-
                 return null;
             }
 
