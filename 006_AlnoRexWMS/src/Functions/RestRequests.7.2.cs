@@ -99,7 +99,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSavePackagingBusy = false;
                 return "0#ERROR";
             }
         }
@@ -154,7 +153,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCheckDeletePackageInvoiceBusy = false;
                 return null;
             }
         }
@@ -208,7 +206,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsDeletePackageInvoiceBusy = false;
                 return 0;
             }
         }
@@ -264,8 +261,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSkipPackageInvoiceBusy = false;
-                
                 return "ERROR";
             }
         }
@@ -320,7 +315,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsInNotInProgressPackageInvoiceBusy = false;
                 return 0;
             }
         }
@@ -377,8 +371,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCreateLotBusy = false;
-
                 return "0#Busy";
             }
         }
@@ -457,7 +449,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetLotDetailsBusy = false;
                 return null;
             }
         }
@@ -535,7 +526,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchHistoryLotBusy = false;
                 return null;
             }
         }
@@ -597,7 +587,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsDefaultItemShelfBusy = false;
                 return null;
             }
         }
@@ -661,7 +650,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetLicenceBusy = false;
                 return null;
             }
         }
@@ -715,7 +703,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetMacAddressBusy = false;
                 return null;
             }
         }
@@ -773,7 +760,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostRemoveBarcodeBusy = false;
                 return 0;
             }
         }
@@ -847,7 +833,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchAreasBusy = false;
                 return null;
             }
         }
