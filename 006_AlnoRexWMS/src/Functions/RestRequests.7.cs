@@ -85,7 +85,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsCheckForOpenPackagingBusy = false;
                 return "0#ERROR";
             }
         }
@@ -142,7 +141,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsOpenPackagingBusy = false;
                 return null;
             }
         }
@@ -211,7 +209,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsWMSPackageLinesBusy = false;
                 return null;
             }
         }
@@ -270,7 +267,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSavePackagingBusy = false;
                 return "0#ERROR";
             }
         }
@@ -315,7 +311,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCheckDeletePackageInvoiceBusy = false;
                 return null;
             }
         }
@@ -361,7 +356,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsDeletePackageInvoiceBusy = false;
                 return 0;
             }
         }
@@ -406,7 +400,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSkipPackageInvoiceBusy = false;
                 return "ERROR";
             }
         }
@@ -448,7 +441,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsInNotInProgressPackageInvoiceBusy = false;
                 return 0;
             }
         }
@@ -496,7 +488,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCreateLotBusy = false;
                 return "0#Busy";
             }
         }
@@ -558,7 +549,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetLotDetailsBusy = false;
                 return null;
             }
         }
@@ -625,7 +615,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchHistoryLotBusy = false;
                 return null;
             }
         }
@@ -669,7 +658,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsDefaultItemShelfBusy = false;
                 return null;
             }
         }
@@ -714,7 +702,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetLicenceBusy = false;
                 return null;
             }
         }
