@@ -92,7 +92,6 @@ namespace AlnoRexWMS.Functions
                     return null;
                 }
             }
-            else IsGetAreaDetailsBusy = false;
             return null;
         }
 
@@ -142,7 +141,6 @@ namespace AlnoRexWMS.Functions
                     return null;
                 }
             }
-            else IsPostAddWarehouseToAreaBusy = false;
             return null;
         }
 
@@ -201,7 +199,6 @@ namespace AlnoRexWMS.Functions
                     return null;
                 }
             }
-            else IsGetWarDetailsBusy = false;
             return null;
         }
 
@@ -245,7 +242,6 @@ namespace AlnoRexWMS.Functions
                     return null;
                 }
             }
-            else IsPostAddAreaToWarehouseBusy = false;
             return null;
         }
 
@@ -300,7 +296,6 @@ namespace AlnoRexWMS.Functions
                     return null;
                 }
             }
-            else IsUpdateItemAlterCodesBusy = false;
             return null;
         }
 
@@ -420,7 +415,6 @@ namespace AlnoRexWMS.Functions
                     return null;
                 }
             }
-            else IsReplacementResultsBusy = false;
             return null;
         }
 
@@ -477,7 +471,6 @@ namespace AlnoRexWMS.Functions
                     return 0;
                 }
             }
-            else IsSaveReplacementMethodsBusy = false;
             return 0;
         }
 
@@ -542,7 +535,6 @@ namespace AlnoRexWMS.Functions
                     return null;
                 }
             }
-            else IsSearchReplacementItemsBusy = false;
             return null;
         }
 
@@ -601,7 +593,6 @@ namespace AlnoRexWMS.Functions
                     return "2#" + ex.Message;
                 }
             }
-            else IsSaveReplacementPlanBusy = false;
             // Reached only when the busy flag was already set; no request is sent.
             return "2#Busy";
         }
@@ -646,7 +637,6 @@ namespace AlnoRexWMS.Functions
                     return 0;
                 }
             }
-            else IsDeleteReplacementPlanBusy = false;
             return 0;
         }
 
@@ -701,7 +691,6 @@ namespace AlnoRexWMS.Functions
                     return 0;
                 }
             }
-            else IsSaveReplacementCustomVarBusy = false;
             return 0;
         }
     }
