@@ -63,7 +63,6 @@ namespace AlnoRexWMS.Functions
             {
                 // A call made while another is pending ends here. It sends no request and returns
                 // the same null a failure does.
-                IsGetMacAddressBusy = false;
                 return null;
             }
         }
@@ -110,7 +109,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostRemoveBarcodeBusy = false;
                 return 0;
             }
         }
@@ -185,7 +183,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchAreasBusy = false;
                 return null;
             }
         }
@@ -242,7 +239,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetAreaDetailsBusy = false;
                 return null;
             }
         }
@@ -285,7 +281,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostAddWarehouseToAreaBusy = false;
                 return null;
             }
         }
@@ -342,7 +337,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetWarDetailsBusy = false;
                 return null;
             }
         }
@@ -384,7 +378,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostAddAreaToWarehouseBusy = false;
                 return null;
             }
         }
@@ -438,7 +431,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsUpdateItemAlterCodesBusy = false;
                 return null;
             }
         }
@@ -559,7 +551,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsReplacementResultsBusy = false;
                 return null;
             }
         }
@@ -621,7 +612,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveReplacementMethodsBusy = false;
                 return 0;
             }
         }
@@ -688,7 +678,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchReplacementItemsBusy = false;
                 return null;
             }
         }
