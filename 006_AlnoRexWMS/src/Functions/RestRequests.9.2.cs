@@ -70,7 +70,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsUpdateItemCodeAndDescrBusy = false;
                 // A call made while another is in flight sends nothing and returns 0, the same
                 // value as a failure.
                 return 0;
@@ -127,7 +126,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsInsertInventoryToERPBusy = false;
                 return 0;
             }
         }
@@ -175,7 +173,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsClearMbSyncErrorTypesBusy = false;
                 return 0;
             }
         }
@@ -242,7 +239,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsBO2WMSExtraBusy = false;
                 return 0;
             }
         }
@@ -299,7 +295,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveDevicesBusy = false;
                 return 0;
             }
         }
@@ -356,7 +351,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveBarcodePatternsBusy = false;
                 return 0;
             }
         }
@@ -428,7 +422,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchSerialNumbersBusy = false;
                 // A call made while a search is in flight sends nothing and returns null. Callers
                 // must check for null before using the DataSet.
                 return null;
@@ -491,7 +484,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetSerialNumberDetailsBusy = false;
                 return null;
             }
         }
@@ -548,7 +540,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCreateSerialNumberBusy = false;
                 // A call made while another is in flight sends nothing and gets "0#Busy".
                 return "0#Busy";
             }
@@ -615,7 +606,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchHistorySerialNumberBusy = false;
                 return null;
             }
         }
@@ -672,7 +662,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveQualityAttributesBusy = false;
                 return 0;
             }
         }
