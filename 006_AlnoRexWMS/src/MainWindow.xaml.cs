@@ -238,9 +238,13 @@ namespace AlnoRexWMS
 
                     ShowClose = DevExpress.Utils.DefaultBoolean.True;
                     Date = DateTime.Now.ToLongDateString();
-                    // A refresh replaces the collection, so every open tab is dropped without the
-                    // confirmation prompts or the packaging server call that the close handlers
-                    // make.
+                    // A refresh replaces the collection. Open packaging tabs get the same server
+                    // call that the close handlers make, started here without waiting for it (each
+                    // on its own client, as one refuses a call while another is in flight), and
+                    // every open tab is dropped without the confirmation prompts.
+                    if (Tabs != null && request != null)
+                        foreach (var openTab in Tabs.Where(t => t.Type == "Pkg"))
+                            _ = new RestRequests().InNotInProgressPackageInvoice((openTab.Content as Views.Packaging).ID);
                     Tabs = new ObservableCollection<TabModel>();
 
                     var dtServerIP = ReadXml.Connection.Tables["Service"];
