@@ -703,9 +703,9 @@ namespace AlnoRexWMS.Settings
 
         public static void ReadOrders()
         {
-            // This reads Xmls\Orders\Orders.xml. ReadXml(string) throws if no file exists at that
+            // This reads Xmls\FailedOrders\Orders.xml. ReadXml(string) throws if no file exists at that
             // path.
-            dsOrders.ReadXml(AppDomain.CurrentDomain.BaseDirectory + @"Xmls\Orders\Orders.xml");
+            dsOrders.ReadXml(AppDomain.CurrentDomain.BaseDirectory + @"Xmls\FailedOrders\Orders.xml");
         }
 
         public static DataSet ExternalFunctions
