@@ -79,6 +79,7 @@ namespace AlnoRexWMS.Views
                 }
                 catch (Exception ex)
                 {
+                    SetLoading(false);
                     AddMessage("Error", ex.Message);
                 }
 
