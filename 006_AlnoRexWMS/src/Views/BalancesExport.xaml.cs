@@ -271,7 +271,7 @@ namespace AlnoRexWMS.Views
                     firstline = firstline.Remove(firstline.Length - 1);
                     StreamWriter sw = null;
 
-                    sw = new StreamWriter(sfd.FileName, true,System.Text.Encoding.Default);
+                    sw = new StreamWriter(sfd.FileName, false,System.Text.Encoding.Default);
                     sw.WriteLine(firstline);
                     foreach (DataRowView dr in gcItems.VisibleItems)
                     {
