@@ -138,7 +138,7 @@ namespace AlnoRexWMS.Views
                             view.Grid.BeginDataUpdate();
                             foreach (var i in ed)
                             {
-                                if (string.IsNullOrEmpty(dsBarcodePatterns.Tables[0].Rows[i]["ID"].ToString()))
+                                if (string.IsNullOrEmpty(view.Grid.GetCellValue(i, "ID")?.ToString()))
                                 {
                                     view.DeleteRow(i);
                                 }
