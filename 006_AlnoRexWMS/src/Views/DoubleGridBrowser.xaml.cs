@@ -170,6 +170,12 @@ namespace AlnoRexWMS.Views
             {
                 DataRowView row = gcItems.SelectedItem as DataRowView;
 
+                if (row == null)
+                {
+                    gcItemsDetails.ItemsSource = null;
+                    return;
+                }
+
                 string ID = row.Row.ItemArray[0].ToString().Replace("'", "''");
 
                 if (Code == "WDocUnsent")
