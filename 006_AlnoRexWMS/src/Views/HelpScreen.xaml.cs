@@ -38,11 +38,11 @@ namespace AlnoRexWMS.Views
 
                     byte[] fileBytes;
 
-                    using (var ftpResponse = (FtpWebResponse)ftpRequest.GetResponse())
+                    using (var ftpResponse = (FtpWebResponse)await ftpRequest.GetResponseAsync())
                     using (var responseStream = ftpResponse.GetResponseStream())
                     using (var ms = new MemoryStream())
                     {
-                        responseStream.CopyTo(ms);
+                        await responseStream.CopyToAsync(ms);
                         fileBytes = ms.ToArray();
                     }
 
