@@ -153,7 +153,7 @@ namespace AlnoRexWMS.Views
                                 string[] spearator = { "where" };
                                 string where = "1=1 ";
                                 String[] strlist = select.Split(spearator, StringSplitOptions.RemoveEmptyEntries);
-                                if (strlist.Length != 0)
+                                if (strlist.Length > 1)
                                 {
                                     where = " wdoc.wdotid = " + DotInventory + " and wdoc.warid = " + cbWarehouses.EditValue.ToString() + " ";
                                     if (!string.IsNullOrEmpty(teDateFrom.Text))
@@ -235,7 +235,7 @@ namespace AlnoRexWMS.Views
                     }
                     firstLine = firstLine.Remove(firstLine.Length - 1);
                     StreamWriter sw = null;
-                    sw = new StreamWriter(dlg.FileName, true, Encoding.Default);
+                    sw = new StreamWriter(dlg.FileName, false, Encoding.Default);
                     sw.WriteLine(firstLine);
                     foreach (DataRow dr in dsInvenotryLines.Tables[0].Rows)
                     {
