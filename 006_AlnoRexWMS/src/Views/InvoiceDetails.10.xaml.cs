@@ -143,10 +143,11 @@ namespace AlnoRexWMS.Views
                         {
                             // ReadToEnd consumes the whole file, so this while loop runs once.
                             str = sr.ReadToEnd().ToString();
-                            string[] str2 = str.Split('\n');
-                            // The last piece after the final '\n' is skipped, so every data row,
-                            // including the last, must end with a newline.
-                            for (int i = 0; i < str2.Count() - 1; i++)
+                            // Carriage returns are removed, so CRLF files give the same fields as
+                            // LF files. The last piece is skipped only when it is empty, as it is
+                            // when the file ends with a newline.
+                            string[] str2 = str.Replace("\r", "").Split('\n');
+                            for (int i = 0; i < str2.Count() - (str2.Last() == "" ? 1 : 0); i++)
                             {
                                 // Only the first character of WMSCSVSplitChar splits fields, while
                                 // export writes the whole string between fields.
@@ -209,9 +210,9 @@ namespace AlnoRexWMS.Views
                     // field on every line.
                     var str1 = "CODE" + WMSCSVSplitChar + "QUANTITY" + WMSCSVSplitChar + "SHELF" + WMSCSVSplitChar + "SHELF2" + WMSCSVSplitChar + "LOT" + WMSCSVSplitChar + "SN" + WMSCSVSplitChar + "PRICE" + WMSCSVSplitChar + "DISCOUNT" + WMSCSVSplitChar + Pallet1 + WMSCSVSplitChar + Pallet2 + WMSCSVSplitChar;
                     StreamWriter file = null;
-                    // Opened in append mode, so picking an existing file adds another header and
-                    // rows after its contents.
-                    file = new StreamWriter(saveFileDialog.FileName, true, System.Text.Encoding.Default);
+                    // Opened in overwrite mode, so picking an existing file replaces its
+                    // contents.
+                    file = new StreamWriter(saveFileDialog.FileName, false, System.Text.Encoding.Default);
                     file.WriteLine(str1);
 
                     foreach (var item in lines)
