@@ -154,6 +154,7 @@ namespace AlnoRexWMS.Views
                             if (forbid)//βρέθηκαν απαγορευόμενοι έλεγχοι
                             {
                                 MessageBoxResult result = DXMessageBox.Show(message, "Το παραστατικό δεν πέρασε τους ελέγχους!", MessageBoxButton.OK, MessageBoxImage.Error);
+                                isChecked = false;
                             }
                             else if (!string.IsNullOrEmpty(message))//βρέθηκαν προειδοποιήσεις
                             {
@@ -219,6 +220,8 @@ namespace AlnoRexWMS.Views
         private void searchCustomerSupplierClick(object sender, RoutedEventArgs e)
         {
             InvoiceType selectedType = this.cbDot.SelectedItem as InvoiceType;
+            if (selectedType is null)
+                return;
             // Type "0" searches customers and "4" suppliers, the same codes the save checks use;
             // other types open nothing.
             if (selectedType.Type == "0")
