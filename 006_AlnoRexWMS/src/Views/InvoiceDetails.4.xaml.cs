@@ -238,7 +238,7 @@ namespace AlnoRexWMS.Views
                 TotalChanged();
                 if (float.Parse(invoice.Discount.ToString()) > float.Parse(invoice.TotalValue.ToString()))
                     invoice.Discount = invoice.TotalValue;
-                invoice.DiscountPercentage = decimal.Parse((float.Parse(invoice.Discount.ToString()) / float.Parse(invoice.TotalValue.ToString()) * 100).ToString());
+                invoice.DiscountPercentage = invoice.TotalValue == 0 ? 0m : decimal.Parse((float.Parse(invoice.Discount.ToString()) / float.Parse(invoice.TotalValue.ToString()) * 100).ToString());
                 foreach (Item item in lines)
                 {
                     item.Discount = float.Parse(invoice.DiscountPercentage.ToString());
