@@ -24,6 +24,8 @@ namespace AlnoRexWMS.Views
     /// </summary>
     public partial class InvoiceDetails : UserControl, INotifyPropertyChanged
     {
+        private int selectionVersion;
+        private int selectionVersion2;
         /// <summary>
         /// Loads the lines of the document selected in gcWDocTo into gcItemsDetails.
         /// </summary>
@@ -31,12 +33,14 @@ namespace AlnoRexWMS.Views
         {
             try
             {
+                int version = ++selectionVersion;
                 DataRowView row = gcWDocTo.SelectedItem as DataRowView;
                 // The first column of the selected row is taken as the document ID for
                 // GetWMSInvoiceLines.
                 var ID = row.Row.ItemArray[0].ToString();
 
                 var dsWDod = await request.GetWMSInvoiceLines(ID);
+                if (version != selectionVersion) return;
 
                 if (dsWDod != null)
                 {
@@ -136,10 +140,12 @@ namespace AlnoRexWMS.Views
         {
             try
             {
+                int version = ++selectionVersion2;
                 DataRowView row = gcWDocFrom.SelectedItem as DataRowView;
                 var ID = row.Row.ItemArray[0].ToString();
 
                 var dsWDod = await request.GetWMSInvoiceLines(ID);
+                if (version != selectionVersion2) return;
 
                 if (dsWDod != null)
                 {
@@ -288,15 +294,14 @@ namespace AlnoRexWMS.Views
                             // ReadToEnd consumes the whole stream, so the while loop body runs
                             // only once.
                             inputLine = sr.ReadToEnd().ToString();
-                            // Lines are split on '\n' only, so with CRLF files the last field of
-                            // each line keeps a trailing '\r'. This includes the last header name.
-                            // The loop below stops before the final segment, which is empty when
-                            // the file ends with a newline; any text after the last newline is not
-                            // read.
-                            var arrData = inputLine.Split('\n');
+                            // Carriage returns are removed and lines are split on '\n', so CRLF
+                            // files give the same fields as LF files.
+                            // The loop below skips the final segment only when it is empty, as it
+                            // is when the file ends with a newline.
+                            var arrData = inputLine.Replace("\r", "").Split('\n');
 
                             // Loop thru the list
-                            for (int i = 0; i < arrData.Count() - 1; i++)
+                            for (int i = 0; i < arrData.Count() - (arrData.Last() == "" ? 1 : 0); i++)
                             {
                                 // Split each list element using the split character into a string array
                                 string[] dataValue = arrData[i].Split(WMSCSVSplitChar[0]);
@@ -366,9 +371,9 @@ namespace AlnoRexWMS.Views
                     string output2 = "CODE" + WMSCSVSplitChar + "QUANTITY";
 
                     System.IO.StreamWriter csv = null;
-                    // The writer opens in append mode. Choosing an existing file adds another
-                    // header line and the lines after its current content instead of replacing it.
-                    csv = new System.IO.StreamWriter(openFileDialog.FileName, true, Encoding.Default);
+                    // The writer opens in overwrite mode. Choosing an existing file replaces its
+                    // current content.
+                    csv = new System.IO.StreamWriter(openFileDialog.FileName, false, Encoding.Default);
 
                     csv.WriteLine(output2);
 
