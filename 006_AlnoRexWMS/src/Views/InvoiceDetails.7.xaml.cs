@@ -42,6 +42,7 @@ namespace AlnoRexWMS.Views
 
 
     {
+        private int selectionVersion;
         /// <summary>
         /// Loads the lines of the document selected in gcWDocTo into gcItemsDetails, sets their
         /// captions, then applies this user's saved layout for the document type or the default
@@ -54,11 +55,13 @@ namespace AlnoRexWMS.Views
             {
                 // If nothing is selected, row2 is null and reading its row throws; the catch below
                 // reports that.
+                int version = ++selectionVersion;
                 System.Data.DataRowView row2 = ((DevExpress.Xpf.Grid.DataControlBase)gcWDocTo).SelectedItem as DataRowView;
                 string ID = row2.Row["ID"].ToString();
                 // The request is awaited on the UI thread, so the grid updates after it run back
                 // on that thread.
                 DataSet dsWDod = await request.GetWMSInvoiceLines(ID);
+                if (version != selectionVersion) return;
                 ObservableCollection<Item> toLines = new();
 
 
@@ -232,6 +235,7 @@ namespace AlnoRexWMS.Views
                         // string literal.
                         dttemp = await request.FillMobileCombobox("*", "BRWLayout where WDOTID=" + wdotId.ToString(CultureInfo.InvariantCulture) + " and username='" + parentWindow.currentUser.Username?.Replace("'", "''") + "'");
                     }
+                    if (version != selectionVersion) return;
                     // Only the first matching layout row is used.
                     if (dttemp != null && dttemp.Tables.Count > 0 && dttemp.Tables[0].Rows.Count > 0)
                     {
