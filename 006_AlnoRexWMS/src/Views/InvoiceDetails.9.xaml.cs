@@ -24,15 +24,17 @@ namespace AlnoRexWMS.Views
     /// </summary>
     public partial class InvoiceDetails : UserControl, INotifyPropertyChanged
     {
+        private int selectionVersion2;
 
         /// <summary>
         /// Loads the lines of the selected document into gcItemsDetails2, labels the columns, then
         /// either restores the user's saved layout or hides technical columns. Being async void, a
-        /// new selection made while a request is awaited starts another run. Whichever run finishes
-        /// last decides what the grid shows.
+        /// new selection made while a request is awaited starts another run. Only the latest run
+        /// updates the grid; older runs stop after their awaited request returns.
         /// </summary>
         private async void GcItems_SelectionChanged2(object sender, GridSelectionChangedEventArgs e)
         {
+            int version = ++selectionVersion2;
             try
             {
                 // If nothing is selected, row2 is null and the next line throws. That is handled
@@ -40,6 +42,7 @@ namespace AlnoRexWMS.Views
                 DataRowView row2 = gcWDocFrom.SelectedItem as DataRowView;
                 string ID = row2.Row["ID"].ToString();
                 DataSet dsWDod = await request.GetWMSInvoiceLines(ID);
+                if (version != selectionVersion2) return;
                 ObservableCollection<Item> fromLines = new ObservableCollection<Item>();
                 if (dsWDod != null)
                 {
@@ -187,6 +190,7 @@ namespace AlnoRexWMS.Views
                     // are doubled so the values stay inside the SQL literals. A null user name is
                     // concatenated as an empty string, giving username=''.
                     DataSet dttemp = await request.FillMobileCombobox("*", "BRWLayout where WDOTID='" + row2.Row["WDOTID"].ToString().Replace("'", "''") + "' and username='" + parentWindow.currentUser.Username?.Replace("'", "''") + "'");
+                    if (version != selectionVersion2) return;
                     // Only the first matching layout row is used.
                     if (dttemp != null && dttemp.Tables.Count > 0 && dttemp.Tables[0].Rows.Count > 0)
                     {
