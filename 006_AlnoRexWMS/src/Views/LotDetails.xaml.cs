@@ -423,9 +423,10 @@ namespace AlnoRexWMS.Views
                 else DevExpress.Xpf.Core.DXMessageBox.Show("Οι αλλαγές δεν αποθηκέυτηκαν", "Αποτυχία!", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                SetError.NewError("SaveClick", ex.ToString(), ex.Message);
+                DevExpress.Xpf.Core.DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
        
