@@ -1344,6 +1344,7 @@ namespace AlnoRexWMS.Views
                                     DevExpress.Xpf.Core.DXMessageBox.Show("Η συσκευασία αποθηκεύτηκε επιτυχώς", "Επιτυχία!", MessageBoxButton.OK, MessageBoxImage.Information);
                                     int res = await request.InNotInProgressPackageInvoice(ID);
                                     parentWindow.Tabs.Remove(parentWindow.CurrentTab);
+                                    message = string.Empty;
                                 }
                                 else
                                     DevExpress.Xpf.Core.DXMessageBox.Show("Η συσκευασία δεν αποθηκέυτηκε" + Environment.NewLine + messagesplit[1], "Αποτυχία!", MessageBoxButton.OK, MessageBoxImage.Error);
@@ -1706,6 +1707,7 @@ namespace AlnoRexWMS.Views
         public async Task<string> Save(string status)
         {
             string message = string.Empty;
+            string ParntID = null;
             try
             {
                 using (new WaitCursor())
@@ -1742,7 +1744,7 @@ namespace AlnoRexWMS.Views
                         dt2.Columns.Add("Outline");
                         dt2.Columns.Add("ParentIndex");
                         completedNodelist = treeList.ItemsSource as List<Node>;
-                        string ParntID = Guid.NewGuid().ToString();
+                        ParntID = Guid.NewGuid().ToString();
                         TreeListNodeCollection tyest = treeListView1.Nodes;
                         foreach (TreeListNode one in tyest)
                         {
@@ -1846,12 +1848,15 @@ namespace AlnoRexWMS.Views
 
                         message = await request.SavePackaging(ds,parentWindow.currentUser.FullName,status);
                         string[] messagesplit = message.Split(new char[] { '#' });
+                        if (messagesplit[0] != "2")
+                            RestoreTree(ParntID);
                         return message;
 
                     }
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex);
+                        RestoreTree(ParntID);
                         return "0#" + ex.Message;
                     }
 
@@ -1861,6 +1866,16 @@ namespace AlnoRexWMS.Views
             {
                 return "0#" + ex.Message;
             }
+        }
+
+        private void RestoreTree(string packageID)
+        {
+            if (completedNodelist == null || string.IsNullOrEmpty(packageID))
+                return;
+            completedNodelist.RemoveAll(x => x.ID == packageID);
+            foreach (Node node in completedNodelist.Where(x => x.ParentID == packageID))
+                node.ParentID = null;
+            treeList.RefreshData();
         }
 
         private void ComboBoxEdit_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
