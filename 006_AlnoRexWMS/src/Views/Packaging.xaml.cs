@@ -1289,6 +1289,7 @@ namespace AlnoRexWMS.Views
                 if (continueToComplete)
                 {
                     string message = string.Empty;
+                    bool isPause = false;
                     using (new WaitCursor())
                     {
                         try
@@ -1296,7 +1297,7 @@ namespace AlnoRexWMS.Views
                             // When the packing was paused on the server, the work is saved with
                             // status "1" instead of being completed. The in-progress mark is then
                             // cleared and the tab closes.
-                            bool isPause = await isPaused();
+                            isPause = await isPaused();
                             if (isPause)
                             {
                                 DXMessageBox.Show("Η συσκευασία πρέπει να σταματήσει γιατί έχει παγώσει λόγω αλλαγών! Θα αποθηκευτεί η μέχρι τώρα δουλειά σας και θα κλείσει το Tab.", "ΠΡΟΣΟΧΗ!", MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -1331,10 +1332,10 @@ namespace AlnoRexWMS.Views
                         }
                         finally
                         {
-                            // On success the tab closes here, after the message, whichever branch
-                            // ran.
+                            // On success the tab closes here, after the message, unless the paused
+                            // branch already closed it.
                             string[] messagesplit = message.Split('#');
-                            if (messagesplit[0] == "2")
+                            if (messagesplit[0] == "2" && !isPause)
                                 parentWindow.Tabs.Remove(parentWindow.CurrentTab);
                         }
                     }
@@ -1976,18 +1977,23 @@ namespace AlnoRexWMS.Views
                         // from this list, which is why each of them calls Save before looking a
                         // node up.
                         completedNodelist = treeList.ItemsSource as List<Node>;
-                        // One new node of Type "Package" becomes the only root. Every current
-                        // top-level node gets its ID as ParentID, so what is sent always has a
-                        // single root whatever the user built.
+                        // One node of Type "Package" becomes the only root, reused when an earlier
+                        // save left one in the tree. Every other top-level node gets its ID as
+                        // ParentID, so what is sent always has a single root whatever the user built.
                         string ParntID = Guid.NewGuid().ToString();
+                        Node packageRoot = completedNodelist.Where(x => x.Type == "Package" && x.ParentID == null).FirstOrDefault();
+                        if (packageRoot != null)
+                            ParntID = packageRoot.ID;
                          TreeListNodeCollection tyest = treeListView1.Nodes;
                             foreach (TreeListNode item in tyest)
                             {
                                 Node node = item.Content as Node;
-                                node.ParentID = ParntID;
+                                if (node != packageRoot)
+                                    node.ParentID = ParntID;
                             }
 
 
+                                if (packageRoot == null)
                                 completedNodelist.Add(new Node()
                                 {
                                     ID = ParntID,
