@@ -542,8 +542,10 @@ namespace AlnoRexWMS.Views
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                SetError.NewError("Inactive_Click", ex?.ToString() ?? "", ex.Message);
+                DXMessageBox.Show(ex.Message, "Σφάλμα!", System.Windows.MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
     }
