@@ -536,13 +536,12 @@ namespace AlnoRexWMS.Views
                             // Deleting from the highest handle down keeps the handles of the rows
                             // still to be deleted from shifting after each removal.
                             IOrderedEnumerable<int> selectedRows = rowList.OrderByDescending(i => i);
-                            DataTable dt = tableView.Grid.ItemsSource as DataTable;
                             foreach (int rowHandle in selectedRows)
                             {
                                 // Only rows with an empty ID are removed. These are rows added in
                                 // the grid that the server has not stored yet. Rows that already
                                 // have an ID stay in the grid.
-                                if (string.IsNullOrEmpty(dt.Rows[rowHandle]["ID"].ToString()))
+                                if (string.IsNullOrEmpty(tableView.Grid.GetCellValue(rowHandle, "ID")?.ToString()))
                                 {
                                     tableView.DeleteRow(rowHandle);
                                 }
