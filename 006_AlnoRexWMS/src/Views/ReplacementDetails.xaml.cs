@@ -97,6 +97,7 @@ namespace AlnoRexWMS.Views
                         // must equal one of them.
                         cbPlanType.EditValue = dsRepl.Tables[0].Rows[0]["ReplacementMethodID"].ToString();
                         copyBtn.IsEnabled = true;
+                        btnMetasximatismos.IsEnabled = true;
 
                         // Not awaited. The document list loads on its own under its own wait
                         // cursor.
