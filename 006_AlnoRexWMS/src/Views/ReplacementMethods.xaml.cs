@@ -149,7 +149,7 @@ namespace AlnoRexWMS.Views
                             view.Grid.BeginDataUpdate();
                             foreach (int item in sortedList)
                             {
-                                if (string.IsNullOrEmpty(dsMethods.Tables[0].Rows[item]["ID"].ToString()))
+                                if (string.IsNullOrEmpty(view.Grid.GetCellValue(item, "ID")?.ToString()))
                                     view.DeleteRow(item);
                             }
                             view.Grid.EndDataUpdate();
