@@ -335,8 +335,10 @@ namespace AlnoRexWMS.Views
                     else
                         DXMessageBox.Show("Οι αλλαγές δεν αποθηκέυτηκαν", "Αποτυχία!", MessageBoxButton.OK, MessageBoxImage.Error);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                SetError.NewError(nameof(SaveClick), ex.ToString() ?? "", ex.Message);
+                DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
 
             }
         }
