@@ -161,7 +161,7 @@ namespace AlnoRexWMS.Views
                             Date = DateTime.Today.ToShortDateString(),
                             Time = DateTime.Now.ToShortTimeString(),
                             SellerID = cbSlm.EditValue.ToString(),
-                            WarehouseID = cbWar.EditValue.ToString(),
+                            WarehouseID = WarIDSelected,
                             Notes = teNotes.Text,
                             Status = "0",
                             Source = 3,
@@ -249,6 +249,7 @@ namespace AlnoRexWMS.Views
                         if (forbit)
                         {
                             DevExpress.Xpf.Core.DXMessageBox.Show(message, "Έλεγχοι παραστατικού", MessageBoxButton.OK, MessageBoxImage.Error);
+                            success = 0;
                         }
                         else
                         {
@@ -256,6 +257,10 @@ namespace AlnoRexWMS.Views
                             if (result == MessageBoxResult.Yes)
                             {
                                 success++;
+                            }
+                            else
+                            {
+                                success = 0;
                             }
                         }
                     }
