@@ -147,7 +147,7 @@ namespace AlnoRexWMS.Views
                             Date = DateTime.Today.ToShortDateString(),
                             Time = DateTime.Today.ToShortTimeString(),
                             SellerID = cbSlm.EditValue.ToString(),
-                            WarehouseID = cbWar.EditValue.ToString(),
+                            WarehouseID = WarIDSelected,
                             Notes = teNotes.Text,
                             Status = "0",
                             Source = 3,
@@ -242,6 +242,7 @@ namespace AlnoRexWMS.Views
                         if (forbit)
                         {
                             DXMessageBox.Show(message, "Έλεγχοι παραστατικού", MessageBoxButton.OK, MessageBoxImage.Error);
+                            success = 0;
                         }
                         else
                         {
@@ -249,6 +250,10 @@ namespace AlnoRexWMS.Views
                             if (result == MessageBoxResult.Yes)
                             {
                                 success++;
+                            }
+                            else
+                            {
+                                success = 0;
                             }
                         }
                     }
