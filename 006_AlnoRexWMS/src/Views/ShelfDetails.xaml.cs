@@ -1,6 +1,7 @@
 using System;
 using Newtonsoft.Json;
 using System.Data;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -190,12 +191,12 @@ namespace AlnoRexWMS.Views
                         dtr["NOTES"] = string.IsNullOrEmpty(teDescr.Text) ? null : teDescr.Text;
                         dtr["WARID"] = cbWar.EditValue == null ? null : cbWar.EditValue.ToString();
                         dtr["AREAID"] = cbArea.EditValue == null ? null : cbArea.EditValue.ToString();
-                        dtr["WIDTH"] = string.IsNullOrEmpty(teWidth.Text.ToString()) ? 0 : decimal.Parse(teWidth.Text.Replace('.', ','));
-                        dtr["DEPTH"] = string.IsNullOrEmpty(teDepth.Text.ToString()) ? 0 : decimal.Parse(teDepth.Text.Replace('.', ','));
-                        dtr["HEIGHT"] = string.IsNullOrEmpty(teHeight.Text.ToString()) ? 0 : decimal.Parse(teHeight.Text.Replace('.', ','));
-                        dtr["DistanceFromZeroPoint"] = string.IsNullOrEmpty(teDistanceFromZeroPoint.Text.ToString()) ? 0 : decimal.Parse(teDistanceFromZeroPoint.Text.Replace('.', ','));
-                        dtr["MaxWeight"] = string.IsNullOrEmpty(teMaxWeight.Text.ToString()) ? 0 : decimal.Parse(teMaxWeight.Text.Replace('.', ','));
-                        dtr["SintelestisOrofou"] = string.IsNullOrEmpty(teSintelestisOrofou.Text.ToString()) ? 0 : decimal.Parse(teSintelestisOrofou.Text.Replace('.', ','));
+                        dtr["WIDTH"] = string.IsNullOrEmpty(teWidth.Text.ToString()) ? 0 : decimal.Parse(teWidth.Text.Replace(',', '.'), CultureInfo.InvariantCulture);
+                        dtr["DEPTH"] = string.IsNullOrEmpty(teDepth.Text.ToString()) ? 0 : decimal.Parse(teDepth.Text.Replace(',', '.'), CultureInfo.InvariantCulture);
+                        dtr["HEIGHT"] = string.IsNullOrEmpty(teHeight.Text.ToString()) ? 0 : decimal.Parse(teHeight.Text.Replace(',', '.'), CultureInfo.InvariantCulture);
+                        dtr["DistanceFromZeroPoint"] = string.IsNullOrEmpty(teDistanceFromZeroPoint.Text.ToString()) ? 0 : decimal.Parse(teDistanceFromZeroPoint.Text.Replace(',', '.'), CultureInfo.InvariantCulture);
+                        dtr["MaxWeight"] = string.IsNullOrEmpty(teMaxWeight.Text.ToString()) ? 0 : decimal.Parse(teMaxWeight.Text.Replace(',', '.'), CultureInfo.InvariantCulture);
+                        dtr["SintelestisOrofou"] = string.IsNullOrEmpty(teSintelestisOrofou.Text.ToString()) ? 0 : decimal.Parse(teSintelestisOrofou.Text.Replace(',', '.'), CultureInfo.InvariantCulture);
                         dtr["Active"] = ceActive.IsChecked == null ? false : (bool)ceActive.IsChecked;
                         dt.Rows.Add(dtr);
                         dsShelves.Tables.Add(dt);
