@@ -233,7 +233,10 @@ namespace AlnoRexWMS.Views
                 finally
                 {
                     if (result == 1)
+                    {
                         Set();
+                        Search();
+                    }
                 }
 
             }
