@@ -41,7 +41,7 @@ namespace AlnoRexWMS.Views
             {
                 request = new RestRequests();
                 dsTTS = new DataSet();
-                ttsList = new ObservableCollection<TTS>();
+                var newList = new ObservableCollection<TTS>();
                 using (new WaitCursor())
                 {
                     dsTTS = await request.FillMobileCombobox("*", "TTS");
@@ -49,7 +49,7 @@ namespace AlnoRexWMS.Views
                     {
                         // bool.Parse accepts only "True" or "False", in any case. An empty or
                         // other value throws, and the grid keeps its previous source.
-                        ttsList.Add(new TTS()
+                        newList.Add(new TTS()
                         {
                             ID = row["ID"].ToString(),
                             CODE = row["CODE"].ToString(),
@@ -58,6 +58,7 @@ namespace AlnoRexWMS.Views
                             DEBIT = bool.Parse(row["DEBIT"].ToString()),
                         });
                     }
+                    ttsList = newList;
                     gcTTS.ItemsSource = ttsList;
                 }
             }
