@@ -162,7 +162,7 @@ namespace AlnoRexWMS.Views
             {
                 request = new RestRequests();
                 dsWSER = new DataSet();
-                wseds = new ObservableCollection<WSED>();
+                var newWseds = new ObservableCollection<WSED>();
                 Wsers = new ObservableCollection<Model>();
                 PrintForms = new ObservableCollection<Model>();
                 Printers = new ObservableCollection<Model>();
@@ -184,12 +184,12 @@ namespace AlnoRexWMS.Views
                 statuses.Add(new Model() { ID = "1", Description = "Επεξεργασμένο" });
                 statuses.Add(new Model() { ID = "2", Description = "Οριστικό" });
                 dsWMS2BO = new DataSet();
-                WMS2BOList = new ObservableCollection<WMS2BOModel>();
+                var newWMS2BOList = new ObservableCollection<WMS2BOModel>();
                 WDots = new ObservableCollection<Model>();
                 dsWDot = new DataSet();
                 Header_Lines = new ObservableCollection<Model>();
                 dsWDotRules = new DataSet();
-                WDotRulesList = new ObservableCollection<WDotDetails.WDotRuleModel>();
+                var newWDotRulesList = new ObservableCollection<WDotDetails.WDotRuleModel>();
                 MessageTypes = new ObservableCollection<Model>();
 
                 // HEADER_LINES "1" makes the rule editors offer header variables, and "2" offers
@@ -366,7 +366,7 @@ namespace AlnoRexWMS.Views
                                 // PrintCopies falls back to 0 when the column is empty. bool.Parse
                                 // needs ACTIVE to hold True or False, and an empty value throws
                                 // into the outer catch.
-                                wseds.Add(new WSED()
+                                newWseds.Add(new WSED()
                                 {
                                     ID = row["ID"].ToString(),
                                     WDOTID = row["WDOTID"].ToString(),
@@ -425,6 +425,7 @@ namespace AlnoRexWMS.Views
                     cbBOTypes.ItemsSource = Types;
                     cbBOTypes.DisplayMember = "Description";
                     cbBOTypes.ValueMember = "ID";
+                    wseds = newWseds;
                     gcWSED.ItemsSource = wseds;
                     //wms2bo
                     if (SelectedWDot != null)
@@ -435,7 +436,7 @@ namespace AlnoRexWMS.Views
                         dsWMS2BO = await request.FillMobileCombobox("*", $"WMS2BO where wdotid={SelectedWDot.ID}");
                         foreach (DataRow row in dsWMS2BO.Tables[0].Rows)
                         {
-                            WMS2BOList.Add(new WMS2BOModel()
+                            newWMS2BOList.Add(new WMS2BOModel()
                             {
                                 ID = row["ID"].ToString(),
                                 PICKINGWDOTID = row["PICKINGWDOTID"].ToString(),
@@ -465,6 +466,7 @@ namespace AlnoRexWMS.Views
                     cbWDot2.ItemsSource = WDots;
                     cbWDot2.DisplayMember = "Description";
                     cbWDot2.ValueMember = "ID";
+                    WMS2BOList = newWMS2BOList;
                     gcWMS2BO.ItemsSource = WMS2BOList;
 
                     //wdotrules
@@ -475,7 +477,7 @@ namespace AlnoRexWMS.Views
                         dsWDotRules = await request.FillMobileCombobox("*", $"WDOTRULES where wdotid={SelectedWDot.ID}");
                         foreach (DataRow row in dsWDotRules.Tables[0].Rows)
                         {
-                            WDotRulesList.Add(new WDotRuleModel()
+                            newWDotRulesList.Add(new WDotRuleModel()
                             {
                                 ID = row["ID"].ToString(),
                                 MESSAGE = row["MESSAGE"].ToString(),
@@ -498,6 +500,7 @@ namespace AlnoRexWMS.Views
                     cbMessageType.ItemsSource = MessageTypes;
                     cbMessageType.DisplayMember = "Description";
                     cbMessageType.ValueMember = "ID";
+                    WDotRulesList = newWDotRulesList;
                     gcWDotRules.ItemsSource = WDotRulesList;
                     // This must stay after all three child lists have loaded. They are read with
                     // the source type's ID, and only then are the IDs cleared, so save inserts
@@ -715,7 +718,7 @@ namespace AlnoRexWMS.Views
                         // needs an ERP document type, and inactive rows are exempt.
                         if (ceSyncToBO.IsChecked.Value)//control if we mark wdot sync to erp
                         {
-                            if ((string.IsNullOrEmpty(sed.BODOTID) && sed.ACTIVE))
+                            if (((string.IsNullOrEmpty(sed.BODOTID) || sed.BODOTID == "-") && sed.ACTIVE))
                             {
                                 message += $"Δηλώστε τύπο παραστατικού και σειρές ERP σε όλες τις αντιστοιχίες εφόσον επιθυμείτε την δημιουργία παραστατικού στο ERP!";
                                 // The loop stops at the first active row without an ERP type, so
@@ -1062,8 +1065,8 @@ namespace AlnoRexWMS.Views
                             view.Grid.BeginDataUpdate();
                             foreach (int item in orderedEnumerable)
                             {
-                                // The row handle is used directly as an index into wseds.
-                                if (string.IsNullOrEmpty(wseds[item].ID))
+                                // The row handle is resolved to its WSED through the grid.
+                                if (view.Grid.GetRow(item) is WSED row && string.IsNullOrEmpty(row.ID))
                                 {
                                     view.DeleteRow(item);
                                 }
@@ -1152,8 +1155,8 @@ namespace AlnoRexWMS.Views
                             view.Grid.BeginDataUpdate();
                             foreach (int item in orderedEnumerable)
                             {
-                                // The row handle is used directly as an index into WMS2BOList.
-                                if (string.IsNullOrEmpty(WMS2BOList[item].ID))
+                                // The row handle is resolved to its row through the grid.
+                                if (view.Grid.GetRow(item) is WMS2BOModel row && string.IsNullOrEmpty(row.ID))
                                 {
                                     view.DeleteRow(item);
                                 }
@@ -1219,8 +1222,8 @@ namespace AlnoRexWMS.Views
                             view.Grid.BeginDataUpdate();
                             foreach (int item in orderedEnumerable)
                             {
-                                // The row handle is used directly as an index into WDotRulesList.
-                                if (string.IsNullOrEmpty(WDotRulesList[item].ID))
+                                // The row handle is resolved to its row through the grid.
+                                if (view.Grid.GetRow(item) is WDotRuleModel row && string.IsNullOrEmpty(row.ID))
                                 {
                                     view.DeleteRow(item);
                                 }
