@@ -193,7 +193,7 @@ namespace AlnoRexWMS.Views
                 // empty grids instead of adding to the old rows.
                 request = new RestRequests();
                 dsWSER = new DataSet();
-                wseds = new ObservableCollection<WSED>();
+                var newWseds = new ObservableCollection<WSED>();
                 Wsers = new ObservableCollection<Model>();
                 PrintForms = new ObservableCollection<Model>();
                 Printers = new ObservableCollection<Model>();
@@ -214,12 +214,12 @@ namespace AlnoRexWMS.Views
                 statuses.Add(new Model { ID = "1", Description = "Επεξεργασμένο" });
                 statuses.Add(new Model { ID = "2", Description = "Οριστικό" });
                 dsWMS2BO = new DataSet();
-                WMS2BOList = new ObservableCollection<WMS2BOModel>();
+                var newWMS2BOList = new ObservableCollection<WMS2BOModel>();
                 WDots = new ObservableCollection<Model>();
                 dsWDot = new DataSet();
                 Header_Lines = new ObservableCollection<Model>();
                 dsWDotRules = new DataSet();
-                WDotRulesList = new ObservableCollection<WDotRuleModel>();
+                var newWDotRulesList = new ObservableCollection<WDotRuleModel>();
                 MessageTypes = new ObservableCollection<Model>();
                 // The HEADER_LINES values: "1" for header and "2" for lines. The rule editors
                 // choose their variable list by these values.
@@ -399,7 +399,7 @@ namespace AlnoRexWMS.Views
                                 // An empty PrintCopies becomes 0. ACTIVE must have a value:
                                 // bool.Parse throws on an empty string, and the outer catch then
                                 // ends the load.
-                                wseds.Add(new WSED
+                                newWseds.Add(new WSED
                                 {
                                     ID = row["ID"].ToString(),
                                     WDOTID = row["WDOTID"].ToString(),
@@ -459,6 +459,7 @@ namespace AlnoRexWMS.Views
                     cbBOTypes.ItemsSource = Types;
                     cbBOTypes.DisplayMember = "Description";
                     cbBOTypes.ValueMember = "ID";
+                    wseds = newWseds;
                     gcWSED.ItemsSource = wseds;
                     //RuleFlow
                     if (SelectedWDot != null)
@@ -466,7 +467,7 @@ namespace AlnoRexWMS.Views
                         dsWMS2BO = await request.FillMobileCombobox("*", "WMS2BO where wdotid=" + SelectedWDot.ID);
                         foreach (DataRow row in dsWMS2BO.Tables[0].Rows)
                         {
-                            WMS2BOList.Add(new WMS2BOModel
+                            newWMS2BOList.Add(new WMS2BOModel
                             {
                                 ID = row["ID"].ToString(),
                                 PICKINGWDOTID = row["PICKINGWDOTID"].ToString(),
@@ -497,6 +498,7 @@ namespace AlnoRexWMS.Views
                     cbWDot2.ItemsSource = WDots;
                     cbWDot2.DisplayMember = "Description";
                     cbWDot2.ValueMember = "ID";
+                    WMS2BOList = newWMS2BOList;
                     gcWMS2BO.ItemsSource = WMS2BOList;
 
                     //RuleUpdate
@@ -505,7 +507,7 @@ namespace AlnoRexWMS.Views
                         dsWDotRules = await request.FillMobileCombobox("*", "WDOTRULES where wdotid=" + SelectedWDot.ID);
                         foreach (DataRow row in dsWDotRules.Tables[0].Rows)
                         {
-                            WDotRulesList.Add(new WDotRuleModel
+                            newWDotRulesList.Add(new WDotRuleModel
                             {
                                 ID = row["ID"].ToString(),
                                 MESSAGE = row["MESSAGE"].ToString(),
@@ -527,6 +529,7 @@ namespace AlnoRexWMS.Views
                     cbMessageType.ItemsSource = MessageTypes;
                     cbMessageType.DisplayMember = "Description";
                     cbMessageType.ValueMember = "ID";
+                    WDotRulesList = newWDotRulesList;
                     gcWDotRules.ItemsSource = WDotRulesList;
 
                     // This must run after all three grids are filled. Clearing every ID and WDOTID
@@ -758,7 +761,7 @@ namespace AlnoRexWMS.Views
                         // message is added only once.
                         if (ceSyncToBO.IsChecked == true)
                         {
-                            if (String.IsNullOrEmpty(sed.BODOTID) && sed.ACTIVE)
+                            if ((String.IsNullOrEmpty(sed.BODOTID) || sed.BODOTID == "-") && sed.ACTIVE)
                             {
                                 message += @"Δηλώστε τύπο παραστατικού και σειρές ERP σε όλες τις αντιστοιχίες εφόσον επιθυμείτε την δημιουργία παραστατικού στο ERP!";
                                 break;
@@ -1113,11 +1116,10 @@ namespace AlnoRexWMS.Views
                             view.Grid.BeginDataUpdate();
                             foreach (int rowHandle in rowHandlers)
                             {
-                                // The row handle is used directly as an index into wseds. This
-                                // holds only while the grid shows rows in list order, unsorted and
-                                // unfiltered. Only rows without an ID, not yet saved, are removed;
-                                // saved rows stay.
-                                if (String.IsNullOrEmpty(wseds[rowHandle].ID))
+                                // The row handle is resolved to its WSED through the grid, so
+                                // sorting and filtering do not change which row is checked. Only
+                                // rows without an ID, not yet saved, are removed; saved rows stay.
+                                if (view.Grid.GetRow(rowHandle) is WSED row && String.IsNullOrEmpty(row.ID))
                                 {
                                     view.DeleteRow(rowHandle);
                                 }
@@ -1193,9 +1195,9 @@ namespace AlnoRexWMS.Views
                             view.Grid.BeginDataUpdate();
                             foreach (int rowHandle in rowHandlers)
                             {
-                                // The same index rule as the series grid applies here: handles
-                                // index WMS2BOList directly. Only rows without an ID are removed.
-                                if (String.IsNullOrEmpty(WMS2BOList[rowHandle].ID))
+                                // As in the series grid, the handle is resolved through the grid.
+                                // Only rows without an ID are removed.
+                                if (view.Grid.GetRow(rowHandle) is WMS2BOModel row && String.IsNullOrEmpty(row.ID))
                                 {
                                     view.DeleteRow(rowHandle);
                                 }
@@ -1244,9 +1246,9 @@ namespace AlnoRexWMS.Views
                             view.Grid.BeginDataUpdate();
                             foreach (int rowHandle in rowHandlers)
                             {
-                                // Handles index WDotRulesList directly. Only rows without an ID
-                                // are removed.
-                                if (String.IsNullOrEmpty(WDotRulesList[rowHandle].ID))
+                                // The handle is resolved through the grid. Only rows without an
+                                // ID are removed.
+                                if (view.Grid.GetRow(rowHandle) is WDotRuleModel row && String.IsNullOrEmpty(row.ID))
                                 {
                                     view.DeleteRow(rowHandle);
                                 }
