@@ -85,6 +85,7 @@ namespace AlnoRexWMS.Views
         private int BackOfficeType;
         private System.Collections.ObjectModel.ObservableCollection<WDot> Wdots;
         private System.Collections.ObjectModel.ObservableCollection<SED> seds;
+        private int sedLoadVersion;
         private System.Collections.ObjectModel.ObservableCollection<Model> Types;
         private System.Collections.ObjectModel.ObservableCollection<Model> TTC;
         private System.Collections.ObjectModel.ObservableCollection<Model> TTS;
@@ -123,7 +124,7 @@ namespace AlnoRexWMS.Views
                 request = new RestRequests();
                 dsWDot = new DataSet();
                 dsWSER = new DataSet();
-                Wdots = new System.Collections.ObjectModel.ObservableCollection<WDot>();
+                var wdots = new System.Collections.ObjectModel.ObservableCollection<WDot>();
                 seds = new System.Collections.ObjectModel.ObservableCollection<SED>();
                 Types = new System.Collections.ObjectModel.ObservableCollection<Model>();
                 WMSTypes = new System.Collections.ObjectModel.ObservableCollection<Model>();
@@ -147,7 +148,7 @@ namespace AlnoRexWMS.Views
                         // empty value there throws and ends the whole load in the catch. The other
                         // flags read an empty value as false. TYPE and WMSTYPE are trimmed so that
                         // they compare equal to the combo IDs.
-                        Wdots.Add(new WDot
+                        wdots.Add(new WDot
                         {
                             ID = row["ID"].ToString(),
                             CODE = row["CODE"].ToString(),
@@ -246,6 +247,7 @@ namespace AlnoRexWMS.Views
 
                     // Bound only after every lookup list is filled. An exception in any earlier
                     // step leaves the grids on their previous sources.
+                    Wdots = wdots;
                     gcDots.ItemsSource = Wdots;
                     gcSED.ItemsSource = seds;
                 }
@@ -515,6 +517,7 @@ namespace AlnoRexWMS.Views
         {
             try
             {
+                int loadVersion = ++sedLoadVersion;
                 seds.Clear();
                 var selectedWDot = gcDots.SelectedItem as WDot;
                 if (selectedWDot != null)
@@ -526,6 +529,7 @@ namespace AlnoRexWMS.Views
                         // SQL string literal. This overwrites dsWSER. Wsers has already been built
                         // from it in Set, so the lookup list is not affected.
                         dsWSER = await request.FillMobileCombobox("*", "WSED where wdotid='" + selectedWDot.ID.Replace("'", "''") + "'");
+                        if (loadVersion != sedLoadVersion) return;
                         foreach (DataRow row in dsWSER.Tables[0].Rows)
                         {
                             seds.Add(new SED
