@@ -56,7 +56,7 @@ public partial class WMS2BO : UserControl
             dsWMS2BO = new DataSet();
             dsBODot = new DataSet();
             dsWDot = new DataSet();
-            WMS2BOList = new ObservableCollection<WMS2BOModel>();
+            var wms2boList = new ObservableCollection<WMS2BOModel>();
             WDots = new ObservableCollection<Model>();
             Header_Lines = new ObservableCollection<Model>();
             // A missing or non-numeric BackOffice setting throws here, before any request is made,
@@ -71,11 +71,11 @@ public partial class WMS2BO : UserControl
                 {
                     // ACTIVE goes through bool.Parse, so a value other than "True" or "False"
                     // stops the load.
-                    WMS2BOList.Add(new WMS2BOModel()
+                    wms2boList.Add(new WMS2BOModel()
                     {
                         ID = row["ID"].ToString(),
-                        PICKINGWDOTID = row["PICKINGWDOTID"].ToString(),
-                        WDOTID = row["WDOTID"].ToString(),
+                        PICKINGWDOTID = row["PICKINGWDOTID"].ToString().ToLower(),
+                        WDOTID = row["WDOTID"].ToString().ToLower(),
                         WMSRULE = row["WMSRULE"].ToString(),
                         NOTES = row["NOTES"].ToString(),
                         ACTIVE = bool.Parse(row["ACTIVE"].ToString()),
@@ -108,6 +108,7 @@ public partial class WMS2BO : UserControl
                 cbWDot.ItemsSource = WDots;
                 cbWDot.DisplayMember = "Description";
                 cbWDot.ValueMember = "ID";
+                WMS2BOList = wms2boList;
                 gcWMS2BO.ItemsSource = WMS2BOList;
             }
         }
