@@ -110,9 +110,9 @@ namespace AlnoRexWMS.Views
                             view.Grid.BeginDataUpdate();
                             foreach (int rowhandle in rowHandles)
                             {
-                                // The row handle is used as an index into the table. This matches
-                                // only while the grid shows the rows in table order.
-                                if (string.IsNullOrEmpty(dsWMSTypes.Tables[0].Rows[rowhandle]["ID"].ToString())) {
+                                // The ID is read through the grid by row handle, so sorting and
+                                // filtering do not change which row is checked.
+                                if (string.IsNullOrEmpty(Convert.ToString(view.Grid.GetCellValue(rowhandle, "ID")))) {
                                     view.DeleteRow(rowhandle);
                                 }
                             }
