@@ -12,6 +12,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -83,7 +84,7 @@ namespace AlnoRexWMS.Views
                     // combo's ValueMember even if the server returns mixed case. String comparison
                     // is case-sensitive.
                     this.cbBra.EditValue = (dsWarDetails.Tables["WarDetails"].Rows[0]["BRAID"].ToString().ToUpper());
-                    this.cbBOWar.EditValue = (dsWarDetails.Tables["WarDetails"].Rows[0]["BOID"].ToString());
+                    this.cbBOWar.EditValue = (dsWarDetails.Tables["WarDetails"].Rows[0]["BOID"].ToString().ToUpper());
                     this.teDistanceFromZeroPoint.Text = dsWarDetails.Tables["WarDetails"].Rows[0]["DistanceFromZeroPoint"].ToString();
                     this.teM2.Text = dsWarDetails.Tables["WarDetails"].Rows[0]["M2"].ToString();
 
@@ -491,10 +492,10 @@ namespace AlnoRexWMS.Views
                     dtr["NOTES"] = (String.IsNullOrEmpty(teDescr.Text)) ? null : teDescr.Text;
                     dtr["BRAID"] = (String.IsNullOrEmpty(cbBra.EditValue?.ToString())) ? null : cbBra.EditValue.ToString();
                     dtr["BOID"] = (String.IsNullOrEmpty(cbBOWar.EditValue?.ToString())) ? null : cbBOWar.EditValue.ToString();
-                    // An empty field is saved as 0. Dots become commas before parsing with the
-                    // current culture, so under a comma-decimal culture "12.5" is read as 12.5.
-                    dtr["DistanceFromZeroPoint"] = (String.IsNullOrEmpty(teDistanceFromZeroPoint.Text.ToString())) ? 0 : decimal.Parse(teDistanceFromZeroPoint.Text.Replace('.', ','));
-                    dtr["M2"] = (String.IsNullOrEmpty(teM2.Text.ToString())) ? 0 : decimal.Parse(teM2.Text.Replace('.', ','));
+                    // An empty field is saved as 0. Commas become dots before parsing with the
+                    // invariant culture, so "12,5" and "12.5" are both read as 12.5.
+                    dtr["DistanceFromZeroPoint"] = (String.IsNullOrEmpty(teDistanceFromZeroPoint.Text.ToString())) ? 0 : decimal.Parse(teDistanceFromZeroPoint.Text.Replace(',', '.'), CultureInfo.InvariantCulture);
+                    dtr["M2"] = (String.IsNullOrEmpty(teM2.Text.ToString())) ? 0 : decimal.Parse(teM2.Text.Replace(',', '.'), CultureInfo.InvariantCulture);
                     dtr["ACTIVE"] = ceActive.IsChecked;
                     dt.Rows.Add(dtr);
                     ds.Tables.Add(dt);
