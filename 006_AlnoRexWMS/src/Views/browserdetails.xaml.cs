@@ -141,9 +141,6 @@ namespace AlnoRexWMS.Views
             int result = 0;
             string message = String.Empty;
 
-            gcDet.SaveLayoutToXml(AppDomain.CurrentDomain.BaseDirectory + "\\Xmls\\tesst.xml");
-
-
             using (new WaitCursor())
             {
                 try
@@ -468,6 +465,7 @@ namespace AlnoRexWMS.Views
                             if (result != 0)
                             {
                                 DXMessageBox.Show("Η προβολή ανατέθηκε επιτυχώς", "Επιτυχία!", MessageBoxButton.OK, MessageBoxImage.Information);
+                                ID = result.ToString();
                             }
 
                             else
