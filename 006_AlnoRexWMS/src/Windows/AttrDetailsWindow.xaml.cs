@@ -117,7 +117,8 @@ namespace AlnoRexWMS.Windows
                             dg.Grid.BeginDataUpdate();
                             foreach (var rowHandle in descendingRowHandles)
                             {
-                                if (String.IsNullOrEmpty(dsAttrds.Tables[0].Rows[rowHandle]["ID"].ToString()))
+                                var rowView = dg.Grid.GetRow(rowHandle) as DataRowView;
+                                if (rowView != null && String.IsNullOrEmpty(rowView["ID"].ToString()))
                                 {
                                     dg.DeleteRow(rowHandle);
                                 }
