@@ -62,7 +62,7 @@ namespace AlnoRexWMS.Windows
         {
             try
             {
-                Password = "ADMIN_PASSWORD_PLACEHOLDER";
+                Password = null;
                 request = new RestRequests();
 
                 using (new WaitCursor())
@@ -130,7 +130,7 @@ namespace AlnoRexWMS.Windows
 
             else
             {
-                if (tePassword.Text == Password)
+                if (!string.IsNullOrEmpty(Password) && tePassword.Text == Password)
                 {
                     if (invoicedetails != null)
                         invoicedetails.CancelWMSInvoice();
