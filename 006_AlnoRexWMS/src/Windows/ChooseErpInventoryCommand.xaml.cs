@@ -109,8 +109,9 @@ namespace AlnoRexWMS.Windows
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                DXMessageBox.Show(ex.Message, "Σφάλμα", MessageBoxButton.OK, MessageBoxImage.Warning);
                 
             }
         }
