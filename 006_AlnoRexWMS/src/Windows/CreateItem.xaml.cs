@@ -4,6 +4,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -120,9 +121,9 @@ namespace AlnoRexWMS.Windows
 
                 if (string.IsNullOrEmpty(message))
                 {
-                    // A dot in the price becomes a comma before parsing, so "12.5" reaches the
-                    // parser as "12,5".
-                    string result = await request.PostCreateItem(teCode.Text, teDescr.Text, decimal.Parse(tePrice.Text.Replace('.',',')), cbFPA.EditValue.ToString(), cbUni.EditValue.ToString(), teBarcode.Text, String.IsNullOrEmpty(teQuantity.Text) ? 0 : decimal.Parse(teQuantity.Text),cbNature.EditValue.ToString());
+                    // A comma in the price or quantity becomes a dot before parsing with the
+                    // invariant culture, so "12,5" and "12.5" both read as 12.5.
+                    string result = await request.PostCreateItem(teCode.Text, teDescr.Text, decimal.Parse(tePrice.Text.Replace(',','.'), CultureInfo.InvariantCulture), cbFPA.EditValue.ToString(), cbUni.EditValue.ToString(), teBarcode.Text, String.IsNullOrEmpty(teQuantity.Text) ? 0 : decimal.Parse(teQuantity.Text.Replace(',','.'), CultureInfo.InvariantCulture),cbNature.EditValue.ToString());
                     // Any non-empty reply counts as success.
                     if (!string.IsNullOrEmpty(result))
                     {
