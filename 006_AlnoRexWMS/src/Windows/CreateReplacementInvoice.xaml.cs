@@ -310,6 +310,7 @@ namespace AlnoRexWMS.Windows
                                 // collected line and gets no chance to continue.
                                 if (forbid)
                                 {
+                                    isChecked = false;
                                     DXMessageBox.Show(message, "Το παραστατικό δεν πέρασε τους ελέγχους!",
                                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                                 }
