@@ -144,7 +144,7 @@ namespace AlnoRexWMS.Windows
                             var line = streamReader.ReadToEnd().ToString();
 
                             var arrayOfLine = line.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None);
-                            for (int i = 0; i < arrayOfLine.Count() - 1; i++)
+                            for (int i = 0; i < arrayOfLine.Count() - (string.IsNullOrEmpty(arrayOfLine[arrayOfLine.Length - 1]) ? 1 : 0); i++)
                             {
                                 string[] parts2 = arrayOfLine[i].Split(WMSCSVSplitChar[0]);
 
