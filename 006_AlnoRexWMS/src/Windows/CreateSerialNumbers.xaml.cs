@@ -150,7 +150,7 @@ namespace AlnoRexWMS.Windows
                             //In Full text has all line of csv file  
                             //Here to use of new line character '\n' to determine the rows  
                             string[] rows = Fulltext.Split(new[] { "\r\n", "\n", "\r" }, StringSplitOptions.None);
-                            for (int i = 0; i < rows.Count() - 1; i++)
+                            for (int i = 0; i < rows.Count() - (rows.Last() == "" ? 1 : 0); i++)
                             {
                                 string[] rowValues = rows[i].Split(WMSCSVSplitChar[0]); //split rows in to columns  
                                 {
