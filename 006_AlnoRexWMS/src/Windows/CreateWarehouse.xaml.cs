@@ -3,6 +3,7 @@ using System.Windows.Input;
 using DevExpress.Xpf.Core;
 using System;
 using System.Data;
+using System.Globalization;
 using System.Collections.ObjectModel;
 using AlnoRexWMS.Entities;
 using AlnoRexWMS.Functions;
@@ -167,12 +168,12 @@ namespace AlnoRexWMS.Windows
                     dtr["NOTES"] = string.IsNullOrEmpty(teDescr.Text) ? null : teDescr.Text;
                     dtr["BRAID"] = string.IsNullOrEmpty(cbBra.EditValue?.ToString()) ? null : cbBra.EditValue.ToString();
                     dtr["BOID"] = string.IsNullOrEmpty(cbBOWar.EditValue?.ToString()) ? null : cbBOWar.EditValue.ToString();
-                    // Either separator is accepted. '.' is turned into ',' before parsing with the
-                    // current culture, so "12.5" becomes "12,5" and reads as 12.5 where ',' is the
-                    // decimal separator. Empty text stores 0; other non-numeric text throws and
+                    // Either separator is accepted. ',' is turned into '.' before parsing with the
+                    // invariant culture, so "12,5" becomes "12.5" and reads as 12.5 whatever the
+                    // machine's culture. Empty text stores 0; other non-numeric text throws and
                     // lands in the catch below.
-                    dtr["DistanceFromZeroPoint"] = string.IsNullOrEmpty(teDistanceFromZeroPoint.Text.ToString())?0: decimal.Parse(teDistanceFromZeroPoint.Text.Replace('.',','));
-                    dtr["M2"] = string.IsNullOrEmpty(teM2.Text.ToString()) ? 0 : decimal.Parse(teM2.Text.Replace('.', ','));
+                    dtr["DistanceFromZeroPoint"] = string.IsNullOrEmpty(teDistanceFromZeroPoint.Text.ToString())?0: decimal.Parse(teDistanceFromZeroPoint.Text.Replace(',','.'), CultureInfo.InvariantCulture);
+                    dtr["M2"] = string.IsNullOrEmpty(teM2.Text.ToString()) ? 0 : decimal.Parse(teM2.Text.Replace(',', '.'), CultureInfo.InvariantCulture);
                     dtr["ACTIVE"] = ceActive.IsChecked;
                     dt.Rows.Add(dtr);
                     ds.Tables.Add(dt);
