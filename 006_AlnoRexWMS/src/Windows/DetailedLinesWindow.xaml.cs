@@ -92,6 +92,8 @@ namespace AlnoRexWMS.Windows
             }
             catch (Exception ex)
             {
+                SetError.NewError("DetailedLinesWindow_Set", ex.ToString(), ex.Message);
+                DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
