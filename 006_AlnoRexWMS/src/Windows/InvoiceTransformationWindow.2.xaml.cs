@@ -217,6 +217,8 @@ namespace AlnoRexWMS.Windows
         }
         private async void SaveButton_Click(object sender, RoutedEventArgs e)
         {
+            var originalLines = invoice.Lines;
+            bool saved = false;
             try
             {
                 string message = "";
@@ -255,7 +257,7 @@ namespace AlnoRexWMS.Windows
                                     if (string.IsNullOrEmpty(item.myShelf.ID))
                                         message += "Επιλέξτε ράφι στην γραμμή:" + (selectedLines.IndexOf(item) + 1).ToString() + Environment.NewLine;
                             }
-                            Item invoiceitem = invoice.Lines[selectedLines.IndexOf(item)];
+                            Item invoiceitem = invoice.Lines[lines.IndexOf(item)];
                             if ((invoiceitem.Quantity - invoiceitem.PQuantity) < item.Quantity)
                                 message2 += "Μεγάλύτερη ποσότητα στην γραμμή:" + (selectedLines.IndexOf(item) + 1).ToString() + ", (" + (invoiceitem.Quantity - invoiceitem.PQuantity).ToString() + "<" + item.Quantity.ToString() + ")" + Environment.NewLine;
                         }
@@ -316,6 +318,7 @@ namespace AlnoRexWMS.Windows
                                     }
                                     if (forbid)
                                     {
+                                        isChecked = false;
                                         DXMessageBox.Show(message, "Το παραστατικό δεν πέρασε τους ελέγχους!", MessageBoxButton.OK, MessageBoxImage.Error);
 
                                     }
@@ -336,6 +339,7 @@ namespace AlnoRexWMS.Windows
                                     // window open so the user can retry.
                                     if (result > 0)
                                     {
+                                        saved = true;
                                         DXMessageBox.Show("Το παραστατικό αποθηκεύτηκε!", "Επιτυχία!", MessageBoxButton.OK, MessageBoxImage.Information);
                                         // The details view is refreshed before closing so it shows
                                         // the new document.
@@ -365,6 +369,11 @@ namespace AlnoRexWMS.Windows
             {
                 // Any failure during the save is shown as a warning, and the window stays open.
                 DXMessageBox.Show(ex.Message, "Συμπληρώστε όλα τα πεδία!", MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
+            finally
+            {
+                if (!saved)
+                    invoice.Lines = originalLines;
             }
         }
     }
