@@ -256,6 +256,8 @@ namespace AlnoRexWMS.Windows
         }
         private async void SaveButton_Click(object sender, RoutedEventArgs e)
         {
+            var originalLines = invoice.Lines;
+            bool saved = false;
 
             try
             {
@@ -353,7 +355,7 @@ namespace AlnoRexWMS.Windows
                                 // PQuantity, taken from invoice.Lines, which this window never
                                 // edits. For example, 10 - 4 = 6 against an entered 8 gives
                                 // "(6<8)".
-                                Item invoiceitem = invoice.Lines[selectedLines.IndexOf(item)];
+                                Item invoiceitem = invoice.Lines[lines.IndexOf(item)];
                                 if((invoiceitem.Quantity-invoiceitem.PQuantity) < item.Quantity)
                                     message2 += "Μεγάλύτερη ποσότητα στην γραμμή:" + (selectedLines.IndexOf(item) + 1) + ", (" + (invoiceitem.Quantity-invoiceitem.PQuantity) + "<" + item.Quantity + ")" + Environment.NewLine;
                         }
@@ -428,6 +430,7 @@ namespace AlnoRexWMS.Windows
                                 // offering to continue.
                                 if (forbid)
                                 {
+                                    isChecked = false;
                                     DXMessageBox.Show(message,
                                         "Το παραστατικό δεν πέρασε τους ελέγχους!",
                                         MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -455,6 +458,7 @@ namespace AlnoRexWMS.Windows
 
                                     if (result > 0)
                                     {
+                                        saved = true;
                                         DXMessageBox.Show("Το παραστατικό αποθηκεύτηκε!", "Επιτυχία!", MessageBoxButton.OK,
                                             MessageBoxImage.Asterisk);
                                         
@@ -491,6 +495,11 @@ namespace AlnoRexWMS.Windows
                 // its message.
                 DXMessageBox.Show(ex.Message, "Συμπληρώστε όλα τα πεδία!", MessageBoxButton.OK,
                     MessageBoxImage.Exclamation);
+            }
+            finally
+            {
+                if (!saved)
+                    invoice.Lines = originalLines;
             }
         }
 
