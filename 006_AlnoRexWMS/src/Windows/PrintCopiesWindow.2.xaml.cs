@@ -93,7 +93,7 @@ namespace AlnoRexWMS.Windows
                                 cryRpt.SetDatabaseLogon(row["UserID"].ToString().Trim(), row["Password"].ToString().Trim());
                                 cryRpt.SetParameterValue(0, ID);                                       
                                 ExportOptions CrExportOptions = cryRpt.ExportOptions;
-                                CrExportOptions.ExportDestinationType = ExportDestinationType.Disk;
+                                CrExportOptions.ExportDestinationType = ExportDestinationType.DiskFile;
                                 CrExportOptions.ExportFormatType = CrystalDecisions.Shared.ExportFormatType.HTML;
                                 CrExportOptions.FormatOptions = CrFormatTypeOptions;
                                 cryRpt.PrintOptions.PrinterName = Printer;
