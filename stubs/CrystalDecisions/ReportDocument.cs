@@ -58,7 +58,23 @@ namespace CrystalDecisions.CrystalReports.Engine
                 throw new ArgumentOutOfRangeException(nameof(index));
             while (ParameterFields.Count <= index)
                 ParameterFields.Add(new ParameterField { Name = "Parameter" + ParameterFields.Count, ReportName = "" });
-            ParameterField field = ParameterFields[index];
+            SetValue(ParameterFields[index], value);
+        }
+
+        public void SetParameterValue(string name, object value)
+        {
+            CheckLoaded();
+            ParameterField field = null;
+            for (int i = 0; i < ParameterFields.Count && field == null; i++)
+                if (ParameterFields[i].Name == name)
+                    field = ParameterFields[i];
+            if (field == null)
+                ParameterFields.Add(field = new ParameterField { Name = name, ReportName = "" });
+            SetValue(field, value);
+        }
+
+        private static void SetValue(ParameterField field, object value)
+        {
             field.CurrentValue = value;
             field.ParameterValueType = value is DateTime ? ParameterValueKind.DateTimeParameter
                 : value is int || value is long || value is decimal || value is double || value is float ? ParameterValueKind.NumberParameter

@@ -166,12 +166,12 @@ namespace AlnoRexWMS.Windows
                     {
                         if (DateTime.TryParseExact(listParameters[i].Value, formats, new System.Globalization.CultureInfo("en-US"), System.Globalization.DateTimeStyles.None, out DateTime output))
                         {
-                            // Values are set by their position in listParameters.
-                            reportDocument.SetParameterValue(i, output);
+                            // Values are set by the name of each parameter.
+                            reportDocument.SetParameterValue(listParameters[i].Name, output);
                         }
                         else
                         {
-                            reportDocument.SetParameterValue(i, listParameters[i].Value);
+                            reportDocument.SetParameterValue(listParameters[i].Name, listParameters[i].Value);
                         }
                     }
                     ExportOptions CrExportOptions = reportDocument.ExportOptions;
@@ -210,11 +210,11 @@ namespace AlnoRexWMS.Windows
                     {
                         if (DateTime.TryParseExact(listParameters[i].Value, formats, new System.Globalization.CultureInfo("en-US"), System.Globalization.DateTimeStyles.None, out DateTime output))
                         {
-                            reportDocument.SetParameterValue(i, output);
+                            reportDocument.SetParameterValue(listParameters[i].Name, output);
                         }
                         else
                         {
-                            reportDocument.SetParameterValue(i, listParameters[i].Value);
+                            reportDocument.SetParameterValue(listParameters[i].Name, listParameters[i].Value);
                         }
                     }
                     ExportOptions CrExportOptions = reportDocument.ExportOptions;
