@@ -194,8 +194,8 @@ namespace AlnoRexWMS.Windows
 
                         DataRow row = dtConG.Rows[0];
 
-                        ReportDocument cryRpt = new ReportDocument();
-
+                        using (ReportDocument cryRpt = new ReportDocument())
+                        {
                         cryRpt.Load(Properties.Settings.Default.RptPath + folder + "\\" + cbForm.EditValue.ToString());
                         // The report logs on with the trimmed credentials from the first
                         // MobileConnection row.
@@ -213,8 +213,8 @@ namespace AlnoRexWMS.Windows
                             "M/d/yyyy hh:mm tt", "M/d/yyyy hh tt",
                             "M/d/yyyy h:mm", "M/d/yyyy h:mm",
                             "MM/dd/yyyy hh:mm", "M/dd/yyyy hh:mm"};
-                            // Values are set by position, so row i must match the report's
-                            // parameter i. A value that matches a month-first en-US pattern is
+                            // Values are set by each row's parameter name. A value that
+                            // matches a month-first en-US pattern is
                             // passed as a DateTime, and any other value is passed as its raw
                             // string.
                             for (int i = 0; i < listParameters.Count; i++)
@@ -224,11 +224,11 @@ namespace AlnoRexWMS.Windows
                                                                new CultureInfo("en-US"),
                                                                DateTimeStyles.None, out output))
                                 {
-                                    cryRpt.SetParameterValue(i, output);
+                                    cryRpt.SetParameterValue(listParameters[i].Name, output);
                                 }
                                 else
                                 {
-                                    cryRpt.SetParameterValue(i, listParameters[i].Value);
+                                    cryRpt.SetParameterValue(listParameters[i].Name, listParameters[i].Value);
                                 }
                             }
                         }
@@ -242,6 +242,7 @@ namespace AlnoRexWMS.Windows
 
                         // Prints one collated copy. A start and end page of 0 print every page.
                         cryRpt.PrintToPrinter(1, true, 0, 0);
+                        }
 
 
                         // The choices are saved only after PrintToPrinter returns. A failed print
@@ -296,8 +297,8 @@ namespace AlnoRexWMS.Windows
 
                         DataRow row = dtConG.Rows[0];
 
-                        ReportDocument cryRpt = new ReportDocument();
-
+                        using (ReportDocument cryRpt = new ReportDocument())
+                        {
                         cryRpt.Load(Properties.Settings.Default.RptPath + folder + "\\" + cbForm.EditValue.ToString());
                         cryRpt.SetDatabaseLogon(row["UserID"].ToString().Trim(), row["Password"].ToString().Trim());
 
@@ -317,11 +318,11 @@ namespace AlnoRexWMS.Windows
                                                            new CultureInfo("en-US"),
                                                            DateTimeStyles.None, out output))
                                 {
-                                    cryRpt.SetParameterValue(i, output);
+                                    cryRpt.SetParameterValue(listParameters[i].Name, output);
                                 }
                                 else
                                 {
-                                    cryRpt.SetParameterValue(i, listParameters[i].Value);
+                                    cryRpt.SetParameterValue(listParameters[i].Name, listParameters[i].Value);
                                 }
                             }
                         }
@@ -353,6 +354,7 @@ namespace AlnoRexWMS.Windows
                             form.WindowState = System.Windows.Forms.FormWindowState.Maximized;
                             form.AutoSize = true;
                             form.ShowDialog();
+                        }
                         }
 
                         // Only the form is remembered after a preview, and the printer choice is
@@ -390,7 +392,8 @@ namespace AlnoRexWMS.Windows
                 // single constructor value.
                 if (folder != "Invoices")
                 {
-                    ReportDocument reportDocument = new ReportDocument();
+                    using (ReportDocument reportDocument = new ReportDocument())
+                    {
 
                     reportDocument.Load(Properties.Settings.Default.RptPath + folder + "\\" + cbForm.EditValue.ToString());
 
@@ -446,6 +449,7 @@ namespace AlnoRexWMS.Windows
                     }
 
                     listbox.ItemsSource = listParameters;
+                    }
                 }
             }
             catch (Exception ex)
