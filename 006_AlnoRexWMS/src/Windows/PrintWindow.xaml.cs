@@ -49,6 +49,7 @@ namespace AlnoRexWMS.Windows
         private string DatabaseName;
         private string UserID;
         private string Password;
+        private int formSelectionVersion;
 
 
         /// <summary>
@@ -177,18 +178,17 @@ namespace AlnoRexWMS.Windows
                                 // and anything else stays a string. A bare date with no time
                                 // matches none of these and is passed on as text.
                                 var formats = new string[] { "M/d/yyyy h:mm:ss tt", "M/d/yyyy h:mm tt", "MM/dd/yyyy hh:mm:ss", "M/d/yyyy h:mm:ss", "M/d/yyyy hh:mm tt", "M/d/yyyy hh tt", "M/d/yyyy h:mm", "M/d/yyyy h:mm", "MM/dd/yyyy hh:mm", "M/dd/yyyy hh:mm" };
-                                // Values are assigned by position, so listParameters must stay in
-                                // the same order as the report's parameters.
+                                // Values are assigned by each row's parameter name.
                                 for (int i = 0; i < listParameters.Count; i++)
                                 {
                                     DateTime output;
                                     if (DateTime.TryParseExact(listParameters[i].Value, formats, new CultureInfo("en-US"), DateTimeStyles.None, out output))
                                     {
-                                        cryRpt.SetParameterValue(i, output);
+                                        cryRpt.SetParameterValue(listParameters[i].Name, output);
                                     }
                                     else
                                     {
-                                        cryRpt.SetParameterValue(i, listParameters[i].Value);
+                                        cryRpt.SetParameterValue(listParameters[i].Name, listParameters[i].Value);
                                     }
                                 }
                             }
@@ -272,11 +272,11 @@ namespace AlnoRexWMS.Windows
                                     DateTime output;
                                     if (DateTime.TryParseExact(listParameters[i].Value, formats, new CultureInfo("en-US"), DateTimeStyles.None, out output))
                                     {
-                                        cryRpt.SetParameterValue(i, output);
+                                        cryRpt.SetParameterValue(listParameters[i].Name, output);
                                     }
                                     else
                                     {
-                                        cryRpt.SetParameterValue(i, listParameters[i].Value);
+                                        cryRpt.SetParameterValue(listParameters[i].Name, listParameters[i].Value);
                                     }
                                 }
                             }
@@ -312,6 +312,8 @@ namespace AlnoRexWMS.Windows
                                 form.AutoSize = true;
                                 form.ShowDialog();
                             }
+                            cryRpt.Close();
+                            cryRpt.Dispose();
                             // Preview saves only the form, since no printer was used. The window
                             // stays open for a later print.
                             switch (folder)
@@ -355,9 +357,11 @@ namespace AlnoRexWMS.Windows
 
                     var formats = new string[] { "M/d/yyyy h:mm:ss tt", "M/d/yyyy h:mm tt", "MM/dd/yyyy hh:mm:ss", "M/d/yyyy h:mm:ss", "M/d/yyyy hh:mm tt", "M/d/yyyy hh tt", "M/d/yyyy h:mm", "M/d/yyyy h:mm", "MM/dd/yyyy hh:mm", "M/dd/yyyy hh:mm" };
 
-                    // Same position-based, date-or-text assignment as the Crystal path, written
+                    // Same date-or-text assignment as the Crystal path, written
                     // into report.Parameters by index.
-                    for (var i = 0; i < listParameters.Count; i++)
+                    if (listParameters == null && report.Parameters.Count > 0)
+                        report.Parameters[0].Value = parameter;
+                    for (var i = 0; listParameters != null && i < listParameters.Count; i++)
                     {
                         DateTime output;
                         if (DateTime.TryParseExact(listParameters[i].Value, formats, new CultureInfo("en-US"), DateTimeStyles.None, out output))
@@ -401,7 +405,9 @@ namespace AlnoRexWMS.Windows
 
                     var formats = new string[] { "M/d/yyyy h:mm:ss tt", "M/d/yyyy h:mm tt", "MM/dd/yyyy hh:mm:ss", "M/d/yyyy h:mm:ss", "M/d/yyyy hh:mm tt", "M/d/yyyy hh tt", "M/d/yyyy h:mm", "M/d/yyyy h:mm", "MM/dd/yyyy hh:mm", "M/dd/yyyy hh:mm" };
 
-                    for (var i = 0; i < listParameters.Count; i++)
+                    if (listParameters == null && report.Parameters.Count > 0)
+                        report.Parameters[0].Value = parameter;
+                    for (var i = 0; listParameters != null && i < listParameters.Count; i++)
                     {
                         DateTime output;
                         if (DateTime.TryParseExact(listParameters[i].Value, formats, new CultureInfo("en-US"), DateTimeStyles.None, out output))
@@ -440,6 +446,7 @@ namespace AlnoRexWMS.Windows
         /// </summary>
         private async void CbForm_SelectedIndexChanged(object sender, RoutedEventArgs e)
         {
+            int version = ++formSelectionVersion;
             try
             {
                 if (!cbForm.EditValue.ToString().EndsWith(".rpt"))
@@ -450,6 +457,8 @@ namespace AlnoRexWMS.Windows
                         XtraReport reportDocument = new XtraReport();
                         reportDocument.LoadLayout(Properties.Settings.Default.RptPath + folder + "\\" + cbForm.EditValue.ToString());
                         parameters = await request.FillMobileCombobox("*", "PrintParameters where active=1");
+                        if (version != formSelectionVersion)
+                            return;
                         listParameters = new ObservableCollection<ReportModel>();
                         foreach (var item in ((XtraReport)reportDocument).Parameters)
                         {
@@ -483,6 +492,12 @@ namespace AlnoRexWMS.Windows
                         ReportDocument reportDocument = new ReportDocument();
                         reportDocument.Load(Properties.Settings.Default.RptPath + folder + "\\" + cbForm.EditValue.ToString());
                         parameters = await request.FillMobileCombobox("*", "PrintParameters where active=1");
+                        if (version != formSelectionVersion)
+                        {
+                            reportDocument.Close();
+                            reportDocument.Dispose();
+                            return;
+                        }
                         listParameters = new ObservableCollection<ReportModel>();
                         for (int i = 0; i < reportDocument.ParameterFields.Count; i++)
                         {
@@ -507,6 +522,8 @@ namespace AlnoRexWMS.Windows
                             }
                                 );
                         }
+                        reportDocument.Close();
+                        reportDocument.Dispose();
                         listbox.ItemsSource = listParameters;
                     }
                 }
