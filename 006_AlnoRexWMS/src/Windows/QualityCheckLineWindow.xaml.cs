@@ -106,7 +106,7 @@ namespace AlnoRexWMS.Windows
                 }
 
                 // Stored values come from the server when qLines is null, or when it is empty for
-                // a line that already has an ID. A line with no ID gets a fresh list. Otherwise
+                // a line that already has an ID. A line with no ID and no held values gets a fresh list. Otherwise
                 // the values already held in qLines fill the form.
                 if (qLines == null || qLines.Count == 0 && !string.IsNullOrEmpty(line.ID))
                 {
@@ -123,7 +123,7 @@ namespace AlnoRexWMS.Windows
                         }
                     }
                 }
-                else if (string.IsNullOrEmpty(line.ID))
+                else if (string.IsNullOrEmpty(line.ID) && qLines.Count == 0)
                 {
                     line.QualityCheckLines = new List<QualityInvoiceLine>();
                 }
