@@ -55,7 +55,7 @@ namespace AlnoRexWMS.Windows
                     dsItems = await request.FillMobileCombobox("LOT.ID,LOT.CODE AS 'Κωδικός',LOT.ALTERCODE AS 'Εναλλακτικός Κωδικός'," +
                         "LOT.PRODUCTIONDATE AS 'Ημερομηνία Εισαγωγής',LOT.EXPIRATIONDATE AS 'Ημερομηνία Λήξης',LOT.DAYSBEFOREEXPIRE AS 'Ημέρες πριν την λήξη'," +
                         "LOT.DAYSAFTEREXPIRED AS 'Ημέρες μετά την λήξη',LOT.BLOCKSALES AS 'Απαγόρευση Πωλήσεων',LOT.COMMENTS AS 'Σχόλια'," +
-                        "LOT.ACTIVE AS 'Ενεργή'", "lot where stoid=" + StoID + " and lot.code like '%" + EscapeSql(teCode.Text) + "%' and lot.altercode like '%" + EscapeSql(teAlterCode.Text) + "%' ");
+                        "LOT.ACTIVE AS 'Ενεργή'", "lot where stoid=" + StoID + " and lot.code like '%" + EscapeSql(teCode.Text) + "%' and COALESCE(lot.altercode,'') like '%" + EscapeSql(teAlterCode.Text) + "%' ");
                     if (dsItems != null)
                     {
                         gcLot.ItemsSource = dsItems.Tables[0];
