@@ -147,6 +147,10 @@ namespace AlnoRexWorkflows
             {
                 using (new WaitCursor())
                 {
+                    // A new collection is bound at the start of Set, so Refresh drops every open
+                    // tab.
+                    Tabs = new ObservableCollection<TabModel>();
+                    tbcMain.ItemsSource = Tabs;
 
                     // Every dataset is cleared before it is re-read, so Refresh replaces rows
                     // instead of appending them. The Rows[0] lookups below rely on the fresh data
@@ -175,10 +179,6 @@ namespace AlnoRexWorkflows
                     ShowClose = DevExpress.Utils.DefaultBoolean.False;
 
                     Date = DateTime.Now.ToLongDateString();
-
-                    // A new collection is bound at the end of Set, so Refresh drops every open
-                    // tab.
-                    Tabs = new ObservableCollection<TabModel>();
 
                     DataTable dtServerIP = ReadXml.Connection.Tables["Service"];
                     DataRow drServerIP = dtServerIP.Rows[0];
@@ -213,7 +213,7 @@ namespace AlnoRexWorkflows
 
 
                     // GetDirectories throws if the report folder is missing. That sends Set to its
-                    // catch, which skips the menu, the connection checks and the binding of Tabs.
+                    // catch, which skips the menu and the connection checks.
                     // GetFileName keeps only the last segment, e.g. "...\CrystalReports\Stock"
                     // gives "Stock".
                     string[] subdirs = Directory // n ​​βρει όλα τα υποκαταλόγους
