@@ -691,7 +691,7 @@ namespace AlnoRexWorkflows.Views
                 }
                 else
                 {
-                    getInvoiceTypes();
+                    SetError.NewError("getInvoiceTypes", "No data returned", "No data returned");
                 }
                 // This must run after SelectedIndex is set, because it reads the selected type to
                 // label the extra fields.
@@ -830,7 +830,7 @@ namespace AlnoRexWorkflows.Views
                     }
                     else
                     {
-                        getShippingMethods();
+                        SetError.NewError("getShippingMethods", "No data returned", "No data returned");
                     }
                     getSalesmen();
                 }
@@ -870,7 +870,7 @@ namespace AlnoRexWorkflows.Views
                     }
                     else
                     {
-                        getSalesmen();
+                        SetError.NewError("getSalesmen", "No data returned", "No data returned");
                     }
                     getPaymentMethods();
                 }
@@ -908,7 +908,7 @@ namespace AlnoRexWorkflows.Views
                     }
                     else
                     {
-                        getPaymentMethods();
+                        SetError.NewError("getPaymentMethods", "No data returned", "No data returned");
                     }
                 }
                 catch (Exception ex)
