@@ -123,6 +123,7 @@ namespace AlnoRexWorkflows.Windows
         
         private async void BtnSave_Click(object sender, RoutedEventArgs e)
         {
+            bool limitsCleared = false;
             try
             {
                 if (cbType.SelectedIndex != -1)
@@ -175,6 +176,7 @@ namespace AlnoRexWorkflows.Windows
                                 item.Difference = item.PreviousQuantity;
                                 item.PreviousQuantity = 0;
                             }
+                            limitsCleared = true;
 
                             invoice.Status = "0";
                             invoice.Lines = selectedItems;
@@ -215,6 +217,7 @@ namespace AlnoRexWorkflows.Windows
                                    {
                                        DXMessageBox.Show(message, "Το παραστατικό δεν πέρασε τους ελέγχους!",
                                            MessageBoxButton.OK, MessageBoxImage.Error);
+                                       isChecked = false;
                                    }
 
                                    else if (!string.IsNullOrEmpty(message))
@@ -223,10 +226,7 @@ namespace AlnoRexWorkflows.Windows
                                        // user answers Yes.
                                        MessageBoxResult result = DXMessageBox.Show(message + Environment.NewLine + "Συνέχεια;", "Έλεγχοι παραστατικού", MessageBoxButton.YesNo, MessageBoxImage.Warning);
 
-                                       if (result == MessageBoxResult.Yes)
-                                       {
-                                           isChecked = true;
-                                       }
+                                       isChecked = result == MessageBoxResult.Yes;
                                    }
 
                                    if (isChecked)
@@ -286,6 +286,12 @@ namespace AlnoRexWorkflows.Windows
             {
                 SetError.NewError("SaveInvoiceClick", $"{ex}", $"{ex.Message}");
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+            finally
+            {
+                if (limitsCleared)
+                    foreach (Item item in selectedItems)
+                        item.PreviousQuantity = item.Difference;
             }
         }
 
