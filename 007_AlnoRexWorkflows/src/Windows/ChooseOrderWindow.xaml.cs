@@ -148,6 +148,7 @@ namespace AlnoRexWorkflows.Windows
         }
         private async void BtnSave_Click(object sender, RoutedEventArgs e)
         {
+            float[] savedPreviousQuantities = null;
             try
             {
                 if(invoiceDetails != null)
@@ -219,6 +220,7 @@ namespace AlnoRexWorkflows.Windows
                             
                             if (string.IsNullOrEmpty(message))
                             {
+                                savedPreviousQuantities = selectedItems.Select(x => x.PreviousQuantity).ToArray();
                                 foreach (var item in selectedItems)
                                 {
                                     item.PreviousQuantity = 0;
@@ -261,14 +263,12 @@ namespace AlnoRexWorkflows.Windows
                                     if (forbid)
                                     {
                                         DXMessageBox.Show(message, "Το παραστατικό δεν πέρασε τους ελέγχους!", MessageBoxButton.OK, MessageBoxImage.Error);
+                                        isChecked = false;
                                     }
                                     else if (!string.IsNullOrEmpty(message))
                                     {
                                         MessageBoxResult result = DXMessageBox.Show(message + Environment.NewLine + "Συνέχεια;", "Έλεγχοι παραστατικού", MessageBoxButton.YesNo, MessageBoxImage.Warning);
-                                        if (result == MessageBoxResult.Yes)
-                                        {
-                                            isChecked = true;
-                                        }
+                                        isChecked = result == MessageBoxResult.Yes;
                                     }
                                     if (isChecked)
                                     {
@@ -291,6 +291,8 @@ namespace AlnoRexWorkflows.Windows
                                                 invoiceFinal.CreatedUsername = this.parentWindow.currentUser.FullName;
                                                 invoiceFinal.ID = Guid.NewGuid().ToString();
                                                 int result2 = await request.PostWMSInvoice(invoiceFinal);
+                                                if (result2 <= 0)
+                                                    DXMessageBox.Show("Το τελικό παραστατικό δεν αποθηκεύτηκε!", "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
                                                 Settings.Default.LastFinalDepID = this.cbFinalDep.EditValue.ToString();
                                                 Settings.Default.Save();
                                         }
@@ -398,14 +400,12 @@ namespace AlnoRexWorkflows.Windows
                                     if (forbid)
                                     {
                                         DXMessageBox.Show(message, "Το παραστατικό δεν πέρασε τους ελέγχους!", MessageBoxButton.OK, MessageBoxImage.Error);
+                                        isChecked = false;
                                     }
                                     else if (!string.IsNullOrEmpty(message))
                                     {
                                         MessageBoxResult result = DXMessageBox.Show(message + Environment.NewLine + "Συνέχεια;", "Έλεγχοι παραστατικού", MessageBoxButton.YesNo, MessageBoxImage.Warning);
-                                        if (result == MessageBoxResult.Yes)
-                                        {
-                                            isChecked = true;
-                                        }
+                                        isChecked = result == MessageBoxResult.Yes;
                                     }
                                     if (isChecked)
                                     {
@@ -443,6 +443,12 @@ namespace AlnoRexWorkflows.Windows
             {
                 SetError.NewError("SaveInvoiceClick", ex?.ToString() ?? "", ex.Message);
                 DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+            finally
+            {
+                if (savedPreviousQuantities != null)
+                    for (int k = 0; k < selectedItems.Count; k++)
+                        selectedItems[k].PreviousQuantity = savedPreviousQuantities[k];
             }
         }
 
