@@ -297,11 +297,11 @@ namespace AlnoRexWorkflows.Windows
                     invoiceAnalwsi.Type = AnalwsiID;
                     invoiceAnalwsi.Notes = teNotesAnalwsi.Text;
                     // For every type except "10", consumption is booked to the delivery warehouse
-                    // and department. Production follows the same rule below.
+                    // and department when one is set. Production follows the same rule below.
                     if (receiptDetails.WMSTypeCode != "10")
                     {
-                        invoiceAnalwsi.WarehouseID = invoiceAnalwsi.DeliveryWarehouseID;
-                        invoiceAnalwsi.DepartmentID = invoiceAnalwsi.DeliveryDepartmentID;
+                        invoiceAnalwsi.WarehouseID = !string.IsNullOrEmpty(invoiceAnalwsi.DeliveryWarehouseID) ? invoiceAnalwsi.DeliveryWarehouseID : invoiceAnalwsi.WarehouseID;
+                        invoiceAnalwsi.DepartmentID = !string.IsNullOrEmpty(invoiceAnalwsi.DeliveryDepartmentID) ? invoiceAnalwsi.DeliveryDepartmentID : invoiceAnalwsi.DepartmentID;
                     }
                     invoiceAnalwsi.Lines = analwsiItems;
                     invoiceAnalwsi.CreatedUsername = parentWindow.currentUser.FullName;
@@ -338,8 +338,8 @@ namespace AlnoRexWorkflows.Windows
                         }
                         if (receiptDetails.WMSTypeCode != "10")
                         {
-                            invoiceParagwgi.WarehouseID = invoiceParagwgi.DeliveryWarehouseID;
-                            invoiceParagwgi.DepartmentID = invoiceParagwgi.DeliveryDepartmentID;
+                            invoiceParagwgi.WarehouseID = !string.IsNullOrEmpty(invoiceParagwgi.DeliveryWarehouseID) ? invoiceParagwgi.DeliveryWarehouseID : invoiceParagwgi.WarehouseID;
+                            invoiceParagwgi.DepartmentID = !string.IsNullOrEmpty(invoiceParagwgi.DeliveryDepartmentID) ? invoiceParagwgi.DeliveryDepartmentID : invoiceParagwgi.DepartmentID;
                         }
                         invoiceParagwgi.Lines = paragwgiItems;
                         foreach (Item item in invoiceAnalwsi.Lines)
@@ -543,9 +543,9 @@ namespace AlnoRexWorkflows.Windows
                 int firstNewListIndex = paragwgiItems.Count;
                 if (mode == 1)
                 {
-                    string ID = Guid.NewGuid().ToString();
                     foreach (DataRowView row in rows)
                     {
+                        string ID = Guid.NewGuid().ToString();
                         DataSet dsItem = await request.FillMobileCombobox("sto.ID,dbo.GetBalanceSto(sto.ID) as Balance,sto.Notes as Description,Price,DiscA,sto.Active,isLotTracking,isSNTracking,PPEHID,ItemNature.Description as ItemNature", "sto left join ItemNature on ItemNature.ID=sto.ItemnatureID where sto.code='" + row.Row["Κωδικός"].ToString().Replace("'", "''") + "' ");
                         MyShelf myShelf = new MyShelf();
                         if (Shelves.Count == 1)
@@ -592,9 +592,9 @@ namespace AlnoRexWorkflows.Windows
                 }
                 else if (mode == 2)
                 {
-                    string ID = Guid.NewGuid().ToString();
                     foreach (DataRowView row in rows)
                     {
+                        string ID = Guid.NewGuid().ToString();
                         DataSet dsItem = await request.FillMobileCombobox("sto.ID,dbo.GetBalanceSto(sto.ID) as Balance,sto.Notes as Description,Price,DiscA,sto.Active,isLotTracking,isSNTracking,PPEHID,ItemNature.Description as ItemNature", "sto left join ItemNature on ItemNature.ID=sto.ItemnatureID where sto.code='" + row.Row["Κωδικός"].ToString().Replace("'", "''") + "' and sto.Active=1 and sto.deleted=0");
                         MyShelf myShelf = new MyShelf();
                         if (Shelves.Count == 1)
@@ -1254,10 +1254,11 @@ namespace AlnoRexWorkflows.Windows
                             // runs once. Encoding.Default here is the system ANSI code page.
                             fileContents = reader.ReadToEnd().ToString();
                             string[] rows = fileContents.Split('\n');
-                            // The last element after splitting on '\n' is skipped. With a trailing
-                            // newline that element is the empty remainder.
-                            for (int i = 0; i < rows.Count() - 1; i++)
+                            // The last element after splitting on '\n' is skipped when it is
+                            // empty, as it is after a trailing newline.
+                            for (int i = 0; i < rows.Count(); i++)
                             {
+                                if (i == rows.Count() - 1 && string.IsNullOrWhiteSpace(rows[i])) continue;
                                 // Only the first character of WMSCSVSplitChar separates fields.
                                 string[] colums = rows[i].Split(WMSCSVSplitChar[0]);
                                 if (i == 0)
