@@ -87,7 +87,7 @@ namespace AlnoRexWorkflows.Windows
                     WARIDForShelves = !String.IsNullOrEmpty(invoiceDetails.invoice.DeliveryWarehouseID) ? invoiceDetails.invoice.DeliveryWarehouseID : invoiceDetails.invoice.WarehouseID;
                 else
                     WARIDForShelves = !String.IsNullOrEmpty(receiptDetails.invoice.DeliveryWarehouseID) ? receiptDetails.invoice.DeliveryWarehouseID : receiptDetails.invoice.WarehouseID;
-                DataSet dsShelves = await request.FillMobileCombobox("shelf.id,shelf.code,war.notes", " shelf inner join war on war.id=warid where Warid=" + WARIDForShelves);
+                DataSet dsShelves = await request.FillMobileCombobox("shelf.id,shelf.code,war.notes", " shelf inner join war on war.id=warid where Warid='" + WARIDForShelves + "'");
                 if (dsShelves != null)
                 {
                     foreach (DataRow row in dsShelves.Tables[0].Rows)
@@ -227,7 +227,7 @@ namespace AlnoRexWorkflows.Windows
                     if (continueA)
                     {
                         RemovedLines.Lines = removeItems;
-                        invoice.Lines = insertItems;
+                        invoice.Lines = new ObservableCollection<Item>(insertItems);
 
                         foreach (var item in removeItems)
                         {
@@ -705,7 +705,7 @@ namespace AlnoRexWorkflows.Windows
                         {
                             string Fulltext = sr.ReadToEnd().ToString();//read full file text
                             string[] rows = Fulltext.Split('\n');
-                            for (int i = 0; i < rows.Count() - 1; i++)
+                            for (int i = 0; i < rows.Count() - (string.IsNullOrWhiteSpace(rows[rows.Count() - 1]) ? 1 : 0); i++)
                             {
                                 string[] rowValues = rows[i].Split(WMSCSVSplitChar[0]);
                                 if (i == 0)
