@@ -122,7 +122,7 @@ namespace AlnoRexWorkflows.Windows
                 Shelves = new ObservableCollection<Model>();
                 Shelves.Clear();
                 DataSet dsShelves = await request.FillMobileCombobox("shelf.id,shelf.code,war.notes", " shelf inner join war on war.id=warid where " +
-                    "Warid="+ WARIDForShelves + "");
+                    "Warid='"+ WARIDForShelves + "'");
                 if (dsShelves != null)
                 {
                     foreach (DataRow row in dsShelves.Tables[0].Rows)
@@ -178,6 +178,7 @@ namespace AlnoRexWorkflows.Windows
                 {
                     item.PreviousQuantity = item.Quantity - item.PQuantity;
                     item.Quantity = item.Quantity - item.PQuantity;
+                    item.PQuantity = 0;
                 }
 
                 if (invoiceDetails != null)
@@ -359,7 +360,8 @@ namespace AlnoRexWorkflows.Windows
                     }
                     if (string.IsNullOrEmpty(message) & continuetosave)
                     {
-                        foreach (Item paragwgiItem in paragwgiItems)
+                        ObservableCollection<Item> paragwgiLines = new ObservableCollection<Item>(paragwgiItems.Select(x => x.Copy()));
+                        foreach (Item paragwgiItem in paragwgiLines)
                         {
                             if (paragwgiItem.Quantity > 1 && paragwgiItem.mode=="2")
                                 paragwgiItem.Price = paragwgiItem.Price / paragwgiItem.Quantity;
@@ -379,7 +381,7 @@ namespace AlnoRexWorkflows.Windows
                             invoiceParagwgi.WarehouseID = invoiceParagwgi.DeliveryWarehouseID;
                             invoiceParagwgi.DepartmentID = invoiceParagwgi.DeliveryDepartmentID;
                         }
-                        invoiceParagwgi.Lines = paragwgiItems;
+                        invoiceParagwgi.Lines = paragwgiLines;
 
                         foreach (Item item in invoiceAnalwsi.Lines)
                         {
