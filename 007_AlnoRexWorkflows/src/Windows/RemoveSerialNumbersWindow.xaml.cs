@@ -91,7 +91,7 @@ namespace AlnoRexWorkflows.Windows
                 Shelves.Clear();
                 string WARIDForShelves = invoiceDetails.invoice.DeliveryWarehouseID != null && invoiceDetails.invoice.DeliveryWarehouseID != "" ? invoiceDetails.invoice.DeliveryWarehouseID : invoiceDetails.invoice.WarehouseID;
 
-                var dsShelves = await request.FillMobileCombobox("shelf.id,shelf.code,war.notes", " shelf inner join war on war.id=warid where Warid=" + WARIDForShelves);
+                var dsShelves = await request.FillMobileCombobox("shelf.id,shelf.code,war.notes", " shelf inner join war on war.id=warid where Warid='" + WARIDForShelves + "'");
                 if (dsShelves != null)
                 {
                     foreach (DataRow row in dsShelves.Tables[0].Rows)
@@ -216,8 +216,8 @@ namespace AlnoRexWorkflows.Windows
                     invoiceChange.Time = null;
                     invoiceChange.Type = cbType.EditValue.ToString();
                     invoiceChange.Notes = teNotesChange.Text;
-                    invoiceChange.WarehouseID = invoiceChange.DeliveryWarehouseID;
-                    invoiceChange.DepartmentID = invoiceChange.DeliveryDepartmentID;
+                    invoiceChange.WarehouseID = !string.IsNullOrEmpty(invoiceChange.DeliveryWarehouseID) ? invoiceChange.DeliveryWarehouseID : invoiceChange.WarehouseID;
+                    invoiceChange.DepartmentID = !string.IsNullOrEmpty(invoiceChange.DeliveryDepartmentID) ? invoiceChange.DeliveryDepartmentID : invoiceChange.DepartmentID;
 
                     invoiceChange.CreatedUsername = parentWindow.currentUser.FullName;
                     if (cbDep.EditValue != null)
@@ -225,14 +225,15 @@ namespace AlnoRexWorkflows.Windows
                         invoiceChange.DeliveryWarehouseID = (cbDep.SelectedItem as Model).Number1;
                         invoiceChange.DeliveryDepartmentID = cbDep.EditValue.ToString();
                     }
-                    invoiceChange.Lines = selectedItems;
+                    invoiceChange.Lines = new ObservableCollection<Item>(selectedItems.Select(i => i.Copy()));
                     if (string.IsNullOrEmpty(message))
                     {
                         foreach(var item in invoiceChange.Lines)
                         {
                             item.PQuantity = item.PreviousQuantity + item.Quantity;
                             item.PreviousQuantity = 0;
-                            item.myShelf = item.myShelf2;
+                            if (gcChange.Columns["myShelf2.ID"].Visible)
+                                item.myShelf = item.myShelf2;
                             item.myShelf2 = null;
                         }
                         int result = await request.SaveRemoveSerialNumbers(invoiceChange);
