@@ -64,7 +64,7 @@ namespace AlnoRexWorkflows.Windows
                 // is made of letters, digits and hyphens; otherwise dsShelves stays null and both
                 // shelf combos are left empty.
                 bool safeWarid = !string.IsNullOrEmpty(WARIDForShelves) && WARIDForShelves.All(c => char.IsLetterOrDigit(c) || c == '-');
-                DataSet dsShelves = safeWarid ? await request.FillMobileCombobox("shelf.id,shelf.code,war.notes", " shelf inner join war on war.id=warid where Warid=" + WARIDForShelves) : null;
+                DataSet dsShelves = safeWarid ? await request.FillMobileCombobox("shelf.id,shelf.code,war.notes", " shelf inner join war on war.id=warid where Warid='" + WARIDForShelves + "'") : null;
                 if (dsShelves != null)
                 {
                     foreach (DataRow row in dsShelves.Tables[0].Rows)
