@@ -65,7 +65,7 @@ namespace AlnoRexWorkflows.Windows
                 Shelves = new ObservableCollection<Model>();
                 Shelves.Clear();
                 string WARIDForShelves = !string.IsNullOrEmpty(invoiceDetails.invoice.DeliveryWarehouseID) ? invoiceDetails.invoice.DeliveryWarehouseID : invoiceDetails.invoice.WarehouseID;
-                DataSet dsShelves = await request.FillMobileCombobox("shelf.id,shelf.code,war.notes", " shelf inner join war on war.id=warid where Warid=" + WARIDForShelves);
+                DataSet dsShelves = await request.FillMobileCombobox("shelf.id,shelf.code,war.notes", " shelf inner join war on war.id=warid where Warid='" + WARIDForShelves + "'");
                 if (dsShelves != null)
                 {
                     foreach (DataRow row in dsShelves.Tables[0].Rows)
@@ -181,15 +181,15 @@ namespace AlnoRexWorkflows.Windows
                 invoiceChange.Time = null;
                 invoiceChange.Type = cbType.EditValue.ToString();
                 invoiceChange.Notes = teNotesChange.Text;
-                invoiceChange.WarehouseID = invoiceChange.DeliveryWarehouseID;
-                invoiceChange.DepartmentID = invoiceChange.DeliveryDepartmentID;
+                invoiceChange.WarehouseID = !string.IsNullOrEmpty(invoiceChange.DeliveryWarehouseID) ? invoiceChange.DeliveryWarehouseID : invoiceChange.WarehouseID;
+                invoiceChange.DepartmentID = !string.IsNullOrEmpty(invoiceChange.DeliveryDepartmentID) ? invoiceChange.DeliveryDepartmentID : invoiceChange.DepartmentID;
                 invoiceChange.CreatedUsername = parentWindow.currentUser.FullName;
                 if (cbDep.EditValue != null)
                 {
                     invoiceChange.DeliveryWarehouseID = (cbDep.SelectedItem as Model).Number1;
                     invoiceChange.DeliveryDepartmentID = cbDep.EditValue.ToString();
                 }
-                invoiceChange.Lines = selectedItems;
+                invoiceChange.Lines = new ObservableCollection<Item>(selectedItems.Select(i => i.Copy()));
 
                 WMSInvoice invoiceOrder = invoiceDetails.invoice.Copy();
                 invoiceOrder.FirstInvoiceID = DOCID;
@@ -200,7 +200,7 @@ namespace AlnoRexWorkflows.Windows
                 invoiceOrder.Notes = teNotesOrder.Text;
                 invoiceOrder.WarehouseID = (cbDep2.SelectedItem as Model).Number1;
                 invoiceOrder.DepartmentID = cbDep2.EditValue.ToString();
-                invoiceOrder.Lines = paragwgiItems;
+                invoiceOrder.Lines = new ObservableCollection<Item>(paragwgiItems.Select(i => i.Copy()));
                 invoiceOrder.CreatedUsername = parentWindow.currentUser.FullName;
 
                 if (paragwgiItems.Count == 0) message += "Παρακαλώ επιλέξτε είδη που θα έρθουν!"+Environment.NewLine;
@@ -210,7 +210,8 @@ namespace AlnoRexWorkflows.Windows
                     {
                         item.PQuantity = item.PreviousQuantity + item.Quantity;
                         item.PreviousQuantity = 0;
-                        item.myShelf = item.myShelf2;
+                        if (!string.IsNullOrEmpty(invoiceDetails.invoice.DeliveryWarehouseID) && invoiceDetails.invoice.DeliveryWarehouseID != invoiceDetails.invoice.WarehouseID)
+                            item.myShelf = item.myShelf2;
                         item.myShelf2 = null;
                     }
                     foreach(Item item in invoiceOrder.Lines)
@@ -272,9 +273,9 @@ namespace AlnoRexWorkflows.Windows
             {
                 if (mode == 1) //ΑΠΛΟ ΕΙΔΟΣ
                 {
-                    string ID = Guid.NewGuid().ToString();
                     foreach (DataRowView row in rows)
                     {
+                            string ID = Guid.NewGuid().ToString();
                             DataSet dsItem = await request.FillMobileCombobox("sto.ID,dbo.GetBalanceSto(sto.ID) as Balance,sto.Notes as Description,Price,DiscA,sto.Active,isLotTracking,isSNTracking,PPEHID,ItemNature.Description as ItemNature", "sto left join ItemNature on ItemNature.ID=sto.ItemnatureID where sto.code='" + row.Row["Κωδικός"].ToString().Replace("'", "''") + "' and sto.Active=1 and sto.deleted=0");
                             paragwgiItems.Add(new Item
                             {
@@ -448,6 +449,14 @@ namespace AlnoRexWorkflows.Windows
             {
                 Item item = gcOrder.SelectedItem as Item;
                 paragwgiItems.Remove(item);
+                if (item != null && !string.IsNullOrEmpty(item.ID) && !paragwgiItems.Any(x => x.ID == item.ID))
+                {
+                    foreach (Item changeItem in selectedItems.Where(x => x.ToWDODID == item.ID))
+                    {
+                        changeItem.ToWDODID = null;
+                        changeItem.PQuantity = 0;
+                    }
+                }
                 gcChange.RefreshData();
                 gcOrder.RefreshData();
             }
