@@ -45,7 +45,7 @@ namespace AlnoRexWorkflows.Windows
 
                     dsItems = await request.FillMobileCombobox("LOT.ID,LOT.CODE AS 'Κωδικός',LOT.ALTERCODE AS 'Εναλλακτικός Κωδικός',LOT.PRODUCTIONDATE AS 'Ημερομηνία Εισαγωγής',LOT.EXPIRATIONDATE AS 'Ημερομηνία Λήξης',LOT.DAYSBEFOREEXPIRE AS 'Ημέρες πριν την λήξη'" +
                                                                                           ",LOT.DAYSAFTEREXPIRED AS 'Ημέρες μετά την λήξη',LOT.BLOCKSALES AS 'Απαγόρευση Πωλήσεων',LOT.COMMENTS AS 'Σχόλια',LOT.ACTIVE AS 'Ενεργή'"
-                                                                                          ,"lot where stoid=" + StoID + " and lot.code like '%" + (teCode.Text ?? "").Replace("'", "''") + "%' and lot.altercode like '%" + (teAlterCode.Text ?? "").Replace("'", "''") + "%' ");
+                                                                                          ,"lot where stoid=" + StoID + " and lot.code like '%" + (teCode.Text ?? "").Replace("'", "''") + "%' and COALESCE(lot.altercode,'') like '%" + (teAlterCode.Text ?? "").Replace("'", "''") + "%' ");
                     if (dsItems != null)
                     {
                         gcLot.ItemsSource = dsItems.Tables[0];
