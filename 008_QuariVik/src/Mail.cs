@@ -197,14 +197,20 @@ namespace QuariVik
                 string Body = string.Empty;
                 string header = string.Empty;
                 string footer = string.Empty;
-                int indexLastBackSlash = bodyTemplatePath.LastIndexOf('\\');
+                int indexLastBackSlash = bodyTemplatePath.LastIndexOfAny(new[] { '\\', '/' });
                 if (indexLastBackSlash != -1)
                 {
                     // Header and footer come from the template's folder, cut at the last
-                    // backslash: "C:\mail\welcome.html" gives "C:\mail\header.html" and
-                    // "C:\mail\footer.html". With no backslash both stay empty strings.
+                    // backslash or slash: "C:\mail\welcome.html" gives "C:\mail\header.html" and
+                    // "C:\mail\footer.html". With no separator they are taken from the same folder
+                    // as a bare template name.
                     header = bodyTemplatePath.Substring(0, indexLastBackSlash) + "\\header.html";
                     footer = bodyTemplatePath.Substring(0, indexLastBackSlash) + "\\footer.html";
+                }
+                else if (!string.IsNullOrEmpty(bodyTemplatePath))
+                {
+                    header = "header.html";
+                    footer = "footer.html";
                 }
                 if (string.IsNullOrEmpty(username) || string.IsNullOrEmpty(password) || string.IsNullOrEmpty(fromEmail)) { return false; }
 
@@ -290,11 +296,16 @@ namespace QuariVik
                 if (string.IsNullOrEmpty(username) || string.IsNullOrEmpty(password) || string.IsNullOrEmpty(fromEmail)) { return false; }
                 // A null or empty template path yields -1 here, so header and footer stay empty
                 // and the method returns false at the path check below before any file is opened.
-                int indexLastBackSlash = string.IsNullOrEmpty(bodyTemplatePath) ? -1 : bodyTemplatePath.LastIndexOf('\\');
+                int indexLastBackSlash = string.IsNullOrEmpty(bodyTemplatePath) ? -1 : bodyTemplatePath.LastIndexOfAny(new[] { '\\', '/' });
                 if (indexLastBackSlash != -1)
                 {
                     header = bodyTemplatePath.Substring(0, indexLastBackSlash) + "\\header.html";
                     footer = bodyTemplatePath.Substring(0, indexLastBackSlash) + "\\footer.html";
+                }
+                else if (!string.IsNullOrEmpty(bodyTemplatePath))
+                {
+                    header = "header.html";
+                    footer = "footer.html";
                 }
                 if (string.IsNullOrEmpty(username) || string.IsNullOrEmpty(password) || string.IsNullOrEmpty(fromEmail)) { return false; }
 

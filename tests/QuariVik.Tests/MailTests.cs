@@ -68,6 +68,24 @@ public class MailTests
     }
 
     [Fact]
+    public void TemplatePathWithForwardSlashesTakesHeaderAndFooterFromItsFolder()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")).Replace('\\', '/');
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(dir + "/header.html", "<h1>Top</h1>");
+        File.WriteAllText(dir + "/order.html", "<p>Order</p>");
+        File.WriteAllText(dir + "/footer.html", "<i>End</i>");
+        var received = ReceiveOneMail(out int port);
+
+        bool sent = new Mail("127.0.0.1", port).SendMailC1("shop@example.com", "user", "secret",
+            new List<string> { "client@example.com" }, "Order", dir + "/order.html", null, "", null);
+
+        Assert.True(sent);
+        Assert.True(received.Wait(10000));
+        Assert.Contains("<h1>Top</h1><p>Order</p><i>End</i>", received.Result);
+    }
+
+    [Fact]
     public void MissingLoginOrTemplateReturnsFalseBeforeAnyConnection()
     {
         var unset = new Mail("127.0.0.1", 1);
