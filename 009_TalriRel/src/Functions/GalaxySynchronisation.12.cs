@@ -290,7 +290,7 @@ namespace TalriRel.Functions
                                         #endregion
 
                                         #region TraderSite
-                                        rowITEM = row["CusBOID"].Equals(DBNull.Value) ? oDS.Tables["GXTRADERSITE"].NewRow() : oDS.Tables["GXTRADERSITE"].AsEnumerable().Where(p => p.Field<string>("GXID").Equals(strTraderSiteID, StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault();
+                                        rowITEM = row["CusBOID"].Equals(DBNull.Value) ? oDS.Tables["GXTRADERSITE"].NewRow() : oDS.Tables["GXTRADERSITE"].AsEnumerable().Where(p => p.Field<string>("GXID").Equals(strTraderSiteID, StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault() ?? oDS.Tables["GXTRADERSITE"].NewRow();
                                         rowITEM["GXID"] = strTraderSiteID;
                                         rowITEM["GXTRDRID"] = strTraderID;
                                         rowITEM["GXREGNID"] = row["CityID"];
@@ -302,8 +302,8 @@ namespace TalriRel.Functions
                                         // the service-site id are only defaults for new records.
                                         // On an update each of these columns keeps its current ERP
                                         // value.
-                                        rowITEM["GXDescription"] = row["CusBOID"].Equals(DBNull.Value) ? "Κεντρικό" : rowITEM["GXDescription"];
-                                        rowITEM["GXADDRESSSTATUS"] = row["CusBOID"].Equals(DBNull.Value) ? 2 : rowITEM["GXADDRESSSTATUS"];
+                                        rowITEM["GXDescription"] = rowITEM.RowState == DataRowState.Detached ? "Κεντρικό" : rowITEM["GXDescription"];
+                                        rowITEM["GXADDRESSSTATUS"] = rowITEM.RowState == DataRowState.Detached ? 2 : rowITEM["GXADDRESSSTATUS"];
                                         rowITEM["GXSTREET"] = row["CustAddress"].Equals(DBNull.Value) ? null : row["CustAddress"];
                                         rowITEM["GXSTREETNUMBER"] = row["StreetNumber"].Equals(DBNull.Value) ? null : row["StreetNumber"];
                                         rowITEM["gxTaxRegCode"] = row["BranchNumber"].Equals(DBNull.Value) ? null : row["BranchNumber"];
@@ -313,7 +313,7 @@ namespace TalriRel.Functions
                                         rowITEM["GXMOBILE"] = row["Mobile"].Equals(DBNull.Value) ? null : row["Mobile"];
                                         rowITEM["GXEMAIL"] = row["Email"].Equals(DBNull.Value) ? null : row["Email"];
                                         rowITEM["GXELECTRCOMPPAYCODE"] = row["ELECTRPAYCODE"].Equals(DBNull.Value) ? null : row["ELECTRPAYCODE"];
-                                        if (row["CusBOID"].Equals(DBNull.Value))
+                                        if (rowITEM.RowState == DataRowState.Detached)
                                             oDS.Tables["GXTRADERSITE"].Rows.Add(rowITEM);
                                         #endregion
 
@@ -333,24 +333,24 @@ namespace TalriRel.Functions
                                         #endregion
 
                                         #region CustomerSite
-                                        rowITEM = row["CusBOID"].Equals(DBNull.Value) ? oDS.Tables["GXCUSTOMERSITE"].NewRow() : oDS.Tables["GXCUSTOMERSITE"].AsEnumerable().Where(p => p.Field<string>("GXID").Equals(strCustomerSiteID, StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault();
+                                        rowITEM = row["CusBOID"].Equals(DBNull.Value) ? oDS.Tables["GXCUSTOMERSITE"].NewRow() : oDS.Tables["GXCUSTOMERSITE"].AsEnumerable().Where(p => p.Field<string>("GXID").Equals(strCustomerSiteID, StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault() ?? oDS.Tables["GXCUSTOMERSITE"].NewRow();
                                         rowITEM["GXID"] = strCustomerSiteID;
                                         rowITEM["GXCUSTID"] = strCustomerID;
                                         rowITEM["GXTRDSID"] = strTraderSiteID;
                                         // This is a fixed id written only on insert. It is
                                         // lower-cased to match the lower-case form used for the
                                         // other ids written here.
-                                        rowITEM["GXSVSTID"] = row["CusBOID"].Equals(DBNull.Value) ? "D69BF9D8-08E2-4CC6-A803-1581FA9DABED".ToLower() : rowITEM["GXSVSTID"];
-                                        if (row["CusBOID"].Equals(DBNull.Value))
+                                        rowITEM["GXSVSTID"] = rowITEM.RowState == DataRowState.Detached ? "D69BF9D8-08E2-4CC6-A803-1581FA9DABED".ToLower() : rowITEM["GXSVSTID"];
+                                        if (rowITEM.RowState == DataRowState.Detached)
                                             oDS.Tables["GXCUSTOMERSITE"].Rows.Add(rowITEM);
                                         #endregion
                                         #region CMPSCustomer
                                         // On update this takes the first GXCMPSCUSTOMER row of the
                                         // master, whichever company it belongs to.
                                         rowITEM = row["CusBOID"].Equals(DBNull.Value) ? oDS.Tables["GXCMPSCUSTOMER"].NewRow() : oDS.Tables["GXCMPSCUSTOMER"].Rows[0];
-                                        // A new GXID is written on every run, including on updates
-                                        // of the existing row.
-                                        rowITEM["GXID"] = Guid.NewGuid().ToString();
+                                        // A new GXID is written only for a new row; an existing
+                                        // row keeps its GXID.
+                                        rowITEM["GXID"] = row["CusBOID"].Equals(DBNull.Value) ? Guid.NewGuid().ToString() : rowITEM["GXID"];
                                         rowITEM["GXTRDRID"] = strTraderID;
                                         rowITEM["GXCUSTID"] = strCustomerID;
                                         rowITEM["GXCOMPID"] = row["CusBOID"].Equals(DBNull.Value) ? dtGalaxy.Rows[0]["CompanyID"].ToString().ToLower() : rowITEM["GXCOMPID"];
@@ -367,6 +367,9 @@ namespace TalriRel.Functions
                                         // ERP views. This picks up the codes and fields the ERP
                                         // assigned, which the mobile database then copies.
                                         C.DbPostMaster(oDS);
+                                        foreach (DataRow rowSame in dtNewCustomer.Rows)
+                                            if (rowSame != row && rowSame["CustID"].Equals(row["CustID"]) && rowSame["CusBOID"].Equals(DBNull.Value))
+                                                rowSame["CusBOID"] = dtNewCustomer.Columns["CusBOID"].DataType == typeof(Guid) ? (object)Guid.Parse(strCustomerID) : strCustomerID;
 
                                         DataTable dtCus = new DataTable();
                                         DataTable rowAdr = new DataTable();
