@@ -161,10 +161,10 @@ namespace TalriRel.Functions
                                 }
                             }
                         }
-                        // A waiting document goes on only once its packing status is exactly "2".
-                        // Until then it is skipped without an error and comes back on the next
-                        // run.
-                        if (WaitPkg && LastPkgStatus != "2")
+                        // A waiting document goes on only once its packing status is exactly "2",
+                        // and a merged one only once its parent's status is "2". Until then it is
+                        // skipped without an error and comes back on the next run.
+                        if ((WaitPkg && LastPkgStatus != "2") || (MergeWDocs && PDocStatus != "2"))
                         {
                             continue;
                         }
@@ -268,7 +268,7 @@ namespace TalriRel.Functions
                                                 // A failed delete is logged with the sibling's ID,
                                                 // and the pass goes on.
                                                 SetError.NewError("Failed To Delete WDOC", s2.ToString() + "\nWDOCID: " + boid[1].ToString(), s2.Message + "\nWDOCID: " + boid[1].ToString());
-                                                foreach (DataRow row in dtAction.AsEnumerable().Where(x => x.Field<string>("WDOCBOID") == boid[1].ToString()).ToList())
+                                                foreach (DataRow row in dtAction.AsEnumerable().Where(x => x.Field<string>("WDOCBOID") == boid[0].ToString()).ToList())
                                                 {
                                                     row.Delete();
                                                 }
@@ -386,7 +386,7 @@ namespace TalriRel.Functions
                                             catch (Exception s2)
                                             {
                                                 SetError.NewError("Failed To Delete WDOC", s2.ToString() + "\nWDOCID: " + boid[1].ToString(), s2.Message + "\nWDOCID: " + boid[1].ToString());
-                                                foreach (DataRow row in dtAction.AsEnumerable().Where(x => x.Field<string>("WDOCBOID") == boid[1].ToString()).ToList())
+                                                foreach (DataRow row in dtAction.AsEnumerable().Where(x => x.Field<string>("WDOCBOID") == boid[0].ToString()).ToList())
                                                 {
                                                     row.Delete();
                                                 }
@@ -717,7 +717,7 @@ namespace TalriRel.Functions
 
                                         // A missing document type or a null value means no line
                                         // merging.
-                                        mergelines = x != null && bool.Parse(x.ToString());
+                                        mergelines = x != null && x != DBNull.Value && bool.Parse(x.ToString());
 
                                         galaxyConnection.Close();
                                     }
@@ -744,7 +744,7 @@ namespace TalriRel.Functions
                                                 {
                                                     cdm.Connection = conn;
                                                     cdm.CommandText = "select GXITEMID from GXITEMCOMPANYPROP where gxid=@gxid;";
-                                                    cdm.Parameters.Add(new SqlParameter("@gxid", dataRow["STOBOID"].ToString().ToUpper()));
+                                                    cdm.Parameters.Add(new SqlParameter("@gxid", dataRow["BOID"].ToString().ToUpper()));
                                                     using (SqlDataAdapter da = new SqlDataAdapter(cdm))
                                                     {
                                                         da.Fill(dtDOA);
@@ -1428,12 +1428,12 @@ namespace TalriRel.Functions
                                                 // from the earlier entry to the new one is allowed.
                                                 // A null result keeps it off.
                                                 cmdd.CommandText = " select [dbo].[GetAllowWMSMetasximatismo](@FromBOID,@ToBOID)";
-                                                cmdd.Parameters.Add(new SqlParameter("@FromBOID", postFinalBOID));
+                                                cmdd.Parameters.Add(new SqlParameter("@FromBOID", postFirstBOID));
                                                 cmdd.Parameters.Add(new SqlParameter("@ToBOID", ItemEntryTables));
                                                 connection.Open();
                                                 object x = null;
                                                 x = cmdd.ExecuteScalar();
-                                                if (x != null)
+                                                if (x != null && x != DBNull.Value)
                                                 {
                                                     AllowMetaxwrhsi = bool.Parse(x.ToString());
                                                 }
@@ -1461,7 +1461,7 @@ namespace TalriRel.Functions
                                                 connection.Open();
                                                 object x = null;
                                                 x = cmdd.ExecuteScalar();
-                                                if (x != null)
+                                                if (x != null && x != DBNull.Value)
                                                 {
                                                     AllowMetaxwrhsi = bool.Parse(x.ToString());
                                                 }
