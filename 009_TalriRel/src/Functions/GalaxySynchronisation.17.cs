@@ -43,12 +43,16 @@ namespace TalriRel.Functions
 
                     for (int e = 0; e < results.Count; e++)
                     {
+                        try
+                        {
                         Console.WriteLine("MailID:" + results[e].ToString());
                         var message = inbox.GetMessage(results[e]);
                         
 
                         string messageId = message.MessageId;
                         Console.WriteLine("messageID:" + messageId);
+                        if (message.HtmlBody == null)
+                            continue;
 
                         string unformatedHtml = System.Web.HttpUtility.HtmlDecode(message.HtmlBody);
 
@@ -56,10 +60,11 @@ namespace TalriRel.Functions
 
                         htmlDoc.LoadHtml(unformatedHtml);
 
-                        // SelectNodes returns null when the body has no table rows, so nodes[0]
-                        // then throws and the whole call returns an empty DataSet instead of
-                        // skipping just that message.
+                        // SelectNodes returns null when the body has no table rows, so that
+                        // message is skipped.
                         var nodes = htmlDoc.DocumentNode.SelectNodes("//table//tr");
+                        if (nodes == null)
+                            continue;
                         // Each table is named after the message's unique id, which keeps table
                         // names distinct within the DataSet.
                         DataTable dts = new DataTable(results[e].ToString());
@@ -84,6 +89,12 @@ namespace TalriRel.Functions
                         foreach (var row in data)
                             dts.Rows.Add(row);
                         gets.Tables.Add(dts);
+                        }
+                        catch (Exception messageEx)
+                        {
+                            SetError.NewError("GetDalvovoEmail", messageEx.ToString() ?? "", messageEx.Message);
+                            Console.WriteLine(messageEx);
+                        }
                     }
 
                     client.Disconnect(true);
