@@ -335,7 +335,7 @@ namespace TalriRel.Functions
                                                 // documents update the order named in String2.
                                                 // Receive-transfer documents are handled in the
                                                 // branch below.
-                                                if (r["DOTID"].ToString() == PickingDot || r["DOTID"].ToString() == SendInnerTransferFromPickingDot)
+                                                if (string.IsNullOrWhiteSpace(r["BOID"].ToString()) && (r["DOTID"].ToString() == PickingDot || r["DOTID"].ToString() == SendInnerTransferFromPickingDot))
                                                 {
                                                     // A blank String2 means there is no linked order,
                                                     // and only the sent flag and printing are handled.
@@ -408,11 +408,9 @@ namespace TalriRel.Functions
                                                                         cmd.Parameters.Add(new SqlParameter("@GXTENTID", othertradeentryboid.ToUpper()));
                                                                         cmd.Parameters.Add(new SqlParameter("@GXITEMID", gxitem.ToString().ToUpper()));                                                                        
                                                                         konn.Open();
-                                                                        // This ToString throws when the order has no line
-                                                                        // for the item. The remaining lines of the document
-                                                                        // are then skipped, but the updates already made
-                                                                        // stay in place.
-                                                                        stitches = cmd.ExecuteScalar().ToString();
+                                                                        // When the order has no line for the item, the
+                                                                        // history is taken as empty.
+                                                                        stitches = Convert.ToString(cmd.ExecuteScalar());
                                                                         konn.Close();
                                                                     }
                                                                     // The new trade code is added to the line's history
@@ -524,7 +522,7 @@ namespace TalriRel.Functions
 
                                                     }
                                                 }
-                                                else if (r["DOTID"].ToString() == ReceiveInnerTransferDot)
+                                                else if (string.IsNullOrWhiteSpace(r["BOID"].ToString()) && r["DOTID"].ToString() == ReceiveInnerTransferDot)
                                                 {
                                                     // For received transfers, String0 names the linked
                                                     // commercial document, and the same per-line history
