@@ -55,6 +55,7 @@ namespace TalriRel.Functions
 
                                 try
                                 {
+                                    warehouseBalanceList.Clear();
                                     DataTable myWarehouse = new DataTable();
 
                                     DataTable dtable = new DataTable();
@@ -204,9 +205,10 @@ namespace TalriRel.Functions
                                                 {
                                                     Connection = conn,
                                                     CommandText =
-                                                        "UPDATE MBWarehouseBalance SET [WAREHOUSE] = @WAREHOUSE, [BALANCE] = @BALANCE WHERE [STOID] = @STOID AND [WAREHOUSENUMBER] = @WAREHOUSENUMBER;"
+                                                        "UPDATE MBWarehouseBalance SET [WAREHOUSE] = @WAREHOUSE, [BALANCE] = @BALANCE WHERE [BOID] = @BOID AND [WAREHOUSENUMBER] = @WAREHOUSENUMBER;"
                                                 };
                                                 sc.Parameters.Add(new SqlParameter("@STOID", !string.IsNullOrWhiteSpace(row["ID"].ToString()) ? row["ID"].ToString() : (object)DBNull.Value));
+                                                sc.Parameters.Add(new SqlParameter("@BOID", !string.IsNullOrWhiteSpace(row["BOID"].ToString()) ? row["BOID"].ToString() : (object)DBNull.Value));
 
                                                 sc.Parameters.Add(new SqlParameter("@WAREHOUSE",
                                                     !string.IsNullOrWhiteSpace(war.Warehouse)
