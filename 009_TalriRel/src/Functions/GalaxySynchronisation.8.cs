@@ -462,9 +462,9 @@ namespace TalriRel.Functions
                                                             command.Connection = cn;
                                                             // TTSID is always written as 1 for imported lines.
                                                             command.CommandText = " INSERT INTO [dbo].[WDOD]([WDOCID],[STOID],[WSTOID],[WSTOID2],[ITEMS],[ITEMSB],[ITEMSSPECIAL],[PRICE],[DELETED],[WARID],[DISCOUNT_A],[DISCOUNT],[FPA],[TTSID]," +
-                                                                                "[NOTES],[NOTES2],[PNOTES],[LOTID],[SETID],[CDATE],STRING0,STRING1,STRING2,NUMBER0,NUMBER1,NUMBER2,DATE0,DATE1,DATE2,BOOL0,BOOL1,BOOL2,BOID) " +
+                                                                                "[NOTES],[NOTES2],[PNOTES],[LOTID],[SNID],[SETID],[CDATE],STRING0,STRING1,STRING2,NUMBER0,NUMBER1,NUMBER2,DATE0,DATE1,DATE2,BOOL0,BOOL1,BOOL2,BOID) " +
                                                                                 " VALUES (@WDOCID,@STOID,@WSTOID,@WSTOID2,@ITEMS,@ITEMSB,@ITEMSSPECIAL,@PRICE,0,@WarID,@DiscountA,@Discount,@FPA,1, @NOTES,@NOTES2,@PNOTES," +
-                                                                                "@LOTID,@SETID,GETDATE(),@STRING0,@STRING1,@STRING2,@NUMBER0,@NUMBER1,@NUMBER2,@DATE0,@DATE1,@DATE2,@BOOL0,@BOOL1,@BOOL2,@BOID);";
+                                                                                "@LOTID,@SNID,@SETID,GETDATE(),@STRING0,@STRING1,@STRING2,@NUMBER0,@NUMBER1,@NUMBER2,@DATE0,@DATE1,@DATE2,@BOOL0,@BOOL1,@BOOL2,@BOID);";
                                                             command.Parameters.Add(new SqlParameter("@WDOCID", long.Parse(wdocid)));
                                                             command.Parameters.Add(new SqlParameter("@STOID", String.IsNullOrWhiteSpace(tempBOD["STOID"].ToString()) ? DBNull.Value : (object)CommonFunctions.getMOBID("STO", tempBOD["STOID"].ToString())));
                                                             command.Parameters.Add(new SqlParameter("@ITEMS", String.IsNullOrWhiteSpace(tempBOD["ITEMS"].ToString()) ? DBNull.Value : (object)decimal.Parse(tempBOD["ITEMS"].ToString())));
