@@ -16,8 +16,8 @@ namespace TalriRel.Functions
         /// </summary>
         public static void UpdateWST(DataTable items, string WarID, string WDotID)
         {
-            // Every exception is logged and swallowed here, so the caller cannot tell a completed
-            // run from one that stopped on the first line.
+            // Every exception is logged here and then rethrown, so the caller can tell a completed
+            // run from one that stopped part-way.
             try
             {
                 // One row is expected for the primary transaction type. DtTTS.Rows[0] is read
@@ -381,6 +381,7 @@ namespace TalriRel.Functions
             {
                 Console.WriteLine(ex);
                 SetError.NewError("UpdateWST", ex, ex.Message);
+                throw;
             }
 
         }
