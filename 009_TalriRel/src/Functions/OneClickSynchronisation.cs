@@ -201,6 +201,8 @@ namespace TalriRel.Functions
                                 adapter.Fill(dt_trueEvent);
                             }
                             Console.WriteLine($"ORGTB_ITEM count: {dt_trueEvent.Rows.Count.ToString()}");
+                            // Queue rows kept by the first pass for the package pass.
+                            HashSet<string> packageQueueIDs = new HashSet<string>();
                             // Each queue row is handled on its own. A failure is logged, and the
                             // row stays in the queue, because the delete sits inside the same try.
                             foreach (DataRow dr in dt_trueEvent.Rows)
@@ -1054,6 +1056,8 @@ namespace TalriRel.Functions
                                             // refundable package. Items with a package keep their
                                             // row for the second pass, which sets REFPACKAGEID and
                                             // then always removes it.
+                                            if (!string.IsNullOrWhiteSpace(row["REFPACKAGEID"].ToString()))
+                                                packageQueueIDs.Add(dr["ID"].ToString());
                                             if (string.IsNullOrWhiteSpace(row["REFPACKAGEID"].ToString()))
                                             {
                                                 using (SqlConnection sqlConnBO = new Connection().BackOfficeConnection())
@@ -1156,6 +1160,7 @@ namespace TalriRel.Functions
                                 }
                                 // The queue row is deleted even when the update above failed, so a
                                 // failed package link is not retried.
+                                if (packageQueueIDs.Contains(dr["ID"].ToString()))
                                 using (SqlConnection sqlConnBO = new Connection().BackOfficeConnection())
                                 {
                                     using (SqlCommand command = new SqlCommand())
