@@ -218,9 +218,10 @@ namespace TalriRel.Functions
                                             }
                                         }
                                         // Only status "2" releases a document that waits for
-                                        // packing. Anything else leaves it in the queue for a
+                                        // packing, or a merged one whose master is not yet at
+                                        // status "2". Anything else leaves it in the queue for a
                                         // later pass.
-                                        if (hasPkgDoc && wmsPkgStatus != "2")
+                                        if ((hasPkgDoc && wmsPkgStatus != "2") || (mergeWDocs && masterWMSDocStatus != "2"))
                                         {
                                             continue;
                                         }
@@ -512,7 +513,7 @@ namespace TalriRel.Functions
                                                         command.CommandText = "Select HEDOCCODE From HEDOCENTRIES where heid=@HEID";
                                                         command.Parameters.Add(new SqlParameter("@HEID", loginResult.Result.EntityId.ToString()));
                                                         connection.Open();
-                                                        boid = command.ExecuteScalar().ToString();
+                                                        boid = Convert.ToString(command.ExecuteScalar());
                                                         connection.Close();
                                                     }
                                                 }
@@ -675,6 +676,7 @@ namespace TalriRel.Functions
                                         // Any failure on one document is logged with its ID, and
                                         // the loop moves to the next row.
                                         SetError.NewError("SyncWMSItemInvoice", ex2 + "\nWDOCID: " + wmsItemInvoice["ID"], ex2.Message);
+                                        wmsConnection.Close();
                                     }
                                 }
                             }
