@@ -14,7 +14,7 @@ namespace TalriRel.Functions
         /// document type (wdot row WDotID) selects the rules. tts via ttsid drives the main
         /// warehouse, and tts via ttsid2 drives WSTOID2. A row with an empty WSTOID is skipped.
         /// Each row must carry WSTOID, LOTID, SNID, ITEMS and WSTOID2 columns. Any failure stops
-        /// the remaining rows and is only logged, so rows already applied stay applied.
+        /// the remaining rows and is logged and rethrown, so rows already applied stay applied.
         /// </summary>
         public static void UpdateWST(DataTable items, string WarID, string WDotID)
         {
@@ -376,6 +376,7 @@ namespace TalriRel.Functions
             {
                 Console.WriteLine(ex);
                 SetError.NewError("UpdateWST", ex, ex.Message);
+                throw;
             }
         }
 
@@ -523,15 +524,12 @@ namespace TalriRel.Functions
                                         DataTable tb7 = new DataTable();
                                         using (SqlConnection conn7 = new Connections.Connection().MobileConnection())
                                         {
-                                            // The existence check keys on item BOID and WARID, but
-                                            // the update below keys on STOID and WARID. These only
-                                            // match the same row when the STO ID to BOID mapping
-                                            // is one to one.
-                                            SqlCommand cmd7 = new SqlCommand() { Connection = conn7, CommandText = "Select ID AS MBWAREITEMID from MBWarehouseBalance Where BOID=@BOID And WARID=@WARID" };
-                                            // An empty BOID is sent as NULL. BOID=NULL is never
-                                            // true in SQL, so such items always take the insert
-                                            // path and gain a new row on every run.
-                                            cmd7.Parameters.Add(new SqlParameter("@BOID", (!string.IsNullOrWhiteSpace(Item["BOID"].ToString()) ? Item["BOID"].ToString() : (object)DBNull.Value)));
+                                            // The existence check keys on STOID and WARID, the same
+                                            // keys as the update below, so both address the same row.
+                                            SqlCommand cmd7 = new SqlCommand() { Connection = conn7, CommandText = "Select ID AS MBWAREITEMID from MBWarehouseBalance Where STOID=@STOID And WARID=@WARID" };
+                                            // The STO ID is sent as given, matching the update and
+                                            // insert statements below.
+                                            cmd7.Parameters.Add(new SqlParameter("@STOID", (!string.IsNullOrWhiteSpace(Item["ID"].ToString()) ? Item["ID"].ToString() : (object)DBNull.Value)));
                                             cmd7.Parameters.Add(new SqlParameter("@WARID", (!string.IsNullOrWhiteSpace(zpq.ID) ? zpq.ID : (object)DBNull.Value)));
                                             using (SqlDataAdapter da7 = new SqlDataAdapter(cmd7))
                                             {
