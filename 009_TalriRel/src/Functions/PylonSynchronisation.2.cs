@@ -1476,10 +1476,10 @@ namespace TalriRel.Functions
                                             Console.WriteLine("ID= " + id + " RootID= " + rootID + " ParentID= " + parentID + " ParentIndex= " + parentIndex);
 
                                             com.Parameters.Add(new SqlParameter("@ID", id));
-                                            // The root is written as the value of count, which is
-                                            // 0, not the mapped rootID. The rootID and parentID
-                                            // strings are only used in the console line.
-                                            com.Parameters.Add(new SqlParameter("@RootID", count));
+                                            // The root is written as the mapped mobile id, or as the
+                                            // value of count, 0, when the ERP has no root. The rootID
+                                            // and parentID strings are only used in the console line.
+                                            com.Parameters.Add(new SqlParameter("@RootID", (mDataTable.Rows[0]["ROOTID"] == DBNull.Value) ? count : CommonFunctions.getMOBID("SCA", mDataTable.Rows[0]["ROOTID"])));
                                             // A category with no parent in the ERP gets the value
                                             // of count, 0, as its parent.
                                             com.Parameters.Add(new SqlParameter("@ParentID", (mDataTable.Rows[0]["PARENTID"] == DBNull.Value) ? count : CommonFunctions.getMOBID("SCA", mDataTable.Rows[0]["PARENTID"])));
