@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -55,8 +56,8 @@ namespace TalriRel.Functions
                             using (SqlCommand cmd = new SqlCommand())
                             {
                                 cmd.Connection = cnn;
-                                // The left join to Adr returns one row per address, so a new
-                                // customer with two addresses is posted twice. A customer with no
+                                // The left join to Adr returns one row per address, and the send
+                                // loop below posts each customer only once. A customer with no
                                 // address still yields one row, with null address columns that
                                 // ToString turns into empty strings. Only rows with new=1 are
                                 // picked up.
@@ -96,8 +97,11 @@ where cus.new=1;";
 
 
 
+                            var sentCustomers = new HashSet<string>();
                             foreach (DataRow dr in dtNewCustomer.Rows)
                             {
+                                if (!sentCustomers.Add(dr["CustID"].ToString()))
+                                    continue;
 
                                 var dtoperation = "TallenoCstmer";
                                 // A new client and request are built for each customer, so no
