@@ -528,7 +528,7 @@ namespace TalriRel.Functions
 
                                 // The supplier's sites are read from the back office by its BOID.
                                 // Each site gets its own try block, so one bad site does not stop
-                                // the others or the dequeue.
+                                // the others; a failed site keeps the supplier queued.
                                 DataTable mobile_Address = new DataTable("Address");
                                 using (SqlConnection cnn = new Connection().BackOfficeConnection())
                                 {
@@ -540,6 +540,7 @@ namespace TalriRel.Functions
                                         adapter.Fill(mobile_Address);
                                     }
                                 }
+                                bool siteFailed = false;
                                 foreach (DataRow address in mobile_Address.Rows)
                                 {
                                     try
@@ -638,22 +639,24 @@ namespace TalriRel.Functions
                                     catch (Exception ex)
                                     {
                                         // A site failure is logged and the loop goes on with the
-                                        // next site. The supplier is still dequeued afterwards.
+                                        // next site. The supplier then stays queued.
                                         Console.WriteLine(ex);
                                         SetError.NewError("Addresses", ex, ex.Message);
+                                        siteFailed = true;
                                     }
                                 }
+                                if (siteFailed)
+                                    continue;
                             }
                             catch (Exception ex)
                             {
-                                // The supplier error is logged, and execution falls through to the
-                                // dequeue below.
+                                // The supplier error is logged, and the queue entry is kept so the
+                                // supplier is picked up again on the next run.
                                 Console.WriteLine(ex);
                                 SetError.NewError("Suppliers", ex, ex.Message);
+                                continue;
                             }
-                            // Runs after the try/catch, so the queue entry is removed even when
-                            // the supplier or its sites failed to sync. The supplier is then not
-                            // retried until it is queued again. If this delete throws, the outer
+                            // Runs only when the supplier and all its sites synced. If this delete throws, the outer
                             // handler ends the whole loop, and the remaining suppliers stay queued
                             // for the next run.
                             using (SqlConnection cnn = new Connection().BackOfficeConnection())
