@@ -172,10 +172,9 @@ namespace TalriRel.Functions
                                                 con2.Open();
                                                 // The document code is read from the back office
                                                 // using the entity id returned by the API. If no
-                                                // entry is found, ExecuteScalar returns null,
-                                                // ToString throws, and the document is not marked
-                                                // sent even though it was already posted.
-                                                cinvoiceno = cmd2.ExecuteScalar().ToString();
+                                                // entry is found, ExecuteScalar returns null and
+                                                // the code is left empty.
+                                                cinvoiceno = Convert.ToString(cmd2.ExecuteScalar());
                                                 con2.Close();
                                             }
                                             using (var con2 = new Connections.Connection().MobileConnection())
@@ -300,7 +299,7 @@ namespace TalriRel.Functions
                                                                         cmd3.Parameters.Add(new SqlParameter("@HEITEMID",
                                                                             _HEITEMID.ToString().ToUpper()));
                                                                         con3.Open();
-                                                                        HEUserDefText02 = cmd3.ExecuteScalar().ToString();
+                                                                        HEUserDefText02 = Convert.ToString(cmd3.ExecuteScalar());
                                                                         con3.Close();
                                                                     }
                                                                     // Each picking invoice adds "/code" to the line's
