@@ -200,14 +200,12 @@ namespace TalriRel.Functions
                                                     // The ERP document code is read straight from the
                                                     // back-office database using the entity ID the API
                                                     // returned. If no row matches, ExecuteScalar returns
-                                                    // null. The document then fails at this point after
-                                                    // it has already been posted, but before it is
-                                                    // marked sent.
+                                                    // null and the code is left empty.
                                                     BOCom.CommandText = "Select HEDOCCODE From HEDOCENTRIES where heid=@HEID";
                                                     BOCom.Parameters.Add(new SqlParameter("@HEID", logresp.Result.EntityId.ToString()));
 
                                                     BOCon.Open();
-                                                    BOCode = BOCom.ExecuteScalar().ToString();
+                                                    BOCode = Convert.ToString(BOCom.ExecuteScalar());
                                                     BOCon.Close();
                                                 }
                                             }
@@ -371,10 +369,9 @@ namespace TalriRel.Functions
                                                                         // shown code does not reveal.
                                                                         boCommand.Parameters.Add(new SqlParameter("@HEITEMID", ItemId.ToString().ToUpper()));
                                                                         backOfficeConnection.Open();
-                                                                        // Here a missing heCentLines row throws, since
-                                                                        // ExecuteScalar returns null. The receive branch
-                                                                        // instead treats a missing row as empty history.
-                                                                        InvoiceHistory = boCommand.ExecuteScalar().ToString();
+                                                                        // A missing heCentLines row gives null, which is
+                                                                        // taken as empty history, as in the receive branch.
+                                                                        InvoiceHistory = Convert.ToString(boCommand.ExecuteScalar());
                                                                         backOfficeConnection.Close();
                                                                     }
 
@@ -519,7 +516,7 @@ namespace TalriRel.Functions
                                                             MobileDb.Close();
                                                         }
 
-                                                        foreach (DataRow rowdt in dtnew.Rows)
+                                                        foreach (DataRow rowdt in dt.Rows)
                                                         {
                                                             if (rowdt["DOCID"].Equals(row["ID"]))
                                                             {
@@ -692,7 +689,7 @@ namespace TalriRel.Functions
                                                         HEUsetDefText02 = HEUsetDefText02.Substring(Math.Max(0, HEUsetDefText02.Length - 100));
 
 
-                                                        foreach (DataRow rowdt in dtnew.Rows)
+                                                        foreach (DataRow rowdt in dt.Rows)
                                                         {
                                                             if (rowdt["DOCID"].Equals(row["ID"]))
                                                             {
