@@ -198,17 +198,17 @@ namespace TalriRel.Functions
                                     }
                                 }
 
-                                // The source line is Completed only when its previous transferred
-                                // quantity plus this destination quantity equals its own quantity
-                                // exactly. Example: HEAQTY 10, already 4, adding 6 gives 10, so it
-                                // is Completed. Adding 5 gives 9, and adding 8 gives 12, and both
-                                // stay Partially.
+                                // The source line is Completed when its previous transferred
+                                // quantity plus this destination quantity reaches or exceeds its
+                                // own quantity. Example: HEAQTY 10, already 4, adding 6 gives 10,
+                                // and adding 8 gives 12, so both are Completed. Adding 5 gives 9,
+                                // which stays Partially.
                                 decimal testa = decimal.Parse(dtFromCentLines.Rows[0]["HETRANSFAQTY"].ToString()) + decimal.Parse(dtToCentLines.Rows[0]["HEAQTY"].ToString());
                                 decimal HEAQTY = decimal.Parse(dtFromCentLines.Rows[0]["HEAQTY"].ToString());
                                 // This uses the HETRANSFAQTY read before the update on the
                                 // relation table. The source-line update below adds the same
                                 // quantity, so both stores grow by the same amount.
-                                int transformed = testa == HEAQTY ? (int)Enums.TransformationStatus.Completed : (int)Enums.TransformationStatus.Partially;
+                                int transformed = testa >= HEAQTY ? (int)Enums.TransformationStatus.Completed : (int)Enums.TransformationStatus.Partially;
 
                                 if (FromInvoiceType == (int)Enums.DocumentEntryType.Service)
                                 {
@@ -334,7 +334,7 @@ namespace TalriRel.Functions
                                         cmd.Connection = con;
                                         // The row is removed for the duration of the post. If
                                         // anything between here and the reinsert throws, the row
-                                        // stays deleted.
+                                        // is still written back.
                                         cmd.CommandText = "delete from zw_tempdoc_inwms where DOCID=@FIRSTINVOICEID";
                                         cmd.Parameters.Add(new SqlParameter("@FIRSTINVOICEID", FromInvoiceID.ToUpper()));
                                         con.Open();
@@ -345,6 +345,8 @@ namespace TalriRel.Functions
 
 
 
+                                try
+                                {
                                 // The rename is a plain text replace over the whole JSON. Any
                                 // property name or value containing "pylonLines" is changed too.
                                 string jsonPOStRESULT = JsonConvert.SerializeObject(PylonPostItem).ToString().Replace("pylonLines", "Lines");
@@ -375,6 +377,9 @@ namespace TalriRel.Functions
                                 string jsonresult2 = Convert.ToString(JObject.Parse(jsonresult)["Result"]);
                                 content.Result = JsonConvert.DeserializeObject<object>(jsonresult2);
 
+                                }
+                                finally
+                                {
                                 // The row is written back only if it existed before. It gets a new
                                 // ID but keeps the original InsertDate.
                                 if (DateMetasxOrginal != null)
@@ -400,6 +405,7 @@ namespace TalriRel.Functions
                                     }
                                 }
 
+                                }
             }
             catch (Exception ex)
             {
