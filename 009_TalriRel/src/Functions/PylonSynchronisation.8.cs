@@ -5,6 +5,7 @@ using TalriRel.Entities;
 using TalriRel.Settings;
 using RestSharp;
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Threading.Tasks;
@@ -38,7 +39,7 @@ namespace TalriRel.Functions
                                     comm.Connection = mainConn;
                                     // The left joins keep a customer that has no address, with
                                     // null address columns. A customer with several addresses
-                                    // yields one row per address, and each row is sent separately.
+                                    // yields one row per address, and only its first row is sent.
                                     comm.CommandText = @"Select cus.ID as CustID, cus.CODE as CustCode, cus.NAME as CustName, cus.TITLE as Title, b.BOID as TaxOID,b.Description as TaxOfficeName, cus.TAXCODE as TaxCode, c.BOID as ProfID,c.CODE as ProfCode, cus.BOID CusBOID, adr.ID as AdrID, adr.CODE as AdrCode, adr.ADDRESS as CustAddress, adr.CITY as City, a.BOID as CityID, e.BOID as CountryID, adr.ZIP as PostalCode, adr.TEL as Phone1, adr.TEL1 as Phone2, adr.MOB as Mobile, adr.EMAIL as Email, adr.ELECTRPAYCODE as ELECTRPAYCODE, adr.BOID AdrBOID,adr.area,adr.StreetNumber,adr.BranchNumber from Cus left join Adr on cusid=cus.id left join MBCity a on a.ID = ADR.MBCity left join MBPrefecture d on a.PREFID = d.id left join MBCountry e on e.ID = d.CNTRID left join MBTaxOffice b on cus.MBTaxOfficeID =b.ID left join MBProfession c on cus.MBProfessionID =c.ID where cus.new=1;";
 
                                     using (SqlDataAdapter da = new SqlDataAdapter(comm))
@@ -57,8 +58,11 @@ namespace TalriRel.Functions
                                 DataTable dt = ReadXml.Connection.Tables["PylonExtConnection"];
                                 string apiurl = dt.Rows[0]["baseurl"].ToString();
                                 string code = dt.Rows[0]["apicode"].ToString();
+                                HashSet<string> sentCustomers = new HashSet<string>();
                                 foreach (DataRow row in dtNewCustomer.Rows)
                                 {
+                                    if (!sentCustomers.Add(row["CustID"].ToString()))
+                                        continue;
                                     // The tag, together with the code, is sent in the body of
                                     // every request.
                                     string tag = "TallenoCstmer";
