@@ -592,7 +592,7 @@ namespace TalriRel.Functions
                                                             new SqlParameter("@HEID", Invoiceresult.Result.EntityId.ToString())
                                                         );
                                                         cnSmpBusinessConnect3.Open();
-                                                        BOID = cmSmpBusinessConnect3.ExecuteScalar().ToString();
+                                                        BOID = Convert.ToString(cmSmpBusinessConnect3.ExecuteScalar());
                                                         cnSmpBusinessConnect3.Close();
 
 
@@ -738,6 +738,7 @@ namespace TalriRel.Functions
                                     }
                                     catch (Exception ex)
                                     {
+                                        cnSmpBusinessConnect.Close();
                                         SetError.NewError("SyncWMSComInvoice1", ex.ToString() + "\nWDOCID: " + rw["ID"]?.ToString(), ex.Message + "\nWDOCID: " + rw["ID"]?.ToString());
                                     }
 
