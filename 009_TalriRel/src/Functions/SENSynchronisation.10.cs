@@ -53,8 +53,8 @@ namespace TalriRel.Functions
                                 conn.Close();
                             }
                             // The account is forced to Active = 1 for the length of the pass, and
-                            // the value read above is written back after the loop. If an exception
-                            // escapes the loop, the restore is skipped and the account stays at 1.
+                            // the value read above is written back after the loop, also when an
+                            // exception escapes the loop.
                             using (var conn = new Connections.Connection().BackOfficeOraConnection())
                             {
                                 OracleCommand cmd = new OracleCommand();
@@ -65,6 +65,8 @@ namespace TalriRel.Functions
                                 cmd.ExecuteNonQuery();
                                 conn.Close();
                             }
+                            try
+                            {
 
                             using (var conn = new Connections.Connection().MobileConnection())
                             {
@@ -241,8 +243,8 @@ namespace TalriRel.Functions
                                         else
                                         {
                                             // Lines of a merged document are loaded only when the
-                                            // parent has status "2". Otherwise DOD stays empty and
-                                            // only the header is sent.
+                                            // parent has status "2". Otherwise the document is
+                                            // skipped until a later pass.
                                             if (statusexists == "2")
                                             {
                                                 using (var conn = new Connections.Connection().MobileConnection())
@@ -265,6 +267,8 @@ namespace TalriRel.Functions
                                                 }
 
                                             }
+                                            else
+                                                continue;
                                         }
 
 
@@ -529,6 +533,9 @@ namespace TalriRel.Functions
                                     }
                                 }
                             }
+                            }
+                            finally
+                            {
                             using (var conn = new Connections.Connection().BackOfficeOraConnection())
                             {
                                 OracleCommand cmd = new OracleCommand();
@@ -541,6 +548,7 @@ namespace TalriRel.Functions
                                 conn.Open();
                                 cmd.ExecuteNonQuery();
                                 conn.Close();
+                            }
                             }
 
 
