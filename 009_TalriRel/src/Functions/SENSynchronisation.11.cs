@@ -77,6 +77,8 @@ namespace TalriRel.Functions
                             }
                             using (SqlConnection mobileConnection = new Connection().MobileConnection())
                             {
+                                try
+                                {
                                 using (SqlCommand cmd = new SqlCommand())
                                 {
                                     cmd.Connection = mobileConnection;
@@ -217,8 +219,8 @@ namespace TalriRel.Functions
                                     }
                                     // The document is skipped until its package has status "2",
                                     // and it is always skipped when a merged group has already
-                                    // been sent.
-                                    if ((waitPkg && pkgactive != "2") || synced)
+                                    // been sent or its parent has not reached status 2.
+                                    if ((waitPkg && pkgactive != "2") || synced || (Merge && wdocstatus != "2"))
                                     {
                                         continue;
                                     }
@@ -244,9 +246,8 @@ namespace TalriRel.Functions
                                         }
                                         else
                                         {
-                                            // If the parent has not reached status 2, wodc stays
-                                            // empty. The document is still posted, but with no
-                                            // lines.
+                                            // A merged document gets here only once the parent
+                                            // has reached status 2.
                                             if (wdocstatus == "2")
                                             {
                                                 using (SqlCommand cmd = new SqlCommand())
@@ -566,10 +567,8 @@ namespace TalriRel.Functions
                                             {
                                                 Console.WriteLine(err);
                                                 SetError.NewError("SyncWMSComInvoice2", err + "\nWDOCID: " + item["ID"]?.ToString(), err.Message);
-                                                // Clearing the flag here, in the middle of the pass,
-                                                // lets a new pass start while this one is still
-                                                // running through the remaining documents.
-                                                isWMSComInvoiceBusy = false;
+                                                // The flag stays set here; the pass goes on with
+                                                // the remaining documents.
                                             }
                                         }
                                         else
@@ -578,10 +577,13 @@ namespace TalriRel.Functions
                                         }
                                     }
                                 }
+                                }
+                                finally
+                                {
                                 // This puts back the Active value saved at the start. The value is
                                 // an integer read from the database, so concatenating it does not
-                                // inject anything. The step runs only if the loop finishes without
-                                // an exception escaping; otherwise the account stays active.
+                                // inject anything. The step runs in a finally block, so it also
+                                // runs when an exception escapes the loop.
                                 using (OracleConnection oracleConnection = new Connection().BackOfficeOraConnection())
                                 {
                                     OracleCommand cmd;
@@ -592,6 +594,7 @@ namespace TalriRel.Functions
                                     oracleConnection.Open();
                                     cmd.ExecuteNonQuery();
                                     oracleConnection.Close();
+                                }
                                 }
                                 // This clears the flag only after the whole pass has finished. The
                                 // catch blocks clear it on failure, so a failed pass does not
