@@ -46,7 +46,7 @@ namespace TalriRel.Functions
                         SqlCommand command = new SqlCommand()
                         {
                             Connection = conn,
-                            CommandText = "UPDATE MBLookUp SET [CODE] = @CODE, [DESCRIPTION] = @DESCRIPTION, [CODE1] = @CODE1, [DESCRIPTION1] = @DESCRIPTION1, [NUMBER0] = @NUMBER0, [NUMBER1]=@NUMBER1, [DATE0]=@DATE0, [DATE1]=@DATE1 WHERE [SOURCETABLE]= @SOURCETABLE AND [TABLEORDER]=@TABLEORDER AND [BOID] = @BOID;"
+                            CommandText = "UPDATE MBLookUp SET [CODE] = @CODE, [DESCRIPTION] = @DESCRIPTION, [CODE1] = @CODE1, [DESCRIPTION1] = @DESCRIPTION1, [NUMBER0] = @NUMBER0, [NUMBER1]=@NUMBER1, [DATE0]=@DATE0, [DATE1]=@DATE1, [BOOL]=@BOOL WHERE [SOURCETABLE]= @SOURCETABLE AND [TABLEORDER]=@TABLEORDER AND [BOID] = @BOID;"
                         };
                         // Blank or whitespace-only text is stored as NULL, not as an empty string.
                         // The same rule applies to every optional column below.
@@ -367,6 +367,7 @@ namespace TalriRel.Functions
             {
                 Console.WriteLine(ex);
                 SetError.NewError("UpdateWST", ex, ex.Message);
+                throw;
             }
         }
     }
