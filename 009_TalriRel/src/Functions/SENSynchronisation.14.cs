@@ -316,9 +316,9 @@ namespace TalriRel.Functions
                                 {
                                     Console.WriteLine(ex);
                                     SetError.NewError("SyncDocSaltProduction", ex, ex.Message);
-                                    // The flag is cleared here even though the loop goes on to the
-                                    // next document. The final clear below resets it again.
-                                    isSyncDocSaltProductionBusy = false;
+                                    // The flag stays set here because the loop goes on to the
+                                    // next document. The final clear below resets it.
+                                    isSyncDocSaltProductionBusy = true;
                                 }
 
                             }
