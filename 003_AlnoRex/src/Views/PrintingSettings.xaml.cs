@@ -121,6 +121,8 @@ namespace AlnoRex.Views
                 // table is cleared before the request, and only after a reply of 1 does Set reload
                 // it from the server.
                 ds.Tables.Add(dt.Copy());
+                // Rows deleted in the grid can't be serialized; the copy drops them.
+                ds.AcceptChanges();
                 dt.Clear();
 
                 int result = await request.SavePrintingSettings(ds);
