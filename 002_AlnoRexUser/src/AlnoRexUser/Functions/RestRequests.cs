@@ -290,7 +290,6 @@ namespace AlnoRexUser.Functions
             { 
                 // A refused call returns null, the same value as a failed call, so callers cannot
                 // tell "already running" from "failed".
-                IsLoginBusy = false;
                 return null;
             }
         }
@@ -393,7 +392,6 @@ namespace AlnoRexUser.Functions
             {
                 // Returning null here means a caller that fires twice quickly gets null for the
                 // second call, even though the first call may still succeed.
-                IsComInvoiceBusy = false;
                 return null;
             }
         }
@@ -480,7 +478,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsItemInvoiceBusy = false;
                 return null;
             }
         }
@@ -560,7 +557,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsFinInvoiceBusy = false;
                 return null;
             }
         }
@@ -633,7 +629,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsInvoiceLinesBusy = false;
                 return null;
             }
         }
@@ -709,7 +704,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSearchCustomersBusy = false;
                 return null;
             }
         }
@@ -784,7 +778,6 @@ namespace AlnoRexUser.Functions
             else
             {
                 // An overlapping supplier search is refused with null, the same as a failure.
-                IsSearchSuppliersBusy = false;
                 return null;
             }
         }
