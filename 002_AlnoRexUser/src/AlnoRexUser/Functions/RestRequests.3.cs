@@ -104,7 +104,6 @@ namespace AlnoRexUser.Functions {
                     return 0;
                 }
             }
-            IsSaveLinkDotPickingBusy = false;
             return 0;
         }
 
@@ -179,7 +178,6 @@ namespace AlnoRexUser.Functions {
                     return null;
                 }
             }
-            IsBrowserBusy = false;
             return null;
         }
 
@@ -244,7 +242,6 @@ namespace AlnoRexUser.Functions {
                     return null;
                 }
             }
-            IsDetailsBrowserBusy = false;
             return null;
         }
 
@@ -308,7 +305,6 @@ namespace AlnoRexUser.Functions {
                     return 0;
                 }
             }
-            IsUpdateQueryBusy = false;
             return 0;
         }
 
@@ -369,7 +365,6 @@ namespace AlnoRexUser.Functions {
                     return 0;
                 }
             }
-            IsRemoveItemFromDocBusy = false;
             return 0;
         }
 
@@ -440,7 +435,6 @@ namespace AlnoRexUser.Functions {
                     return 0;
                 }
             }
-            IsSaveDevicesBusy = false;
             return 0;
         }
 
@@ -497,7 +491,6 @@ namespace AlnoRexUser.Functions {
                     return 0;
                 }
             }
-            IsDeleteInvoiceBusy = false;
             return 0;
         }
 
@@ -550,7 +543,6 @@ namespace AlnoRexUser.Functions {
                     return 0;
                 }
             }
-            IsDeleteFinInvoiceBusy = false;
             return 0;
         }
 
@@ -601,7 +593,6 @@ namespace AlnoRexUser.Functions {
                     return 0;
                 }
             }
-            IsUpdateFormNameBusy = false;
             return 0;
         }
 
@@ -664,7 +655,6 @@ namespace AlnoRexUser.Functions {
                     return null;
                 }
             }
-            IsGetPrinterNameBusy = false;
             return null;
         }
 
@@ -726,7 +716,6 @@ namespace AlnoRexUser.Functions {
                     return 0;
                 }
             }
-            IsSetErrorBusy = false;
             return 0;
         }
         public async System.Threading.Tasks.Task<int> CheckMobileConnection()
@@ -780,7 +769,6 @@ namespace AlnoRexUser.Functions {
                     return 0;
                 }
             }
-            IsCheckMobileConnectionBusy = false;
             return 0;
         }
         public async System.Threading.Tasks.Task<int> CheckBackOfficeConnection()
@@ -832,7 +820,6 @@ namespace AlnoRexUser.Functions {
                     return 0;
                 }
             }
-            IsCheckBackOfficeConnectionBusy = false;
             return 0;
         }
         public async System.Threading.Tasks.Task<int> RExTest()
@@ -884,7 +871,6 @@ namespace AlnoRexUser.Functions {
                     return 0;
                 }
             }
-            IsRExTestBusy = false;
             return 0;
         }
 
