@@ -68,9 +68,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                // This branch runs while a call is in flight. Clearing the flag here means the
-                // next call is let through even though the first one has not finished.
-                IsSENTestBusy = false;
                 return 0;
             }
 
@@ -113,7 +110,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsPylonTestBusy = false;
                 return 0;
             }
 
@@ -157,7 +153,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSoft1TestBusy = false;
                 return 0;
             }
 
@@ -231,7 +226,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsGetServiceXmlBusy = false;
                 return null;
             }
         }
@@ -294,7 +288,7 @@ namespace AlnoRexUser.Functions
                 }
                 catch (Exception ex) { Console.WriteLine(ex); IsPostCreateItemBusy = false; return null; }
             }
-            else { IsPostCreateItemBusy = false; return null; }
+            else { return null; }
 
         }
         /// <summary>
@@ -354,7 +348,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsActionNotificationBusy = false;
                 return null;
             }
         }
@@ -418,7 +411,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSaveBrowsersBusy = false;
                 return 0;
             }
         }
@@ -479,7 +471,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSaveBrowsersLayoutBusy = false;
                 return 0;
             }
         }
@@ -538,7 +529,7 @@ namespace AlnoRexUser.Functions
                 }
                 catch (Exception ex) { Console.WriteLine(ex); IsPostCreateLotBusy = false; return "0#" + ex.Message; }
             }
-            else { IsPostCreateLotBusy = false; return "0#Busy"; }
+            else { return "0#Busy"; }
 
         }
         /// <summary>
@@ -601,7 +592,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsGetLotDetailsBusy = false;
                 return null;
             }
         }
@@ -678,7 +668,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSearchHistoryLotBusy = false;
                 return null;
             }
         }
@@ -750,7 +739,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSearchHistoryItemStoreBusy = false;
                 return null;
             }
         }
@@ -801,7 +789,7 @@ namespace AlnoRexUser.Functions
                 }
                 catch (Exception ex) { Console.WriteLine(ex); IsUpdateItemBalanceDetailsBusy = false; return 0; }
             }
-            else { IsUpdateItemBalanceDetailsBusy = false; return 0; }
+            else { return 0; }
         }
 
         #endregion
