@@ -81,7 +81,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsUpdateItemDimensionsDetailsBusy = false;
                 return 0;
             }
         }
@@ -174,7 +173,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSummaryReportsBusy = false;
                 return null;
             }
         }
@@ -252,7 +250,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSummaryReportLinesBusy = false;
                 return null;
             }
         }
@@ -320,7 +317,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsPostSummaryReportBusy = false;
                 return 0;
             }
         }
@@ -380,7 +376,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsPostCheckDeleteSummaryReportBusy = false;
                 // A call while another check is running returns "0#Busy" without contacting the
                 // service.
                 return "0#Busy";
@@ -439,7 +434,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsDeleteSummaryReportBusy = false;
                 return 0;
             }
         }
@@ -512,7 +506,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsRemoveItemFromSummaryReportBusy = false;
                 return 0;
             }
         }
@@ -590,7 +583,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsSaveXPrintFormVariablesBusy = false;
                 return 0;
             }
         }
@@ -648,7 +640,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsUpdateItemPriceDetailsBusy = false;
                 return 0;
             }
         }
@@ -707,7 +698,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsUpdateItemAADEDetailsBusy = false;
                 return 0;
             }
         }
@@ -766,7 +756,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsGetLicenceBusy = false;
                 return null;
             }
         }
@@ -826,7 +815,6 @@ namespace AlnoRexUser.Functions
             }
             else
             {
-                IsGetMacAddressBusy = false;
                 return null;
             }
         }
