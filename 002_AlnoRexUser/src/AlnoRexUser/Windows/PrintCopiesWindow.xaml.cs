@@ -79,7 +79,7 @@ namespace AlnoRexUser.Windows
         {
             try
             {
-                if (formpath.EndsWith(".rpt"))
+                if (formpath.EndsWith(".rpt", StringComparison.OrdinalIgnoreCase))
                 {
                     foreach (DataRow invoiceRow in dtItems.Rows)
                     {
