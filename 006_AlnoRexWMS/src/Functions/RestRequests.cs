@@ -356,7 +356,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsLoginBusy = false;
                 return null;
             }
             
@@ -426,7 +425,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsBrowserBusy = false;
                 return null;
             }
         }
@@ -493,7 +491,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsDetailsBrowserBusy = false;
                 return null;
             }
             
@@ -622,7 +619,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsFillBackOfficeComboboxBusy = false;
                 return null;
             }
         }
@@ -684,7 +680,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveWDotSettingsBusy = false;
                 return 0;
             }
 
