@@ -101,9 +101,7 @@ namespace AlnoRexWMS.Functions
             else
             {
                 // This branch is reached only while a call is already in flight. Nothing is sent
-                // and 0 is returned. The flag is also set to false here, so the next call proceeds
-                // even if the first one has not finished.
-                IsSaveWSERBusy = false;
+                // and 0 is returned.
                 return 0;
             }
         }
@@ -172,7 +170,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveWSEDBusy = false;
                 return 0;
             }
         }
@@ -240,7 +237,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveWarehouseBusy = false;
                 return 0;
             }
         }
@@ -306,7 +302,6 @@ namespace AlnoRexWMS.Functions
         }
         else
         {
-            IsSaveAreaBusy = false;
             return 0;
         }
     }
@@ -373,7 +368,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveTTSSettingsBusy = false;
                 return 0;
             }
         }
@@ -443,7 +437,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsWMSVariablesBusy = false;
                 return 0;
             }
         }
@@ -512,7 +505,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsWMSRulesBusy = false;
                 return 0;
             }
         }
@@ -581,7 +573,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsBO2WMSBusy = false;
                 return 0;
             }
         }
@@ -650,7 +641,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsWMS2BOBusy = false;
                 return 0;
             }
         }
@@ -743,10 +733,8 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                // This branch is reached only while a search is in flight. Nothing is sent, null
-                // is returned, and the flag is set to false, so the next search proceeds even if
-                // the first has not finished.
-                IsSearchItemsBusy = false;
+                // This branch is reached only while a search is in flight. Nothing is sent and
+                // null is returned.
                 return null;
             }
         }
@@ -825,9 +813,8 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                // Reached only while a customer search is in flight. Nothing is sent, null is
-                // returned, and the flag is set to false.
-                IsSearchCustomersBusy = false;
+                // Reached only while a customer search is in flight. Nothing is sent and null is
+                // returned.
                 return null;
             }
         }
