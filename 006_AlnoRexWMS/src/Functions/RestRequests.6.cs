@@ -85,7 +85,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetSetKitArragmentBusy = false;
                 return null;
             }
         }
@@ -160,7 +159,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchHistoryItemBusy = false;
                 return null;
             }
         }
@@ -218,7 +216,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsRemoveItemShelfBusy = false;
                 return null;
             }
         }
@@ -280,7 +277,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsUpdateItemBalanceDetailsBusy = false;
                 return 0;
             }
         }
@@ -335,7 +331,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsUpdateItemDimensionsDetailsBusy = false;
                 return 0;
             }
         }
@@ -399,7 +394,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsActionNotificationBusy = false;
                 return null;
             }
         }
@@ -452,7 +446,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCheckCancelWMSInvoiceBusy = false;
                 return null;
             }
         }
@@ -506,7 +499,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsCancelWMSInvoiceBusy = false;
                 return 0;
             }
         }
@@ -577,7 +569,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveWMSTypesBusy = false;
                 return 0;
             }
         }
@@ -633,7 +624,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsCheckDeviceBusy = false;
                 return null;
             }
         }
@@ -685,7 +675,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetImageBusy = false;
                 return null;
             }
         }
@@ -752,7 +741,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchPackagingBusy = false;
                 return null;
             }
         }
@@ -821,7 +809,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchLotBusy = false;
                 return null;
             }
         }
