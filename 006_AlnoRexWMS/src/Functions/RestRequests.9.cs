@@ -100,7 +100,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveReplacementPlanBusy = false;
                 // Same "2#" prefix as the failure results, with "Busy" in place of a message.
                 return "2#Busy";
             }
@@ -162,7 +161,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsDeleteReplacementPlanBusy = false;
                 return 0;
             }
         }
@@ -235,7 +233,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveReplacementCustomVarBusy = false;
                 return 0;
             }
         }
@@ -297,7 +294,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsUpdateItemCodeAndDescrBusy = false;
                 return 0;
             }
         }
@@ -361,7 +357,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsInsertInventoryToERPBusy = false;
                 return 0;
             }
         }
@@ -418,7 +413,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsClearMbSyncErrorTypesBusy = false;
                 return 0;
             }
         }
@@ -489,7 +483,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsBO2WMSExtraBusy = false;
                 return 0;
             }
         }
@@ -560,7 +553,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveDevicesBusy = false;
                 return 0;
             }
         }
@@ -631,7 +623,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveBarcodePatternsBusy = false;
                 return 0;
             }
         }
@@ -713,7 +704,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSearchSerialNumbersBusy = false;
                 return null;
             }
         }
@@ -785,7 +775,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetSerialNumberDetailsBusy = false;
                 return null;
             }
         }
@@ -855,7 +844,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCreateSerialNumberBusy = false;
                 return "0#Busy";
             }
         }
