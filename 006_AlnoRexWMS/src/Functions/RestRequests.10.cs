@@ -91,7 +91,6 @@ namespace AlnoRexWMS.Functions
 			}
 			else
 			{
-				IsSearchHistorySerialNumberBusy = false;
 				return null;
 			}
 		}
@@ -156,7 +155,6 @@ namespace AlnoRexWMS.Functions
 			}
 			else
 			{
-				IsSaveQualityAttributesBusy = false;
 				return 0;
 			}
 		}
@@ -217,7 +215,6 @@ namespace AlnoRexWMS.Functions
 			}
 			else
 			{
-				IsSaveQualityCheckTemplateBusy = false;
 				return "2#Busy";
 			}
 		}
@@ -324,7 +321,6 @@ namespace AlnoRexWMS.Functions
 			}
 			else
 			{
-				IsSaveQualityAttrDsBusy = false;
 				return 0;
 			}
 		}
@@ -381,7 +377,6 @@ namespace AlnoRexWMS.Functions
 			}
 			else
 			{
-				IsSaveLotBusy = false;
 				return 0;
 			}
 		}
@@ -438,7 +433,6 @@ namespace AlnoRexWMS.Functions
 			}
 			else
 			{
-				IsSaveSNBusy = false;
 				return 0;
 			}
 		}
@@ -551,7 +545,6 @@ namespace AlnoRexWMS.Functions
 			}
 			else
 			{
-				IsSaveSerialNumbersBusy = false;
 				return 0;
 			}
 		}
@@ -599,7 +592,6 @@ namespace AlnoRexWMS.Functions
 			}
 			else
 			{
-				IsCreateShelvesBusy = false;
 				return "0";
 			}
 		}
@@ -646,7 +638,6 @@ namespace AlnoRexWMS.Functions
 			}
 			else
 			{
-				IsPostCreatePalletBusy = false;
 				return "0#Busy";
 			}
 		}
@@ -713,7 +704,6 @@ namespace AlnoRexWMS.Functions
 			}
 			else
 			{
-				IsSearchPalletBusy = false;
 				return null;
 			}
 		}
