@@ -315,7 +315,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsLoginBusy = false;
                 return null;
             }
         }
@@ -374,7 +373,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsBrowserBusy = false;
                 return null;
             }
         }
@@ -434,7 +432,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsDetailsBrowserBusy = false;
                 return null;
             }
         }
@@ -546,7 +543,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsFillBackOfficeComboboxBusy = false;
                 return null;
             }
         }
@@ -606,7 +602,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveWDotSettingsBusy = false;
                 return 0;
             }
         }
@@ -666,7 +661,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveWSERBusy = false;
                 return 0;
             }
         }
