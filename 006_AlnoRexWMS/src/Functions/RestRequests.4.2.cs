@@ -69,9 +69,7 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                // Returns 0 without sending. The flag is also cleared here, so the next call after
-                // this one is sent.
-                IsPylonTestBusy = false;
+                // Returns 0 without sending.
                 return 0;
             }
         }
@@ -118,7 +116,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSoft1TestBusy = false;
                 return 0;
             }
         }
@@ -181,7 +178,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsRemoveItemFromWDodBusy = false;
                 return 0;
             }
         }
@@ -301,7 +297,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCheckWMSInvoiceBusy = false;
                 return null;
             }
         }
@@ -366,7 +361,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsWDotRuleBusy = false;
                 return 0;
             }
         }
@@ -436,7 +430,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetServiceXmlBusy = false;
                 return null;
             }
         }
@@ -499,7 +492,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsUpdateQueryBusy = false;
                 return 0;
             }
         }
@@ -561,7 +553,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetServiceFilesBusy = false;
                 return null;
             }
         }
@@ -620,7 +611,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsGetServiceFoldersBusy = false;
                 return null;
             }
         }
@@ -682,7 +672,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsBO2WMSAllowedTypesBusy = false;
                 return 0;
             }
         }
@@ -742,7 +731,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveWMSUsersBusy = false;
                 return 0;
             }
         }
@@ -819,7 +807,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCreateItemBusy = false;
                 return null;
             }
         }
