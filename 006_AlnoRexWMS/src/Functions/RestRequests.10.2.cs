@@ -86,7 +86,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveQualityCheckTemplateBusy = false;
                 // The caller gets "2#Busy" and no request is made.
                 return "2#Busy";
             }
@@ -216,7 +215,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveQualityAttrDsBusy = false;
                 return 0;
             }
 
@@ -282,7 +280,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveLotBusy = false;
                 return 0;
             }
 
@@ -406,7 +403,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsSaveSerialNumbersBusy = false;
                 return 0;
             }
 
@@ -462,7 +458,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsCreateShelvesBusy = false;
                 return "0";
             }
 
@@ -522,7 +517,6 @@ namespace AlnoRexWMS.Functions
             }
             else
             {
-                IsPostCreatePalletBusy = false;
                 return "0#Busy";
             }
 
