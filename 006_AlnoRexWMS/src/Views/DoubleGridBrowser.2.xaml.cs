@@ -151,6 +151,11 @@ namespace AlnoRexWMS.Views
             try
             {
                 DataRowView row = gcItems.SelectedItem as DataRowView;
+                if (row == null)
+                {
+                    gcItemsDetails.ItemsSource = null;
+                    return;
+                }
                 // Takes the ID from the first column by position, so the browser query must return
                 // the key column first.
                 string ID = row.Row.ItemArray[0].ToString();
