@@ -121,11 +121,11 @@ namespace AlnoRexWMS.Entities
                         ftpRequest.Method = WebRequestMethods.Ftp.DownloadFile;
                         ftpRequest.Credentials = new NetworkCredential(ftpUser, ftpPass);
                         byte[] fileBytes;
-                        using (FtpWebResponse ftpResponse = (FtpWebResponse)ftpRequest.GetResponse())
+                        using (FtpWebResponse ftpResponse = (FtpWebResponse)await ftpRequest.GetResponseAsync())
                         using (Stream responseStream = ftpResponse.GetResponseStream())
                         using (MemoryStream ms = new MemoryStream())
                         {
-                            responseStream.CopyTo(ms);
+                            await responseStream.CopyToAsync(ms);
                             fileBytes = ms.ToArray();
                         }
 
