@@ -26,6 +26,7 @@ namespace AlnoRexWMS.Views
         int BackOfficeType;
         ObservableCollection<WDot> Wdots;
         ObservableCollection<SED> seds;
+        int sedLoadVersion;
         ObservableCollection<Entities.Model> Types;
         ObservableCollection<Entities.Model> TTC, TTS, Mobs, WMSTypes, WMSCancelDots;
         MainWindow parentWindow;
@@ -91,7 +92,7 @@ namespace AlnoRexWMS.Views
                 request = new RestRequests();
                 dsWDot = new DataSet();
                 dsWSER = new DataSet();
-                Wdots = new ObservableCollection<WDot>();
+                var wdots = new ObservableCollection<WDot>();
                 seds = new ObservableCollection<SED>();
                 Types = new ObservableCollection<Entities.Model>();
                 WMSTypes = new ObservableCollection<Entities.Model>();
@@ -107,7 +108,7 @@ namespace AlnoRexWMS.Views
                     dsWDot = await request.FillMobileCombobox("*", "WDot order by code");
                     foreach (DataRow row in dsWDot.Tables[0].Rows)
                     {
-                        Wdots.Add(new WDot
+                        wdots.Add(new WDot
                         {
                             ID = row["ID"].ToString(),
                             CODE = row["CODE"].ToString(),
@@ -212,6 +213,7 @@ namespace AlnoRexWMS.Views
                     cbCancelWDOTID.ItemsSource = WMSCancelDots;
                     cbCancelWDOTID.DisplayMember = "Description";
                     cbCancelWDOTID.ValueMember = "ID";
+                    Wdots = wdots;
                     gcDots.ItemsSource = Wdots;
                     gcSED.ItemsSource = seds;
                 }
@@ -432,6 +434,7 @@ namespace AlnoRexWMS.Views
         {
             try
             {
+                int loadVersion = ++sedLoadVersion;
                 seds.Clear();
                 var selectedWDot = gcDots.SelectedItem as WDot;
                 if (selectedWDot != null)
@@ -440,6 +443,7 @@ namespace AlnoRexWMS.Views
                     {
                         gcSED.Visibility = Visibility.Visible;
                         dsWSER = await request.FillMobileCombobox("*", "WSED where wdotid=" + selectedWDot.ID);
+                        if (loadVersion != sedLoadVersion) return;
                         foreach (DataRow row in dsWSER.Tables[0].Rows)
                         {
                             seds.Add(new SED
