@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Windows;
@@ -89,10 +90,11 @@ namespace AlnoRexWMS.Views
                     // ACTIVE must be text that bool.Parse accepts ("True" or "False" in any case);
                     // anything else throws FormatException.
                     ceActive.IsChecked = bool.Parse(dsWarDetails.Tables["WarDetails"].Rows[0]["ACTIVE"].ToString());
-                    // Upper-cased to match the branch IDs, which are upper-cased when the list is
-                    // built below. EditValue is set here before that list is loaded and bound.
+                    // Upper-cased to match the branch and ERP warehouse IDs, which are upper-cased
+                    // when the lists are built below. EditValue is set here before those lists are
+                    // loaded and bound.
                     cbBra.EditValue = dsWarDetails.Tables[$"WarDetails"].Rows[0]["BRAID"].ToString().ToUpper();
-                    cbBOWar.EditValue = dsWarDetails.Tables[$"WarDetails"].Rows[0]["BOID"].ToString();
+                    cbBOWar.EditValue = dsWarDetails.Tables[$"WarDetails"].Rows[0]["BOID"].ToString().ToUpper();
                     teDistanceFromZeroPoint.Text = dsWarDetails.Tables[$"WarDetails"].Rows[0]["DistanceFromZeroPoint"].ToString();
                     teM2.Text = dsWarDetails.Tables[$"WarDetails"].Rows[0]["M2"].ToString();
                     teShelfPattern.Text = dsWarDetails.Tables[$"WarDetails"].Rows[0]["ShelfPattern"].ToString();
@@ -493,12 +495,12 @@ namespace AlnoRexWMS.Views
                     dtr["NOTES"] = string.IsNullOrEmpty(teDescr.Text) ? (object)DBNull.Value : teDescr.Text;
                     dtr["BRAID"] = string.IsNullOrEmpty(cbBra.EditValue.ToString()) ? (object)DBNull.Value : cbBra.EditValue.ToString();
                     dtr["BOID"] = string.IsNullOrEmpty(cbBOWar.EditValue.ToString()) ? (object)DBNull.Value : cbBOWar.EditValue.ToString();
-                    // Dots are turned into commas and the text is parsed with the current culture.
-                    // Where the comma is the decimal separator, "12.5" and "12,5" both give 12.5.
+                    // Commas are turned into dots and the text is parsed with the invariant culture,
+                    // so "12.5" and "12,5" both give 12.5 whatever the machine's culture.
                     // Empty gives 0, not DBNull. Text that does not parse throws FormatException
                     // and ends in the catch below.
-                    dtr["DistanceFromZeroPoint"] = string.IsNullOrEmpty(teDistanceFromZeroPoint.Text.ToString()) ? 0 : decimal.Parse(teDistanceFromZeroPoint.Text.Replace('.', ','));
-                    dtr["M2"] = string.IsNullOrEmpty(teM2.Text.ToString()) ? 0 : decimal.Parse(teM2.Text.Replace('.', ','));
+                    dtr["DistanceFromZeroPoint"] = string.IsNullOrEmpty(teDistanceFromZeroPoint.Text.ToString()) ? 0 : decimal.Parse(teDistanceFromZeroPoint.Text.Replace(',', '.'), CultureInfo.InvariantCulture);
+                    dtr["M2"] = string.IsNullOrEmpty(teM2.Text.ToString()) ? 0 : decimal.Parse(teM2.Text.Replace(',', '.'), CultureInfo.InvariantCulture);
                     dtr["InputShelfID"] = cbInputShelf.EditValue == null ? (object)DBNull.Value : cbInputShelf.EditValue.ToString();
                     dtr["ShelfPattern"] = string.IsNullOrEmpty(teShelfPattern.Text.ToString()) ? (object)DBNull.Value : teShelfPattern.Text;
                     dtr["ACTIVE"] = ceActive.IsChecked;
