@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -821,7 +822,7 @@ namespace AlnoRexWMS.Views
                 MessageBoxResult result = DevExpress.Xpf.Core.DXMessageBox.Show("Θέλετε να ενημερώσετε τα στοιχεία υπολοίπου του είδους;", "Ενημερώση στοιχείων υπολοίπου", MessageBoxButton.YesNo, MessageBoxImage.Warning);
                 if (result == MessageBoxResult.Yes)
                 {
-                    int updateResult = await request.UpdateItemBalanceDetails(itemID, decimal.Parse(teMaxQuantity.Text.Replace(".", ",")), decimal.Parse(teLevelReplacement.Text.Replace(".", ",")), decimal.Parse(teSafeBalance.Text.Replace(".", ",")), decimal.Parse(teDesiredBalance.Text.Replace(".", ",")));
+                    int updateResult = await request.UpdateItemBalanceDetails(itemID, decimal.Parse(teMaxQuantity.Text.Replace(",", "."), CultureInfo.InvariantCulture), decimal.Parse(teLevelReplacement.Text.Replace(",", "."), CultureInfo.InvariantCulture), decimal.Parse(teSafeBalance.Text.Replace(",", "."), CultureInfo.InvariantCulture), decimal.Parse(teDesiredBalance.Text.Replace(",", "."), CultureInfo.InvariantCulture));
 
                     if (updateResult == 1)
                         DevExpress.Xpf.Core.DXMessageBox.Show("Τα στοιχεία υπολοίπου ενημερώθηκαν", "Επιτυχία!", MessageBoxButton.OK, MessageBoxImage.Information);
@@ -879,7 +880,7 @@ namespace AlnoRexWMS.Views
                 MessageBoxResult result = DevExpress.Xpf.Core.DXMessageBox.Show("Θέλετε να ενημερώσετε τα στοιχεία του είδους;", "Ενημερώση στοιχείων", MessageBoxButton.YesNo, MessageBoxImage.Warning);
                 if (result == MessageBoxResult.Yes)
                 {
-                    int updateResult = await request.UpdateItemDimensionsDetails(itemID, decimal.Parse(teWidth.Text.Replace(".", ",")), decimal.Parse(teLength.Text.Replace(".", ",")), decimal.Parse(teHeight.Text.Replace(".", ",")), decimal.Parse(teWeight.Text.Replace(".", ",")), decimal.Parse(teVolume.Text.Replace(".", ",")), decimal.Parse(teMinSintelestisOrofou.Text.Replace(".", ",")), decimal.Parse(teMaxSintelestisOrofou.Text.Replace(".", ",")), cbNature.EditValue == null ? "" : cbNature.EditValue.ToString(), ceAllowOverQuantityInWMS.IsChecked.GetValueOrDefault());
+                    int updateResult = await request.UpdateItemDimensionsDetails(itemID, decimal.Parse(teWidth.Text.Replace(",", "."), CultureInfo.InvariantCulture), decimal.Parse(teLength.Text.Replace(",", "."), CultureInfo.InvariantCulture), decimal.Parse(teHeight.Text.Replace(",", "."), CultureInfo.InvariantCulture), decimal.Parse(teWeight.Text.Replace(",", "."), CultureInfo.InvariantCulture), decimal.Parse(teVolume.Text.Replace(",", "."), CultureInfo.InvariantCulture), decimal.Parse(teMinSintelestisOrofou.Text.Replace(",", "."), CultureInfo.InvariantCulture), decimal.Parse(teMaxSintelestisOrofou.Text.Replace(",", "."), CultureInfo.InvariantCulture), cbNature.EditValue == null ? "" : cbNature.EditValue.ToString(), ceAllowOverQuantityInWMS.IsChecked.GetValueOrDefault());
 
                     if (updateResult == 1)
                         DevExpress.Xpf.Core.DXMessageBox.Show("Τα στοιχεία ενημερώθηκαν", "Επιτυχία!", MessageBoxButton.OK, MessageBoxImage.Information);
