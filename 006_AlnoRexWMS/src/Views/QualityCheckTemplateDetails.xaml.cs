@@ -492,9 +492,10 @@ namespace AlnoRexWMS.Views
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                SetError.NewError(nameof(SaveItemsButton_Click), ex.ToString() ?? "", ex.Message);
+                DXMessageBox.Show(ex.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
