@@ -34,14 +34,14 @@ namespace AlnoRexWMS.Views
                 request = new RestRequests();
                 dsWSer = new DataSet();
                 dsBRA = new DataSet();
-                WSers = new ObservableCollection<WSer>();
+                var wsers = new ObservableCollection<WSer>();
                 BRAS = new ObservableCollection<Entities.Model>();
                 using (new WaitCursor())
                 {
                     dsWSer = await request.FillMobileCombobox("*", "WSer");
                     foreach (DataRow row in dsWSer.Tables[0].Rows)
                     {
-                        WSers.Add(new WSer
+                        wsers.Add(new WSer
                         {
                             ID = row["ID"].ToString(),
                             CODE = row["CODE"].ToString(),
@@ -64,6 +64,7 @@ namespace AlnoRexWMS.Views
                     cbBRA.DisplayMember = "Description";
                     cbBRA.ValueMember = "ID";
 
+                    WSers = wsers;
                     gcSers.ItemsSource = WSers;
 
                 }
