@@ -38,13 +38,13 @@ namespace AlnoRexWMS.Views
                 dsSlms = new DataSet();
                 UserTypes = new ObservableCollection<Entities.Model>();
                 Slms = new ObservableCollection<Entities.Model>();
-                Users = new ObservableCollection<User>();
+                var users = new ObservableCollection<User>();
                 using (new WaitCursor())
                 {
                     dsUsers = await request.FillMobileCombobox("*", "MBUser order by firstname");
                     foreach (DataRow row in dsUsers.Tables[0].Rows)
                     {
-                        Users.Add(new User
+                        users.Add(new User
                         {
                             ID = row["ID"].ToString(),
                             Username = row["Username"].ToString(),
@@ -81,6 +81,7 @@ namespace AlnoRexWMS.Views
                     cbUserType.DisplayMember = "Description";
                     cbUserType.ValueMember = "ID";
 
+                    Users = users;
                     gcUsers.ItemsSource = Users;
 
                 }
