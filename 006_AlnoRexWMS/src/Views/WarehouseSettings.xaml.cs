@@ -65,7 +65,7 @@ namespace AlnoRexWMS.Views
                 dsWar = new DataSet();
                 dsBRA = new DataSet();
                 dsBoWar = new DataSet();
-                Wars = new ObservableCollection<Warehouse>();
+                var wars = new ObservableCollection<Warehouse>();
                 BRAS = new ObservableCollection<Model>();
                 BOWars = new ObservableCollection<Model>();
                 using (new WaitCursor())
@@ -78,7 +78,7 @@ namespace AlnoRexWMS.Views
                         // could not match a stored value to a list item. ACTIVE must read as
                         // "True" or "False", or bool.Parse throws and the load ends in the catch
                         // below.
-                        Wars.Add(new Warehouse
+                        wars.Add(new Warehouse
                         {
                             ID = row["ID"].ToString(),
                             CODE = row["CODE"].ToString(),
@@ -128,6 +128,7 @@ namespace AlnoRexWMS.Views
                     cbBOWAR.ItemsSource = BOWars;
                     cbBOWAR.DisplayMember = "Description";
                     cbBOWAR.ValueMember = "ID";
+                    Wars = wars;
                     gcWar.ItemsSource = Wars;
 
                 }
