@@ -57,7 +57,7 @@ namespace AlnoRexWMS.Views
                 dsWDotRules = new DataSet();
                 dsBODot = new DataSet();
                 dsWDot = new DataSet();
-                WDotRulesList = new ObservableCollection<WDotRuleModel>();
+                var wdotRulesList = new ObservableCollection<WDotRuleModel>();
                 WDots = new ObservableCollection<Entities.Model>();
                 Header_Lines = new ObservableCollection<Entities.Model>();
                 MessageTypes = new ObservableCollection<Entities.Model>();
@@ -71,7 +71,7 @@ namespace AlnoRexWMS.Views
                         // ACTIVE is read with bool.Parse, so any stored value other than "True" or
                         // "False" (including a null column, which gives "") throws. One bad row
                         // aborts the whole load, and the grid keeps its previous source.
-                        WDotRulesList.Add(new WDotRuleModel
+                        wdotRulesList.Add(new WDotRuleModel
                         {
                             ID = rule["ID"].ToString(),
 
@@ -133,6 +133,7 @@ namespace AlnoRexWMS.Views
 
                     // The grid source is set last, after the combo editors have their items and
                     // members, so lookup columns can show descriptions on the first render.
+                    WDotRulesList = wdotRulesList;
                     gcWMS2BO.ItemsSource = WDotRulesList;
                 }
 
