@@ -78,7 +78,7 @@ namespace AlnoRexWMS.Views
                 dsBOSer = new DataSet();
                 dsSer = new DataSet();
                 dsPrinters = new DataSet();
-                BO2WMSList = new ObservableCollection<BO2WMSModel>();
+                var bo2wmsList = new ObservableCollection<BO2WMSModel>();
                 WDots = new ObservableCollection<Entities.Model>();
                 BODots = new ObservableCollection<Entities.Model>();
                 BOSers = new ObservableCollection<SERModel>();
@@ -99,7 +99,7 @@ namespace AlnoRexWMS.Views
                     {
                         // Boolean.Parse accepts only "True" or "False", in any case. A NULL ACTIVE
                         // reads as an empty string and throws, which stops the whole load.
-                        BO2WMSList.Add(new BO2WMSModel()
+                        bo2wmsList.Add(new BO2WMSModel()
                         {
                             ID = dataRow["ID"].ToString(),
                             BODOTID = dataRow["BODOTID"].ToString(),
@@ -263,6 +263,7 @@ namespace AlnoRexWMS.Views
 
                     // This is assigned last, after every option list is filled, so the combo boxes
                     // can resolve their values when rows first show.
+                    BO2WMSList = bo2wmsList;
                     gcBO2WMS.ItemsSource = BO2WMSList;
 
                 }
