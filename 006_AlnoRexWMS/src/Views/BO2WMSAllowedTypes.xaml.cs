@@ -54,7 +54,7 @@ namespace AlnoRexWMS.Views
                 // BODots is static, so all instances of this view share the last loaded list.
                 BODots = new ObservableCollection<Model>();
                 Types = new ObservableCollection<Model>();
-                BO2WMSAllowedTypesList = new ObservableCollection<BO2WMSAllowedTypeModel>();
+                var allowedTypesList = new ObservableCollection<BO2WMSAllowedTypeModel>();
                 // The back-office product number comes from the connection settings. It selects
                 // the ACTIVE format and the document view below.
                 i = Int32.Parse(ReadXml.Connection.Tables["BackOfficeType"].Rows[0]["BackOffice"].ToString());
@@ -82,7 +82,7 @@ namespace AlnoRexWMS.Views
                         {
                             active = bool.Parse(row["ACTIVE"].ToString());
                         }
-                        BO2WMSAllowedTypesList.Add(new BO2WMSAllowedTypeModel()
+                        allowedTypesList.Add(new BO2WMSAllowedTypeModel()
                         {
                             ID = row["ID"].ToString(),
                             BODOTID = Type + "-" + row["BODOTID"].ToString().ToUpper(),
@@ -116,6 +116,7 @@ namespace AlnoRexWMS.Views
                     cbTypes.ItemsSource = Types;
                     cbTypes.DisplayMember = "Description";
                     cbTypes.ValueMember = "ID";
+                    BO2WMSAllowedTypesList = allowedTypesList;
                     gcBO2WMSAllowedTypes.ItemsSource = BO2WMSAllowedTypesList;
                 }
             }
