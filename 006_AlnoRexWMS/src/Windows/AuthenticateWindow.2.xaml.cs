@@ -54,7 +54,7 @@ namespace AlnoRexWMS.Windows
         {
             try
             {
-                Password = "<ADMIN_PASSWORD>";
+                Password = null;
                 request = new RestRequests();
                 using (new WaitCursor())
                 {
