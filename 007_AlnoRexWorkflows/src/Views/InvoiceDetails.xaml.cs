@@ -642,7 +642,7 @@ namespace AlnoRexWorkflows.Views
                 }
                 else
                 {
-                    getInvoiceTypes();
+                    SetError.NewError("getInvoiceTypes", "No data returned", "No data returned");
                 }
                 RefreshLayout();
             }
@@ -696,7 +696,7 @@ namespace AlnoRexWorkflows.Views
                 }
                 else
                 {
-                    getShippingMethods();
+                    SetError.NewError("getShippingMethods", "No data returned", "No data returned");
                 }
                 getSalesmen();
             }
@@ -727,7 +727,7 @@ namespace AlnoRexWorkflows.Views
                 }
                 else
                 {
-                    getSalesmen();
+                    SetError.NewError("getSalesmen", "No data returned", "No data returned");
                 }
                 getPaymentMethods();
 
@@ -759,7 +759,7 @@ namespace AlnoRexWorkflows.Views
                 }
                 else
                 {
-                    getPaymentMethods();
+                    SetError.NewError("getPaymentMethods", "No data returned", "No data returned");
                 }
             }
             catch (Exception ex)
