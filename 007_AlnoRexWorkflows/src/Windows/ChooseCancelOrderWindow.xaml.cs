@@ -149,8 +149,9 @@ namespace AlnoRexWorkflows.Windows
 
                             // The reply is read as "code#text" pairs. "0" blocks the save, "1" is
                             // a warning the user may accept, and "2" passes with no text used. For
-                            // example, "1#text#2#" warns and then passes. String.Split never
-                            // returns an empty array, so the check below is always true.
+                            // example, "1#text#2#" warns and passes only if the user accepts.
+                            // String.Split never returns an empty array, so the check below is
+                            // always true.
                             var SplitMessage = CheckWmsInvoiceMessage.Split('#');
 
                             if (SplitMessage.Length > 0)
@@ -176,6 +177,7 @@ namespace AlnoRexWorkflows.Windows
                                 if (forbid)
                                 {
                                     DXMessageBox.Show(message, "Το παραστατικό δεν πέρασε τους ελέγχους!", MessageBoxButton.OK, MessageBoxImage.Error);
+                                    isChecked = false;
                                 }
                                 else if (!string.IsNullOrEmpty(message))
                                 {
@@ -183,10 +185,7 @@ namespace AlnoRexWorkflows.Windows
                                                       + Environment.NewLine + "Συνέχεια;", "Έλεγχοι παραστατικού",
                                                       MessageBoxButton.YesNo, MessageBoxImage.Warning
                                                       );
-                                    if (result == MessageBoxResult.Yes)
-                                    {
-                                        isChecked = true;
-                                    }
+                                    isChecked = result == MessageBoxResult.Yes;
                                 }
                                 // If the reply has no "2" and no warnings, nothing is posted and
                                 // no message is shown.
