@@ -48,7 +48,7 @@ namespace AlnoRexWorkflows.Windows
             try
             {
                 //Apo poio rafi thelw sto allo warehouse na vgalw ta proionta
-                DataSet dsShelves = await request.FillMobileCombobox("shelf.id,shelf.code,war.notes", " shelf inner join war on war.id=warid where Warid=" + receiptDetails.invoice.WarehouseID);
+                DataSet dsShelves = await request.FillMobileCombobox("shelf.id,shelf.code,war.notes", " shelf inner join war on war.id=warid where Warid='" + receiptDetails.invoice.WarehouseID + "'");
 
                 if (dsShelves != null)
                 {
@@ -238,14 +238,12 @@ namespace AlnoRexWorkflows.Windows
                             if (forbid)
                             {
                                 DXMessageBox.Show(message, "Το παραστατικό δεν πέρασε τους ελέγχους!", MessageBoxButton.OK, MessageBoxImage.Error);
+                                isChecked = false;
                             }
                             else if (!string.IsNullOrEmpty(message))
                             {
                                 MessageBoxResult result = DXMessageBox.Show(message + Environment.NewLine + "Συνέχεια;", "Έλεγχοι παραστατικού", MessageBoxButton.YesNo, MessageBoxImage.Warning);
-                                if (result == MessageBoxResult.Yes)
-                                {
-                                    isChecked = true;
-                                }
+                                isChecked = result == MessageBoxResult.Yes;
                             }
 
 
