@@ -86,7 +86,7 @@ namespace AlnoRexWorkflows.Windows
                     whereId1 = receiptDetails.invoice.WarehouseID;
                 }
 
-                var dsShelf = await request.FillMobileCombobox("shelf.id,shelf.code,war.notes", " shelf inner join war on war.id=warid where Warid=" + whereId1);
+                var dsShelf = await request.FillMobileCombobox("shelf.id,shelf.code,war.notes", " shelf inner join war on war.id=warid where Warid='" + whereId1 + "'");
                 if (dsShelf != null)
                 {
                     foreach (DataRow row in dsShelf.Tables[0].Rows)
