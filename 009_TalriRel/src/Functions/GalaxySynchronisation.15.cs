@@ -249,9 +249,9 @@ namespace TalriRel.Functions
 
                     }
 
-                    // A document that is not sent yet is built here. Sent documents fall through
-                    // and nothing happens to them.
-                    if (!WaitPkg || PkgDocStatus == "2")
+                    // A document that is not sent yet is built here, a merged one only once its
+                    // parent's status is "2". Sent documents fall through and nothing happens to them.
+                    if ((!WaitPkg || PkgDocStatus == "2") && (!MergeWDocs || status == "2"))
 
                     {
 
@@ -1401,7 +1401,7 @@ namespace TalriRel.Functions
 
                                     object x = cmd.ExecuteScalar();
 
-                                    MergeLines = x != null && bool.Parse(x.ToString());
+                                    MergeLines = x != null && x != DBNull.Value && bool.Parse(x.ToString());
 
                                     conn.Close();
 
@@ -2867,7 +2867,7 @@ namespace TalriRel.Functions
 
                                                 x = command.ExecuteScalar();
 
-                                                if (x != null)
+                                                if (x != null && x != DBNull.Value)
 
                                                     ismetasx = bool.Parse(x.ToString());
 
@@ -2917,7 +2917,7 @@ namespace TalriRel.Functions
 
                                                 x = command.ExecuteScalar();
 
-                                                if (x != null)
+                                                if (x != null && x != DBNull.Value)
 
                                                     ismetasx = bool.Parse(x.ToString());
 
