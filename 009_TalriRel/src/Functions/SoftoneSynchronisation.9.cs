@@ -307,6 +307,7 @@ namespace TalriRel.Functions
       {
         Console.WriteLine(ex);
         SetError.NewError("UpdateWST", ex, ex.Message);
+        throw;
       }
     }
     /// <summary>
