@@ -822,6 +822,7 @@ namespace TalriRel.Functions
                                     catch (Exception exc)
                                     {
                                         SetError.NewError("SyncWMSComInvoice1", exc.ToString() + "\nWDOCID: " + wdocRow["ID"], exc.Message + "\nWDOCID: " + wdocRow["ID"]);
+                                        cn.Close();
                                     }
                                 }
                             }
