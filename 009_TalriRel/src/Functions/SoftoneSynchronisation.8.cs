@@ -230,9 +230,11 @@ namespace TalriRel.Functions
 
 
                                     // Documents waiting on packaging go out only once the package
-                                    // status is "2". Documents already marked sent are skipped.
+                                    // status is "2", and merged ones only once the parent status is
+                                    // "2". Documents already marked sent are skipped.
                                     // Skipped rows are picked up again on a later run.
                                     if (WaitPkg && status != "2") { continue; }
+                                    if (MergeWDocs && WMSSTATUSPARENT != "2") { continue; }
                                     if (issued) { continue; }
 
                                     // A single document sends only its own non-set lines. A merged
@@ -677,6 +679,7 @@ namespace TalriRel.Functions
                                     // Any failure for one document is logged with its ID, and the
                                     // loop moves on to the next document.
                                     global::TalriRel.Functions.SetError.NewError("SyncWMSItemInvoice", ex.ToString() + "\nWDOCID: " + row["ID"], ex.Message);
+                                    conn.Close();
 
                                 }
 
