@@ -404,9 +404,9 @@ namespace TalriRel.Functions
                                             SqlCommand cmdwareitems = new SqlCommand
                                             {
                                                 Connection = sqmloc,
-                                                CommandText = "Select ID AS MBWAREITEMID from MBWarehouseBalance Where BOID=@BOID And WARID=@WARID"
+                                                CommandText = "Select ID AS MBWAREITEMID from MBWarehouseBalance Where STOID=@STOID And WARID=@WARID"
                                             };
-                                            cmdwareitems.Parameters.Add(new SqlParameter("@BOID", !string.IsNullOrWhiteSpace(dr["BOID"].ToString()) ? (object)dr["BOID"].ToString() : DBNull.Value));
+                                            cmdwareitems.Parameters.Add(new SqlParameter("@STOID", !string.IsNullOrWhiteSpace(dr["ID"].ToString()) ? (object)dr["ID"].ToString() : DBNull.Value));
                                             cmdwareitems.Parameters.Add(new SqlParameter("@WARID", !string.IsNullOrWhiteSpace(item.ID) ? (object)item.ID : DBNull.Value));
                                             using (SqlDataAdapter adpwareitems = new SqlDataAdapter(cmdwareitems))
                                             {
