@@ -658,6 +658,7 @@ namespace TalriRel.Functions
                                     // The supplier row must already be written at this point.
                                     // MBSupplierID is resolved from it by getMOBID for both the
                                     // update and the insert below.
+                                    bool siteFailed = false;
                                     foreach (DataRow rI in dtSupSite.Rows)
                                     {
                                         // One failed address is logged, and the remaining
@@ -761,20 +762,23 @@ namespace TalriRel.Functions
                                         {
                                             Console.WriteLine(ex);
                                             SetError.NewError("Addresses", ex, ex.Message);
+                                            siteFailed = true;
                                         }
                                     }
+                                    if (siteFailed)
+                                        continue;
 
                                 }
                                 catch (Exception ex)
                                 {
                                     Console.WriteLine(ex);
                                     SetError.NewError("Suppliers", ex, ex.Message);
+                                    continue;
                                 }
 
-                                // This step is outside the supplier try, so the queue entry is
-                                // deleted whether or not the copy above succeeded. A supplier
-                                // whose copy failed leaves the queue and is not retried unless it
-                                // is queued again.
+                                // The queue entry is deleted only when the supplier and all its
+                                // sites were copied. A failed supplier stays queued and is
+                                // retried on the next run.
                                 using (SqlConnection con = new Connection().BackOfficeConnection())
                                 {
                                     using (SqlCommand cmd = new SqlCommand())
