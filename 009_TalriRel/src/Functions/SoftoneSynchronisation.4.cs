@@ -570,6 +570,7 @@ namespace TalriRel.Functions
                                         sqlAdp.Fill(dt1);
                                     }
                                     int tblCount1 = dt1.Rows.Count;
+                                    bool siteFailed = false;
 
                                     foreach (DataRow dr1 in dt1.Rows)
                                     {
@@ -680,8 +681,11 @@ namespace TalriRel.Functions
                                         {
                                             Console.WriteLine(ex);
                                             SetError.NewError("Addresses", ex, ex.Message);
+                                            siteFailed = true;
                                         }
                                     }
+                                    if (siteFailed)
+                                        continue;
 
                                     #endregion
 
@@ -690,14 +694,14 @@ namespace TalriRel.Functions
                                 {
                                     Console.WriteLine(ex);
                                     // This logs failures in the supplier upsert or in the site
-                                    // read. Execution then continues to the queue deletion below.
+                                    // read. The supplier then stays queued for the next pass.
                                     SetError.NewError("Suppliers", ex, ex.Message);
+                                    continue;
                                 }
 
-                                // This sits outside the supplier's try. The supplier is therefore
-                                // removed from Z_ORGTB_SUPPLIER after every pass, whether the copy
-                                // succeeded or not. If this delete throws, the exception is not
-                                // caught per row, and the remaining suppliers are skipped.
+                                // The supplier is removed from Z_ORGTB_SUPPLIER only when it and
+                                // all its sites were copied. If this delete throws, the exception
+                                // is not caught per row, and the remaining suppliers are skipped.
                                 using (SqlConnection sqlConnection = new Connection().BackOfficeConnection())
                                 {
                                     using (SqlCommand sqlCmd = new SqlCommand())
