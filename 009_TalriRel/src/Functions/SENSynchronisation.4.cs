@@ -502,11 +502,12 @@ namespace TalriRel.Functions
                                     supplierDataSet.Tables.Add(address);
                                 }
 
+                                bool siteFailed = false;
                                 foreach (DataRow dr in supplierDataSet.Tables["Address"].Rows)
                                 {
                                     // A failing address is logged with its supplier ID and
-                                    // skipped; the remaining addresses and the removal of the flag
-                                    // row still go ahead.
+                                    // skipped; the remaining addresses still go ahead, and the
+                                    // flag row is kept.
                                     try
                                     {
                                         using (var conn = new Connection().MobileConnection())
@@ -612,12 +613,16 @@ namespace TalriRel.Functions
                                     catch (Exception e)
                                     {
                                         SetError.NewError("Get Sync SupplierSite", e + " SupID: " + dr["SUPBOID"].ToString(), e.Message);
+                                        siteFailed = true;
                                     }
                                 }
+                                if (siteFailed)
+                                    continue;
 
                                 // Removing the row from Z_ORGTB_SUPPLIER marks this supplier as
                                 // done, so later passes do not pick it up again. This happens even
-                                // if the supplier view returned nothing or some addresses failed.
+                                // if the supplier view returned nothing, but not when an address
+                                // failed.
                                 using (var oCon = new Connection().BackOfficeOraConnection())
                                 {
                                     var deleteCommand = new Oracle.ManagedDataAccess.Client.OracleCommand();
