@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -661,8 +662,7 @@ namespace TalriRel.Functions
                                     // Mobile customers still flagged NEW = 1 are read, with their
                                     // reference lists resolved back to back-office BOIDs through
                                     // left joins. The joins return one row per address, and the
-                                    // loop below handles each such row, so a customer with two
-                                    // addresses is processed twice.
+                                    // loop below handles each customer only once.
                                     Offercmd.CommandText = "Select cus.ID as CustID, cus.CODE as CustCode, cus.NAME as CustName, cus.TITLE as Title, b.BOID as TaxOID, cus.TAXCODE as TaxCode, c.BOID as ProfID, cus.BOID CusBOID, adr.ID as AdrID, adr.CODE as AdrCode, adr.ADDRESS as CustAddress, adr.CITY as City, a.BOID as CityID, e.BOID as CountryID, adr.ZIP as PostalCode, adr.TEL as Phone1, adr.TEL1 as Phone2, adr.MOB as Mobile, adr.EMAIL as Email, adr.ELECTRPAYCODE as ELECTRPAYCODE, adr.BOID AdrBOID from Cus left join Adr on cusid=cus.id left join MBCity a on a.ID = ADR.MBCity left join MBPrefecture d on a.PREFID = d.id left join MBCountry e on e.ID = d.CNTRID left join MBTaxOffice b on cus.MBTaxOfficeID =b.ID left join MBProfession c on cus.MBProfessionID =c.ID where cus.new=1;";
                                     using (SqlDataAdapter dataAdapter = new SqlDataAdapter(Offercmd))
                                     {
@@ -671,8 +671,11 @@ namespace TalriRel.Functions
                                 }
                             }
 
+                            HashSet<string> sentCustomers = new HashSet<string>();
                             foreach (DataRow customer in NewCustomer.Rows)
                             {
+                                if (!sentCustomers.Add(customer["CustID"].ToString()))
+                                    continue;
                                 DataTable NewCustRow = new DataTable();
                                 DataTable NewAddressRow = new DataTable();
                                 using (SqlConnection afieldCn = new Connection().MobileConnection())
