@@ -1,5 +1,6 @@
 using Oracle.ManagedDataAccess.Client;
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Threading.Tasks;
@@ -598,9 +599,9 @@ namespace TalriRel.Functions
                                     cmd.Connection = conn;
                                     // The left join to Adr yields one row per address, and a
                                     // customer with no address still gives one row with null
-                                    // address columns. The loop works from CustID only, so the
-                                    // other selected columns serve no purpose beyond picking the
-                                    // rows.
+                                    // address columns. The loop works from CustID only, once per
+                                    // customer, so the other selected columns serve no purpose
+                                    // beyond picking the rows.
                                     cmd.CommandText = "Select cus.ID as CustID, cus.CODE as CustCode, cus.NAME as CustName, cus.TITLE as Title, b.BOID as TaxOID, cus.TAXCODE as TaxCode, c.BOID as ProfID, cus.BOID CusBOID, adr.ID as AdrID, adr.CODE as AdrCode, adr.ADDRESS as CustAddress, adr.CITY as City, a.BOID as CityID, e.BOID as CountryID, adr.ZIP as PostalCode, adr.TEL as Phone1, adr.TEL1 as Phone2, adr.MOB as Mobile, adr.EMAIL as Email, adr.ELECTRPAYCODE as ELECTRPAYCODE, adr.BOID AdrBOID from Cus left join Adr on cusid=cus.id left join MBCity a on a.ID = ADR.MBCity left join MBPrefecture d on a.PREFID = d.id left join MBCountry e on e.ID = d.CNTRID left join MBTaxOffice b on cus.MBTaxOfficeID =b.ID left join MBProfession c on cus.MBProfessionID =c.ID where cus.new=1;";
                                     using (SqlDataAdapter da = new SqlDataAdapter(cmd))
                                     {
@@ -611,8 +612,11 @@ namespace TalriRel.Functions
                             #endregion
                             #region Create New Items To Sen
 
+                            HashSet<string> sentCustomers = new HashSet<string>();
                             foreach (DataRow itemRow in DtblItems.Rows)
                             {
+                                if (!sentCustomers.Add(itemRow["CustID"].ToString()))
+                                    continue;
                                 DataTable CusTbl = new DataTable();
                                 DataTable AdrTbl = new DataTable();
 
