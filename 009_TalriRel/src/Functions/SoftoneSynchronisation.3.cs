@@ -7,6 +7,7 @@ using SelreRa;
 using System;
 using System.CodeDom;
 using System.CodeDom.Compiler;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO.Compression;
@@ -52,7 +53,7 @@ namespace TalriRel.Functions
                                 // city, tax office or profession; the missing columns arrive as
                                 // DBNull, and ToString() turns them into empty strings in the
                                 // request body. A customer with several addresses produces one row
-                                // per address, so each of those rows is posted as its own request.
+                                // per address, and only its first row is posted.
                                 cmd.CommandText = "Select cus.ID as CustID, cus.CODE as CustCode, cus.NAME as CustName,cus.TAXLEVEL, cus.TITLE as Title, b.BOID as TaxBOID,b.Description as TaxOfficeName, cus.TAXCODE as TaxCode, c.BOID as ProfID,c.CODE as ProfCode, cus.BOID CusBOID, adr.ID as AdrID, adr.CODE as AdrCode, adr.ADDRESS as CustAddress, adr.CITY as City, a.BOID as CityID, e.BOID as CountryID, adr.ZIP as PostalCode, adr.TEL as Phone1, adr.TEL1 as Phone2, adr.MOB as Mobile, adr.EMAIL as Email, adr.ELECTRPAYCODE as ELECTRPAYCODE, adr.BOID AdrBOID,adr.area from Cus left join Adr on cusid=cus.id left join MBCity a on a.ID = ADR.MBCity left join MBPrefecture d on a.PREFID = d.id left join MBCountry e on e.ID = d.CNTRID left join MBTaxOffice b on cus.MBTaxOfficeID =b.ID left join MBProfession c on cus.MBProfessionID =c.ID where cus.new=1;";
                                 using (SqlDataAdapter da = new SqlDataAdapter(cmd))
                                 {
@@ -63,8 +64,11 @@ namespace TalriRel.Functions
                         // Console output is the only progress trace apart from the SetError
                         // entries.
                         Console.WriteLine("dtNewCustomer rows: " + dtNewCustomer.Rows.Count);
+                        HashSet<string> sentCustomers = new HashSet<string>();
                         foreach (DataRow dr in dtNewCustomer.Rows)
                         {
+                            if (!sentCustomers.Add(dr["CustID"].ToString()))
+                                continue;
                             try
                             {
                                 // Login and authentication run again for every customer row, so a
