@@ -38,8 +38,8 @@ namespace TalriRel.Functions
               {
                                 sqlCommand.Connection = mobileConnection;
                                 // One row per customer and address pair, so a customer with
-                                // several addresses appears once for each of them; only rows with
-                                // new=1 are picked up.
+                                // several addresses appears once for each of them and only its
+                                // first row is sent; only rows with new=1 are picked up.
                                 sqlCommand.CommandText = "Select cus.ID as CustID, cus.CODE as CustCode, cus.NAME as CustName,cus.TAXLEVEL, cus.TITLE as Title, b.BOID as TaxBOID,b.Description as TaxOfficeName, " +
                                 "cus.TAXCODE as TaxCode, c.BOID as ProfID,c.CODE as ProfCode, cus.BOID CusBOID, " +
                                 "adr.ID as AdrID, adr.CODE as AdrCode, adr.ADDRESS as CustAddress, adr.CITY as City, a.BOID as CityID, e.BOID as CountryID, adr.ZIP as PostalCode, " +
@@ -57,8 +57,11 @@ namespace TalriRel.Functions
             }
             // Each row has its own try block, so one failed customer is logged and the loop
             // carries on with the next row.
+            HashSet<string> sentCustomers = new HashSet<string>();
             foreach (DataRow row in (InternalDataCollectionBase) dataTable.Rows)
             {
+              if (!sentCustomers.Add(row["CustID"].ToString()))
+                continue;
               try
               {
                 // Login and authentication are repeated for every row; the clientID from
