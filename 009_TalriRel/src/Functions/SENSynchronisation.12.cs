@@ -67,6 +67,8 @@ namespace TalriRel.Functions
                                 }
                             }
 
+                            try
+                            {
                             using (var cd = new global::TalriRel.Connections.Connection().MobileConnection())
                             {
                                 using (SqlCommand cmd = new SqlCommand())
@@ -98,7 +100,7 @@ namespace TalriRel.Functions
                                         bool IsInvoiceReturn = bool.Parse(wdocrow["MergeWDocs"].ToString());
                                         // This is only read when IsInvoiceReturn is true. Lines
                                         // are sent only when the parent document status is "2".
-                                        // Otherwise SENDocuments stays empty.
+                                        // Otherwise the document is skipped.
                                         string PDOC_Status = "0";
 
                                         //Check if WDOC is Pending Wait
@@ -281,6 +283,8 @@ namespace TalriRel.Functions
                                                             }
                                                         }
                                                     }
+                                                    else
+                                                        continue;
 
 
                                                 }
@@ -577,8 +581,11 @@ namespace TalriRel.Functions
                                 }
                             }
 
-                            // The user's Active flag is restored to its value from before the run.
-                            // This is skipped if an exception escaped the loop earlier.
+                            }
+                            finally
+                            {
+                            // The user's Active flag is restored to its value from before the run,
+                            // also when an exception escaped the loop.
                             using (var cd1 = new global::TalriRel.Connections.Connection().BackOfficeOraConnection())
                             {
 
@@ -593,6 +600,7 @@ namespace TalriRel.Functions
                                     cmd.ExecuteNonQuery();
                                     cd1.Close();
                                 }
+                            }
                             }
 
                         }
