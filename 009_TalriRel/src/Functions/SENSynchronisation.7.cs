@@ -82,6 +82,8 @@ namespace TalriRel.Functions
                             }
                             using (SqlConnection mdbconnection = new Connection().MobileConnection())
                             {
+                                try
+                                {
                                 using (SqlCommand selectCommand = new SqlCommand())
                                 {
                                     //Τιμολόγηση
@@ -721,12 +723,13 @@ namespace TalriRel.Functions
                                         // updates does not make the invoice post again.
                                         Console.WriteLine(err);
                                         SetError.NewError("SyncComInvoice2", err.ToString() + "\nDOCID: " + row["ID"].ToString(), err.Message);
-                                        isComInvoiceBusy = false;
                                     }
                                 }
-                                // This restores the Active value read at the start. It runs only
-                                // when the document loop finishes without escaping to the outer
-                                // catch.
+                                }
+                                finally
+                                {
+                                // This restores the Active value read at the start, also when an
+                                // exception escapes the document loop.
                                 using (var mdbconnection2 = new Connection().BackOfficeOraConnection())
                                 {
                                     //Sets Active property to isActive
@@ -741,6 +744,7 @@ namespace TalriRel.Functions
                                     getCommand.ExecuteNonQuery();
                                     mdbconnection2.Close();
 
+                                }
                                 }
                                 // The flag is cleared so the next scheduled pass can run.
                                 isComInvoiceBusy = false;
