@@ -322,7 +322,7 @@ namespace TalriRel.Functions
                                                                     readCommand.Parameters.Add(new SqlParameter("@docid", originDocId.ToString().ToUpper()));
                                                                     readCommand.Parameters.Add(new SqlParameter("@mciid", Stockdvi.ToString().ToUpper()));
                                                                     BackOfficeConnection.Open();
-                                                                    invoicingHistory = readCommand.ExecuteScalar().ToString();
+                                                                    invoicingHistory = Convert.ToString(readCommand.ExecuteScalar());
                                                                     BackOfficeConnection.Close();
                                                                 }
 
