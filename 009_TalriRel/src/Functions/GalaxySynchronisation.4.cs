@@ -1110,9 +1110,9 @@ namespace TalriRel.Functions
                                                                 cmdd.Parameters.Add(new SqlParameter("@GXITEMID", boid.ToString().ToUpper()));
                                                                 conn.Open();
 
-                                                                // This throws when the picking order has no line for
-                                                                // the item, or when its history is NULL.
-                                                                invoicehistory = cmdd.ExecuteScalar().ToString();
+                                                                // When the picking order has no line for the item,
+                                                                // the history is taken as empty.
+                                                                invoicehistory = Convert.ToString(cmdd.ExecuteScalar());
                                                                 conn.Close();
                                                             }
 
