@@ -608,6 +608,8 @@ namespace AlnoRexWMS.Entities
             }
             set
             {
+                if (value == _Date0)
+                    return;
                 try
                 {
                     CultureInfo enUS = new System.Globalization.CultureInfo("en-us");
@@ -664,6 +666,8 @@ namespace AlnoRexWMS.Entities
             }
             set
             {
+                if (value == _Date1)
+                    return;
                 try
                 {
                     CultureInfo enUS = new System.Globalization.CultureInfo("en-us");
@@ -716,6 +720,8 @@ namespace AlnoRexWMS.Entities
             }
             set
             {
+                if (value == _Date2)
+                    return;
                 try
                 {
                     CultureInfo enUS = new System.Globalization.CultureInfo("en-us");
