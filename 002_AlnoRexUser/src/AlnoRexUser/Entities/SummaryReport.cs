@@ -135,10 +135,11 @@ namespace AlnoRexUser.Entities
                 }
             }
             // Input is parsed month-first. Example: "05/04/2024" is 4 May and is stored as
-            // "04/05/24". Feeding the getter's own output back in re-parses it month-first:
-            // "04/05/24" becomes "05/04/24", and "14/03/24" throws.
+            // "04/05/24". The getter's own output fed back in is kept as it is.
             set
             {
+                if (value == _SummaryDate)
+                    return;
                 try
                 {
                     CultureInfo engCulture = new CultureInfo("en-us");
@@ -448,6 +449,8 @@ namespace AlnoRexUser.Entities
             }
             set
             {
+                if (value == _Date0)
+                    return;
                 try
                 {
                     CultureInfo engCulture = new CultureInfo("en-us");
@@ -503,6 +506,8 @@ namespace AlnoRexUser.Entities
             }
             set
             {
+                if (value == _Date1)
+                    return;
                 try
                 {
                     CultureInfo engCulture = new CultureInfo("en-us");
@@ -558,6 +563,8 @@ namespace AlnoRexUser.Entities
             }
             set
             {
+                if (value == _Date2)
+                    return;
                 try
                 {
                     CultureInfo engCulture = new CultureInfo("en-us");
