@@ -10,7 +10,7 @@ namespace IWshRuntimeLibrary
 	/// copy stand in for the interop type, and each DispId must match the COM member for calls to
 	/// bind.
 	/// </summary>
-	[DefaultMember("FullName"), Guid("F935DC23-1CF0-11D0-ADB9-00C04FD58A0B"), ComImport, TypeIdentifier]
+	[DefaultMember("FullName"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("F935DC23-1CF0-11D0-ADB9-00C04FD58A0B"), ComImport, TypeIdentifier]
 	public interface IWshShortcut
 	{
 		[DispId(0)]
