@@ -6,6 +6,7 @@ using System.Linq;
 using TalriRel.Connections;
 using System.Data.SqlClient;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace TalriRel.Functions
 {
@@ -92,12 +93,10 @@ namespace TalriRel.Functions
                             DataRow dr2 = newDt.NewRow();
                             dr2["STOID"] = Unit["ID"];
                             dr2["WAREHOUSE"] = column.ColumnName;
-                            // The string is normalised to a comma decimal before parsing and back
-                            // to a dot afterwards. For example, "12.5" becomes "12,5", parses to
-                            // 12.5 and is stored as "12.5". This only round-trips if the current
-                            // culture uses a comma decimal separator, and a null balance makes
-                            // Parse throw.
-                            dr2["BALANCE"] = decimal.Parse(Unit[column].ToString().Replace('.', ',')).ToString().Replace(',', '.');
+                            // The string is normalised to a dot decimal and parsed with the
+                            // invariant culture. For example, "12,5" becomes "12.5", parses to
+                            // 12.5 and is stored as "12.5". A null balance is stored as null.
+                            dr2["BALANCE"] = Unit.IsNull(column) ? (object)DBNull.Value : decimal.Parse(Unit[column].ToString().Replace(',', '.'), CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
                             dr2["BOID"] = Unit["MCIID"];
                             // The position is offset by the two store columns, ID and BOID, that
                             // come first. For example, the first Oracle column sits at index 2 and
