@@ -371,24 +371,19 @@ namespace TalriRel.Functions
                                             {
                                                 Console.WriteLine(SENEX);
                                                 SetError.NewError("SyncBarcode", SENEX + "\nItemID: " + item["ItemID"], SENEX.Message);
-                                                // isItemBusy is cleared here and in the catch blocks
-                                                // that follow while the run is still in progress.
-                                                // After any barcode or lot error, another SyncItem
-                                                // call can start.
-                                                isItemBusy = false;
+                                                // isItemBusy stays set here and in the catch blocks
+                                                // that follow, because the run is still in progress.
                                             }
                                         }
                                         catch (SqlException sqlex)
                                         {
                                             Console.WriteLine(sqlex);
                                             SetError.NewError("SyncItem", sqlex, sqlex.Message);
-                                            isItemBusy = false;
                                         }
                                         catch (Exception sqlex)
                                         {
                                             Console.WriteLine(sqlex);
                                             SetError.NewError("SyncItem", sqlex, sqlex.Message);
-                                            isItemBusy = false;
                                         }
 
                                     }
@@ -398,13 +393,11 @@ namespace TalriRel.Functions
                                 {
                                     Console.WriteLine(sqlex);
                                     SetError.NewError("SyncItem", sqlex, sqlex.Message);
-                                    isItemBusy = false;
                                 }
                                 catch (Exception sqlex)
                                 {
                                     Console.WriteLine(sqlex);
                                     SetError.NewError("SyncItem", sqlex, sqlex.Message);
-                                    isItemBusy = false;
                                 }
                             }
                         }
@@ -412,13 +405,11 @@ namespace TalriRel.Functions
                         {
                             Console.WriteLine(ex);
                             SetError.NewError("SyncItem", ex, ex.Message);
-                            isItemBusy = false;
                         }
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex);
                             SetError.NewError("SyncItem", ex, ex.Message);
-                            isItemBusy = false;
                         }
 
                         // Lots are sent only when SyncLotToERP is on. Otherwise this stage is
@@ -533,20 +524,17 @@ namespace TalriRel.Functions
                                                 {
                                                     Console.WriteLine(SENEX);
                                                     SetError.NewError("SyncLot", SENEX + "\nLotCode: " + item["CODE"], SENEX.Message);
-                                                    isItemBusy = false;
                                                 }
                                             }
                                             catch (SqlException sqlex)
                                             {
                                                 Console.WriteLine(sqlex);
                                                 SetError.NewError("SyncItem", sqlex, sqlex.Message);
-                                                isItemBusy = false;
                                             }
                                             catch (Exception sqlex)
                                             {
                                                 Console.WriteLine(sqlex);
                                                 SetError.NewError("SyncItem", sqlex, sqlex.Message);
-                                                isItemBusy = false;
                                             }
 
                                         }
@@ -556,13 +544,11 @@ namespace TalriRel.Functions
                                     {
                                         Console.WriteLine(sqlex);
                                         SetError.NewError("SyncItem", sqlex, sqlex.Message);
-                                        isItemBusy = false;
                                     }
                                     catch (Exception sqlex)
                                     {
                                         Console.WriteLine(sqlex);
                                         SetError.NewError("SyncItem", sqlex, sqlex.Message);
-                                        isItemBusy = false;
                                     }
                                 }
                             }
@@ -570,13 +556,11 @@ namespace TalriRel.Functions
                             {
                                 Console.WriteLine(ex);
                                 SetError.NewError("SyncItem", ex, ex.Message);
-                                isItemBusy = false;
                             }
                             catch (Exception ex)
                             {
                                 Console.WriteLine(ex);
                                 SetError.NewError("SyncItem", ex, ex.Message);
-                                isItemBusy = false;
                             }
 
                         }
@@ -1256,7 +1240,6 @@ namespace TalriRel.Functions
                             {
                                 Console.WriteLine(MEX);
                                 SetError.NewError("Expeption forE drSenItesm ", MEX, MEX.Message);
-                                isItemBusy = false;
                             }
 
                             // Category reassignment runs only when the queue had entries. Note
@@ -1378,7 +1361,7 @@ namespace TalriRel.Functions
                                             CommandText = "Select Count(1) from Z_ORGVW_AlterCode where BOID=:BOID and STOID =  :STOID",
                                             Parameters = {
                                                 new OracleParameter("BOID", brc["BOID"]),
-                                                new OracleParameter("STOID", CommonFunctions.getMOBID("STO", item["ID"]))
+                                                new OracleParameter("STOID", item["ID"])
                                             }
                                         })
                                         {
