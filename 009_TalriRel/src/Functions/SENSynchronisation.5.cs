@@ -138,7 +138,7 @@ namespace TalriRel.Functions
                                         var User = Settings.ReadXml.Galaxy;
                                         if (!string.IsNullOrEmpty(User.Rows[0]["SalesUserID"].ToString()))
                                         {
-                                            row["SLMBOID"] = User.Rows[0]["SalesUserID"].ToString();
+                                            dt.Rows[0]["SLMBOID"] = User.Rows[0]["SalesUserID"].ToString();
                                         }
                                         var resultaat = new Documents().SendPurchase(dsData, rowconnection["Username"].ToString(), rowconnection["Password"].ToString());
                                         // A non-zero result is the ERP document id. On zero the
