@@ -71,6 +71,8 @@ namespace TalriRel.Functions
                                 readCommand.ExecuteNonQuery();
                                 BackOfficeConnection.Close();
                             }
+                            try
+                            {
                             using (SqlConnection MobileConnection = new Connection().MobileConnection())
                             {
                                 using (SqlCommand readCommand = new SqlCommand())
@@ -314,13 +316,10 @@ namespace TalriRel.Functions
                                                                 {
                                                                     readCommand.Connection = BackOfficeConnection;
                                                                     readCommand.CommandText = "SELECT GXSTRINGFIELD2 FROM ssd where docid=:docid and mciid=:mciid";
-                                                                    // These SqlParameter objects are added to an
-                                                                    // OracleCommand, and the statement uses :docid and
-                                                                    // :mciid. Binding relies on how
-                                                                    // OracleParameterCollection handles a foreign
-                                                                    // parameter type.
-                                                                    readCommand.Parameters.Add(new SqlParameter("@docid", originDocId.ToString().ToUpper()));
-                                                                    readCommand.Parameters.Add(new SqlParameter("@mciid", Stockdvi.ToString().ToUpper()));
+                                                                    // The statement uses :docid and :mciid, bound in
+                                                                    // that order.
+                                                                    readCommand.Parameters.Add(new OracleParameter("@docid", originDocId.ToString().ToUpper()));
+                                                                    readCommand.Parameters.Add(new OracleParameter("@mciid", Stockdvi.ToString().ToUpper()));
                                                                     BackOfficeConnection.Open();
                                                                     invoicingHistory = Convert.ToString(readCommand.ExecuteScalar());
                                                                     BackOfficeConnection.Close();
@@ -337,12 +336,12 @@ namespace TalriRel.Functions
                                                                 // already on the order line. In SQL, NULL plus a
                                                                 // number gives NULL, so an empty ITEMS value turns
                                                                 // the total into NULL.
-                                                                readCommand2.CommandText = "update ssd set GXFLOATFIELD2=GXFLOATFIELD2+@PickedQuantity,stdcomments=@NOTES,GXSTRINGFIELD2=@InvoiceHistory where docid=:docid and mciid=:mciid";
-                                                                readCommand2.Parameters.Add(new SqlParameter("@docid", originDocId.ToString().ToUpper()));
-                                                                readCommand2.Parameters.Add(new SqlParameter("@mciid", Stockdvi.ToString().ToUpper()));
-                                                                readCommand2.Parameters.Add(new SqlParameter("@NOTES", string.IsNullOrEmpty(item["NOTES"].ToString()) ? DBNull.Value : item["NOTES"]));
-                                                                readCommand2.Parameters.Add(new SqlParameter("@PickedQuantity", string.IsNullOrEmpty(item["ITEMS"].ToString()) ? DBNull.Value : item["ITEMS"]));
-                                                                readCommand2.Parameters.Add(new SqlParameter("@InvoiceHistory", invoicingHistory));
+                                                                readCommand2.CommandText = "update ssd set GXFLOATFIELD2=GXFLOATFIELD2+:PickedQuantity,stdcomments=:NOTES,GXSTRINGFIELD2=:InvoiceHistory where docid=:docid and mciid=:mciid";
+                                                                readCommand2.Parameters.Add(new OracleParameter("@PickedQuantity", string.IsNullOrEmpty(item["ITEMS"].ToString()) ? DBNull.Value : item["ITEMS"]));
+                                                                readCommand2.Parameters.Add(new OracleParameter("@NOTES", string.IsNullOrEmpty(item["NOTES"].ToString()) ? DBNull.Value : item["NOTES"]));
+                                                                readCommand2.Parameters.Add(new OracleParameter("@InvoiceHistory", invoicingHistory));
+                                                                readCommand2.Parameters.Add(new OracleParameter("@docid", originDocId.ToString().ToUpper()));
+                                                                readCommand2.Parameters.Add(new OracleParameter("@mciid", Stockdvi.ToString().ToUpper()));
                                                                 BackOfficeConnection.Open();
                                                                 readCommand2.ExecuteNonQuery();
                                                                 BackOfficeConnection.Close();
@@ -386,13 +385,13 @@ namespace TalriRel.Functions
                                                         using (OracleCommand readCommand = new OracleCommand())
                                                         {
                                                             readCommand.Connection = BackOfficeConnection;
-                                                            readCommand.CommandText = "update sld set doccomment=@NOTES,GXBOOLEANFIELD1=0 where docid=:docid";
-                                                            readCommand.Parameters.Add(new OracleParameter("@docid", originDocId));
+                                                            readCommand.CommandText = "update sld set doccomment=:NOTES,GXBOOLEANFIELD1=0 where docid=:docid";
                                                             // A DataRow field is never null; a missing value is
                                                             // DBNull. So this check is always false and the
                                                             // value passes straight through. The statement uses
-                                                            // @NOTES beside :docid.
+                                                            // :NOTES beside :docid.
                                                             readCommand.Parameters.Add(new OracleParameter("@NOTES", row["Notes"] == null ?  DBNull.Value : row["Notes"]));
+                                                            readCommand.Parameters.Add(new OracleParameter("@docid", originDocId));
                                                             BackOfficeConnection.Open();
                                                             readCommand.ExecuteNonQuery();
                                                             BackOfficeConnection.Close();
@@ -550,9 +549,9 @@ namespace TalriRel.Functions
                                                             {
                                                                 readCommand.Connection = MobileConnection;
                                                                 readCommand.CommandText = "update dod set Notes=@NOTES,Notes2=@InvoiceHistory where docid=@ID and stoid=@STOID";
-                                                                // This branch matches mobile lines by string0, while
-                                                                // the picking branch uses string2.
-                                                                readCommand.Parameters.Add(new SqlParameter("@ID", row["string0"].ToString()));
+                                                                // This branch matches mobile lines by string2, as
+                                                                // the picking branch does.
+                                                                readCommand.Parameters.Add(new SqlParameter("@ID", row["string2"].ToString()));
                                                                 // This is always false for the same reason as the
                                                                 // header notes check: a DataRow field holds DBNull,
                                                                 // never null.
@@ -652,20 +651,24 @@ namespace TalriRel.Functions
                                     SetError.NewError("SyncItemInvoice2", e.ToString() + "\nDOCID: " + row["ID"], e.Message);
                                 }
                             }
+                            }
+                            finally
+                            {
                             using (OracleConnection BackOfficeConnection = new Connection().BackOfficeOraConnection())
                             {
                                 OracleCommand readCommand = new OracleCommand();
                                 OracleCommand readCommand2 = new OracleCommand();
                                 readCommand2.Connection = BackOfficeConnection;
                                 readCommand.Connection = BackOfficeConnection;
-                                // Puts back the Active value read at the start. This runs only if
-                                // nothing failed outside the per-document catch.
+                                // Puts back the Active value read at the start. This runs even if
+                                // a step outside the per-document catch fails.
                                 readCommand.CommandText = "Update S01000.secusr Set Active = :active Where Name = :name";
                                 readCommand.Parameters.Add(new OracleParameter("@active", active));
                                 readCommand.Parameters.Add(new OracleParameter("@name", SenConnectionValues["Username"].ToString()));
                                 BackOfficeConnection.Open();
                                 readCommand.ExecuteNonQuery();
                                 BackOfficeConnection.Close();
+                            }
                             }
                         }
                         catch (Exception e)
