@@ -422,15 +422,15 @@ namespace TalriRel.Functions
                                                     cmd.Parameters.Add(new SqlParameter("@CreatedUsername", !string.IsNullOrWhiteSpace(row["CreatedUsername"].ToString()) ? row["CreatedUsername"].ToString() : (object)DBNull.Value));
                                                     cmd.Parameters.Add(new SqlParameter("@Origin", !string.IsNullOrWhiteSpace(row["Origin"].ToString()) ? row["Origin"].ToString() : (object)DBNull.Value));
                                                     connection.Open();
+                                                    SqlTransaction tran = connection.BeginTransaction();
+                                                    cmd.Transaction = tran;
                                                     // The new WDOC id is kept as a string. It is parsed
                                                     // back to long for every line and passed as the
                                                     // report parameter.
                                                     string id = cmd.ExecuteScalar().ToString();
-                                                    connection.Close();
-                                                    // Lines are written one command at a time, each
-                                                    // opening and closing the shared connection. There
-                                                    // is no transaction, so a failure partway leaves a
-                                                    // WDOC with only some of its lines.
+                                                    // Lines are written one command at a time on the
+                                                    // shared connection, inside the header's transaction,
+                                                    // so a failure partway leaves no WDOC behind.
                                                     foreach (DataRow r in DTD.Rows)
                                                     {
                                                         // CountWDOD stays 0 when merging is off, so every
@@ -458,9 +458,8 @@ namespace TalriRel.Functions
                                                                 }
                                                                 cmddod.Parameters.Add(new SqlParameter("@WDOCID", long.Parse(id)));
                                                                 cmddod.Parameters.Add(new SqlParameter("@STOID", String.IsNullOrWhiteSpace(r["STOID"].ToString()) ? (object)DBNull.Value : CommonFunctions.getMOBID("STO", r["STOID"].ToString())));
-                                                                connection.Open();
+                                                                cmddod.Transaction = tran;
                                                                 CountWDOD = int.Parse(cmddod.ExecuteScalar().ToString());
-                                                                connection.Close();
                                                             }
 
                                                         }
@@ -499,9 +498,8 @@ namespace TalriRel.Functions
                                                                 // is not mapped again.
                                                                 cmddod.Parameters.Add(new SqlParameter("@SETID", !string.IsNullOrWhiteSpace(r["SETID"].ToString()) ? r["SETID"].ToString() : (object)DBNull.Value));
 
-                                                                connection.Open();
+                                                                cmddod.Transaction = tran;
                                                                 cmddod.ExecuteNonQuery();
-                                                                connection.Close();
                                                             }
                                                         }
                                                         else
@@ -528,12 +526,13 @@ namespace TalriRel.Functions
                                                                 cmddod.Parameters.Add(new SqlParameter("@ITEMSB", String.IsNullOrWhiteSpace(r["ITEMSB"].ToString()) ? (object)DBNull.Value : decimal.Parse(r["ITEMSB"].ToString())));
                                                                 cmddod.Parameters.Add(new SqlParameter("@ITEMSSPECIAL", String.IsNullOrWhiteSpace(r["ITEMSSPECIAL"].ToString()) ? (object)DBNull.Value : decimal.Parse(r["ITEMSSPECIAL"].ToString())));
 
-                                                                connection.Open();
+                                                                cmddod.Transaction = tran;
                                                                 cmddod.ExecuteNonQuery();
-                                                                connection.Close();
                                                             }
                                                         }
                                                     }
+                                                    tran.Commit();
+                                                    connection.Close();
                                                     // This step runs after all lines are written. It
                                                     // gets the final in-memory lines, the header
                                                     // warehouse mapped to its warehouse id, and the
