@@ -61,8 +61,8 @@ namespace TalriRel.Functions
             }
         }
         /// <summary>
-        /// Inserts only five values, with no message, into the same table that the other methods
-        /// fill with six. Whether this succeeds depends on the table's column count.
+        /// Inserts six values, with an empty message, into the same table that the other methods
+        /// fill with six.
         /// </summary>
         public static void NewLogLine(string Name, object Value)
         {
@@ -72,9 +72,10 @@ namespace TalriRel.Functions
                 {
                     SqlCommand command = new SqlCommand();
                     command.Connection = connection;
-                    command.CommandText = "Insert Into MBSyncError Values (NEWID(), CONVERT(DATE,GETDATE(),101) , CONVERT(TIME(0),GETDATE()), @Type, @Error);";
+                    command.CommandText = "Insert Into MBSyncError Values (NEWID(), CONVERT(DATE,GETDATE(),101) , CONVERT(TIME(0),GETDATE()), @Type, @Error,@message);";
                     command.Parameters.Add(new SqlParameter("@Type", "Log: " + Name));
                     command.Parameters.Add(new SqlParameter("@Error", Value.ToString()));
+                    command.Parameters.Add(new SqlParameter("@message", string.Empty));
                     connection.Open();
                     command.ExecuteNonQuery();
                     connection.Close();
