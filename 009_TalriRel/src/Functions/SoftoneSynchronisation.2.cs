@@ -264,8 +264,8 @@ namespace TalriRel.Functions
                             {
                                 SqlCommand cmd = new SqlCommand() { Connection = con };
                                 // ItemID is the parent item's BOID. If the item has not been
-                                // pushed yet, ItemID is empty, the ERP call for the barcode fails,
-                                // and the barcode stays NEW=1 until a later pass.
+                                // pushed yet, ItemID is empty and the barcode stays NEW=1 until
+                                // a later pass.
                                 cmd.CommandText = "Select a.ID as ID,b.CODE as ItemCODE, StoID, BarCode, Items, a.BOID as BRCID, b.BOID as ItemID From BRC a Inner Join STO b on a.STOID=b.ID Where a.NEW=1";
                                 if (!string.IsNullOrEmpty(ItemNatureSync))
                                 {
@@ -281,6 +281,10 @@ namespace TalriRel.Functions
                                 string response = string.Empty;
                                 try
                                 {
+                                    if (string.IsNullOrEmpty(item["ItemID"].ToString()))
+                                    {
+                                        continue;
+                                    }
                                     bool barcodeExists = false;
                                     using (SqlConnection con = new Connection().BackOfficeConnection())
                                     {
@@ -326,7 +330,7 @@ namespace TalriRel.Functions
                                             mtrSubArray.Add(new
                                             {
                                                 LINENUM = 9000001,
-                                                CODE = item["ItemID"].ToString(),
+                                                CODE = item["Barcode"].ToString(),
                                                 CODE2 = item["Barcode"].ToString(),
                                                 CODE3 = item["Barcode"].ToString(),
                                                 QTY1 = decimal.Parse(item["Items"].ToString())
