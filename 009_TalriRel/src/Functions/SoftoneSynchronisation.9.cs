@@ -513,6 +513,11 @@ namespace TalriRel.Functions
               {
                 try
                 {
+                  // Barcodes whose parent item has no ERP id yet stay new until the item is synced.
+                  if (string.IsNullOrEmpty(DataRowBRC["ItemID"].ToString()))
+                  {
+                    continue;
+                  }
                   bool IsItemBarCodeFree = false;
                   using (SqlConnection _SqlConnectionBO = new global::TalriRel.Connections.Connection().BackOfficeConnection())
                   {
