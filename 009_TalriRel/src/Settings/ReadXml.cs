@@ -847,12 +847,12 @@ namespace TalriRel.Settings
             }
         }
         /// <summary>
-        /// This reads Xmls\Orders\Orders.xml. The folder name differs from the one IsXmlsExist
+        /// This reads Xmls\FailedOrders\Orders.xml, the same folder IsXmlsExist
         /// creates for this file.
         /// </summary>
         public static void ReadOrders()
         {
-            dsOrders.ReadXml(AppDomain.CurrentDomain.BaseDirectory + @"Xmls\Orders\Orders.xml");
+            dsOrders.ReadXml(AppDomain.CurrentDomain.BaseDirectory + @"Xmls\FailedOrders\Orders.xml");
         }
 
         private static DataSet dsExternalFunctions = new DataSet();
