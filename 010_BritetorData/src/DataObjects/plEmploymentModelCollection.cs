@@ -107,10 +107,9 @@ namespace Britetor.Data.DataObjects
 			MetaData.FieldMappings.Add("MonthInsuredDays", "plMonthInsuredDays");
 			MetaData.FieldMappings.Add("PakiID", "plPakiID");
 			MetaData.FieldMappings.Add("Comment", "plComment");
-			// This signature string holds CodelDescription with no semicolon, unlike the
-			// Code;Description form used in plEmployment, so it is not split into two fields the
-			// way that one is.
-			MetaData.ObjectScopedFlags.Add("Signature", "CodelDescription");
+			// This signature string holds Code;Description, the same form used in plEmployment,
+			// so it is split into two fields the way that one is.
+			MetaData.ObjectScopedFlags.Add("Signature", "Code;Description");
 		}
 		
 		public new plEmploymentModelDataObject Find(Predicate<plEmploymentModelDataObject> match)
