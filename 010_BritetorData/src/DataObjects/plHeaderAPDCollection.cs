@@ -120,11 +120,11 @@ namespace Britetor.Data.DataObjects
             // currency, so they keep the same number of decimals whatever the currency.
             MetaData.DecimalMappings.Add("TotalInsuredDays", "pl:#:da");
             MetaData.FieldMappings.Add("TotalInsuredDays", "plTotalInsuredDays");
-            // Amount precision follows the ValueDecs of the gxCurrency row selected by the CurrID
+            // Amount precision follows the ValueDecs of the gxCurrency row selected by the Currid
             // value; for a currency with ValueDecs 2, a wage of 1234.567 is held as 1234.57.
-            MetaData.DecimalMappings.Add("TotalWages", "!:va:CurrID:gxCurrency:ValueDecs");
+            MetaData.DecimalMappings.Add("TotalWages", "!:va:Currid:gxCurrency:ValueDecs");
             MetaData.FieldMappings.Add("TotalWages", "plTotalWages");
-            MetaData.DecimalMappings.Add("TotalCharges", "!:va:CurrID:gxCurrency:ValueDecs");
+            MetaData.DecimalMappings.Add("TotalCharges", "!:va:Currid:gxCurrency:ValueDecs");
             MetaData.FieldMappings.Add("TotalCharges", "plTotalCharges");
             MetaData.FieldMappings.Add("DateGiven", "plDateGiven");
             MetaData.FieldMappings.Add("DateOfStopActivity", "plDateOfStopActivity");
@@ -140,8 +140,8 @@ namespace Britetor.Data.DataObjects
             MetaData.FieldMappings.Add("ProjCityDescr", "plProjCityDescr");
             MetaData.FieldMappings.Add("ProjID", "plProjID");
             MetaData.FieldMappings.Add("SciiID", "plSciiID");
-            // This table's currency column is plCurrid, spelled differently from the CurrID name
-            // the precision settings above refer to.
+            // This table's currency column is plCurrid, mapped to the Currid name the precision
+            // settings above refer to.
             MetaData.FieldMappings.Add("Currid", "plCurrid");
 
 			// Employee detail rows in plEmployeeDataAPD point back to this header through their
