@@ -107,7 +107,7 @@ namespace Britetor.Data.DataObjects
                         typeof(plRuleParamDefEntCollection).AssemblyQualifiedName));
         		// The flag value is a list of property names separated by a semicolon, read as
         		// given.
-        		MetaData.ObjectScopedFlags.Add("Signature", "Code;Descirption");
+        		MetaData.ObjectScopedFlags.Add("Signature", "Code;Description");
             }		
 
         	public plRuleParamDefDataObject Find(System.Predicate<plRuleParamDefDataObject> match)
