@@ -205,8 +205,7 @@ namespace SelreRa
 
         /// <summary>
         /// Posts an order on TSalesDocumentSrv using a different set of DOC column names than
-        /// SendDocuments. It reports true once ApplyUpdates returns without throwing; the server's
-        /// success flag in the result is not read.
+        /// SendDocuments. It reports the server's success flag from the ApplyUpdates result.
         /// </summary>
         public bool SendAsosOrder(DataSet Document, string Username, string Password)
         {
@@ -272,16 +271,16 @@ namespace SelreRa
                     GetMetaDataPacket.Post();
 
                     // This ApplyUpdates call passes five arguments, unlike the three-argument form
-                    // used for the other documents, and its result is ignored.
+                    // used for the other documents; element 1 of its result is the success flag.
                     object[] arefr = new object[] { GetMetaDataPacket.DataPacket, "", false, true, "" };
-                    Doc.Call("ISenDataBroker_ApplyUpdates", arefr);
+                    object reser = Doc.Call("ISenDataBroker_ApplyUpdates", arefr);
                     if (Connection.SasSession.active == true)
                     {
                         Connection.SasSession.active = false;
                         Console.WriteLine($"1{Connection.SasSession.active}");
                     }
 
-                    Retb = true;
+                    Retb = (bool)(((object[])(reser))[1]);
                 }
                 catch (Exception ex)
                 {
@@ -397,8 +396,8 @@ namespace SelreRa
                             SasClient.kbm CheckFin = new SasClient.kbm();
                             object[] arrFin = new object[] { "", "", 0 };
                             // A new cheque is created on the server only when the row has no
-                            // CHKID. When CHKID is present, the Check packet is never filled
-                            // before its CHKID is read below.
+                            // CHKID. When CHKID is present, the row's own CHKID is used for the
+                            // detail line below.
                             if (string.IsNullOrWhiteSpace(Convert.ToString(dr["CHKID"])))
                             {
                                 #region Check Comp
@@ -445,7 +444,7 @@ namespace SelreRa
                             }
                             GetMetaDataPacket.Detail("CheckDocDetailSrv").Insert();
                             GetMetaDataPacket.Detail("CheckDocDetailSrv")["LINENO"].Value = j;
-                            GetMetaDataPacket.Detail("CheckDocDetailSrv")["CHKID"].Value = Check["CHKID"].Value;
+                            GetMetaDataPacket.Detail("CheckDocDetailSrv")["CHKID"].Value = string.IsNullOrWhiteSpace(Convert.ToString(dr["CHKID"])) ? (object)Check["CHKID"].Value : dr["CHKID"];
                             // When both a customer and a supplier are present, the supplier's
                             // CTTID of 1 replaces the customer's 5.
                             if (!string.IsNullOrWhiteSpace(FinDocument.Tables[0].Rows[0]["CUSID"].ToString()))
