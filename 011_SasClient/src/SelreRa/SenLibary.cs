@@ -73,9 +73,9 @@ namespace SelreRa
                     }
                     flag = false;
                 }
+                this.Busy = false;
             }
             Console.WriteLine("Barcode Finished");
-            this.Busy = false;
             return flag;
         }
 
@@ -144,9 +144,9 @@ namespace SelreRa
                     }
                     Connection.Flag = false;
                 }
+                this.Busy = false;
             }
             Console.WriteLine("Create Item Finished");
-            this.Busy = false;
             return num;
         }
 
@@ -297,9 +297,9 @@ namespace SelreRa
                     }
                     Connection.Flag = false;
                 }
+                this.Busy = false;
             }
             Console.WriteLine("Create Customer Finished");
-            this.Busy = false;
             return num2;
         }
     }
