@@ -48,11 +48,11 @@ namespace DalreTix.Base.Scripting.LineInterpreter
         }
 
         /// <summary>
-        /// Restores collections left null after deserialization. References is not restored here
-        /// and can stay null.
+        /// Restores collections left null after deserialization, References included.
         /// </summary>
         void IDeserializationCallback.OnDeserialization(object sender)
         {
+            if (References == null) References = new List<string>();
             if (Imports == null) Imports = new List<string>();
             if (Resources == null) Resources = new Dictionary<string, string>();
             if (Infos == null) Infos = new Dictionary<string, object>();
