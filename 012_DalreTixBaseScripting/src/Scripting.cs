@@ -129,7 +129,7 @@ namespace DalreTix.Base.Scripting {
                     results = provider.CompileAssemblyFromSource(options, new string[] { script });
                     // When the compile succeeds, results is always non-null here, so the else
                     // branch reads CompiledAssembly from it.
-                    if (results != null && results.Errors.Count > 0) {
+                    if (results != null && results.Errors.HasErrors) {
                         StringBuilder sb = new StringBuilder();
                         for (int i = 0; i < results.Errors.Count; i++) {
                             sb.Append(GetErrorMessage(results.Errors[i]));
@@ -158,6 +158,14 @@ namespace DalreTix.Base.Scripting {
                         interp.References.Add(typeof(System.ComponentModel.Component).Assembly);
                         interp.References.Add(typeof(System.Data.DataSet).Assembly);
                         interp.References.Add(Assembly.GetExecutingAssembly());
+
+                        // add references. ignore bind errors
+                        foreach (Assembly asm in context.References) {
+                            try {
+                                AddBooReference(interp.compiler.Parameters, asm);
+                            } catch {
+                            }
+                        }
 
                         foreach (KeyValuePair<string, Type> pair in context._Declarations) {
                             interp.Declare(pair.Key, pair.Value);

@@ -22,6 +22,17 @@ public class ScriptingTests
     }
 
     [Fact]
+    public void CSharpScriptWithOnlyAWarningCompilesAndRuns()
+    {
+        var context = new slScriptingContext { ScriptLanguage = slScriptingLang.CSharp };
+        context.Declare("x", typeof(int));
+        context.SetVariable("x", 4);
+        var module = slScriptingFactory.Compile(CSharpScript.Replace("{ return", "{ int unused = 0; return"), context);
+        Assert.Null(module.Error);
+        Assert.Equal(8, module.Run());
+    }
+
+    [Fact]
     public void CSharpSyntaxErrorIsReportedThroughErrorAndRunGivesNothing()
     {
         var context = new slScriptingContext { ScriptLanguage = slScriptingLang.CSharp };
