@@ -198,6 +198,7 @@ namespace DalreTix.Base.Scripting {
                         , be
                     };
                             scriptEngine._GeneratedAssembly = compiler.GeneratedAssembly;
+                            scriptEngine._Variables = new Dictionary<string, object>(context._Variables);
                         }
                     } else {
 

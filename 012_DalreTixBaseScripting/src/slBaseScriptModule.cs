@@ -70,6 +70,10 @@ namespace DalreTix.Base.Scripting
                         {
                             InteractiveInterpreter ii = (_Tag as object[])[0] as InteractiveInterpreter;
                             slBooExit exit = (slBooExit)(_Tag as object[])[2];
+                            foreach (KeyValuePair<string, object> me in _Variables)
+                            {
+                                ii.SetValue(me.Key, me.Value);
+                            }
                             
                             // The first run compiles and executes the unit. Later runs re-execute
                             // the cached assembly's entry point.
