@@ -320,20 +320,17 @@ namespace TalriRel.Functions
                                                 // so a failed send can be traced to its back-office
                                                 // item.
                                                 SetError.NewError("SyncBarcode", ex?.ToString() + "\nItemID: " + itemRowS["ItemID"]?.ToString(), ex.Message);
-                                                isItemBusy = false;
                                             }
                                         }
                                         catch (SqlException Sql)
                                         {
                                             Console.WriteLine(Sql);
                                             SetError.NewError("SendItems", (object)Sql, Sql.Message);
-                                            isItemBusy = false;
                                         }
                                         catch (Exception ex)
                                         {
                                             Console.WriteLine(ex);
                                             SetError.NewError("SendItems", (object)ex, ex.Message);
-                                            isItemBusy = false;
                                         }
                                     }
                                 }
@@ -341,13 +338,11 @@ namespace TalriRel.Functions
                                 {
                                     Console.WriteLine(Sql);
                                     SetError.NewError("SendItems", (object)Sql, Sql.Message);
-                                    isItemBusy = false;
                                 }
                                 catch (Exception ex)
                                 {
                                     Console.WriteLine(ex);
                                     SetError.NewError("SendItems", (object)ex, ex.Message);
-                                    isItemBusy = false;
                                 }
                             }
 
@@ -357,13 +352,11 @@ namespace TalriRel.Functions
                         {
                             Console.WriteLine(Sql);
                             SetError.NewError("SendItems", (object)Sql, Sql.Message);
-                            isItemBusy = false;
                         }
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex);
                             SetError.NewError("SendItems", (object)ex, ex.Message);
-                            isItemBusy = false;
                         }
                         #endregion
                         #endregion
@@ -507,7 +500,6 @@ namespace TalriRel.Functions
                                                 {
                                                     Console.WriteLine(ex);
                                                     SetError.NewError("SyncLot", ex?.ToString() + "\nLotCode: " + itemRow["CODE"]?.ToString(), ex.Message);
-                                                    isItemBusy = false;
                                                 }
 
                                                 #endregion
@@ -516,13 +508,11 @@ namespace TalriRel.Functions
                                             {
                                                 Console.WriteLine(Sql);
                                                 SetError.NewError("SendItems", (object)Sql, Sql.Message);
-                                                isItemBusy = false;
                                             }
                                             catch (Exception ex)
                                             {
                                                 Console.WriteLine(ex);
                                                 SetError.NewError("SendItems", (object)ex, ex.Message);
-                                                isItemBusy = false;
                                             }
                                         }
                                     }
@@ -530,13 +520,11 @@ namespace TalriRel.Functions
                                     {
                                         Console.WriteLine(Sql);
                                         SetError.NewError("SendItems", (object)Sql, Sql.Message);
-                                        isItemBusy = false;
                                     }
                                     catch (Exception ex)
                                     {
                                         Console.WriteLine(ex);
                                         SetError.NewError("SendItems", (object)ex, ex.Message);
-                                        isItemBusy = false;
                                     }
                                 }
                                 #endregion
@@ -547,13 +535,11 @@ namespace TalriRel.Functions
                             {
                                 Console.WriteLine(Sql);
                                 SetError.NewError("SendItems", (object)Sql, Sql.Message);
-                                isItemBusy = false;
                             }
                             catch (Exception ex)
                             {
                                 Console.WriteLine(ex);
                                 SetError.NewError("SendItems", (object)ex, ex.Message);
-                                isItemBusy = false;
                             }
                         }
                         #endregion
