@@ -481,7 +481,7 @@ namespace TalriRel.Functions
                                                     };
                                                     updateStock.Parameters.Add(new SqlParameter("@SLMID", string.IsNullOrEmpty(SLMID.ToString()) ? (object)DBNull.Value : SLMID));
                                                     updateStock.Parameters.Add(new SqlParameter("@CODE1", CusRow["CODE1"]));
-                                                    updateStock.Parameters.Add(new SqlParameter("@COUNTRY", DBNull.Value));
+                                                    updateStock.Parameters.Add(new SqlParameter("@COUNTRY", CusRow["COUNTRY"]));
                                                     updateStock.Parameters.Add(new SqlParameter("@TRADE", CusRow["TRADE"]));
                                                     updateStock.Parameters.Add(new SqlParameter("@MBProfessionID", CommonFunctions.getMOBID("MBProfession",CusRow["PROFESSIONID"])));
                                                     updateStock.Parameters.Add(new SqlParameter("@NEW", CusRow["NEW"]));
