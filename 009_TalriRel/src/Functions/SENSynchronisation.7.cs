@@ -378,7 +378,6 @@ namespace TalriRel.Functions
                                         // document, and processing goes on to the posting attempt.
                                         Console.WriteLine(err);
                                         SetError.NewError("SyncComInvoice Table", err.ToString() + "\nDOCID: " + row["ID"].ToString(), err.Message);
-                                        isComInvoiceBusy = false;
                                     }
 
                                     try
