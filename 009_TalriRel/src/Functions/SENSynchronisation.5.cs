@@ -64,6 +64,8 @@ namespace TalriRel.Functions
                                 conn.Close();
                             }
 
+                            try
+                            {
                             using (var conn = new Connections.Connection().MobileConnection())
                             {
                                 using (var command = new SqlCommand())
@@ -189,9 +191,13 @@ namespace TalriRel.Functions
                                     }
                                 }
                             }
+                            }
+                            finally
+                            {
                             // This restores the Active value saved earlier. Errors for a single
                             // document are caught inside the loop, so one bad document does not
-                            // skip this step. An exception before or during the loop does skip it.
+                            // skip this step. It runs in a finally, so an exception while loading or
+                            // walking the document list does not skip it either.
                             using (var conn =
                                        new Connections.Connection().BackOfficeOraConnection())
                             {
@@ -205,6 +211,7 @@ namespace TalriRel.Functions
                                 conn.Open();
                                 rockCommands.ExecuteNonQuery();
                                 conn.Close();
+                            }
                             }
                         }
                         catch (Exception ex)
