@@ -431,10 +431,8 @@ namespace TalriRel.Functions
                                             {
                                                 Console.WriteLine(erre);
                                                 SetError.NewError("SyncWMSComInvoice Table", erre + "\nWDOCID: " + item["ID"]?.ToString(), erre.Message);
-                                                // This clears isComInvoiceBusy, not the WMS flag. If
-                                                // building the tables fails, posting still goes
+                                                // If building the tables fails, posting still goes
                                                 // ahead with whatever tables were added to ds.
-                                                isComInvoiceBusy = false;
 
                                             }
 
