@@ -447,7 +447,6 @@ namespace TalriRel.Functions
                                                     {
                                                         Console.WriteLine(ex);
                                                         SetError.NewError("SyncWMSPurInvoice Table", ex?.ToString() + "\nWDOCID: " + wdocrow["ID"]?.ToString(), ex.Message);
-                                                        isComInvoiceBusy = false;
                                                     }
                                                     try
                                                     {
