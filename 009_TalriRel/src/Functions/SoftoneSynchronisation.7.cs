@@ -417,6 +417,7 @@ namespace TalriRel.Functions
                                                 // give infinity here.
                                                 setrow["ITEMSSPECIAL"] = double.Parse(setrow["ITEMS"].ToString()) / ItemsSyms;
                                                 setrow["BOID"] = SetBOID;
+                                                setrow["STOBOID"] = SetBOID;
                                                 setrow["CODE"] = SetCode;
                                                 setrow["FPABOID"] = FpaBoId;
 
