@@ -99,30 +99,30 @@ namespace Britetor.Data.DataObjects
             MetaData.FieldMappings.Add("PostalCode", "plPostalCode");
             MetaData.FieldMappings.Add("Year", "plYear");
             // Every amount in this header takes its decimals from the currency named by the row's
-            // CurrID via gxCurrency.ValueDecs.
-            MetaData.DecimalMappings.Add("TotalWages", "!:va:CurrID:gxCurrency:ValueDecs");
+            // Currid via gxCurrency.ValueDecs.
+            MetaData.DecimalMappings.Add("TotalWages", "!:va:Currid:gxCurrency:ValueDecs");
             MetaData.FieldMappings.Add("TotalWages", "plTotalWages");
-            MetaData.DecimalMappings.Add("TotalCharges", "!:va:CurrID:gxCurrency:ValueDecs");
+            MetaData.DecimalMappings.Add("TotalCharges", "!:va:Currid:gxCurrency:ValueDecs");
             MetaData.FieldMappings.Add("TotalCharges", "plTotalCharges");
             MetaData.FieldMappings.Add("Activity", "plActivity");
             MetaData.FieldMappings.Add("ActivityCode", "plActivityCode");
             MetaData.FieldMappings.Add("RegnID", "plRegnID");
             MetaData.FieldMappings.Add("Region", "plRegion");
-            MetaData.DecimalMappings.Add("CleanWages", "!:va:CurrID:gxCurrency:ValueDecs");
+            MetaData.DecimalMappings.Add("CleanWages", "!:va:Currid:gxCurrency:ValueDecs");
             MetaData.FieldMappings.Add("CleanWages", "plCleanWages");
-            MetaData.DecimalMappings.Add("Tax", "!:va:CurrID:gxCurrency:ValueDecs");
+            MetaData.DecimalMappings.Add("Tax", "!:va:Currid:gxCurrency:ValueDecs");
             MetaData.FieldMappings.Add("Tax", "plTax");
-            MetaData.DecimalMappings.Add("TaxTaken", "!:va:CurrID:gxCurrency:ValueDecs");
+            MetaData.DecimalMappings.Add("TaxTaken", "!:va:Currid:gxCurrency:ValueDecs");
             MetaData.FieldMappings.Add("TaxTaken", "plTaxTaken");
             // Property names such as EEE, Xartosimo and Oga are used as they stand; the column
             // names copy them with the "pl" prefix.
-            MetaData.DecimalMappings.Add("EEE", "!:va:CurrID:gxCurrency:ValueDecs");
+            MetaData.DecimalMappings.Add("EEE", "!:va:Currid:gxCurrency:ValueDecs");
             MetaData.FieldMappings.Add("EEE", "plEEE");
-            MetaData.DecimalMappings.Add("Xartosimo", "!:va:CurrID:gxCurrency:ValueDecs");
+            MetaData.DecimalMappings.Add("Xartosimo", "!:va:Currid:gxCurrency:ValueDecs");
             MetaData.FieldMappings.Add("Xartosimo", "plXartosimo");
-            MetaData.DecimalMappings.Add("Oga", "!:va:CurrID:gxCurrency:ValueDecs");
+            MetaData.DecimalMappings.Add("Oga", "!:va:Currid:gxCurrency:ValueDecs");
             MetaData.FieldMappings.Add("Oga", "plOga");
-            // The currency is held in plCurrid, while the precision settings refer to CurrID.
+            // The currency is held in plCurrid, mapped to the Currid name the precision settings refer to.
             MetaData.FieldMappings.Add("Currid", "plCurrid");
             MetaData.FieldMappings.Add("ExportedToFile", "plExportedToFile");
             MetaData.FieldMappings.Add("RevNum", "plRevNum");
