@@ -86,6 +86,18 @@ namespace Britetor.Data.Tests
         }
 
         [Fact]
+        public void HeaderWagesAreRoundedToTheDecimalsOfItsCurrency()
+        {
+            var appContext = new TestAppContext();
+            plHeaderAPDCollection collection = plHeaderAPDCollectionFactory.Create(appContext);
+            collection.DataObjectContext.ValueProviders.Register("gxCurrency", new Glx.ValueProviders.gxCurrencyValueProvider { AppContext = appContext });
+            plHeaderAPDDataObject header = collection.New();
+            header.Currid = "EUR";
+            header.TotalWages = 1234.567m;
+            Assert.Equal(1234.57m, header.TotalWages);
+        }
+
+        [Fact]
         public void DurationIsRoundedToTheHoursDecimalsOfTheApplication()
         {
             plPayShiftDefDataObject shift = plPayShiftDefCollectionFactory.Create(new TestAppContext()).New();
