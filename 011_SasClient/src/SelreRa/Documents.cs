@@ -194,12 +194,9 @@ namespace SelreRa
                     }
                     Retb = false;
                 }
+                Busy = false;
             }
             Console.WriteLine("Document Finished");
-            // Busy is cleared even when the call was skipped because another send was running. A
-            // skipped call therefore also frees the flag while the first send may still be in
-            // progress.
-            Busy = false;
             return Retn;
         }
 
@@ -294,9 +291,9 @@ namespace SelreRa
                     }
                     Retb = false;
                 }
+                Busy = false;
             }
             Console.WriteLine("Document Finished");
-            Busy = false;
             return Retb;
         }
         /// <summary>
@@ -491,9 +488,9 @@ namespace SelreRa
                     SetError.NewError("Send Fin Documents", $"Username:{Username}, {ex.ToString()}", ex.Message);
                     Retb = false;
                 }
+                Busy = false;
             }
             Console.WriteLine("FinDocument Finished");
-            Busy = false;
             return Retn;
         }
         /// <summary>
@@ -578,9 +575,9 @@ namespace SelreRa
                     }
                     Retb = false;
                 }
+                Busy = false;
             }
             Console.WriteLine("Document Finished");
-            Busy = false;
             return Retn;
         }
         /// <summary>
@@ -679,9 +676,9 @@ namespace SelreRa
                     }
                     Retb = false;
                 }
+                Busy = false;
             }
             Console.WriteLine("Document Finished");
-            Busy = false;
             return Retn;
         }
     }
