@@ -49,9 +49,8 @@ namespace SelreRa
                     kbm["CODCODE"].Value = Barcode["BarCode"].ToString();
                     Console.WriteLine("STCQTY:" + Barcode["Items"].ToString());
                     kbm["STCQTY"].Value = Barcode["Items"].ToString();
-                    // Unlike the create methods, the result of ApplyUpdates is not inspected. True
-                    // is returned whenever no exception was thrown.
-                    sacObjectX.Call("ISenDataBroker_ApplyUpdates", new object[] { kbm.DataPacket, "", false, true, "" });
+                    // As in the create methods, element 1 of the ApplyUpdates result is the success flag.
+                    object objectValue1 = sacObjectX.Call("ISenDataBroker_ApplyUpdates", new object[] { kbm.DataPacket, "", false, true, "" });
                     // The session is deactivated after every call, so the next call reconnects
                     // with the credentials it is given.
                     if (Connection.SasSession.active)
@@ -59,7 +58,7 @@ namespace SelreRa
                         Connection.SasSession.active = false;
                         Console.WriteLine("1" + Conversions.ToString(Connection.SasSession.active));
                     }
-                    flag = true;
+                    flag = Operators.ConditionalCompareObjectEqual(NewLateBinding.LateIndexGet(objectValue1, new object[] { 1 }, null), true, false);
                 }
                 catch (Exception exception)
                 {
