@@ -194,19 +194,15 @@ namespace SelreRa
                     }
                     Retb = false;
                 }
+                Busy = false;
             }
             Console.WriteLine("Document Finished");
-            // Busy is cleared even when the call was skipped because another send was running. A
-            // skipped call therefore also frees the flag while the first send may still be in
-            // progress.
-            Busy = false;
             return Retn;
         }
 
         /// <summary>
         /// Posts an order on TSalesDocumentSrv using a different set of DOC column names than
-        /// SendDocuments. It reports true once ApplyUpdates returns without throwing; the server's
-        /// success flag in the result is not read.
+        /// SendDocuments. It reports the server's success flag from the ApplyUpdates result.
         /// </summary>
         public bool SendAsosOrder(DataSet Document, string Username, string Password)
         {
@@ -272,16 +268,16 @@ namespace SelreRa
                     GetMetaDataPacket.Post();
 
                     // This ApplyUpdates call passes five arguments, unlike the three-argument form
-                    // used for the other documents, and its result is ignored.
+                    // used for the other documents; element 1 of its result is the success flag.
                     object[] arefr = new object[] { GetMetaDataPacket.DataPacket, "", false, true, "" };
-                    Doc.Call("ISenDataBroker_ApplyUpdates", arefr);
+                    object reser = Doc.Call("ISenDataBroker_ApplyUpdates", arefr);
                     if (Connection.SasSession.active == true)
                     {
                         Connection.SasSession.active = false;
                         Console.WriteLine($"1{Connection.SasSession.active}");
                     }
 
-                    Retb = true;
+                    Retb = (bool)(((object[])(reser))[1]);
                 }
                 catch (Exception ex)
                 {
@@ -295,9 +291,9 @@ namespace SelreRa
                     }
                     Retb = false;
                 }
+                Busy = false;
             }
             Console.WriteLine("Document Finished");
-            Busy = false;
             return Retb;
         }
         /// <summary>
@@ -397,8 +393,8 @@ namespace SelreRa
                             SasClient.kbm CheckFin = new SasClient.kbm();
                             object[] arrFin = new object[] { "", "", 0 };
                             // A new cheque is created on the server only when the row has no
-                            // CHKID. When CHKID is present, the Check packet is never filled
-                            // before its CHKID is read below.
+                            // CHKID. When CHKID is present, the row's own CHKID is used for the
+                            // detail line below.
                             if (string.IsNullOrWhiteSpace(Convert.ToString(dr["CHKID"])))
                             {
                                 #region Check Comp
@@ -445,7 +441,7 @@ namespace SelreRa
                             }
                             GetMetaDataPacket.Detail("CheckDocDetailSrv").Insert();
                             GetMetaDataPacket.Detail("CheckDocDetailSrv")["LINENO"].Value = j;
-                            GetMetaDataPacket.Detail("CheckDocDetailSrv")["CHKID"].Value = Check["CHKID"].Value;
+                            GetMetaDataPacket.Detail("CheckDocDetailSrv")["CHKID"].Value = string.IsNullOrWhiteSpace(Convert.ToString(dr["CHKID"])) ? (object)Check["CHKID"].Value : dr["CHKID"];
                             // When both a customer and a supplier are present, the supplier's
                             // CTTID of 1 replaces the customer's 5.
                             if (!string.IsNullOrWhiteSpace(FinDocument.Tables[0].Rows[0]["CUSID"].ToString()))
@@ -492,9 +488,9 @@ namespace SelreRa
                     SetError.NewError("Send Fin Documents", $"Username:{Username}, {ex.ToString()}", ex.Message);
                     Retb = false;
                 }
+                Busy = false;
             }
             Console.WriteLine("FinDocument Finished");
-            Busy = false;
             return Retn;
         }
         /// <summary>
@@ -579,9 +575,9 @@ namespace SelreRa
                     }
                     Retb = false;
                 }
+                Busy = false;
             }
             Console.WriteLine("Document Finished");
-            Busy = false;
             return Retn;
         }
         /// <summary>
@@ -680,9 +676,9 @@ namespace SelreRa
                     }
                     Retb = false;
                 }
+                Busy = false;
             }
             Console.WriteLine("Document Finished");
-            Busy = false;
             return Retn;
         }
     }
