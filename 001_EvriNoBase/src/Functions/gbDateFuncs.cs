@@ -175,9 +175,7 @@ namespace EvriNo.Base.Functions
             }
 
             int day = GetIntDayOfWeek(date);
-            bool returnValue = daysOfWeek.Contains(day);
-
-            return returnValue;
+            return daysOfWeek.Contains(day);
         }
 
         public static bool DateMatchesWeekOfMonth(DateTime date, List<int> weeks)
