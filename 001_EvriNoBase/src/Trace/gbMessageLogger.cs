@@ -379,7 +379,7 @@ namespace EvriNo.Base.Trace
 
             // Module 1 and message -1 mark a free-text message. The negative code means no full
             // code is set.
-            TMessageLoggerItem mli = CreateMessageLoggerItem(1, -1, kind, args);
+            TMessageLoggerItem mli = CreateMessageLoggerItem(gbModules.Core, -1, kind, args);
             
             // Add the message to the logger, but only if such a message is not yet added
             string entityText = String.Empty;
