@@ -102,7 +102,7 @@ namespace SelreRa
 			var ConnetionCredentials = new System.Data.DataSet();
 			ConnetionCredentials.ReadXml(Reader);
 			var ConnectionTable = new System.Data.DataTable();
-			ConnectionTable = (System.Data.DataTable)ConnetionCredentials.Tables["SENConnection"];
+			ConnectionTable = ConnetionCredentials.Tables["SENConnection"];
 			try
 			{
 				SasSession.Host = Conversions.ToString(ConnectionTable.Rows[0]["Host"]);
@@ -214,8 +214,7 @@ namespace SelreRa
 				Console.WriteLine("Data Source=" + r["DataSource"].ToString() + ";Initial Catalog=" + r["InitialCatalog"].ToString() + ";User ID=" + r["UserID"].ToString() + ";Password=****;");
 				// The connection is built but not opened; the caller owns it and must open and
 				// dispose it.
-				var xxx = new System.Data.SqlClient.SqlConnection("Data Source=" + r["DataSource"].ToString() + ";Initial Catalog=" + r["InitialCatalog"].ToString() + ";User ID=" + r["UserID"].ToString() + ";Password=" + r["Password"].ToString() + ";");
-				MobileConn = xxx;
+				MobileConn = new System.Data.SqlClient.SqlConnection("Data Source=" + r["DataSource"].ToString() + ";Initial Catalog=" + r["InitialCatalog"].ToString() + ";User ID=" + r["UserID"].ToString() + ";Password=" + r["Password"].ToString() + ";");
 			}
 			catch (Exception ex)
 			{

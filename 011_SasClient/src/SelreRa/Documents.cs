@@ -362,7 +362,6 @@ namespace SelreRa
                     GetMetaDataPacket["FIDAUDITREFEQUIVALENCE"].Value = 1;
                     GetMetaDataPacket["FIDREFEQVONEBASED"].Value = 0;
                     GetMetaDataPacket["FIDVALUERC"].Value = 0;
-                    Int64 cde = -1001;
                     int i = 1, j = 1;
                     foreach (System.Data.DataRow dr in FinDocument.Tables["HDOD"].Rows)
                     {
