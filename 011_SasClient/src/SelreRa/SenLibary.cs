@@ -83,7 +83,7 @@ namespace SelreRa
         /// </summary>
         public long CreateItem(DataSet Item, string Username, string Password)
         {
-            long num = 0;
+            long mciId = 0;
 
             if (!this.Busy)
             {
@@ -115,14 +115,14 @@ namespace SelreRa
                     kbm kbm1 = new kbm();
                     object objectValue1 = sacObjectX.Call("ISenDataBroker_ApplyUpdates", new object[] { kbm.DataPacket, "", true });
                     // Element 1 of the ApplyUpdates result is compared with true, and element 2
-                    // holds the applied packet with the real keys. If element 1 is not true, num
+                    // holds the applied packet with the real keys. If element 1 is not true, mciId
                     // stays 0 and 0 is returned without an error record.
                     if (Operators.ConditionalCompareObjectEqual(NewLateBinding.LateIndexGet(objectValue1, new object[] { 1 }, null), true, false))
                     {
                         kbm1.DataPacket = NewLateBinding.LateIndexGet(objectValue1, new object[] { 2 }, null);
-                        num = Conversions.ToLong(kbm1["MCIID"].Value);
+                        mciId = Conversions.ToLong(kbm1["MCIID"].Value);
                     }
-                    Console.WriteLine("MCIID:" + Conversions.ToString(num));
+                    Console.WriteLine("MCIID:" + Conversions.ToString(mciId));
                     if (Connection.SasSession.active)
                     {
                         Connection.SasSession.active = false;
@@ -146,7 +146,7 @@ namespace SelreRa
                 this.Busy = false;
             }
             Console.WriteLine("Create Item Finished");
-            return num;
+            return mciId;
         }
 
         /// <summary>
@@ -155,9 +155,9 @@ namespace SelreRa
         /// </summary>
         public long CreateCustomer(DataSet Customer, string Username, string Password, string CurID)
         {
-            long num = 0;
-            long num1 = 0;
-            long num2 = 0;
+            long leeId = 0;
+            long mainAddressId = 0;
+            long traId = 0;
             if (!this.Busy)
             {
                 this.Busy = true;
@@ -181,8 +181,8 @@ namespace SelreRa
                     kbm["LEENAME"].Value = Customer.Tables["Customer"].Rows[0]["NAME"].ToString();
                     // CODE1 is used when it is non-empty, otherwise CODE. The chosen value is also
                     // reused as TRACODE at 215, so the entity and the customer share one code.
-                    object objectValue1 = (Customer.Tables["Customer"].Rows[0]["CODE1"].ToString().Length <= 0) ? Customer.Tables["Customer"].Rows[0]["CODE"].ToString() : Customer.Tables["Customer"].Rows[0]["CODE1"].ToString();
-                    kbm["LEECODE"].Value = objectValue1;
+                    object entityCode = (Customer.Tables["Customer"].Rows[0]["CODE1"].ToString().Length <= 0) ? Customer.Tables["Customer"].Rows[0]["CODE"].ToString() : Customer.Tables["Customer"].Rows[0]["CODE1"].ToString();
+                    kbm["LEECODE"].Value = entityCode;
                     kbm["LEEAFM"].Value = Customer.Tables["Customer"].Rows[0]["TAXCODE"].ToString();
                     kbm["LEEMEMO"].Value = Customer.Tables["Customer"].Rows[0]["NOTES"].ToString();
                     // A blank TXOCODE is not written, so the field keeps whatever the metadata
@@ -239,10 +239,10 @@ namespace SelreRa
                     if (Operators.ConditionalCompareObjectEqual(NewLateBinding.LateIndexGet(objectValue2, new object[] { 1 }, null), true, false))
                     {
                         kbm1.DataPacket = NewLateBinding.LateIndexGet(objectValue2, new object[] { 2 }, null);
-                        num = Conversions.ToLong(kbm1["LEEID"].Value);
+                        leeId = Conversions.ToLong(kbm1["LEEID"].Value);
                         // This is the server-assigned main address key that replaced the negative
                         // placeholder. It is copied to the customer at 217.
-                        num1 = Conversions.ToLong(kbm1["ADRIDMAIN"].Value);
+                        mainAddressId = Conversions.ToLong(kbm1["ADRIDMAIN"].Value);
                         // The customer record is built only after the legal entity was applied
                         // successfully, because it needs the real LEEID and ADRIDMAIN. If this
                         // second step fails, the entity already exists but the method returns 0.
@@ -255,10 +255,10 @@ namespace SelreRa
                         kbm2.Insert();
                         kbm2["TRAID"].Value = -1001;
                         kbm2["CURID"].Value = CurID;
-                        kbm2["LEEID"].Value = num;
-                        kbm2["TRACODE"].Value = objectValue1;
+                        kbm2["LEEID"].Value = leeId;
+                        kbm2["TRACODE"].Value = entityCode;
                         kbm2["TRAACTIVE"].Value = 1;
-                        kbm2["ADRIDMAIN"].Value = num1;
+                        kbm2["ADRIDMAIN"].Value = mainAddressId;
                         // TAXLEVEL is passed as the raw column value, not converted with ToString
                         // like the other fields.
                         kbm2["CUSVATSTATUS"].Value = Customer.Tables["Customer"].Rows[0]["TAXLEVEL"];
@@ -274,10 +274,10 @@ namespace SelreRa
                         if (Operators.ConditionalCompareObjectEqual(NewLateBinding.LateIndexGet(objectValue4, new object[] { 1 }, null), true, false))
                         {
                             kbm3.DataPacket = NewLateBinding.LateIndexGet(objectValue4, new object[] { 2 }, null);
-                            num2 = Conversions.ToLong(kbm3["TRAID"].Value);
+                            traId = Conversions.ToLong(kbm3["TRAID"].Value);
                         }
                     }
-                    Console.WriteLine("TraID:" + Conversions.ToString(num2));
+                    Console.WriteLine("TraID:" + Conversions.ToString(traId));
                     if (Connection.SasSession.active)
                     {
                         Connection.SasSession.active = false;
@@ -299,7 +299,7 @@ namespace SelreRa
                 this.Busy = false;
             }
             Console.WriteLine("Create Customer Finished");
-            return num2;
+            return traId;
         }
     }
 
