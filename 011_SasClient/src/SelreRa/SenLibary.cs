@@ -103,7 +103,7 @@ namespace SelreRa
                     };
                     kbm.Insert();
                     // This is a placeholder key, replaced by the server-assigned MCIID that is
-                    // read back at 107.
+                    // read back below.
                     kbm["MCIID"].Value = -1001;
                     kbm["CODCODE"].Value = Item.Tables["Item"].Rows[0]["Codecode"].ToString();
                     kbm["ITMNAME"].Value = Item.Tables["Item"].Rows[0]["Description"].ToString();
@@ -180,7 +180,7 @@ namespace SelreRa
                     kbm["LEEID"].Value = -1001;
                     kbm["LEENAME"].Value = Customer.Tables["Customer"].Rows[0]["NAME"].ToString();
                     // CODE1 is used when it is non-empty, otherwise CODE. The chosen value is also
-                    // reused as TRACODE at 215, so the entity and the customer share one code.
+                    // reused as TRACODE below, so the entity and the customer share one code.
                     object entityCode = (Customer.Tables["Customer"].Rows[0]["CODE1"].ToString().Length <= 0) ? Customer.Tables["Customer"].Rows[0]["CODE"].ToString() : Customer.Tables["Customer"].Rows[0]["CODE1"].ToString();
                     kbm["LEECODE"].Value = entityCode;
                     kbm["LEEAFM"].Value = Customer.Tables["Customer"].Rows[0]["TAXCODE"].ToString();
@@ -241,7 +241,7 @@ namespace SelreRa
                         kbm1.DataPacket = NewLateBinding.LateIndexGet(objectValue2, new object[] { 2 }, null);
                         leeId = Conversions.ToLong(kbm1["LEEID"].Value);
                         // This is the server-assigned main address key that replaced the negative
-                        // placeholder. It is copied to the customer at 217.
+                        // placeholder. It is copied to the customer below.
                         mainAddressId = Conversions.ToLong(kbm1["ADRIDMAIN"].Value);
                         // The customer record is built only after the legal entity was applied
                         // successfully, because it needs the real LEEID and ADRIDMAIN. If this
