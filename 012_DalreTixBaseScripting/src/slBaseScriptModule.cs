@@ -54,8 +54,7 @@ namespace DalreTix.Base.Scripting
                 {
                     Type t = GeneratedAssembly.GetType("ScriptModule");
                     MethodInfo mi = t.GetMethod("ProgramMain", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
-                    T ret = (T)mi.Invoke(null, new object[] { _Variables });
-                    return ret;
+                    return (T)mi.Invoke(null, new object[] { _Variables });
                 }
                 else
                 {
@@ -86,7 +85,7 @@ namespace DalreTix.Base.Scripting
                             else
                             {
 
-                                ii.ExecuteEntryPoint((Assembly)GeneratedAssembly);
+                                ii.ExecuteEntryPoint(GeneratedAssembly);
                             }
                             // The Boo script hands back its result through the shared slBooExit
                             // object, not a return value.

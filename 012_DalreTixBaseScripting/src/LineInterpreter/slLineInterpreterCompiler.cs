@@ -229,8 +229,7 @@ namespace DalreTix.Base.Scripting.LineInterpreter
                 }
                 // Looked up without a namespace, so the templates must declare $Class at global
                 // scope.
-                Type t = cr.CompiledAssembly.GetType("slDynamicClass" + _ClassesMet.ToString());
-                return t;
+                return cr.CompiledAssembly.GetType("slDynamicClass" + _ClassesMet.ToString());
             }
             finally
             {
