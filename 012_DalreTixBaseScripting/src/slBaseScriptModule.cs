@@ -60,12 +60,12 @@ namespace DalreTix.Base.Scripting
                 {
                     if (_Lang == slScriptingLang.Boo)
                     {
-                        bool tnarav = true;
+                        bool treatAsVariables = true;
                         if (_CompOptions is slBooCompilerOptions)
                         {
-                            tnarav = (_CompOptions as slBooCompilerOptions).TreatNamedArgsAsVariables;
+                            treatAsVariables = (_CompOptions as slBooCompilerOptions).TreatNamedArgsAsVariables;
                         }
-                        if (tnarav)
+                        if (treatAsVariables)
                         {
                             InteractiveInterpreter ii = (_Tag as object[])[0] as InteractiveInterpreter;
                             slBooExit exit = (slBooExit)(_Tag as object[])[2];

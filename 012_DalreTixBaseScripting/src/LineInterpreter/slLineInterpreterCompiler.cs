@@ -126,7 +126,7 @@ namespace DalreTix.Base.Scripting.LineInterpreter
                 List<string> imports = new List<string>();
                 CompilerParameters cprms = new CompilerParameters();
                 string tpl = NonLocalizable.liCodeTemplateVB;
-                string vbFileName = "DynamicClass.vb";
+                string sourceFileName = "DynamicClass.vb";
                 if(code.Language=="VBNET")
                 {
                     AddReference(cprms, "Microsoft.VisualBasic.dll");
@@ -138,7 +138,7 @@ namespace DalreTix.Base.Scripting.LineInterpreter
                     AddImport(imports, "Microsoft.CSharp");
 
                     tpl = NonLocalizable.liCodeTemplateCSharp;
-                    vbFileName = "DynamicClass.cs";
+                    sourceFileName = "DynamicClass.cs";
                 }
                 for (int i = 0; i < li.References.Count; i++)
                 {
@@ -204,7 +204,7 @@ namespace DalreTix.Base.Scripting.LineInterpreter
 
                 // Same file name every time, so each compile overwrites the previous source. This
                 // relies on the lock serializing compiles.
-                tempFolder = Path.Combine(tempFolder, vbFileName);
+                tempFolder = Path.Combine(tempFolder, sourceFileName);
                 File.WriteAllText(tempFolder, tpl);
                 
                 cprms.GenerateInMemory = true;
