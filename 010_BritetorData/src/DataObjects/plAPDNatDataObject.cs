@@ -573,9 +573,9 @@ namespace Britetor.Data.DataObjects {
         public override void InitDefaultValues() {
             // Goes through the virtual NewGuid, so a subclass can control which ID is assigned.
             this.ID = this.NewGuid();
-            this.RevNum = ((int)(1));
-            this.ExportedToFile = ((short)(0));
-            this.IsModifiedByUser = ((short)(0));
+            this.RevNum = 1;
+            this.ExportedToFile = 0;
+            this.IsModifiedByUser = 0;
         }
         
         /// <summary>

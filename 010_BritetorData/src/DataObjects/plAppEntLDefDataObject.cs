@@ -411,8 +411,8 @@ namespace Britetor.Data.DataObjects
             // A new row gets a fresh identifier, starts at revision 1 and is not mandatory (0).
             // The columns and orders have no default, so their null rules fail until they are set.
             ID = NewGuid();	//ID
-            RevNum = (int)1;	//RevNum
-            Mandatory = (Int16)0;	//Mandatory
+            RevNum = 1;	//RevNum
+            Mandatory = 0;	//Mandatory
         }
         /// <summary>
         /// Virtual so a subclass can supply identifiers differently; the result is the string form

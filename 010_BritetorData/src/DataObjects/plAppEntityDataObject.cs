@@ -162,7 +162,7 @@ namespace Britetor.Data.DataObjects {
         /// </summary>
         public override void InitDefaultValues() {
             this.ID = this.NewGuid();
-            this.RevNum = ((int)(1));
+            this.RevNum = 1;
         }
         
         public virtual string NewGuid() {

@@ -345,7 +345,7 @@ namespace Britetor.Data.DataObjects
             // at once; RequestDate, the kind, the type, the employment and the person must still
             // be set before the rules pass.
             ID = NewGuid();	//ID
-            RevNum = (int)1;	//RevNum
+            RevNum = 1;	//RevNum
             Phase = PhaseEnum.Request;	//Phase
         }
         public virtual string NewGuid()

@@ -183,7 +183,7 @@ namespace Britetor.Data.DataObjects
         public override void InitDefaultValues()
         {
             ID = NewGuid();	//ID
-            RevNum = (int)1;	//RevNum
+            RevNum = 1;	//RevNum
             // New kinds default to AdvPayment, which satisfies the Kind null rule without user
             // input.
             Kind = KindEnum.AdvPayment;	//Kind

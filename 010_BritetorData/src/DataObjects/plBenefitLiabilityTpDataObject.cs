@@ -185,7 +185,7 @@ namespace Britetor.Data.DataObjects
             // Only the identifier and revision are defaulted; Code, Description and FideID stay
             // null, so the rules fail until they are set.
             ID = NewGuid();	//ID
-            RevNum = (int)1;	//RevNum
+            RevNum = 1;	//RevNum
         }
         public virtual string NewGuid()
         {

@@ -230,10 +230,10 @@ namespace Britetor.Data.DataObjects
         public override void InitDefaultValues()
         {
             ID = NewGuid();	//ID
-            RevNum = (int)1;	//RevNum
+            RevNum = 1;	//RevNum
             // New models start active (1) at revision 1; Code must still be set before the rules
             // pass.
-            Active = (Int16)1;	//Active
+            Active = 1;	//Active
         }
         public virtual string NewGuid()
         {

@@ -258,13 +258,13 @@ namespace Britetor.Data.DataObjects
 		public override void InitDefaultValues()
 		{
 			ID = NewGuid();
-			WorkDays = (int?)0;
-			OvertimeHours = (decimal?)0;
-			TotalSalary = (decimal?)0;
-			InsuredSalary = (decimal?)0;
-			EmployerCharge = (decimal?)0;
-			EmployeeCharge = (decimal?)0;
-			Salary = (decimal?)0;
+			WorkDays = 0;
+			OvertimeHours = 0;
+			TotalSalary = 0;
+			InsuredSalary = 0;
+			EmployerCharge = 0;
+			EmployeeCharge = 0;
+			Salary = 0;
 		}
 
 		/// <summary>

@@ -174,7 +174,7 @@ namespace Britetor.Data.DataObjects
 		public override void InitDefaultValues()
 		{
 			ID = NewGuid();
-			RevNum = (int?)1;
+			RevNum = 1;
 			UsedDanl = 0;
 		}
 

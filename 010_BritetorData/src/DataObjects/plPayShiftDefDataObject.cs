@@ -190,7 +190,7 @@ namespace Britetor.Data.DataObjects {
     public override void InitDefaultValues() {
       ID = NewGuid();
       RevNum = 1;
-      Break = (short)0;
+      Break = 0;
       BreakDuration = 0M;
       }
 

@@ -106,7 +106,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public override void InitDefaultValues() {
       ID = NewGuid();
-      Insured = (short)0;
+      Insured = 0;
       }
 
     public virtual string NewGuid() {

@@ -142,7 +142,7 @@ namespace Britetor.Data.DataObjects {
     public override void InitDefaultValues() {
       ID = NewGuid();
       RevNum = 1;
-      FixedTime = (short)0;
+      FixedTime = 0;
       }
 
     public virtual string NewGuid() {

@@ -191,7 +191,7 @@ namespace Britetor.Data.DataObjects
         {
 			this.ID = NewGuid();
 			this.RevNum = 1;
-			this.Reserved = (short)0;
+			this.Reserved = 0;
         }
 
         /// <summary>

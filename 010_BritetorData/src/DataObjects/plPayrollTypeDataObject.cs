@@ -158,7 +158,7 @@ namespace Britetor.Data.DataObjects {
     public override void InitDefaultValues() {
       ID = NewGuid();
       RevNum = 1;
-      Reserved = (short)0;
+      Reserved = 0;
       WeightFactor = 0M;
       }
 

@@ -426,14 +426,14 @@ namespace Britetor.Data.DataObjects
 		public override void InitDefaultValues()
 		{
 			ID = NewGuid();
-			EmployerCharge = (decimal?)0;
-			RealWages = (decimal?)0;
-			OaedWages = (decimal?)0;
-			SickSubsidy = (decimal?)0;
-			FloatValueMoney = (decimal?)0;
-			EEE = (decimal?)0;
-			Reduction = (decimal?)0;
-			EmployeeCharge = (decimal?)0;
+			EmployerCharge = 0;
+			RealWages = 0;
+			OaedWages = 0;
+			SickSubsidy = 0;
+			FloatValueMoney = 0;
+			EEE = 0;
+			Reduction = 0;
+			EmployeeCharge = 0;
 		}
 
 		/// <summary>

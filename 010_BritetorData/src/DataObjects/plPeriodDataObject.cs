@@ -202,8 +202,8 @@ namespace Britetor.Data.DataObjects
 		public override void InitDefaultValues()
 		{
 			ID = NewGuid();
-			RevNum = (int?)1;
-			IsSelected = (short?)0;
+			RevNum = 1;
+			IsSelected = 0;
 		}
 
 		public virtual string NewGuid()

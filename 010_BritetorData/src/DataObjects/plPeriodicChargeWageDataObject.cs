@@ -585,12 +585,12 @@ namespace Britetor.Data.DataObjects
         public override void InitDefaultValues()
         {
             this.ID = this.NewGuid();
-            this.EmployeeCharge = ((decimal?)(0));
-            this.EmployerCharge = ((decimal?)(0));
-            this.EEE = ((decimal?)(0));
-            this.Reduction = ((decimal?)(0));
-            this.RealWages = ((decimal?)(0));
-            this.InsuredDailyWage = ((decimal?)(0));
+            this.EmployeeCharge = 0;
+            this.EmployerCharge = 0;
+            this.EEE = 0;
+            this.Reduction = 0;
+            this.RealWages = 0;
+            this.InsuredDailyWage = 0;
         }
         
         /// <summary>

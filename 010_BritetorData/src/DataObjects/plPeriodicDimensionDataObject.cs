@@ -252,8 +252,8 @@ namespace Britetor.Data.DataObjects
         public override void InitDefaultValues()
         {
             this.ID = this.NewGuid();
-            this.RevNum = ((int?)(1));
-            this.Reserved = ((short)(0));
+            this.RevNum = 1;
+            this.Reserved = 0;
         }
         
         public virtual string NewGuid()

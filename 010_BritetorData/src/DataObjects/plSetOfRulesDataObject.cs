@@ -132,7 +132,7 @@ namespace Britetor.Data.DataObjects {
         public override void InitDefaultValues() {
             this.ID = NewGuid();
             this.RevNum = 1;
-            this.Reserved = (short)0;
+            this.Reserved = 0;
         }
 
         public virtual string NewGuid() {

@@ -284,7 +284,7 @@ public short? IsMoney
       ID = NewGuid();
       // IsMoney defaults to zero so that a new header passes the IsMoney null rule without being
       // set explicitly.
-      IsMoney=((short?)0);
+      IsMoney=0;
   }
 
    public virtual string NewGuid()
