@@ -105,7 +105,7 @@ namespace Britetor.Data.DataObjects
       public int Add(plPayrollGroupDataObject value)
       {
           // AddItem's result is cast to int and returned unchanged.
-          return (int)base.AddItem(value);
+          return base.AddItem(value);
       }
       /// <summary>
       /// Creates a new element through the base collection. Whether it is also added to the
@@ -234,7 +234,7 @@ namespace Britetor.Data.DataObjects
       
       public int Add(plPayrollLevelDataObject value)
       {
-          return (int)base.AddItem(value);
+          return base.AddItem(value);
       }
       public plPayrollLevelDataObject New()
       {
@@ -344,7 +344,7 @@ namespace Britetor.Data.DataObjects
       
       public int Add(plPayrollLogDataObject value)
       {
-          return (int)base.AddItem(value);
+          return base.AddItem(value);
       }
       public plPayrollLogDataObject New()
       {
@@ -467,7 +467,7 @@ namespace Britetor.Data.DataObjects
       
       public int Add(plPayrollPaymentKindDataObject value)
       {
-          return (int)base.AddItem(value);
+          return base.AddItem(value);
       }
       public plPayrollPaymentKindDataObject New()
       {
@@ -575,7 +575,7 @@ namespace Britetor.Data.DataObjects
       
       public int Add(plPayrollPaymentTermDataObject value)
       {
-          return (int)base.AddItem(value);
+          return base.AddItem(value);
       }
       public plPayrollPaymentTermDataObject New()
       {
@@ -681,7 +681,7 @@ namespace Britetor.Data.DataObjects
       
       public int Add(plPayrollPositionDataObject value)
       {
-          return (int)base.AddItem(value);
+          return base.AddItem(value);
       }
       public plPayrollPositionDataObject New()
       {
@@ -785,7 +785,7 @@ namespace Britetor.Data.DataObjects
       
       public int Add(plPayrollProcessDataObject value)
       {
-          return (int)base.AddItem(value);
+          return base.AddItem(value);
       }
       public plPayrollProcessDataObject New()
       {
@@ -879,7 +879,7 @@ namespace Britetor.Data.DataObjects
       
       public int Add(plPayrollProcNumDataObject value)
       {
-          return (int)base.AddItem(value);
+          return base.AddItem(value);
       }
       public plPayrollProcNumDataObject New()
       {
@@ -981,7 +981,7 @@ namespace Britetor.Data.DataObjects
       
       public int Add(plPayrollSettingsDataObject value)
       {
-          return (int)base.AddItem(value);
+          return base.AddItem(value);
       }
       public plPayrollSettingsDataObject New()
       {
@@ -1130,7 +1130,7 @@ namespace Britetor.Data.DataObjects
       
       public int Add(plPayrollSpecialityDataObject value)
       {
-          return (int)base.AddItem(value);
+          return base.AddItem(value);
       }
       public plPayrollSpecialityDataObject New()
       {
@@ -1233,7 +1233,7 @@ namespace Britetor.Data.DataObjects
       
       public int Add(plPayrollStateDataObject value)
       {
-          return (int)base.AddItem(value);
+          return base.AddItem(value);
       }
       public plPayrollStateDataObject New()
       {

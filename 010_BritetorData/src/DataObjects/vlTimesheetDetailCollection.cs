@@ -58,7 +58,7 @@ namespace Britetor.Data.DataObjects
 
 		public int Add(vlTimesheetDetailDataObject value)
         {
-            return base.AddItem((slDataObject)value);
+            return base.AddItem(value);
         }
 
         public  vlTimesheetDetailDataObject New()

@@ -63,7 +63,7 @@ namespace Britetor.Data.DataObjects
 
 		public int Add(vlUploadFilesDataObject value)
         {
-            return base.AddItem((slDataObject)value);
+            return base.AddItem(value);
         }
 
         public  vlUploadFilesDataObject New()

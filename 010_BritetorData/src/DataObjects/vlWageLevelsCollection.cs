@@ -63,7 +63,7 @@ namespace Britetor.Data.DataObjects
 
 		public int Add(vlWageLevelsDataObject value)
         {
-            return base.AddItem((slDataObject)value);
+            return base.AddItem(value);
         }
 
         public  vlWageLevelsDataObject New()

@@ -63,7 +63,7 @@ namespace Britetor.Data.DataObjects
 
 		public int Add(vxCrmYearlyCalendarDataObject value)
         {
-            return base.AddItem((slDataObject)value);
+            return base.AddItem(value);
         }
 
         public  vxCrmYearlyCalendarDataObject New()
