@@ -73,7 +73,7 @@ namespace Britetor.Data.DataObjects
 			{
 				// The value is rounded before it is stored, so reading the property back can
 				// differ from what was assigned, in its decimal places.
-				value = (decimal?)(object)GetRoundedValue( value, "EmployeeFactor" );
+				value = (decimal?)GetRoundedValue( value, "EmployeeFactor" );
 				SetRawValueNullable<decimal>( "plEmployeeFactor", "EmployeeFactor", value );
 			}
 		}
@@ -87,7 +87,7 @@ namespace Britetor.Data.DataObjects
 			set
 			{
 				// Rounded by the same call as EmployeeFactor, keyed by its own property name.
-				value = (decimal?)(object)GetRoundedValue( value, "EmployerFactor" );
+				value = (decimal?)GetRoundedValue( value, "EmployerFactor" );
 				SetRawValueNullable<decimal>( "plEmployerFactor", "EmployerFactor", value );
 			}
 		}
@@ -102,7 +102,7 @@ namespace Britetor.Data.DataObjects
 			{
 				// TotalFactor is rounded on its own and is not computed here from the other two
 				// factors; all three are set and stored independently.
-				value = (decimal?)(object)GetRoundedValue( value, "TotalFactor" );
+				value = (decimal?)GetRoundedValue( value, "TotalFactor" );
 				SetRawValueNullable<decimal>( "plTotalFactor", "TotalFactor", value );
 			}
 		}

@@ -83,7 +83,7 @@ namespace Britetor.Data.DataObjects
 		{
 			// Stored as a number; only 1 and 2 have named members, so any other stored number
 			// comes back as an unnamed enum value.
-			get { return (StampTypeEnum?)GetRawValueEnum<StampTypeEnum?>(typeof(StampTypeEnum), "plStampType"); }
+			get { return GetRawValueEnum<StampTypeEnum?>(typeof(StampTypeEnum), "plStampType"); }
 			set { SetRawValueNullable("plStampType", "StampType", value); }
 		}
 

@@ -53,7 +53,7 @@ namespace Britetor.Data.DataObjects
 
 		public MoveTypeEnum? MoveType
 		{
-			get { return (MoveTypeEnum?)GetRawValueEnum<MoveTypeEnum?>(typeof(MoveTypeEnum), "plMoveType"); }
+			get { return GetRawValueEnum<MoveTypeEnum?>(typeof(MoveTypeEnum), "plMoveType"); }
 			set { SetRawValueNullable("plMoveType", "MoveType", value); }
 		}
 

@@ -100,7 +100,7 @@ namespace Britetor.Data.DataObjects
         {
             // The stored value is converted through the enum type, so a column value outside 1 to
             // 5 has no named member in MaritalStatusEnum.
-            get { return (MaritalStatusEnum?)GetRawValueEnum<MaritalStatusEnum?>(typeof(MaritalStatusEnum), "plMaritalStatus"); }            
+            get { return GetRawValueEnum<MaritalStatusEnum?>(typeof(MaritalStatusEnum), "plMaritalStatus"); }            
             set { SetRawValueNullable<MaritalStatusEnum>("plMaritalStatus", "MaritalStatus", value); }
         }
         

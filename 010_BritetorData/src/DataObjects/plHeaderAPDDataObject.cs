@@ -248,7 +248,7 @@ namespace Britetor.Data.DataObjects {
 			set {
 				// The double cast through object lets the rounded result, whatever type it is
 				// returned as, be unboxed back to Decimal?; a null assignment stays null.
-				value = (Decimal?)(object)GetRoundedValue(value, "TotalInsuredDays");
+				value = (Decimal?)GetRoundedValue(value, "TotalInsuredDays");
 				SetRawValueNullable<Decimal>("plTotalInsuredDays", "TotalInsuredDays", value);
 			}
 		}
@@ -257,7 +257,7 @@ namespace Britetor.Data.DataObjects {
 				return GetRawValue<Decimal?>("plTotalWages");
 			}
 			set {
-				value = (Decimal?)(object)GetRoundedValue(value, "TotalWages");
+				value = (Decimal?)GetRoundedValue(value, "TotalWages");
 				SetRawValueNullable<Decimal>("plTotalWages", "TotalWages", value);
 			}
 		}
@@ -266,7 +266,7 @@ namespace Britetor.Data.DataObjects {
 				return GetRawValue<Decimal?>("plTotalCharges");
 			}
 			set {
-				value = (Decimal?)(object)GetRoundedValue(value, "TotalCharges");
+				value = (Decimal?)GetRoundedValue(value, "TotalCharges");
 				SetRawValueNullable<Decimal>("plTotalCharges", "TotalCharges", value);
 			}
 		}

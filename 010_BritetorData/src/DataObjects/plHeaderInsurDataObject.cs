@@ -93,7 +93,7 @@ namespace Britetor.Data.DataObjects {
 				return GetRawValue<Decimal?>("plTotalSalary");
 			}
 			set {
-				value = (Decimal?)(object)GetRoundedValue(value, "TotalSalary");
+				value = (Decimal?)GetRoundedValue(value, "TotalSalary");
 				SetRawValueNullable<Decimal>("plTotalSalary", "TotalSalary", value);
 			}
 		}
@@ -102,7 +102,7 @@ namespace Britetor.Data.DataObjects {
 				return GetRawValue<Decimal?>("plInsuredSalary");
 			}
 			set {
-				value = (Decimal?)(object)GetRoundedValue(value, "InsuredSalary");
+				value = (Decimal?)GetRoundedValue(value, "InsuredSalary");
 				SetRawValueNullable<Decimal>("plInsuredSalary", "InsuredSalary", value);
 			}
 		}
@@ -111,7 +111,7 @@ namespace Britetor.Data.DataObjects {
 				return GetRawValue<Decimal?>("plContribution");
 			}
 			set {
-				value = (Decimal?)(object)GetRoundedValue(value, "Contribution");
+				value = (Decimal?)GetRoundedValue(value, "Contribution");
 				SetRawValueNullable<Decimal>("plContribution", "Contribution", value);
 			}
 		}
@@ -128,7 +128,7 @@ namespace Britetor.Data.DataObjects {
 				return GetRawValue<Decimal?>("plEmplContribution");
 			}
 			set {
-				value = (Decimal?)(object)GetRoundedValue(value, "EmplContribution");
+				value = (Decimal?)GetRoundedValue(value, "EmplContribution");
 				SetRawValueNullable<Decimal>("plEmplContribution", "EmplContribution", value);
 			}
 		}

@@ -160,7 +160,7 @@ namespace Britetor.Data.DataObjects {
         /// </summary>
         public Nullable<FideDataTypeEnum> FideDataType {
             get {
-                return (Nullable<FideDataTypeEnum>)(this.GetRawValueEnum<Nullable<FideDataTypeEnum>>(typeof(FideDataTypeEnum), "plFideDataType"));
+                return this.GetRawValueEnum<Nullable<FideDataTypeEnum>>(typeof(FideDataTypeEnum), "plFideDataType");
             }
             set {
                 this.SetRawValueNullable<FideDataTypeEnum>("plFideDataType", "FideDataType", value);
@@ -220,7 +220,7 @@ namespace Britetor.Data.DataObjects {
         }
         public Nullable<ErrorTypeEnum> ErrorType {
             get {
-                return (Nullable<ErrorTypeEnum>)(this.GetRawValueEnum<Nullable<ErrorTypeEnum>>(typeof(ErrorTypeEnum), "plErrorType"));
+                return this.GetRawValueEnum<Nullable<ErrorTypeEnum>>(typeof(ErrorTypeEnum), "plErrorType");
             }
             set {
                 this.SetRawValueNullable<ErrorTypeEnum>("plErrorType", "ErrorType", value);

@@ -74,7 +74,7 @@ namespace Britetor.Data.DataObjects {
         }
         public Nullable<NextStepEnum> NextStep {
             get {
-                return (Nullable<NextStepEnum>)(this.GetRawValueEnum<Nullable<NextStepEnum>>(typeof(NextStepEnum), "plNextStep"));
+                return this.GetRawValueEnum<Nullable<NextStepEnum>>(typeof(NextStepEnum), "plNextStep");
             }
             set {
                 this.SetRawValueNullable<NextStepEnum>("plNextStep", "NextStep", value);

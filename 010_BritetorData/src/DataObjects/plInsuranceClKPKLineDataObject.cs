@@ -49,7 +49,7 @@ namespace Britetor.Data.DataObjects {
         }
         public Nullable<InsClassCoverageEnum> InsClassCoverage {
             get {
-                return (Nullable<InsClassCoverageEnum>)(this.GetRawValueEnum<Nullable<InsClassCoverageEnum>>(typeof(InsClassCoverageEnum), "plInsClassCoverage"));
+                return this.GetRawValueEnum<Nullable<InsClassCoverageEnum>>(typeof(InsClassCoverageEnum), "plInsClassCoverage");
             }
             set {
                 this.SetRawValueNullable<InsClassCoverageEnum>("plInsClassCoverage", "InsClassCoverage", value);

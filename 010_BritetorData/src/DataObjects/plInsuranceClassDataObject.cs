@@ -48,7 +48,7 @@ namespace Britetor.Data.DataObjects {
         }
         public Nullable<InClTypeEnum> InClType {
             get {
-                return (Nullable<InClTypeEnum>)(this.GetRawValueEnum<Nullable<InClTypeEnum>>(typeof(InClTypeEnum), "plInClType"));
+                return this.GetRawValueEnum<Nullable<InClTypeEnum>>(typeof(InClTypeEnum), "plInClType");
             }
             set {
                 this.SetRawValueNullable<InClTypeEnum>("plInClType", "InClType", value);

@@ -99,7 +99,7 @@ namespace Britetor.Data.DataObjects {
       }
 
     public KindEnum? Kind {
-      get { return (KindEnum?)GetRawValueEnum<KindEnum?>(typeof(KindEnum), "plKind"); }
+      get { return GetRawValueEnum<KindEnum?>(typeof(KindEnum), "plKind"); }
       set { SetRawValueNullable<KindEnum>("plKind", "Kind", value); }
       }
 

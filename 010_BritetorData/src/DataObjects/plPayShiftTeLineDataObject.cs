@@ -48,7 +48,7 @@ namespace Britetor.Data.DataObjects {
       }
 
     public DayOfWeekEnum? DayOfWeek {
-      get { return (DayOfWeekEnum?)GetRawValueEnum<DayOfWeekEnum?>(typeof(DayOfWeekEnum), "plDayOfWeek"); }
+      get { return GetRawValueEnum<DayOfWeekEnum?>(typeof(DayOfWeekEnum), "plDayOfWeek"); }
       set { SetRawValueNullable<DayOfWeekEnum>("plDayOfWeek", "DayOfWeek", value); }
       }
 

@@ -59,7 +59,7 @@ namespace Britetor.Data.DataObjects {
     public pTypeEnum? pType {
       // The column holds the number; it is mapped back to pTypeEnum here, and an empty column
       // yields null.
-      get { return (pTypeEnum?)GetRawValueEnum<pTypeEnum?>(typeof(pTypeEnum), "plpType"); }
+      get { return GetRawValueEnum<pTypeEnum?>(typeof(pTypeEnum), "plpType"); }
       set { SetRawValueNullable<pTypeEnum>("plpType", "pType", value); }
       }
 

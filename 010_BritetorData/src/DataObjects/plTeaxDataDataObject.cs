@@ -21,7 +21,7 @@ namespace Britetor.Data.DataObjects {
     public string ID {
       get {
         // A null column comes back as null, which is what the null rules below test for.
-        return(string)GetRawValue<string>("plID");
+        return GetRawValue<string>("plID");
       }
       set {
         // The second argument is the property name the base class reports with the change, so it
@@ -35,7 +35,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string HeteID {
       get {
-        return(string)GetRawValue<string>("plHeteID");
+        return GetRawValue<string>("plHeteID");
       }
       set {
         SetRawValueString("plHeteID","HeteID",value);
@@ -47,7 +47,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string EmplID {
       get {
-        return(string)GetRawValue<string>("plEmplID");
+        return GetRawValue<string>("plEmplID");
       }
       set {
         SetRawValueString("plEmplID","EmplID",value);
@@ -59,7 +59,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string AmEmploymentTeax {
       get {
-        return(string)GetRawValue<string>("plAmEmploymentTeax");
+        return GetRawValue<string>("plAmEmploymentTeax");
       }
       set {
         SetRawValueString("plAmEmploymentTeax","AmEmploymentTeax",value);
@@ -71,7 +71,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string WakiID {
       get {
-        return(string)GetRawValue<string>("plWakiID");
+        return GetRawValue<string>("plWakiID");
       }
       set {
         SetRawValueString("plWakiID","WakiID",value);
@@ -83,7 +83,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string WakiIDCode {
       get {
-        return(string)GetRawValue<string>("plWakiIDCode");
+        return GetRawValue<string>("plWakiIDCode");
       }
       set {
         SetRawValueString("plWakiIDCode","WakiIDCode",value);

@@ -19,7 +19,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string ID {
       get {
-        return(string)GetRawValue<string>("plID");
+        return GetRawValue<string>("plID");
       }
       set {
         SetRawValueString("plID","ID",value);
@@ -31,7 +31,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string HetfID {
       get {
-        return(string)GetRawValue<string>("plHetfID");
+        return GetRawValue<string>("plHetfID");
       }
       set {
         SetRawValueString("plHetfID","HetfID",value);
@@ -43,7 +43,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string EmplID {
       get {
-        return(string)GetRawValue<string>("plEmplID");
+        return GetRawValue<string>("plEmplID");
       }
       set {
         SetRawValueString("plEmplID","EmplID",value);
@@ -55,7 +55,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string AmEmployment {
       get {
-        return(string)GetRawValue<string>("plAmEmployment");
+        return GetRawValue<string>("plAmEmployment");
       }
       set {
         SetRawValueString("plAmEmployment","AmEmployment",value);
@@ -67,7 +67,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string WakiID {
       get {
-        return(string)GetRawValue<string>("plWakiID");
+        return GetRawValue<string>("plWakiID");
       }
       set {
         SetRawValueString("plWakiID","WakiID",value);
@@ -79,7 +79,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string WakiIDCode {
       get {
-        return(string)GetRawValue<string>("plWakiIDCode");
+        return GetRawValue<string>("plWakiIDCode");
       }
       set {
         SetRawValueString("plWakiIDCode","WakiIDCode",value);
@@ -141,7 +141,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string JobRel {
       get {
-        return(string)GetRawValue<string>("plJobRel");
+        return GetRawValue<string>("plJobRel");
       }
       set {
         SetRawValueString("plJobRel","JobRel",value);
@@ -248,7 +248,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string Surname {
       get {
-        return(string)GetRawValue<string>("plSurname");
+        return GetRawValue<string>("plSurname");
       }
       set {
         SetRawValueString("plSurname","Surname",value);
@@ -260,7 +260,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string Name {
       get {
-        return(string)GetRawValue<string>("plName");
+        return GetRawValue<string>("plName");
       }
       set {
         SetRawValueString("plName","Name",value);
@@ -272,7 +272,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string PatyID {
       get {
-        return(string)GetRawValue<string>("plPatyID");
+        return GetRawValue<string>("plPatyID");
       }
       set {
         SetRawValueString("plPatyID","PatyID",value);

@@ -20,7 +20,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string ID {
       get {
-        return(string)GetRawValue<string>("plID");
+        return GetRawValue<string>("plID");
       }
       set {
         SetRawValueString("plID","ID",value);
@@ -32,7 +32,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string FideID {
       get {
-        return(string)GetRawValue<string>("plFideID");
+        return GetRawValue<string>("plFideID");
       }
       set {
         SetRawValueString("plFideID","FideID",value);
@@ -44,7 +44,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string ApenID {
       get {
-        return(string)GetRawValue<string>("plApenID");
+        return GetRawValue<string>("plApenID");
       }
       set {
         SetRawValueString("plApenID","ApenID",value);
@@ -56,7 +56,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string EntityID {
       get {
-        return(string)GetRawValue<string>("plEntityID");
+        return GetRawValue<string>("plEntityID");
       }
       set {
         SetRawValueString("plEntityID","EntityID",value);
@@ -129,7 +129,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string StringValue {
       get {
-        return(string)GetRawValue<string>("plStringValue");
+        return GetRawValue<string>("plStringValue");
       }
       set {
         SetRawValueString("plStringValue","StringValue",value);
@@ -141,7 +141,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string GuidValue {
       get {
-        return(string)GetRawValue<string>("plGuidValue");
+        return GetRawValue<string>("plGuidValue");
       }
       set {
         // GuidValue has no length rule, while GuidTable, which names the table it points into, is
@@ -155,7 +155,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string GuidTable {
       get {
-        return(string)GetRawValue<string>("plGuidTable");
+        return GetRawValue<string>("plGuidTable");
       }
       set {
         SetRawValueString("plGuidTable","GuidTable",value);
@@ -179,7 +179,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string Comment {
       get {
-        return(string)GetRawValue<string>("plComment");
+        return GetRawValue<string>("plComment");
       }
       set {
         SetRawValueString("plComment","Comment",value);
@@ -191,7 +191,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public string UserID {
       get {
-        return(string)GetRawValue<string>("plUserID");
+        return GetRawValue<string>("plUserID");
       }
       set {
         SetRawValueString("plUserID","UserID",value);

@@ -30,7 +30,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plID");
+				return GetRawValue<string>("plID");
 			}
 			set
 			{
@@ -58,7 +58,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plUserID");
+				return GetRawValue<string>("plUserID");
 			}
 			set
 			{
@@ -72,7 +72,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plWrpsID");
+				return GetRawValue<string>("plWrpsID");
 			}
 			set
 			{
@@ -86,7 +86,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plEmplCodes");
+				return GetRawValue<string>("plEmplCodes");
 			}
 			set
 			{
@@ -100,7 +100,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plEmplCodeFrom");
+				return GetRawValue<string>("plEmplCodeFrom");
 			}
 			set
 			{
@@ -114,7 +114,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plEmplCodeTo");
+				return GetRawValue<string>("plEmplCodeTo");
 			}
 			set
 			{

@@ -31,7 +31,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plID");
+				return GetRawValue<string>("plID");
 			}
 			set
 			{
@@ -45,7 +45,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plPeriID");
+				return GetRawValue<string>("plPeriID");
 			}
 			set
 			{
@@ -59,7 +59,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plPatyID");
+				return GetRawValue<string>("plPatyID");
 			}
 			set
 			{
@@ -73,7 +73,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plPaprID");
+				return GetRawValue<string>("plPaprID");
 			}
 			set
 			{
@@ -87,7 +87,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plPaleID");
+				return GetRawValue<string>("plPaleID");
 			}
 			set
 			{
@@ -115,7 +115,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plCodeFrom");
+				return GetRawValue<string>("plCodeFrom");
 			}
 			set
 			{
@@ -129,7 +129,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plCodeTo");
+				return GetRawValue<string>("plCodeTo");
 			}
 			set
 			{
@@ -143,7 +143,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plCodes");
+				return GetRawValue<string>("plCodes");
 			}
 			set
 			{
@@ -157,7 +157,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (DateTime?)GetRawValue<DateTime?>("plPaymentDate");
+				return GetRawValue<DateTime?>("plPaymentDate");
 			}
 			set
 			{
@@ -171,7 +171,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plUserID");
+				return GetRawValue<string>("plUserID");
 			}
 			set
 			{
@@ -185,7 +185,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plWrpsID");
+				return GetRawValue<string>("plWrpsID");
 			}
 			set
 			{
@@ -199,7 +199,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plCompanies");
+				return GetRawValue<string>("plCompanies");
 			}
 			set
 			{
@@ -213,7 +213,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plSites");
+				return GetRawValue<string>("plSites");
 			}
 			set
 			{
@@ -227,7 +227,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plEmplCodes");
+				return GetRawValue<string>("plEmplCodes");
 			}
 			set
 			{
@@ -241,7 +241,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plEmplCodeFrom");
+				return GetRawValue<string>("plEmplCodeFrom");
 			}
 			set
 			{
@@ -255,7 +255,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plEmplCodeTo");
+				return GetRawValue<string>("plEmplCodeTo");
 			}
 			set
 			{
@@ -269,7 +269,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plPaevID");
+				return GetRawValue<string>("plPaevID");
 			}
 			set
 			{
@@ -283,7 +283,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plEmplModels");
+				return GetRawValue<string>("plEmplModels");
 			}
 			set
 			{
@@ -297,7 +297,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plPatmIDs");
+				return GetRawValue<string>("plPatmIDs");
 			}
 			set
 			{
@@ -311,7 +311,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plEmplModelID");
+				return GetRawValue<string>("plEmplModelID");
 			}
 			set
 			{
@@ -329,7 +329,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (EmplStatusEnum?)GetRawValueEnum<EmplStatusEnum?>(typeof(EmplStatusEnum), "plEmplStatus");
+				return GetRawValueEnum<EmplStatusEnum?>(typeof(EmplStatusEnum), "plEmplStatus");
 			}
 			set
 			{
@@ -343,7 +343,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plPrefID");
+				return GetRawValue<string>("plPrefID");
 			}
 			set
 			{
@@ -357,7 +357,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plRegnID");
+				return GetRawValue<string>("plRegnID");
 			}
 			set
 			{
@@ -371,7 +371,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plPaspIDs");
+				return GetRawValue<string>("plPaspIDs");
 			}
 			set
 			{
@@ -385,7 +385,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plPayKinds");
+				return GetRawValue<string>("plPayKinds");
 			}
 			set
 			{
@@ -399,7 +399,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plBankID");
+				return GetRawValue<string>("plBankID");
 			}
 			set
 			{
@@ -413,7 +413,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plNumPaymentOrder");
+				return GetRawValue<string>("plNumPaymentOrder");
 			}
 			set
 			{
@@ -427,7 +427,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plCodeCustBank");
+				return GetRawValue<string>("plCodeCustBank");
 			}
 			set
 			{
@@ -441,7 +441,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plContractNumber");
+				return GetRawValue<string>("plContractNumber");
 			}
 			set
 			{
@@ -455,7 +455,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plJustification");
+				return GetRawValue<string>("plJustification");
 			}
 			set
 			{
@@ -469,7 +469,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plSerialNumFloppy");
+				return GetRawValue<string>("plSerialNumFloppy");
 			}
 			set
 			{
@@ -483,7 +483,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plAlphaNet");
+				return GetRawValue<string>("plAlphaNet");
 			}
 			set
 			{
@@ -497,7 +497,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (DateTime?)GetRawValue<DateTime?>("plSubmissionDate");
+				return GetRawValue<DateTime?>("plSubmissionDate");
 			}
 			set
 			{
@@ -515,7 +515,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (DateTime?)GetRawValue<DateTime?>("plPayDatefrom");
+				return GetRawValue<DateTime?>("plPayDatefrom");
 			}
 			set
 			{
@@ -529,7 +529,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (DateTime?)GetRawValue<DateTime?>("plPayDateTo");
+				return GetRawValue<DateTime?>("plPayDateTo");
 			}
 			set
 			{
@@ -543,7 +543,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plBankAccountMaster");
+				return GetRawValue<string>("plBankAccountMaster");
 			}
 			set
 			{
@@ -557,7 +557,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plPaymentOrderCode");
+				return GetRawValue<string>("plPaymentOrderCode");
 			}
 			set
 			{
@@ -571,7 +571,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plBranchBIC");
+				return GetRawValue<string>("plBranchBIC");
 			}
 			set
 			{
@@ -585,7 +585,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plOrgCode");
+				return GetRawValue<string>("plOrgCode");
 			}
 			set
 			{
@@ -599,7 +599,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plEurobankCode");
+				return GetRawValue<string>("plEurobankCode");
 			}
 			set
 			{
@@ -630,7 +630,7 @@ namespace Britetor.Data.DataObjects
 		{
 			get
 			{
-				return (string)GetRawValue<string>("plBankAccountNum");
+				return GetRawValue<string>("plBankAccountNum");
 			}
 			set
 			{
