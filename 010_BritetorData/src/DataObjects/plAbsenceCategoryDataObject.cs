@@ -593,9 +593,7 @@ namespace Britetor.Data.DataObjects {
 		/// Returns the GUID from slSys as a string; override this to change how new IDs are formed.
 		/// </summary>
 		public virtual string NewGuid() {
-			var res = slSys.NewGuid().ToString();
-			
-			return res;
+			return slSys.NewGuid().ToString();
 		}
 		/// <summary>
 		/// Enum values are stored as numbers in the row and start at 1, so 0 does not match any

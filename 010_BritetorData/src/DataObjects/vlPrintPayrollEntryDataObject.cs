@@ -1605,8 +1605,7 @@ namespace Britetor.Data.DataObjects {
             // A null short maps to a null int and a set short maps to its int value. The
             // conversion never overflows, because every short fits in an int.
             System.Nullable<int> widened = value.HasValue ? ((int)value.GetValueOrDefault()) : ((System.Nullable<int>)null);
-            System.Nullable<int> result = widened;
-            return result.HasValue;
+            return widened.HasValue;
         }
 
         private bool CheckNull_PAYROLLPROCESSCODE() {
@@ -1619,8 +1618,7 @@ namespace Britetor.Data.DataObjects {
         private bool CheckNull_PAYROLLPROCESSPPROCESS() {
             System.Nullable<short> value = this.PAYROLLPROCESSPPROCESS;
             System.Nullable<int> widened = value.HasValue ? ((int)value.GetValueOrDefault()) : ((System.Nullable<int>)null);
-            System.Nullable<int> result = widened;
-            return result.HasValue;
+            return widened.HasValue;
         }
 
         private bool CheckNull_PAYROLLLEVELCODE() {
@@ -1633,8 +1631,7 @@ namespace Britetor.Data.DataObjects {
         private bool CheckNull_PAYROLLLEVELPLEVEL() {
             System.Nullable<short> value = this.PAYROLLLEVELPLEVEL;
             System.Nullable<int> widened = value.HasValue ? ((int)value.GetValueOrDefault()) : ((System.Nullable<int>)null);
-            System.Nullable<int> result = widened;
-            return result.HasValue;
+            return widened.HasValue;
         }
 
         /// <summary>
@@ -1643,8 +1640,7 @@ namespace Britetor.Data.DataObjects {
         private bool CheckNull_ATTEMPT() {
             System.Nullable<short> value = this.ATTEMPT;
             System.Nullable<int> widened = value.HasValue ? ((int)value.GetValueOrDefault()) : ((System.Nullable<int>)null);
-            System.Nullable<int> result = widened;
-            return result.HasValue;
+            return widened.HasValue;
         }
 
         /// <summary>
@@ -1695,8 +1691,7 @@ namespace Britetor.Data.DataObjects {
         private bool CheckNull_EMPLACTIVE() {
             System.Nullable<short> value = this.EMPLACTIVE;
             System.Nullable<int> widened = value.HasValue ? ((int)value.GetValueOrDefault()) : ((System.Nullable<int>)null);
-            System.Nullable<int> result = widened;
-            return result.HasValue;
+            return widened.HasValue;
         }
 
         /// <summary>
@@ -1705,8 +1700,7 @@ namespace Britetor.Data.DataObjects {
         private bool CheckNull_PARALLELEMPL() {
             System.Nullable<short> value = this.PARALLELEMPL;
             System.Nullable<int> widened = value.HasValue ? ((int)value.GetValueOrDefault()) : ((System.Nullable<int>)null);
-            System.Nullable<int> result = widened;
-            return result.HasValue;
+            return widened.HasValue;
         }
 
         /// <summary>
@@ -1730,8 +1724,7 @@ namespace Britetor.Data.DataObjects {
         private bool CheckNull_CMPSPRIMARY() {
             System.Nullable<short> value = this.CMPSPRIMARY;
             System.Nullable<int> widened = value.HasValue ? ((int)value.GetValueOrDefault()) : ((System.Nullable<int>)null);
-            System.Nullable<int> result = widened;
-            return result.HasValue;
+            return widened.HasValue;
         }
 
         /// <summary>
@@ -1800,8 +1793,7 @@ namespace Britetor.Data.DataObjects {
         private bool CheckNull_TRANSCURRVALUEDECS() {
             System.Nullable<short> value = this.TRANSCURRVALUEDECS;
             System.Nullable<int> widened = value.HasValue ? ((int)value.GetValueOrDefault()) : ((System.Nullable<int>)null);
-            System.Nullable<int> result = widened;
-            return result.HasValue;
+            return widened.HasValue;
         }
 
         /// <summary>
@@ -1810,8 +1802,7 @@ namespace Britetor.Data.DataObjects {
         private bool CheckNull_TRANSCURRPRICEDECS() {
             System.Nullable<short> value = this.TRANSCURRPRICEDECS;
             System.Nullable<int> widened = value.HasValue ? ((int)value.GetValueOrDefault()) : ((System.Nullable<int>)null);
-            System.Nullable<int> result = widened;
-            return result.HasValue;
+            return widened.HasValue;
         }
 
         /// <summary>
@@ -1831,8 +1822,7 @@ namespace Britetor.Data.DataObjects {
         private bool CheckNull_BOOKCURRVALUEDECS() {
             System.Nullable<short> value = this.BOOKCURRVALUEDECS;
             System.Nullable<int> widened = value.HasValue ? ((int)value.GetValueOrDefault()) : ((System.Nullable<int>)null);
-            System.Nullable<int> result = widened;
-            return result.HasValue;
+            return widened.HasValue;
         }
 
         /// <summary>
