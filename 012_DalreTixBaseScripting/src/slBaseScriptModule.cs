@@ -54,19 +54,18 @@ namespace DalreTix.Base.Scripting
                 {
                     Type t = GeneratedAssembly.GetType("ScriptModule");
                     MethodInfo mi = t.GetMethod("ProgramMain", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
-                    T ret = (T)mi.Invoke(null, new object[] { _Variables });
-                    return ret;
+                    return (T)mi.Invoke(null, new object[] { _Variables });
                 }
                 else
                 {
                     if (_Lang == slScriptingLang.Boo)
                     {
-                        bool tnarav = true;
+                        bool treatAsVariables = true;
                         if (_CompOptions is slBooCompilerOptions)
                         {
-                            tnarav = (_CompOptions as slBooCompilerOptions).TreatNamedArgsAsVariables;
+                            treatAsVariables = (_CompOptions as slBooCompilerOptions).TreatNamedArgsAsVariables;
                         }
-                        if (tnarav)
+                        if (treatAsVariables)
                         {
                             InteractiveInterpreter ii = (_Tag as object[])[0] as InteractiveInterpreter;
                             slBooExit exit = (slBooExit)(_Tag as object[])[2];
@@ -86,7 +85,7 @@ namespace DalreTix.Base.Scripting
                             else
                             {
 
-                                ii.ExecuteEntryPoint((Assembly)GeneratedAssembly);
+                                ii.ExecuteEntryPoint(GeneratedAssembly);
                             }
                             // The Boo script hands back its result through the shared slBooExit
                             // object, not a return value.

@@ -53,7 +53,7 @@ namespace Britetor.Data.DataObjects
 
 		public MoveTypeEnum? MoveType
 		{
-			get { return (MoveTypeEnum?)GetRawValueEnum<MoveTypeEnum?>(typeof(MoveTypeEnum), "plMoveType"); }
+			get { return GetRawValueEnum<MoveTypeEnum?>(typeof(MoveTypeEnum), "plMoveType"); }
 			set { SetRawValueNullable("plMoveType", "MoveType", value); }
 		}
 
@@ -174,7 +174,7 @@ namespace Britetor.Data.DataObjects
 		public override void InitDefaultValues()
 		{
 			ID = NewGuid();
-			RevNum = (int?)1;
+			RevNum = 1;
 			UsedDanl = 0;
 		}
 

@@ -99,7 +99,7 @@ namespace Britetor.Data.DataObjects {
       }
 
     public KindEnum? Kind {
-      get { return (KindEnum?)GetRawValueEnum<KindEnum?>(typeof(KindEnum), "plKind"); }
+      get { return GetRawValueEnum<KindEnum?>(typeof(KindEnum), "plKind"); }
       set { SetRawValueNullable<KindEnum>("plKind", "Kind", value); }
       }
 
@@ -190,7 +190,7 @@ namespace Britetor.Data.DataObjects {
     public override void InitDefaultValues() {
       ID = NewGuid();
       RevNum = 1;
-      Break = (short)0;
+      Break = 0;
       BreakDuration = 0M;
       }
 
