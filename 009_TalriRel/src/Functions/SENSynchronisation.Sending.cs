@@ -208,12 +208,12 @@ namespace TalriRel.Functions
                             Console.WriteLine(Sql);
                             // Failures here come from loading the item list. They end only the
                             // item section; barcodes and lots still run.
-                            SetError.NewError("CreateItem", (object)Sql, Sql.Message);
+                            SetError.NewError("CreateItem", Sql, Sql.Message);
                         }
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex);
-                            SetError.NewError("CreateItem", (object)ex, ex.Message);
+                            SetError.NewError("CreateItem", ex, ex.Message);
                         }
                         #endregion
                         #region Barcode
@@ -325,24 +325,24 @@ namespace TalriRel.Functions
                                         catch (SqlException Sql)
                                         {
                                             Console.WriteLine(Sql);
-                                            SetError.NewError("SendItems", (object)Sql, Sql.Message);
+                                            SetError.NewError("SendItems", Sql, Sql.Message);
                                         }
                                         catch (Exception ex)
                                         {
                                             Console.WriteLine(ex);
-                                            SetError.NewError("SendItems", (object)ex, ex.Message);
+                                            SetError.NewError("SendItems", ex, ex.Message);
                                         }
                                     }
                                 }
                                 catch (SqlException Sql)
                                 {
                                     Console.WriteLine(Sql);
-                                    SetError.NewError("SendItems", (object)Sql, Sql.Message);
+                                    SetError.NewError("SendItems", Sql, Sql.Message);
                                 }
                                 catch (Exception ex)
                                 {
                                     Console.WriteLine(ex);
-                                    SetError.NewError("SendItems", (object)ex, ex.Message);
+                                    SetError.NewError("SendItems", ex, ex.Message);
                                 }
                             }
 
@@ -351,12 +351,12 @@ namespace TalriRel.Functions
                         catch (SqlException Sql)
                         {
                             Console.WriteLine(Sql);
-                            SetError.NewError("SendItems", (object)Sql, Sql.Message);
+                            SetError.NewError("SendItems", Sql, Sql.Message);
                         }
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex);
-                            SetError.NewError("SendItems", (object)ex, ex.Message);
+                            SetError.NewError("SendItems", ex, ex.Message);
                         }
                         #endregion
                         #endregion
@@ -507,24 +507,24 @@ namespace TalriRel.Functions
                                             catch (SqlException Sql)
                                             {
                                                 Console.WriteLine(Sql);
-                                                SetError.NewError("SendItems", (object)Sql, Sql.Message);
+                                                SetError.NewError("SendItems", Sql, Sql.Message);
                                             }
                                             catch (Exception ex)
                                             {
                                                 Console.WriteLine(ex);
-                                                SetError.NewError("SendItems", (object)ex, ex.Message);
+                                                SetError.NewError("SendItems", ex, ex.Message);
                                             }
                                         }
                                     }
                                     catch (SqlException Sql)
                                     {
                                         Console.WriteLine(Sql);
-                                        SetError.NewError("SendItems", (object)Sql, Sql.Message);
+                                        SetError.NewError("SendItems", Sql, Sql.Message);
                                     }
                                     catch (Exception ex)
                                     {
                                         Console.WriteLine(ex);
-                                        SetError.NewError("SendItems", (object)ex, ex.Message);
+                                        SetError.NewError("SendItems", ex, ex.Message);
                                     }
                                 }
                                 #endregion
@@ -534,12 +534,12 @@ namespace TalriRel.Functions
                             catch (SqlException Sql)
                             {
                                 Console.WriteLine(Sql);
-                                SetError.NewError("SendItems", (object)Sql, Sql.Message);
+                                SetError.NewError("SendItems", Sql, Sql.Message);
                             }
                             catch (Exception ex)
                             {
                                 Console.WriteLine(ex);
-                                SetError.NewError("SendItems", (object)ex, ex.Message);
+                                SetError.NewError("SendItems", ex, ex.Message);
                             }
                         }
                         #endregion
@@ -559,7 +559,7 @@ namespace TalriRel.Functions
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
-                SetError.NewError("SendItems", (object)ex, ex.Message);
+                SetError.NewError("SendItems", ex, ex.Message);
                 isItemBusy = false;
             }
         }//SendItems
@@ -748,7 +748,7 @@ namespace TalriRel.Functions
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
-                SetError.NewError("SyncCustomer", (object)ex, ex.Message);
+                SetError.NewError("SyncCustomer", ex, ex.Message);
                 isCusBusy = false;
             }
         }

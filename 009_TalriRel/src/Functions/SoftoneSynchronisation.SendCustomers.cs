@@ -28,7 +28,7 @@ namespace TalriRel.Functions
         SoftoneSynchronisation.isCusBuzy = true;
         // The whole batch runs on a pool thread; isCusBuzy is cleared only after it finishes, on
         // both the normal and the error path.
-        await System.Threading.Tasks.Task.Run((Action) (() =>
+        await System.Threading.Tasks.Task.Run(() =>
        {
           
             DataTable dataTable = new DataTable();
@@ -58,7 +58,7 @@ namespace TalriRel.Functions
             // Each row has its own try block, so one failed customer is logged and the loop
             // carries on with the next row.
             HashSet<string> sentCustomers = new HashSet<string>();
-            foreach (DataRow row in (InternalDataCollectionBase) dataTable.Rows)
+            foreach (DataRow row in dataTable.Rows)
             {
               if (!sentCustomers.Add(row["CustID"].ToString()))
                 continue;
@@ -66,7 +66,7 @@ namespace TalriRel.Functions
               {
                 // Login and authentication are repeated for every row; the clientID from
                 // Authenticate and the appid from Login both go into the request.
-                SoftoneSynchronisation.s1LoginResponse first = SoftoneSynchronisation.Login((string) null);
+                SoftoneSynchronisation.s1LoginResponse first = SoftoneSynchronisation.Login(null);
                 SoftoneSynchronisation.s1AuthResponse second = SoftoneSynchronisation.Authenticate(first);
                 int num = 0;
                 // Maps the mobile TAXLEVEL to the ERP code: 0 becomes 1, 1 becomes 2, 2 becomes 0.
@@ -126,7 +126,7 @@ namespace TalriRel.Functions
                 });
 
                 // Runs synchronously inside the task, using the shared clientLogin client.
-                IRestResponse response = SoftoneSynchronisation.clientLogin.Execute((IRestRequest) request);
+                IRestResponse response = SoftoneSynchronisation.clientLogin.Execute(request);
                 // The raw bytes are decoded as windows-1253 (Greek) before parsing, so Greek text
                 // in the reply comes through intact.
                 SoftoneSynchronisation.Response responseCus = JsonConvert.DeserializeObject<SoftoneSynchronisation.Response>(Encoding.GetEncoding("windows-1253").GetString(response.RawBytes));
@@ -143,8 +143,8 @@ namespace TalriRel.Functions
                       // Clearing new together with storing the ERP id means the customer is not
                       // sent again.
                       sqlCommand.CommandText = "update cus set new=0,boid=@BOID where ID=@ID";
-                      sqlCommand.Parameters.Add(new SqlParameter("@BOID", (object)responseCus.id));
-                      sqlCommand.Parameters.Add(new SqlParameter("@ID", (object)row["CustID"].ToString()));
+                      sqlCommand.Parameters.Add(new SqlParameter("@BOID", responseCus.id));
+                      sqlCommand.Parameters.Add(new SqlParameter("@ID", row["CustID"].ToString()));
                       searchServicesConnection.Open();
                       sqlCommand.ExecuteNonQuery();
                       searchServicesConnection.Close();
@@ -157,7 +157,7 @@ namespace TalriRel.Functions
                       // Reads the branch the ERP created for the new customer straight from the
                       // back-office database. SODTYPE 13 limits the lookup to customer branches.
                       sqlCommand.CommandText = "select TRDBRANCH from TRDBRANCH where TRDR=@CUSID and SODTYPE=13";
-                      sqlCommand.Parameters.Add(new SqlParameter("@CUSID", (object)responseCus.id));
+                      sqlCommand.Parameters.Add(new SqlParameter("@CUSID", responseCus.id));
                       backOfficeConnection.Open();
                       object obj = sqlCommand.ExecuteScalar();
                       if (obj != null)
@@ -173,8 +173,8 @@ namespace TalriRel.Functions
                         SqlCommand sqlCommand = new SqlCommand();
                         sqlCommand.Connection = mobileConnection;
                         sqlCommand.CommandText = "update adr set boid=@BOID where ID=@ID";
-                        sqlCommand.Parameters.Add(new SqlParameter("@BOID", (object)id));
-                        sqlCommand.Parameters.Add(new SqlParameter("@ID", (object)row["AdrID"].ToString()));
+                        sqlCommand.Parameters.Add(new SqlParameter("@BOID", id));
+                        sqlCommand.Parameters.Add(new SqlParameter("@ID", row["AdrID"].ToString()));
                         mobileConnection.Open();
                         sqlCommand.ExecuteNonQuery();
                         mobileConnection.Close();
@@ -187,21 +187,21 @@ namespace TalriRel.Functions
               }
               catch (Exception ex)
               {
-                Console.WriteLine((object) ex);
+                Console.WriteLine(ex);
                 // ex is never null inside a catch block, so the null test always takes the
                 // ToString branch.
                 SetError.NewError("Set Customer", ex == null ? (object) "" : (object) ex.ToString(), ex.Message);
               }
             }
-            }));
+            });
         // Only reached once the task completes; errors inside the loop are caught per row, so they
         // do not skip this line.
         SoftoneSynchronisation.isCusBuzy = false;
       }
       catch (Exception ex)
       {
-        Console.WriteLine((object) ex);
-        SetError.NewError("SendCustomers", (object) ex, ex.Message);
+        Console.WriteLine(ex);
+        SetError.NewError("SendCustomers", ex, ex.Message);
         SoftoneSynchronisation.isCusBuzy = false;
       }
     }
