@@ -166,7 +166,7 @@ namespace TalriRel.Functions
                                         // The credentials for the ERP entity service come from the
                                         // first row of the SENConnection config table.
                                         var cnAr = ReadXml.Connection.Tables["SENConnection"].Rows[0];
-                                        var Objectt = new SelreRa.Entities();
+                                        var entities = new SelreRa.Entities();
                                         DataSet ds = new DataSet();
                                         var itemTable = new DataTable
                                         {
@@ -193,7 +193,7 @@ namespace TalriRel.Functions
                                         // CreateItem returns the new ERP id, and 0 means it
                                         // failed. On failure the mobile row keeps NEW=1, so the
                                         // item is tried again on the next run.
-                                        long x = Objectt.CreateItem(ds, cnAr["Username"].ToString(), cnAr["Password"].ToString());
+                                        long x = entities.CreateItem(ds, cnAr["Username"].ToString(), cnAr["Password"].ToString());
                                         if (x != 0)
                                         {
                                             using (var Con = new Connection().MobileConnection())

@@ -37,14 +37,14 @@ namespace TalriRel.Functions
                             using (var conn =
                                        new Connections.Connection().BackOfficeOraConnection())
                             {
-                                var rockCommands = new OracleCommand
+                                var userCommand = new OracleCommand
                                 {
                                     Connection = conn,
                                     CommandText = "select Active from S01000.secusr  Where Name = :name"
                                 };
-                                rockCommands.Parameters.Add(new OracleParameter("name", rowconnection["Username"].ToString()));
+                                userCommand.Parameters.Add(new OracleParameter("name", rowconnection["Username"].ToString()));
                                 conn.Open();
-                                active = int.Parse(rockCommands.ExecuteScalar().ToString());
+                                active = int.Parse(userCommand.ExecuteScalar().ToString());
                                 conn.Close();
                             }
 
@@ -53,14 +53,14 @@ namespace TalriRel.Functions
                             using (var conn =
                                        new Connections.Connection().BackOfficeOraConnection())
                             {
-                                var rockCommands = new OracleCommand
+                                var userCommand = new OracleCommand
                                 {
                                     Connection = conn,
                                     CommandText = "Update S01000.secusr Set Active = 1 Where Name = :name"
                                 };
-                                rockCommands.Parameters.Add(new OracleParameter("name", rowconnection["Username"].ToString()));
+                                userCommand.Parameters.Add(new OracleParameter("name", rowconnection["Username"].ToString()));
                                 conn.Open();
-                                rockCommands.ExecuteNonQuery();
+                                userCommand.ExecuteNonQuery();
                                 conn.Close();
                             }
 
@@ -113,8 +113,8 @@ namespace TalriRel.Functions
                                                 oracleCommand.Parameters.Add(new OracleParameter("dotid", row["DOTBOID"]));
                                                 oracleCommand.Parameters.Add(new OracleParameter("braid", row["BRABOID"]));
                                                 dsfind = new DataTable();
-                                                var odadfpa = new OracleDataAdapter(oracleCommand);
-                                                odadfpa.Fill(dsfind);
+                                                var seriesAdapter = new OracleDataAdapter(oracleCommand);
+                                                seriesAdapter.Fill(dsfind);
                                                 row["DOSBOID"] = dsfind.Rows[0]["DOSID"];
                                             }
                                         }
@@ -201,15 +201,15 @@ namespace TalriRel.Functions
                             using (var conn =
                                        new Connections.Connection().BackOfficeOraConnection())
                             {
-                                var rockCommands = new OracleCommand
+                                var userCommand = new OracleCommand
                                 {
                                     Connection = conn
                                 };
-                                rockCommands.CommandText = "Update S01000.secusr Set Active = :active Where Name = :name";
-                                rockCommands.Parameters.Add(new OracleParameter("active", active));
-                                rockCommands.Parameters.Add(new OracleParameter("name", rowconnection["Username"].ToString()));
+                                userCommand.CommandText = "Update S01000.secusr Set Active = :active Where Name = :name";
+                                userCommand.Parameters.Add(new OracleParameter("active", active));
+                                userCommand.Parameters.Add(new OracleParameter("name", rowconnection["Username"].ToString()));
                                 conn.Open();
-                                rockCommands.ExecuteNonQuery();
+                                userCommand.ExecuteNonQuery();
                                 conn.Close();
                             }
                             }

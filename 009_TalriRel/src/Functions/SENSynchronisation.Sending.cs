@@ -41,9 +41,9 @@ namespace TalriRel.Functions
                             cmdInt.Connection = sqlCon;
                             cmdInt.CommandText = "select top(1)value1 from MBDEVGENSETTINGS where name='NewItemsNatureSync'";
                             sqlCon.Open();
-                            object Addis = cmdInt.ExecuteScalar();
-                            if (Addis != null)
-                                fltrItmNat = Addis.ToString();
+                            object value = cmdInt.ExecuteScalar();
+                            if (value != null)
+                                fltrItmNat = value.ToString();
                             sqlCon.Close();
                         }
                         using (SqlConnection sqlCon = new Connections.Connection().MobileConnection())
@@ -52,9 +52,9 @@ namespace TalriRel.Functions
                             cmdInt.Connection = sqlCon;
                             cmdInt.CommandText = "select top(1)value1 from MBDEVGENSETTINGS where name='SyncOnlyChangedItemsCode'";
                             sqlCon.Open();
-                            object Addis = cmdInt.ExecuteScalar();
-                            if (Addis != null)
-                                chkSync = bool.Parse(Addis.ToString());
+                            object value = cmdInt.ExecuteScalar();
+                            if (value != null)
+                                chkSync = bool.Parse(value.ToString());
                             sqlCon.Close();
                         }
                         using (SqlConnection sqlCon = new Connections.Connection().MobileConnection())
@@ -266,8 +266,8 @@ namespace TalriRel.Functions
                                         try
                                         {
                                             DataRow data = Settings.ReadXml.Connection.Tables["SENConnection"].Rows[0];
-                                            string Addis = string.Empty, Resp = string.Empty;
-                                            Addis = itemRowS["BRCID"].ToString();
+                                            string value = string.Empty, Resp = string.Empty;
+                                            value = itemRowS["BRCID"].ToString();
                                             DataSet NewBarcode = new DataSet();
                                             using (OracleConnection conn = new Connections.Connection().BackOfficeOraConnection())
                                             {

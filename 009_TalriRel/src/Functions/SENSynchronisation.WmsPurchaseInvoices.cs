@@ -126,8 +126,8 @@ namespace TalriRel.Functions
                                                     cmd1.Parameters.Add(new OracleParameter("braid", wdocrow["BRABOID"]?.ToString()));
                                                     SENSETDocuments = new DataTable();
                                                     //Set Memory Table With boid
-                                                    OracleDataAdapter bzbda = new OracleDataAdapter(cmd1);
-                                                    bzbda.Fill(SENSETDocuments);
+                                                    OracleDataAdapter seriesAdapter = new OracleDataAdapter(cmd1);
+                                                    seriesAdapter.Fill(SENSETDocuments);
                                                     wdocrow["DOSBOID"] = SENSETDocuments.Rows[0]["DOSID"];
                                                 }
                                             }

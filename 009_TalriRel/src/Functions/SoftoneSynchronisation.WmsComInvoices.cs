@@ -364,14 +364,14 @@ namespace TalriRel.Functions
                                         var SetItems = WDOD.AsEnumerable().Where(x => x["SETID"].ToString() != "").ToList();
 
                                         string err = "";
-                                        var SymetrysewResultData = WDOD.Clone();
+                                        var setPartRows = WDOD.Clone();
                                         // Only one row per (SETID, STOID) pair is kept. Its ITEMS
                                         // becomes the total for that part across all lines. For
                                         // example, two lines of 3 and 2 for the same part give
                                         // ITEMS 5.
                                         foreach (DataRow setrow in SetItems)
                                         {
-                                            if (SymetrysewResultData.AsEnumerable().Where(x => x["SETID"].ToString() == setrow["SETID"].ToString() && x["STOID"].ToString() == setrow["STOID"].ToString()).Count() == 0)
+                                            if (setPartRows.AsEnumerable().Where(x => x["SETID"].ToString() == setrow["SETID"].ToString() && x["STOID"].ToString() == setrow["STOID"].ToString()).Count() == 0)
                                             {
                                                 double ItemsSyms = 1.0;
                                                 string FpaBoId = "";
@@ -421,7 +421,7 @@ namespace TalriRel.Functions
                                                 setrow["CODE"] = SetCode;
                                                 setrow["FPABOID"] = FpaBoId;
 
-                                                SymetrysewResultData.ImportRow(setrow);
+                                                setPartRows.ImportRow(setrow);
                                             }
                                         }
 
@@ -432,14 +432,14 @@ namespace TalriRel.Functions
                                         // must be present, and every part must give the same set
                                         // count as the first part of that set. For example, parts
                                         // giving 3 and 2.5 sets fail the second rule.
-                                        foreach (DataRow part in SymetrysewResultData.Rows)
+                                        foreach (DataRow part in setPartRows.Rows)
                                         {
                                             double itemsconverted = 0.0;
 
                                             // The first row for the set is the reference. Every
                                             // other part is compared to it with exact double
                                             // equality.
-                                            itemsconverted = double.Parse(SymetrysewResultData.AsEnumerable().Where(x => x["SETID"].ToString() == part["SETID"].ToString()).First()["ITEMSSPECIAL"].ToString());
+                                            itemsconverted = double.Parse(setPartRows.AsEnumerable().Where(x => x["SETID"].ToString() == part["SETID"].ToString()).First()["ITEMSSPECIAL"].ToString());
 
                                             using (SqlConnection cnnn = new Connection().MobileConnection())
                                             {
@@ -457,7 +457,7 @@ namespace TalriRel.Functions
                                                 int AllItemsInSetCount = int.Parse(cmd.ExecuteScalar().ToString());
                                                 cnnn.Close();
 
-                                                var WDODItemsCount = SymetrysewResultData.AsEnumerable().Where(x => x["SETID"].ToString() == part["SETID"].ToString()).Count();
+                                                var WDODItemsCount = setPartRows.AsEnumerable().Where(x => x["SETID"].ToString() == part["SETID"].ToString()).Count();
 
                                                 //ΕΛΕΓΧΟΣ ΑΝ ΚΟΜΜΑΤΙΑΣΟΥΝ ΟΛΑ ΤΑ ΚΟΜΜΑΤΙΑ ΤΟΥ ΣΕΤ
                                                 if (AllItemsInSetCount != WDODItemsCount)
@@ -506,7 +506,7 @@ namespace TalriRel.Functions
                                             // part row per set is carried over. The check against
                                             // NotSetItems stops a second part of the same set from
                                             // being added.
-                                            foreach (DataRow part in SymetrysewResultData.Rows)
+                                            foreach (DataRow part in setPartRows.Rows)
                                             {
                                                 if (NotSetItems.AsEnumerable().Where(x => x["SETID"].ToString() == part["SETID"].ToString()).Count() == 0)
                                                 {

@@ -632,8 +632,8 @@ namespace TalriRel.Functions
                                                         layout.Load(AppDomain.CurrentDomain.BaseDirectory + @"CrystalReports\" + row["PrintForm"]!.ToString());
                                                         DataTable masterset = new DataTable();
 
-                                                        DataRow r14 = ReadXml.Connection.Tables["GalaxyConnection"]!.Rows[0];
-                                                        layout.SetDatabaseLogon(r14["UserID"]!.ToString()!.Trim(), r14["Password"]!.ToString()!.Trim());
+                                                        DataRow creds = ReadXml.Connection.Tables["GalaxyConnection"]!.Rows[0];
+                                                        layout.SetDatabaseLogon(creds["UserID"]!.ToString()!.Trim(), creds["Password"]!.ToString()!.Trim());
 
                                                         // The report's first parameter receives the entity
                                                         // id from the post response.
