@@ -290,7 +290,7 @@ namespace TalriRel.Functions
                                                 // The first line of a part is given the total ITEMS
                                                 // of all lines with the same set and part. For
                                                 // example, parts split as 3 and 2 become 5.
-                                                setrow["ITEMS"] = (object)DOD.AsEnumerable().Where(x => x["SETID"].ToString() == setrow["SETID"].ToString() && x["STOID"].ToString() == setrow["STOID"].ToString()).Sum(x => decimal.Parse(x["ITEMS"].ToString()));
+                                                setrow["ITEMS"] = DOD.AsEnumerable().Where(x => x["SETID"].ToString() == setrow["SETID"].ToString() && x["STOID"].ToString() == setrow["STOID"].ToString()).Sum(x => decimal.Parse(x["ITEMS"].ToString()));
 
                                                 using (var conn = new Connections.Connection().MobileConnection())
                                                 {
@@ -316,7 +316,7 @@ namespace TalriRel.Functions
                                                 // Turns part units into whole sets. For example, 5
                                                 // parts at 2 per set give 2.5 sets. A zero quantity
                                                 // in setsto gives infinity or NaN here.
-                                                setrow["ITEMSSPECIAL"] = (object)(double.Parse(setrow["ITEMS"].ToString()) / setquantity);
+                                                setrow["ITEMSSPECIAL"] = double.Parse(setrow["ITEMS"].ToString()) / setquantity;
                                                 setrow["BOID"] = setboid;
                                                 setitemsrows.ImportRow(setrow);
                                             }
