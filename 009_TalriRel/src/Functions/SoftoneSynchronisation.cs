@@ -51,8 +51,7 @@ namespace TalriRel.Functions
                 // The body is decoded from the raw bytes as windows-1253 rather than read from
                 // Content, so Greek text in the reply keeps its characters; reading Content would
                 // let RestSharp pick the charset itself.
-                s1LoginResponse apiResponseLogin = (s1LoginResponse)JsonConvert.DeserializeObject(System.Text.Encoding.GetEncoding("windows-1253").GetString(responseLogin.RawBytes), typeof(s1LoginResponse));
-                return apiResponseLogin;
+                return (s1LoginResponse)JsonConvert.DeserializeObject(System.Text.Encoding.GetEncoding("windows-1253").GetString(responseLogin.RawBytes), typeof(s1LoginResponse));
 
             }
             catch (Exception ex)
