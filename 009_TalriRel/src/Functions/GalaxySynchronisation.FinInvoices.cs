@@ -368,7 +368,7 @@ namespace TalriRel.Functions
                                         // PostFinEntry returns an array: element 0 is an error
                                         // text, empty on success, and element 1 is the saved
                                         // DataSet.
-                                        object[] finentryRet = (object[])lormetro.ExecuteOperation("Galaxy:RemoteExtConnectivity", "PostFinEntry", new object[] { finEntry, (List<int>)PoapBlocks, true });
+                                        object[] finentryRet = (object[])lormetro.ExecuteOperation("Galaxy:RemoteExtConnectivity", "PostFinEntry", new object[] { finEntry, PoapBlocks, true });
                                         string ret = finentryRet[0].ToString();
                                         System.Data.DataSet finEntrySaved = (System.Data.DataSet)finentryRet[1];
                                         Console.WriteLine("Τέλος");

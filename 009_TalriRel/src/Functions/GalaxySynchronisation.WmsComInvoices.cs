@@ -924,7 +924,7 @@ namespace TalriRel.Functions
                                 // A part becomes a line only if it is not already in dtDOD. Such a
                                 // part is posted as its set item, with its quantity set to the
                                 // number of sets.
-                                if (dtDOD.AsEnumerable().Where(x => (long)x.Field<Int64>("ID") == (long)part["ID"]).Count() == 0)
+                                if (dtDOD.AsEnumerable().Where(x => x.Field<Int64>("ID") == (long)part["ID"]).Count() == 0)
 
                                 {
 

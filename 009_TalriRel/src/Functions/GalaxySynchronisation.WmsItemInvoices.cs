@@ -1566,7 +1566,7 @@ namespace TalriRel.Functions
                                                 = CrystalDecisions.Shared.ExportDestinationType.DiskFile;
                                                 CrExportOptions.ExportFormatType =
                                                 CrystalDecisions.Shared.ExportFormatType.PortableDocFormat;
-                                                CrExportOptions.FormatOptions = (CrystalDecisions.Shared.HTMLFormatOptions)HTMLOption;
+                                                CrExportOptions.FormatOptions = HTMLOption;
                                             }
                                             rp.PrintOptions.PrinterName = dr["Printer"].ToString();
                                             // PrintCopies must be a whole number. An empty value

@@ -358,7 +358,7 @@ namespace TalriRel.Functions
                                 // the body. If the login result has no cookie member, the dynamic
                                 // access throws.
                                 Response login = Login();
-                                cookie = ((dynamic)login.Result).cookie;
+                                cookie = login.Result.cookie;
                                 request.AddJsonBody(new
                                 {
 

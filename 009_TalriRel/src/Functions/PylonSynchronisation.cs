@@ -37,7 +37,7 @@ namespace TalriRel.Functions
             {
                 // Only the first row of the PylonExtConnection table is read. A missing table, an
                 // empty table or a missing column throws, and that ends up in the catch below.
-                DataTable PylonExtConnection = (DataTable)ReadXml.Connection.Tables["PylonExtConnection"];
+                DataTable PylonExtConnection = ReadXml.Connection.Tables["PylonExtConnection"];
                 string baseUrl = PylonExtConnection.Rows[0]["baseurl"].ToString();
                 string UserName = PylonExtConnection.Rows[0]["username"].ToString();
                 // This local Password hides the static Password field inside this method.

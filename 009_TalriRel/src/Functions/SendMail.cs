@@ -106,7 +106,7 @@ namespace TalriRel.Functions
             {
                 SetError.NewError("Email", ex+"", ex.Message);
 
-                Console.WriteLine((object)ex);
+                Console.WriteLine(ex);
 				return false;
             }
         }
@@ -167,13 +167,13 @@ namespace TalriRel.Functions
                     message.To.Add("support@mailtest.example");
                     message.Subject = "TalriRel Mail Test";
                     message.Body = "TalriRel Service Send Mail Test";
-                    smtpClient.Port = (int)Port;
+                    smtpClient.Port = Port;
                     smtpClient.UseDefaultCredentials = false;
                     // Network delivery is set explicitly here so the test cannot be redirected by
                     // a pickup-directory setting in the configuration file.
                     smtpClient.DeliveryMethod = System.Net.Mail.SmtpDeliveryMethod.Network;
                     smtpClient.Credentials = new System.Net.NetworkCredential(Username, Password);
-                    smtpClient.EnableSsl = (bool)SSL;
+                    smtpClient.EnableSsl = SSL;
                     smtpClient.Send(message);
                     smtpClient.Dispose();
                 }
@@ -183,7 +183,7 @@ namespace TalriRel.Functions
             {
                 SetError.NewError("Test Email", ex, ex.Message);
 
-                Console.WriteLine((object)ex);
+                Console.WriteLine(ex);
                 return false;
             }
         }

@@ -12,7 +12,7 @@ namespace TalriRel.Functions
     /// </summary>
     public static Stream ImageToStream(Image image, ImageFormat format)
     {
-      Stream stream = (Stream) new MemoryStream();
+      Stream stream = new MemoryStream();
       image.Save(stream, format);
       stream.Position = 0L;
       return stream;
