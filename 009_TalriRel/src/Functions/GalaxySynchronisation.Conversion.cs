@@ -57,7 +57,7 @@ namespace TalriRel.Functions
                                 // Type 0 reads commercial entry lines, type 1 reads item entry
                                 // lines; any other value leaves FromCurrentInvoice empty and the
                                 // row is skipped.
-                                if (FromInvoiceType == 0)
+                                if (FromInvoiceType == (int)Enums.DocumentEntryType.Service)
                                 {
                                     using (SqlCommand cmd = new SqlCommand())
                                     {
@@ -79,7 +79,7 @@ namespace TalriRel.Functions
                                         }
                                     }
                                 }
-                                else if (FromInvoiceType == 1)
+                                else if (FromInvoiceType == (int)Enums.DocumentEntryType.Product)
                                 {
                                     using (SqlCommand cmd = new SqlCommand())
                                     {
@@ -102,7 +102,7 @@ namespace TalriRel.Functions
                                 // Target line selection follows the same 0/1 rule as the source;
                                 // the left join drops a target line that is already linked into
                                 // this target document.
-                                if (ToInvoiceType == 0)
+                                if (ToInvoiceType == (int)Enums.DocumentEntryType.Service)
                                 {
 
                                     using (SqlCommand cmd = new SqlCommand())
@@ -120,7 +120,7 @@ namespace TalriRel.Functions
                                         }
                                     }
                                 }
-                                else if (ToInvoiceType == 1)
+                                else if (ToInvoiceType == (int)Enums.DocumentEntryType.Product)
                                 {
                                     using (SqlCommand cmd = new SqlCommand())
                                     {
@@ -155,10 +155,10 @@ namespace TalriRel.Functions
                                         // Exactly one of the commercial or item line columns is
                                         // filled on each side, chosen by the type flag; the other
                                         // stays NULL.
-                                        cmd.Parameters.Add(new SqlParameter("@GXFROMCENLID", FromInvoiceType == 0 ? (object)FromCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
-                                        cmd.Parameters.Add(new SqlParameter("@GXTOCENLID", ToInvoiceType == 0 ? (object)ToCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
-                                        cmd.Parameters.Add(new SqlParameter("@GXFROMIENLID", FromInvoiceType == 1 ? (object)FromCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
-                                        cmd.Parameters.Add(new SqlParameter("@GXTOIENLID", ToInvoiceType == 1 ? (object)ToCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
+                                        cmd.Parameters.Add(new SqlParameter("@GXFROMCENLID", FromInvoiceType == (int)Enums.DocumentEntryType.Service ? (object)FromCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
+                                        cmd.Parameters.Add(new SqlParameter("@GXTOCENLID", ToInvoiceType == (int)Enums.DocumentEntryType.Service ? (object)ToCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
+                                        cmd.Parameters.Add(new SqlParameter("@GXFROMIENLID", FromInvoiceType == (int)Enums.DocumentEntryType.Product ? (object)FromCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
+                                        cmd.Parameters.Add(new SqlParameter("@GXTOIENLID", ToInvoiceType == (int)Enums.DocumentEntryType.Product ? (object)ToCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
                                         cmd.Parameters.Add(new SqlParameter("@GXITEMID", FromCurrentInvoice.Rows[0]["GXITEMID"].ToString()));
                                         cmd.Parameters.Add(new SqlParameter("@GXITCPID", FromCurrentInvoice.Rows[0]["GXITCPID"].ToString()));
                                         cmd.Parameters.Add(new SqlParameter("@GXSTITID", FromCurrentInvoice.Rows[0]["GXSTITID"].ToString()));
@@ -195,7 +195,7 @@ namespace TalriRel.Functions
 
                         using (SqlConnection BackofficeConnection = new Connection().BackOfficeConnection())
                         {
-                            if (FromInvoiceType == 0)
+                            if (FromInvoiceType == (int)Enums.DocumentEntryType.Service)
                             {
                                 using (SqlCommand cmd = new SqlCommand())
                                 {
@@ -214,7 +214,7 @@ namespace TalriRel.Functions
                                     }
                                 }
                             }
-                            else if (FromInvoiceType == 1)
+                            else if (FromInvoiceType == (int)Enums.DocumentEntryType.Product)
                             {
                                 using (SqlCommand cmd = new SqlCommand())
                                 {
@@ -234,7 +234,7 @@ namespace TalriRel.Functions
                                 }
                             }
 
-                            if (ToInvoiceType == 0)
+                            if (ToInvoiceType == (int)Enums.DocumentEntryType.Service)
                             {
 
                                 using (SqlCommand cmd = new SqlCommand())
@@ -257,7 +257,7 @@ namespace TalriRel.Functions
                                     }
                                 }
                             }
-                            else if (ToInvoiceType == 1)
+                            else if (ToInvoiceType == (int)Enums.DocumentEntryType.Product)
                             {
                                 using (SqlCommand cmd = new SqlCommand())
                                 {
@@ -284,10 +284,10 @@ namespace TalriRel.Functions
                                                                     + "values (newid(),@GXFROMTENTID,@GXTOTENTID,'4',@GXFROMCENLID,@GXTOCENLID,@GXFROMIENLID,@GXTOIENLID,@GXITEMID,@GXITCPID,@GXSTITID,@GXAQTY,@GXAMEUNID)";
                                     cmd.Parameters.Add(new SqlParameter("@GXFROMTENTID", FromCurrentInvoice.Rows[0]["GXTENTID"].ToString()));
                                     cmd.Parameters.Add(new SqlParameter("@GXTOTENTID", ToCurrentInvoice.Rows[0]["GXTENTID"].ToString()));
-                                    cmd.Parameters.Add(new SqlParameter("@GXFROMCENLID", FromInvoiceType == 0 ? (object)FromCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
-                                    cmd.Parameters.Add(new SqlParameter("@GXTOCENLID", ToInvoiceType == 0 ? (object)ToCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
-                                    cmd.Parameters.Add(new SqlParameter("@GXFROMIENLID", FromInvoiceType == 1 ? (object)FromCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
-                                    cmd.Parameters.Add(new SqlParameter("@GXTOIENLID", ToInvoiceType == 1 ? (object)ToCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
+                                    cmd.Parameters.Add(new SqlParameter("@GXFROMCENLID", FromInvoiceType == (int)Enums.DocumentEntryType.Service ? (object)FromCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
+                                    cmd.Parameters.Add(new SqlParameter("@GXTOCENLID", ToInvoiceType == (int)Enums.DocumentEntryType.Service ? (object)ToCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
+                                    cmd.Parameters.Add(new SqlParameter("@GXFROMIENLID", FromInvoiceType == (int)Enums.DocumentEntryType.Product ? (object)FromCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
+                                    cmd.Parameters.Add(new SqlParameter("@GXTOIENLID", ToInvoiceType == (int)Enums.DocumentEntryType.Product ? (object)ToCurrentInvoice.Rows[0]["GXID"].ToString() : DBNull.Value));
                                     cmd.Parameters.Add(new SqlParameter("@GXITEMID", FromCurrentInvoice.Rows[0]["GXITEMID"].ToString()));
                                     cmd.Parameters.Add(new SqlParameter("@GXITCPID", FromCurrentInvoice.Rows[0]["GXITCPID"].ToString()));
                                     cmd.Parameters.Add(new SqlParameter("@GXSTITID", FromCurrentInvoice.Rows[0]["GXSTITID"].ToString()));
@@ -304,7 +304,7 @@ namespace TalriRel.Functions
                 }
                 // Returns 1 on success and 0 on any exception; rows linked before the failure stay
                 // in the database.
-                return 1;
+                return (int)Enums.NetResult.Success;
             }
             catch (Exception ex)
             {
@@ -312,7 +312,7 @@ namespace TalriRel.Functions
                 SetError.NewError("GalaxyMetasximatismos", ex, ex.Message);
                 // Only isItemInvoiceBusy is cleared on failure; no code here sets it.
                 isItemInvoiceBusy = false;
-                return 0;
+                return (int)Enums.NetResult.Error;
             }
         }
 
@@ -334,7 +334,7 @@ namespace TalriRel.Functions
                 {
                     // The source document's GXTENTID is looked up by its GXID; the target's is
                     // passed in by the caller.
-                    if (FromInvoiceType == 0)
+                    if (FromInvoiceType == (int)Enums.DocumentEntryType.Service)
                     {
                         using (SqlCommand cmd = new SqlCommand())
                         {
@@ -350,7 +350,7 @@ namespace TalriRel.Functions
                             BackofficeConnection.Close();
                         }
                     }
-                    else if (FromInvoiceType == 1)
+                    else if (FromInvoiceType == (int)Enums.DocumentEntryType.Product)
                     {
                         using (SqlCommand cmd = new SqlCommand())
                         {
@@ -377,14 +377,14 @@ namespace TalriRel.Functions
                         BackofficeConnection.Close();
                     }
                 }
-                return 1;
+                return (int)Enums.NetResult.Success;
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
                 SetError.NewError("GalaxyMetasximatismosXwrisGrammes", ex, ex.Message);
                 isItemInvoiceBusy = false;
-                return 0;
+                return (int)Enums.NetResult.Error;
             }
         }
         #endregion
