@@ -381,8 +381,8 @@ namespace TalriRel.Functions
                                                         {
                                                             if (dr["DOCID"].Equals(r["ID"]))
                                                             {
-                                                                string stitches = "";
-                                                                string stitches1;
+                                                                string invoiceHistory = "";
+                                                                string pickedTotal;
                                                                 object gxitem;
                                                                 using (SqlConnection konn = new Connection().BackOfficeConnection())
                                                                 {
@@ -410,7 +410,7 @@ namespace TalriRel.Functions
                                                                         konn.Open();
                                                                         // When the order has no line for the item, the
                                                                         // history is taken as empty.
-                                                                        stitches = Convert.ToString(cmd.ExecuteScalar());
+                                                                        invoiceHistory = Convert.ToString(cmd.ExecuteScalar());
                                                                         konn.Close();
                                                                     }
                                                                     // The new trade code is added to the line's history
@@ -418,8 +418,8 @@ namespace TalriRel.Functions
                                                                     // kept. For example, 95 characters plus "/" plus a
                                                                     // 10-character code make 106, so the first 6 are
                                                                     // dropped.
-                                                                    stitches = stitches + "/" + othertradecode;
-                                                                    stitches = stitches.Substring(Math.Max(0, stitches.Length - 100));
+                                                                    invoiceHistory = invoiceHistory + "/" + othertradecode;
+                                                                    invoiceHistory = invoiceHistory.Substring(Math.Max(0, invoiceHistory.Length - 100));
 
                                                                                                                                        
                                                                     
@@ -434,13 +434,13 @@ namespace TalriRel.Functions
                                                                         // No row gives "0". A NULL column gives an empty
                                                                         // string, and the next step treats that as "use this
                                                                         // document's quantity alone".
-                                                                        stitches1 = obj == null ? "0":obj.ToString();
+                                                                        pickedTotal = obj == null ? "0":obj.ToString();
                                                                         konn.Close();
                                                                     }
                                                                     // This is a running total. A stored 3 plus a picked
                                                                     // 2 gives 5. An empty stored value gives just the
                                                                     // picked quantity.
-                                                                    stitches1 = string.IsNullOrEmpty(stitches1) ? dr["ITEMS"].ToString() : (decimal.Parse(stitches1) + decimal.Parse(dr["ITEMS"].ToString())).ToString();                                                                    
+                                                                    pickedTotal = string.IsNullOrEmpty(pickedTotal) ? dr["ITEMS"].ToString() : (decimal.Parse(pickedTotal) + decimal.Parse(dr["ITEMS"].ToString())).ToString();                                                                    
 
                                                                     // This command is not in a using block. It runs on
                                                                     // konn, which is closed before the block ends.
@@ -452,7 +452,7 @@ namespace TalriRel.Functions
                                                                         // is NULL, or @PickedQuantity is DBNull, the result
                                                                         // is NULL.
                                                                         cmd1.CommandText = "update GXCOMMERCENTRYLINES set GXFLOATFIELD2=GXFLOATFIELD2+@PickedQuantity,GXFLOATFIELD3=@GXFLOATFIELD3,GXCOMMENTS=@NOTES,GXSTRINGFIELD2=@InvoiceHistory where GXTENTID=(select gxtentid from GXCOMMERCIALENTRY where gxid=@GXTENTID) and GXITCPID=@GXITEMID;";
-                                                                        cmd1.Parameters.Add(new SqlParameter("@GXFLOATFIELD3", decimal.Parse(stitches1)));
+                                                                        cmd1.Parameters.Add(new SqlParameter("@GXFLOATFIELD3", decimal.Parse(pickedTotal)));
                                                                     }
                                                                     else
                                                                     {
@@ -464,7 +464,7 @@ namespace TalriRel.Functions
                                                                     // An empty ITEMS is sent as DBNull, which makes the
                                                                     // increment produce NULL.
                                                                     cmd1.Parameters.Add(new SqlParameter("@PickedQuantity", string.IsNullOrEmpty(dr["ITEMS"].ToString()) ? System.DBNull.Value : dr["ITEMS"]));
-                                                                    cmd1.Parameters.Add(new SqlParameter("@InvoiceHistory", stitches));
+                                                                    cmd1.Parameters.Add(new SqlParameter("@InvoiceHistory", invoiceHistory));
                                                                     konn.Open();
                                                                     cmd1.ExecuteNonQuery();
                                                                     konn.Close();
@@ -480,7 +480,7 @@ namespace TalriRel.Functions
                                                                     cmd.Parameters.Add(new SqlParameter("@ID", r["string2"].ToString()));
                                                                     cmd.Parameters.Add(new SqlParameter("@ITEMSB", string.IsNullOrEmpty(dr["ITEMS"].ToString())? System.DBNull.Value : dr["ITEMS"]));
                                                                     cmd.Parameters.Add(new SqlParameter("@NOTES", string.IsNullOrEmpty(dr["NOTES"].ToString()) ? System.DBNull.Value : dr["NOTES"]));
-                                                                    cmd.Parameters.Add(new SqlParameter("@InvoiceHistory", stitches));
+                                                                    cmd.Parameters.Add(new SqlParameter("@InvoiceHistory", invoiceHistory));
                                                                     cmd.Parameters.Add(new SqlParameter("@STOID", dr["STOID"]));
                                                                     conn.Open();
                                                                     cmd.ExecuteNonQuery(); 
@@ -553,9 +553,9 @@ namespace TalriRel.Functions
                                                         {
                                                             if (dr["DOCID"].Equals(r["ID"]))
                                                             {
-                                                                string stitches = "";
+                                                                string invoiceHistory = "";
                                                                 object gxitem;
-                                                                string stitches1;
+                                                                string pickedTotal;
                                                                 using (SqlConnection konn = new Connection().BackOfficeConnection())
                                                                 {
                                                                     using (SqlCommand cmd = new SqlCommand())
@@ -579,7 +579,7 @@ namespace TalriRel.Functions
                                                                         // Unlike the picking branch, a missing line gives an
                                                                         // empty history here, so the result starts with "/"
                                                                         // followed by the code.
-                                                                        stitches = obj==null?"":obj.ToString();
+                                                                        invoiceHistory = obj==null?"":obj.ToString();
                                                                         konn.Close();
                                                                     }
                                                                     using (SqlCommand cmd = new SqlCommand())
@@ -590,26 +590,26 @@ namespace TalriRel.Functions
                                                                         cmd.Parameters.Add(new SqlParameter("@GXITEMID", gxitem.ToString().ToUpper()));
                                                                         konn.Open();
                                                                         var obj = cmd.ExecuteScalar();
-                                                                        stitches1 = obj == null ? "0" : obj.ToString();
+                                                                        pickedTotal = obj == null ? "0" : obj.ToString();
                                                                         konn.Close();
                                                                     }
-                                                                    stitches = stitches + "/" + othertradecode;
-                                                                    stitches = stitches.Substring(Math.Max(0, stitches.Length - 100));
+                                                                    invoiceHistory = invoiceHistory + "/" + othertradecode;
+                                                                    invoiceHistory = invoiceHistory.Substring(Math.Max(0, invoiceHistory.Length - 100));
                                                                     
 
                                                                     // GXFLOATFIELD3 gets the running total, and
                                                                     // GXFLOATFIELD2 is left unchanged in this branch.
-                                                                    stitches1 = string.IsNullOrEmpty(stitches1) ? dr["ITEMS"].ToString() : (decimal.Parse(stitches1) + decimal.Parse(dr["ITEMS"].ToString())).ToString();
+                                                                    pickedTotal = string.IsNullOrEmpty(pickedTotal) ? dr["ITEMS"].ToString() : (decimal.Parse(pickedTotal) + decimal.Parse(dr["ITEMS"].ToString())).ToString();
                                                                     SqlCommand cmd1 = new SqlCommand {
                                                                         Connection = konn,
                                                                         CommandText = "update GXCOMMERCENTRYLINES set GXCOMMENTS=@NOTES,GXFLOATFIELD3=@GXFLOATFIELD3,GXSTRINGFIELD2=@InvoiceHistory where GXTENTID=(select gxtentid from GXCOMMERCIALENTRY where gxid=@GXTENTID) and GXITCPID=@GXITEMID;",
                                                                         Parameters = { new SqlParameter("@GXTENTID", othertradeentryboid.ToUpper()),new SqlParameter("@GXITEMID", gxitem.ToString().ToUpper())}
                                                                     };
                                                                     cmd1.Parameters.Add(new SqlParameter("@NOTES", string.IsNullOrEmpty(dr["NOTES"].ToString()) ? System.DBNull.Value : dr["NOTES"]));
-                                                                    cmd1.Parameters.Add(new SqlParameter("@InvoiceHistory", stitches));
+                                                                    cmd1.Parameters.Add(new SqlParameter("@InvoiceHistory", invoiceHistory));
                                                                     // decimal.Parse throws if ITEMS is empty, because
                                                                     // the sum above parses it.
-                                                                    cmd1.Parameters.Add(new SqlParameter("@GXFLOATFIELD3", decimal.Parse(stitches1)));                                                                    
+                                                                    cmd1.Parameters.Add(new SqlParameter("@GXFLOATFIELD3", decimal.Parse(pickedTotal)));                                                                    
                                                                     konn.Open();
                                                                     cmd1.ExecuteNonQuery();
                                                                     konn.Close();
@@ -624,7 +624,7 @@ namespace TalriRel.Functions
                                                                     // A DBNull value is not equal to null, so a DBNull
                                                                     // NOTES is passed through as DBNull anyway.
                                                                     cmd.Parameters.Add(new SqlParameter("@NOTES", dr["NOTES"] == null? System.DBNull.Value : dr["NOTES"]));
-                                                                    cmd.Parameters.Add(new SqlParameter("@InvoiceHistory", stitches));
+                                                                    cmd.Parameters.Add(new SqlParameter("@InvoiceHistory", invoiceHistory));
                                                                     cmd.Parameters.Add(new SqlParameter("@STOID", dr["STOID"]));
                                                                     conn.Open();
                                                                     cmd.ExecuteNonQuery();
@@ -712,7 +712,7 @@ namespace TalriRel.Functions
                                                         {
                                                             if (dr["DOCID"].Equals(r["ID"]))
                                                             {
-                                                                string stitches = "";                                                               
+                                                                string invoiceHistory = "";                                                               
                                                                 object gxitem;
                                                                 using (SqlConnection kon = new Connection().BackOfficeConnection()) {
                                                                     //**********************************************************
@@ -742,12 +742,12 @@ namespace TalriRel.Functions
                                                                             // The count above guarantees at least one row, but a
                                                                             // NULL history column still turns into an empty
                                                                             // string here.
-                                                                            stitches = cmd1.ExecuteScalar().ToString();
+                                                                            invoiceHistory = cmd1.ExecuteScalar().ToString();
                                                                             kon.Close();
                                                                         }
 
-                                                                        stitches = stitches + "/" + othertradecode1;
-                                                                        stitches = stitches.Substring(Math.Max(0, stitches.Length - 100));
+                                                                        invoiceHistory = invoiceHistory + "/" + othertradecode1;
+                                                                        invoiceHistory = invoiceHistory.Substring(Math.Max(0, invoiceHistory.Length - 100));
                                                                         
                                                                         
                                                                         
@@ -759,7 +759,7 @@ namespace TalriRel.Functions
                                                                         cmd.Parameters.Add(new SqlParameter("@GXITEMID", gxitem.ToString().ToUpper()));
                                                                         cmd.Parameters.Add(new SqlParameter("@NOTES", string.IsNullOrEmpty(dr["NOTES"].ToString()) ? System.DBNull.Value : dr["NOTES"]));
                                                                         cmd.Parameters.Add(new SqlParameter("@PickedQuantity", string.IsNullOrEmpty(dr["ITEMS"].ToString()) ? System.DBNull.Value : dr["ITEMS"]));
-                                                                        cmd.Parameters.Add(new SqlParameter("@InvoiceHistory", stitches));
+                                                                        cmd.Parameters.Add(new SqlParameter("@InvoiceHistory", invoiceHistory));
                                                                         kon.Open();
                                                                         cmd.ExecuteNonQuery();
                                                                         kon.Close();
@@ -786,7 +786,7 @@ namespace TalriRel.Functions
                                                                         // through unchanged here as well.
                                                                         cmd.Parameters.Add(new SqlParameter("@ITEMSB", dr["ITEMS"] == null? System.DBNull.Value : dr["ITEMS"]));
                                                                         cmd.Parameters.Add(new SqlParameter("@NOTES", dr["NOTES"] == null ? System.DBNull.Value : dr["NOTES"]));
-                                                                        cmd.Parameters.Add(new SqlParameter("@InvoiceHistory", stitches));
+                                                                        cmd.Parameters.Add(new SqlParameter("@InvoiceHistory", invoiceHistory));
                                                                         cmd.Parameters.Add(new SqlParameter("@STOID", dr["STOID"]));
                                                                         conn.Open();
                                                                         cmd.ExecuteNonQuery();
