@@ -198,11 +198,11 @@ namespace TalriRel.Functions
                                         diary = diary
                                     });
                                     var response = client.Execute<Response>(request);
-                                    var verse = response.Content;
+                                    var rawResponse = response.Content;
                                     // The Result node is parsed again on its own into a dynamic
                                     // object, so that EntityId can be read from it below.
                                     var pane = JsonConvert.DeserializeObject<Response>(response.Content);
-                                    var fobject = Newtonsoft.Json.Linq.JObject.Parse(verse);
+                                    var fobject = Newtonsoft.Json.Linq.JObject.Parse(rawResponse);
                                     var table = Convert.ToString(fobject["Result"]);
                                     pane.Result = JsonConvert.DeserializeObject<object>(table);
 

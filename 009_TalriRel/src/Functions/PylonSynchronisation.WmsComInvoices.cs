@@ -562,13 +562,13 @@ namespace TalriRel.Functions
                                         // request body, not as a nested object.
                                         serverrequest.AddJsonBody(new { cookie, apicode, saveasname, oPylonInvoice });
                                         var logInResult = client.Execute<Response>(serverrequest);
-                                        var peer = logInResult.Content;
+                                        var rawResponse = logInResult.Content;
                                         // Content is parsed twice. Result is then replaced with
                                         // the dynamic object parsed from the raw "Result" token,
                                         // so that EntityId can be read from it below.
                                         var Invoiceresult = JsonConvert.DeserializeObject<Response>(logInResult.Content);
 
-                                        string cLines = Convert.ToString(JObject.Parse(peer)["Result"]);
+                                        string cLines = Convert.ToString(JObject.Parse(rawResponse)["Result"]);
                                         Invoiceresult.Result = JsonConvert.DeserializeObject(cLines);
 
                                         // A null response body makes the JObject.Parse call above
