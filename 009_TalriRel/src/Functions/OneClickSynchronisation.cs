@@ -2483,7 +2483,7 @@ namespace TalriRel.Functions
                                     {
                                         try
                                         {
-                                            string bendOcalaxyDocID = string.Empty;
+                                            string firstDocGalaxyID = string.Empty;
                                             string firstDocGalaxyStatus = string.Empty;
 
                                             using (SqlConnection sqlConnMobile = new Connection().MobileConnection())
@@ -2529,13 +2529,13 @@ namespace TalriRel.Functions
                                                     result = command.ExecuteScalar();
                                                     if (result != null)
                                                     {
-                                                        bendOcalaxyDocID = result.ToString();
+                                                        firstDocGalaxyID = result.ToString();
                                                     }
                                                     sqlConnMobile.Close();
                                                 }
                                             }
 
-                                            if (!string.IsNullOrEmpty(bendOcalaxyDocID))
+                                            if (!string.IsNullOrEmpty(firstDocGalaxyID))
                                             {
                                                 using (SqlConnection sqlConnBO = new Connection().BackOfficeConnection())
                                                 {
@@ -2545,7 +2545,7 @@ namespace TalriRel.Functions
                                                         command.CommandText =
                                                             "select gxFlag1 from z_org_doc where GXID=@PBOID;";
                                                         command.Parameters.Add(new SqlParameter("@PBOID",
-                                                            bendOcalaxyDocID));
+                                                            firstDocGalaxyID));
                                                         sqlConnBO.Open();
                                                         object result = null;
                                                         result = command.ExecuteScalar();
@@ -2585,7 +2585,7 @@ namespace TalriRel.Functions
                                                     command.CommandText =
                                                         @"Update z_org_doc set gxflag1=@gxflag1,gxWorkerID=@gxWorkerID where GXID=@PBOID;";
                                                     command.Parameters.Add(new SqlParameter("@gxflag1", !string.IsNullOrEmpty(firstDocGalaxyStatus) ? firstDocGalaxyStatus : "3"));
-                                                    command.Parameters.Add(new SqlParameter("@PBOID", bendOcalaxyDocID));
+                                                    command.Parameters.Add(new SqlParameter("@PBOID", firstDocGalaxyID));
                                                     command.Parameters.Add(new SqlParameter("@gxWorkerID", !string.IsNullOrEmpty(dr["SLMBOID"].ToString()) ? dr["SLMBOID"].ToString().ToLower() : (object)DBNull.Value));
                                                     using (SqlDataAdapter adapter = new SqlDataAdapter(command))
                                                     {
