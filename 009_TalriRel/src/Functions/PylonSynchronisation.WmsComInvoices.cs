@@ -26,7 +26,7 @@ namespace TalriRel.Functions
 {
     partial class PylonSynchronisation
     {
-        #region dotnet tools claim
+        #region SyncWMSComInvoice
         /// <summary>
         /// Runs as async void, so callers can't await it and exceptions never reach them. Every
         /// path is caught here and logged through SetError instead. isWMSComInvoiceBusy keeps
