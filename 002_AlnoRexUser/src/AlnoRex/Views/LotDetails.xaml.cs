@@ -68,13 +68,13 @@ namespace AlnoRex.Views
                     // date leaves the box as it was instead of failing in Convert.ToDateTime.
                     if (!string.IsNullOrEmpty(dsLotDetails.Tables[0].Rows[0]["PRODUCTIONDATE"].ToString()))
                     { 
-                        System.DateTime PRODUCTIONDATE = (System.DateTime)Convert.ToDateTime(dsLotDetails.Tables[0].Rows[0]["PRODUCTIONDATE"].ToString());
+                        System.DateTime PRODUCTIONDATE = Convert.ToDateTime(dsLotDetails.Tables[0].Rows[0]["PRODUCTIONDATE"].ToString());
                         teProductionDate.Text = PRODUCTIONDATE.ToShortDateString(); 
                     }
 
                     if (!string.IsNullOrEmpty(dsLotDetails.Tables[0].Rows[0]["EXPIRATIONDATE"].ToString()))
                     {
-                        System.DateTime EXPIRATIONDATE = (System.DateTime)Convert.ToDateTime(dsLotDetails.Tables[0].Rows[0]["EXPIRATIONDATE"].ToString());
+                        System.DateTime EXPIRATIONDATE = Convert.ToDateTime(dsLotDetails.Tables[0].Rows[0]["EXPIRATIONDATE"].ToString());
                         teExpireDate.Text = EXPIRATIONDATE.ToShortDateString(); 
                     }
                     teDaysBeforeExpire.Text = dsLotDetails.Tables[0].Rows[0]["DAYSBEFOREEXPIRE"].ToString();

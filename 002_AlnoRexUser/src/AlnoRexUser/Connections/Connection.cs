@@ -126,7 +126,7 @@ namespace AlnoRexUser.Connections
                 {
                     // Unlike the other handlers, this passes the exception object itself to
                     // SetError.
-                    SetError.NewError("MobileConnectionString", (object)err, err.Message);
+                    SetError.NewError("MobileConnectionString", err, err.Message);
                     Console.WriteLine(err.Message);
                     return null;
                 }

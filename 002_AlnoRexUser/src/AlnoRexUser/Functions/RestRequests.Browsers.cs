@@ -45,8 +45,8 @@ namespace AlnoRexUser.Functions {
                     SaveLinkDotPickingRequest = new RestRequest("SaveLinkDotPicking", Method.POST);
                     SaveLinkDotPickingRequest.Resource = "SaveLinkDotPicking";
 
-                    ((IRestRequest)SaveLinkDotPickingRequest).AddHeader("Content-type", "application/json; charset=utf-8");
-                    ((IRestRequest)SaveLinkDotPickingRequest).AddJsonBody(new
+                    SaveLinkDotPickingRequest.AddHeader("Content-type", "application/json; charset=utf-8");
+                    SaveLinkDotPickingRequest.AddJsonBody(new
                     {
                         dataString = data
                     });
@@ -384,8 +384,8 @@ namespace AlnoRexUser.Functions {
                     SaveDevicesRequest = new RestRequest("SaveDevices", Method.POST);
                     SaveDevicesRequest.Resource = "SaveDevices";
 
-                    ((IRestRequest)SaveDevicesRequest).AddHeader("Content-type", "application/json; charset=utf-8");
-                    ((IRestRequest)SaveDevicesRequest).AddJsonBody(new
+                    SaveDevicesRequest.AddHeader("Content-type", "application/json; charset=utf-8");
+                    SaveDevicesRequest.AddJsonBody(new
                     {
                         dataString = data
                     });
@@ -454,9 +454,9 @@ namespace AlnoRexUser.Functions {
 
                     DeleteInvoiceRequest.Timeout = 100000;
 
-                    ((IRestRequest)DeleteInvoiceRequest).AddHeader("Content-type", "application/json; charset=utf-8");
+                    DeleteInvoiceRequest.AddHeader("Content-type", "application/json; charset=utf-8");
 
-                    ((IRestRequest)DeleteInvoiceRequest).AddJsonBody(new
+                    DeleteInvoiceRequest.AddJsonBody(new
                     {
                         docid = docid
                     });
@@ -509,9 +509,9 @@ namespace AlnoRexUser.Functions {
 
                     DeleteFinInvoiceRequest.Timeout = 100000;
 
-                    ((IRestRequest)DeleteFinInvoiceRequest).AddHeader("Content-type", "application/json; charset=utf-8");
+                    DeleteFinInvoiceRequest.AddHeader("Content-type", "application/json; charset=utf-8");
 
-                    ((IRestRequest)DeleteFinInvoiceRequest).AddJsonBody(new
+                    DeleteFinInvoiceRequest.AddJsonBody(new
                     {
                         hdocid = hdocid
                     });
@@ -558,9 +558,9 @@ namespace AlnoRexUser.Functions {
                     UpdateFormNameRequest.Resource = "PostUpdatePrintFormName";
                     UpdateFormNameRequest.Timeout = 100000;
 
-                    ((IRestRequest)UpdateFormNameRequest).AddHeader("Content-type", "application/json; charset=utf-8");
+                    UpdateFormNameRequest.AddHeader("Content-type", "application/json; charset=utf-8");
 
-                    ((IRestRequest)UpdateFormNameRequest).AddJsonBody(new
+                    UpdateFormNameRequest.AddJsonBody(new
                     {
                         dotid = dotid,
                         formname = formname,
