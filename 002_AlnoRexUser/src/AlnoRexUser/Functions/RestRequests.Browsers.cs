@@ -399,8 +399,7 @@ namespace AlnoRexUser.Functions {
 
                     var result = await Task.Factory.StartNew(() =>
                     {
-                        var obj = JsonConvert.DeserializeObject<SaveDevicesRequestResult>(response.Content);                        
-                        return obj;
+                        return JsonConvert.DeserializeObject<SaveDevicesRequestResult>(response.Content);
                     });
 
                     IsSaveDevicesBusy = false;
