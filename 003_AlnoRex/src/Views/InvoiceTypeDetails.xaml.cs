@@ -490,31 +490,31 @@ namespace AlnoRex.Views
                     DataRow dtr = dt.NewRow();
                     dtr["ID"] = ID;
                     dtr["CODE"] = teCode.Text;
-                    dtr["TTCID"] = cbTTC.EditValue == null ? (string)null : cbTTC.EditValue.ToString();
-                    dtr["TTSID"] = cbTTS.EditValue == null ? (string)null : cbTTS.EditValue.ToString();
-                    dtr["TTSID2"] = cbTTS2.EditValue == null ? (string)null : cbTTS2.EditValue.ToString();
+                    dtr["TTCID"] = cbTTC.EditValue == null ? null : cbTTC.EditValue.ToString();
+                    dtr["TTSID"] = cbTTS.EditValue == null ? null : cbTTS.EditValue.ToString();
+                    dtr["TTSID2"] = cbTTS2.EditValue == null ? null : cbTTS2.EditValue.ToString();
                     dtr["NEGSELL"] = ceNegSell.IsChecked.ToString();
                     dtr["TIMPOL"] = ceTimPol.IsChecked.ToString();
                     dtr["ACTIVE"] = ceActive.IsChecked.ToString();
-                    dtr["PRINTFORMNAME"] = cbPrintFormName.EditValue == null ? (string)null : cbPrintFormName.EditValue.ToString();
+                    dtr["PRINTFORMNAME"] = cbPrintFormName.EditValue == null ? null : cbPrintFormName.EditValue.ToString();
                     dtr["ALWAYSPRINT"] = ceAlwaysPrint.IsChecked.ToString();
                     dtr["MergeLines"] = ceMergeLines.IsChecked.ToString();
-                    dtr["PRINTERNICKNAME"] = cbPrinterNickname.EditValue == null ? (string)null : cbPrinterNickname.EditValue.ToString();
+                    dtr["PRINTERNICKNAME"] = cbPrinterNickname.EditValue == null ? null : cbPrinterNickname.EditValue.ToString();
                     dtr["isLotTracking"] = ceIsLotTracking.IsChecked.ToString();
-                    dtr["MyHtmlPrintFormname"] = cbMyHtmlPrintFormName.EditValue == null ? (string)null : cbMyHtmlPrintFormName.EditValue.ToString();
-                    dtr["AADEDOTID"] = cbAADEDOT.EditValue == null ? (string)null : cbAADEDOT.EditValue.ToString();
-                    dtr["AADECLASSIFICATIONID"] = cbAADECLASSIFICATION.EditValue == null ? (string)null : cbAADECLASSIFICATION.EditValue.ToString();
-                    dtr["AADECLASSIFICATIONTYPESID"] = cbAADECLASSIFICATIONTYPE.EditValue == null ? (string)null : cbAADECLASSIFICATIONTYPE.EditValue.ToString();
-                    dtr["AADECLASSIFICATIONVATID"] = cbAADECLASSIFICATIONVAT.EditValue == null ? (string)null : cbAADECLASSIFICATIONVAT.EditValue.ToString();
+                    dtr["MyHtmlPrintFormname"] = cbMyHtmlPrintFormName.EditValue == null ? null : cbMyHtmlPrintFormName.EditValue.ToString();
+                    dtr["AADEDOTID"] = cbAADEDOT.EditValue == null ? null : cbAADEDOT.EditValue.ToString();
+                    dtr["AADECLASSIFICATIONID"] = cbAADECLASSIFICATION.EditValue == null ? null : cbAADECLASSIFICATION.EditValue.ToString();
+                    dtr["AADECLASSIFICATIONTYPESID"] = cbAADECLASSIFICATIONTYPE.EditValue == null ? null : cbAADECLASSIFICATIONTYPE.EditValue.ToString();
+                    dtr["AADECLASSIFICATIONVATID"] = cbAADECLASSIFICATIONVAT.EditValue == null ? null : cbAADECLASSIFICATIONVAT.EditValue.ToString();
                     dtr["AADECLASSFROMLINES"] = ceAADECLASSFROMLINES.IsChecked.ToString();
                     dtr["AadeIsDeliveryNote"] = ceAadeIsDeliveryNote.IsChecked.ToString();
                     dtr["isCancelType"] = ceIsCancelType.IsChecked.ToString();
                     dtr["isCancelAllowed"] = ceIsCancelAllowed.IsChecked.ToString();
-                    dtr["CancelDOTID"] = cbCancelDotID.EditValue == null ? (string)null : cbCancelDotID.EditValue.ToString();
+                    dtr["CancelDOTID"] = cbCancelDotID.EditValue == null ? null : cbCancelDotID.EditValue.ToString();
                     dtr["SyncToBO"] = ceSyncToBO.IsChecked.ToString();
                     dtr["isSupplierDot"] = ceIsSupplierDot.IsChecked.ToString();
                     dtr["AadeIsFuelInvoice"] = ceIsFuelInvoice.IsChecked.ToString();
-                    dtr["specialInvoiceCategory"] = cbAADESpecialCategory.EditValue == null ? (string)null : cbAADESpecialCategory.EditValue.ToString();
+                    dtr["specialInvoiceCategory"] = cbAADESpecialCategory.EditValue == null ? null : cbAADESpecialCategory.EditValue.ToString();
 
                     if (ceIsCancelAllowed.IsChecked == true && (cbCancelDotID.EditValue == null || string.IsNullOrEmpty(cbCancelDotID.EditValue.ToString())))
                     {
