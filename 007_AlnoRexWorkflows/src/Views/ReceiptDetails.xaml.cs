@@ -392,7 +392,7 @@ namespace AlnoRexWorkflows.Views
                     {
                         TextDecorations = System.Windows.TextDecorations.Strikethrough
                     };
-                    ((TreeListView)treeListView).FormatConditions.Add(format);
+                    treeListView.FormatConditions.Add(format);
 
                     // These three conditions colour PQuantity by Quantity minus PQuantity. A
                     // result of 0 is green, a positive result is red, and a negative result is

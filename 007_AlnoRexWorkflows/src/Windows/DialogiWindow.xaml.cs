@@ -461,7 +461,7 @@ namespace AlnoRexWorkflows.Windows
                         PPEHID = String.IsNullOrEmpty(dsItem.Tables[0].Rows[0]["PPEHID"].ToString()) ? "" : dsItem.Tables[0].Rows[0]["PPEHID"].ToString(),
                         isSNTracking = !string.IsNullOrEmpty(dsItem.Tables[0].Rows[0]["isSNTracking"].ToString()) && bool.Parse(dsItem.Tables[0].Rows[0]["isSNTracking"].ToString()),
                         ItemNature = String.IsNullOrEmpty(dsItem.Tables[0].Rows[0]["ItemNature"].ToString()) ? "" : dsItem.Tables[0].Rows[0]["ItemNature"].ToString(),
-                        SystemNotes = string.Join(", ", gcAnalwsi.SelectedItems.OfType<Item>().Select(x => (x as Item).Description + " " + (x as Item).SNCode)),
+                        SystemNotes = string.Join(", ", gcAnalwsi.SelectedItems.OfType<Item>().Select(x => x.Description + " " + x.SNCode)),
 
                     });
 
