@@ -103,8 +103,8 @@ namespace AlnoRexWMS.Entities
                 DataSet dsSettings = await request.FillMobileCombobox("Name,Value1,Notes", "MBDevGenSettings where Name='WMSGeminiFileID' or Name='WMSNorthBotAPIKey'");
                 // An empty stored value counts the same as a missing row (null), so clearing the
                 // setting to "" makes the next call upload the PDF again.
-                FileID = dsSettings.Tables[0].AsEnumerable().Where(r => r.Field<string>("Name") == "WMSGeminiFileID").Select(r => r.Field<string>("Value1")).FirstOrDefault() == "" ? (string)null : dsSettings.Tables[0].AsEnumerable().Where(r => r.Field<string>("Name") == "WMSGeminiFileID").Select(r => r.Field<string>("Value1")).FirstOrDefault();
-                API_KEY_GEMINI = dsSettings.Tables[0].AsEnumerable().Where(r => r.Field<string>("Name") == "WMSNorthBotAPIKey").Select(r => r.Field<string>("Value1")).FirstOrDefault() == "" ? (string)null : dsSettings.Tables[0].AsEnumerable().Where(r => r.Field<string>("Name") == "WMSNorthBotAPIKey").Select(r => r.Field<string>("Value1")).FirstOrDefault();
+                FileID = dsSettings.Tables[0].AsEnumerable().Where(r => r.Field<string>("Name") == "WMSGeminiFileID").Select(r => r.Field<string>("Value1")).FirstOrDefault() == "" ? null : dsSettings.Tables[0].AsEnumerable().Where(r => r.Field<string>("Name") == "WMSGeminiFileID").Select(r => r.Field<string>("Value1")).FirstOrDefault();
+                API_KEY_GEMINI = dsSettings.Tables[0].AsEnumerable().Where(r => r.Field<string>("Name") == "WMSNorthBotAPIKey").Select(r => r.Field<string>("Value1")).FirstOrDefault() == "" ? null : dsSettings.Tables[0].AsEnumerable().Where(r => r.Field<string>("Name") == "WMSNorthBotAPIKey").Select(r => r.Field<string>("Value1")).FirstOrDefault();
                 // Without a key nothing is fetched or checked, and FileID keeps the value read
                 // from settings.
                 if (!string.IsNullOrEmpty(API_KEY_GEMINI))

@@ -56,7 +56,7 @@ namespace AlnoRexWMS.Functions
                 // The member is typed object. Json.NET stores a JSON string there as a plain
                 // string, so ToString returns the XML text as sent. A JSON null leaves it null,
                 // and the call throws into the general catch.
-                StringReader reader = new StringReader((string)result.GetPickedRecursiveWDODResult.ToString());
+                StringReader reader = new StringReader(result.GetPickedRecursiveWDODResult.ToString());
 
                 DataSet reqGetPickedRecursiveWDOD = new DataSet();
 

@@ -1027,7 +1027,7 @@ namespace AlnoRexWMS.Views
             try
             {
                 DevExpress.Xpf.Grid.TableView view = (DevExpress.Xpf.Grid.TableView)sender;
-                String header = (String)DevExpress.Xpf.Grid.DataControlBase.CurrentColumnProperty.Name;
+                String header = DevExpress.Xpf.Grid.DataControlBase.CurrentColumnProperty.Name;
                 if (view.FocusedColumn.FieldName == "WSERID")
                 {
                     DevExpress.Xpf.Editors.ComboBoxEdit editor = (DevExpress.Xpf.Editors.ComboBoxEdit)view.ActiveEditor;
