@@ -58,8 +58,7 @@ namespace AlnoRexWMS.Views
             /// </summary>
             public WDot Copy()
             {
-                WDot copy = (WDot)this.MemberwiseClone();
-                return copy;
+                return (WDot)this.MemberwiseClone();
             }
         }
 
