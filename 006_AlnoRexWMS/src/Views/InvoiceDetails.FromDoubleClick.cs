@@ -23,21 +23,21 @@ namespace AlnoRexWMS.Views
                 // With no selected row, drv is null and the next line throws; the catch below logs
                 // it and shows the message.
                 DataRowView drv = gcWDocFrom.SelectedItem as DataRowView;
-                string _cv_ID = Convert.ToString(drv.Row["ID"].ToString());
+                string docId = Convert.ToString(drv.Row["ID"].ToString());
 
 
                 // The new tab and its InvoiceDetails are built before the lookup; if a matching
                 // tab exists, this instance is replaced by that tab.
-                TabModel _tabModelDetails = new TabModel("Παραστατικό:" + _cv_ID, DevExpress.Utils.DefaultBoolean.True, 
-                        invoicesWindow == null ? new InvoiceDetails("DOD_FROM_DOC", _cv_ID, parentWindow, "1") : 
-                        new InvoiceDetails("DOD_FROM_DOC", _cv_ID, parentWindow, "1", invoicesWindow), "1");
+                TabModel _tabModelDetails = new TabModel("Παραστατικό:" + docId, DevExpress.Utils.DefaultBoolean.True, 
+                        invoicesWindow == null ? new InvoiceDetails("DOD_FROM_DOC", docId, parentWindow, "1") : 
+                        new InvoiceDetails("DOD_FROM_DOC", docId, parentWindow, "1", invoicesWindow), "1");
 
                 bool alreadyExists = false;
                 foreach (var item in this.parentWindow.Tabs)
                 {
                     // Tabs are matched only by title, so this text must stay identical to the
                     // title built above.
-                    if (item.Title == "Παραστατικό:" + _cv_ID)
+                    if (item.Title == "Παραστατικό:" + docId)
                     {
                         _tabModelDetails = item;
                         alreadyExists = true;
