@@ -83,7 +83,7 @@ namespace Britetor.Data.DataObjects
 		{
 			// Stored as a number; only 1 and 2 have named members, so any other stored number
 			// comes back as an unnamed enum value.
-			get { return (StampTypeEnum?)GetRawValueEnum<StampTypeEnum?>(typeof(StampTypeEnum), "plStampType"); }
+			get { return GetRawValueEnum<StampTypeEnum?>(typeof(StampTypeEnum), "plStampType"); }
 			set { SetRawValueNullable("plStampType", "StampType", value); }
 		}
 
@@ -258,13 +258,13 @@ namespace Britetor.Data.DataObjects
 		public override void InitDefaultValues()
 		{
 			ID = NewGuid();
-			WorkDays = (int?)0;
-			OvertimeHours = (decimal?)0;
-			TotalSalary = (decimal?)0;
-			InsuredSalary = (decimal?)0;
-			EmployerCharge = (decimal?)0;
-			EmployeeCharge = (decimal?)0;
-			Salary = (decimal?)0;
+			WorkDays = 0;
+			OvertimeHours = 0;
+			TotalSalary = 0;
+			InsuredSalary = 0;
+			EmployerCharge = 0;
+			EmployeeCharge = 0;
+			Salary = 0;
 		}
 
 		/// <summary>

@@ -48,7 +48,7 @@ namespace Britetor.Data.DataObjects {
       }
 
     public DayOfWeekEnum? DayOfWeek {
-      get { return (DayOfWeekEnum?)GetRawValueEnum<DayOfWeekEnum?>(typeof(DayOfWeekEnum), "plDayOfWeek"); }
+      get { return GetRawValueEnum<DayOfWeekEnum?>(typeof(DayOfWeekEnum), "plDayOfWeek"); }
       set { SetRawValueNullable<DayOfWeekEnum>("plDayOfWeek", "DayOfWeek", value); }
       }
 
@@ -106,7 +106,7 @@ namespace Britetor.Data.DataObjects {
     /// </summary>
     public override void InitDefaultValues() {
       ID = NewGuid();
-      Insured = (short)0;
+      Insured = 0;
       }
 
     public virtual string NewGuid() {

@@ -41,9 +41,9 @@ namespace TalriRel.Functions
                             cmdInt.Connection = sqlCon;
                             cmdInt.CommandText = "select top(1)value1 from MBDEVGENSETTINGS where name='NewItemsNatureSync'";
                             sqlCon.Open();
-                            object Addis = cmdInt.ExecuteScalar();
-                            if (Addis != null)
-                                fltrItmNat = Addis.ToString();
+                            object value = cmdInt.ExecuteScalar();
+                            if (value != null)
+                                fltrItmNat = value.ToString();
                             sqlCon.Close();
                         }
                         using (SqlConnection sqlCon = new Connections.Connection().MobileConnection())
@@ -52,9 +52,9 @@ namespace TalriRel.Functions
                             cmdInt.Connection = sqlCon;
                             cmdInt.CommandText = "select top(1)value1 from MBDEVGENSETTINGS where name='SyncOnlyChangedItemsCode'";
                             sqlCon.Open();
-                            object Addis = cmdInt.ExecuteScalar();
-                            if (Addis != null)
-                                chkSync = bool.Parse(Addis.ToString());
+                            object value = cmdInt.ExecuteScalar();
+                            if (value != null)
+                                chkSync = bool.Parse(value.ToString());
                             sqlCon.Close();
                         }
                         using (SqlConnection sqlCon = new Connections.Connection().MobileConnection())
@@ -208,12 +208,12 @@ namespace TalriRel.Functions
                             Console.WriteLine(Sql);
                             // Failures here come from loading the item list. They end only the
                             // item section; barcodes and lots still run.
-                            SetError.NewError("CreateItem", (object)Sql, Sql.Message);
+                            SetError.NewError("CreateItem", Sql, Sql.Message);
                         }
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex);
-                            SetError.NewError("CreateItem", (object)ex, ex.Message);
+                            SetError.NewError("CreateItem", ex, ex.Message);
                         }
                         #endregion
                         #region Barcode
@@ -266,8 +266,8 @@ namespace TalriRel.Functions
                                         try
                                         {
                                             DataRow data = Settings.ReadXml.Connection.Tables["SENConnection"].Rows[0];
-                                            string Addis = string.Empty, Resp = string.Empty;
-                                            Addis = itemRowS["BRCID"].ToString();
+                                            string value = string.Empty, Resp = string.Empty;
+                                            value = itemRowS["BRCID"].ToString();
                                             DataSet NewBarcode = new DataSet();
                                             using (OracleConnection conn = new Connections.Connection().BackOfficeOraConnection())
                                             {
@@ -325,24 +325,24 @@ namespace TalriRel.Functions
                                         catch (SqlException Sql)
                                         {
                                             Console.WriteLine(Sql);
-                                            SetError.NewError("SendItems", (object)Sql, Sql.Message);
+                                            SetError.NewError("SendItems", Sql, Sql.Message);
                                         }
                                         catch (Exception ex)
                                         {
                                             Console.WriteLine(ex);
-                                            SetError.NewError("SendItems", (object)ex, ex.Message);
+                                            SetError.NewError("SendItems", ex, ex.Message);
                                         }
                                     }
                                 }
                                 catch (SqlException Sql)
                                 {
                                     Console.WriteLine(Sql);
-                                    SetError.NewError("SendItems", (object)Sql, Sql.Message);
+                                    SetError.NewError("SendItems", Sql, Sql.Message);
                                 }
                                 catch (Exception ex)
                                 {
                                     Console.WriteLine(ex);
-                                    SetError.NewError("SendItems", (object)ex, ex.Message);
+                                    SetError.NewError("SendItems", ex, ex.Message);
                                 }
                             }
 
@@ -351,12 +351,12 @@ namespace TalriRel.Functions
                         catch (SqlException Sql)
                         {
                             Console.WriteLine(Sql);
-                            SetError.NewError("SendItems", (object)Sql, Sql.Message);
+                            SetError.NewError("SendItems", Sql, Sql.Message);
                         }
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex);
-                            SetError.NewError("SendItems", (object)ex, ex.Message);
+                            SetError.NewError("SendItems", ex, ex.Message);
                         }
                         #endregion
                         #endregion
@@ -507,24 +507,24 @@ namespace TalriRel.Functions
                                             catch (SqlException Sql)
                                             {
                                                 Console.WriteLine(Sql);
-                                                SetError.NewError("SendItems", (object)Sql, Sql.Message);
+                                                SetError.NewError("SendItems", Sql, Sql.Message);
                                             }
                                             catch (Exception ex)
                                             {
                                                 Console.WriteLine(ex);
-                                                SetError.NewError("SendItems", (object)ex, ex.Message);
+                                                SetError.NewError("SendItems", ex, ex.Message);
                                             }
                                         }
                                     }
                                     catch (SqlException Sql)
                                     {
                                         Console.WriteLine(Sql);
-                                        SetError.NewError("SendItems", (object)Sql, Sql.Message);
+                                        SetError.NewError("SendItems", Sql, Sql.Message);
                                     }
                                     catch (Exception ex)
                                     {
                                         Console.WriteLine(ex);
-                                        SetError.NewError("SendItems", (object)ex, ex.Message);
+                                        SetError.NewError("SendItems", ex, ex.Message);
                                     }
                                 }
                                 #endregion
@@ -534,12 +534,12 @@ namespace TalriRel.Functions
                             catch (SqlException Sql)
                             {
                                 Console.WriteLine(Sql);
-                                SetError.NewError("SendItems", (object)Sql, Sql.Message);
+                                SetError.NewError("SendItems", Sql, Sql.Message);
                             }
                             catch (Exception ex)
                             {
                                 Console.WriteLine(ex);
-                                SetError.NewError("SendItems", (object)ex, ex.Message);
+                                SetError.NewError("SendItems", ex, ex.Message);
                             }
                         }
                         #endregion
@@ -559,7 +559,7 @@ namespace TalriRel.Functions
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
-                SetError.NewError("SendItems", (object)ex, ex.Message);
+                SetError.NewError("SendItems", ex, ex.Message);
                 isItemBusy = false;
             }
         }//SendItems
@@ -748,7 +748,7 @@ namespace TalriRel.Functions
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
-                SetError.NewError("SyncCustomer", (object)ex, ex.Message);
+                SetError.NewError("SyncCustomer", ex, ex.Message);
                 isCusBusy = false;
             }
         }
