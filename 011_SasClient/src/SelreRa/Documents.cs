@@ -157,17 +157,17 @@ namespace SelreRa
                     }
                     GetMetaDataPacket.Post();
 
-                    object[] arefr = new object[] { GetMetaDataPacket.DataPacket, "", true };
-                    SasClient.kbm cxl = new SasClient.kbm();
-                    object reser = Doc.Call("ISenDataBroker_ApplyUpdates", arefr);
+                    object[] applyArgs = new object[] { GetMetaDataPacket.DataPacket, "", true };
+                    SasClient.kbm replyPacket = new SasClient.kbm();
+                    object applyReply = Doc.Call("ISenDataBroker_ApplyUpdates", applyArgs);
                     // Element 1 of the ApplyUpdates result is the success flag and element 2 is
                     // the saved packet. The server-assigned DOCID replaces the -1001 placeholder
                     // only when the flag is true; otherwise the method returns 0 with no error
                     // logged.
-                    if ((bool)(((object[])(reser))[1]) == true)
+                    if ((bool)(((object[])(applyReply))[1]) == true)
                     {
-                        cxl.DataPacket = ((object[])(reser))[2];
-                        Retn = Convert.ToInt64(cxl["DOCID"].Value);
+                        replyPacket.DataPacket = ((object[])(applyReply))[2];
+                        Retn = Convert.ToInt64(replyPacket["DOCID"].Value);
                     }
                     // The session is only marked inactive, not closed here, so the next send
                     // reconnects with the credentials passed to it.
@@ -269,15 +269,15 @@ namespace SelreRa
 
                     // This ApplyUpdates call passes five arguments, unlike the three-argument form
                     // used for the other documents; element 1 of its result is the success flag.
-                    object[] arefr = new object[] { GetMetaDataPacket.DataPacket, "", false, true, "" };
-                    object reser = Doc.Call("ISenDataBroker_ApplyUpdates", arefr);
+                    object[] applyArgs = new object[] { GetMetaDataPacket.DataPacket, "", false, true, "" };
+                    object applyReply = Doc.Call("ISenDataBroker_ApplyUpdates", applyArgs);
                     if (Connection.SasSession.active == true)
                     {
                         Connection.SasSession.active = false;
                         Console.WriteLine($"1{Connection.SasSession.active}");
                     }
 
-                    Retb = (bool)(((object[])(reser))[1]);
+                    Retb = (bool)(((object[])(applyReply))[1]);
                 }
                 catch (Exception ex)
                 {
@@ -457,13 +457,13 @@ namespace SelreRa
                         }
                     }
                     GetMetaDataPacket.Post();
-                    object[] arefr = new object[] { GetMetaDataPacket.DataPacket, "", true };
-                    SasClient.kbm cxl = new SasClient.kbm();
-                    object reser = Doc.Call("ISenDataBroker_ApplyUpdates", arefr);
-                    if ((bool)(((object[])(reser))[1]) == true)
+                    object[] applyArgs = new object[] { GetMetaDataPacket.DataPacket, "", true };
+                    SasClient.kbm replyPacket = new SasClient.kbm();
+                    object applyReply = Doc.Call("ISenDataBroker_ApplyUpdates", applyArgs);
+                    if ((bool)(((object[])(applyReply))[1]) == true)
                     {
-                        cxl.DataPacket = ((object[])(reser))[2];
-                        Retn = Convert.ToInt64(cxl["DOCID"].Value);
+                        replyPacket.DataPacket = ((object[])(applyReply))[2];
+                        Retn = Convert.ToInt64(replyPacket["DOCID"].Value);
                     }
                     Console.WriteLine("DONE");
                     if (Connection.SasSession.active == true)
@@ -547,13 +547,13 @@ namespace SelreRa
                         i++;
                     }
                     GetMetaDataPacket.Post();
-                    object[] arefr = new object[] { GetMetaDataPacket.DataPacket, "", true };
-                    SasClient.kbm cxl = new SasClient.kbm();
-                    object reser = PDoc.Call("ISenDataBroker_ApplyUpdates", arefr);
-                    if ((bool)(((object[])(reser))[1]) == true)
+                    object[] applyArgs = new object[] { GetMetaDataPacket.DataPacket, "", true };
+                    SasClient.kbm replyPacket = new SasClient.kbm();
+                    object applyReply = PDoc.Call("ISenDataBroker_ApplyUpdates", applyArgs);
+                    if ((bool)(((object[])(applyReply))[1]) == true)
                     {
-                        cxl.DataPacket = ((object[])(reser))[2];
-                        Retn = Convert.ToInt64(cxl["DOCID"].Value);
+                        replyPacket.DataPacket = ((object[])(applyReply))[2];
+                        Retn = Convert.ToInt64(replyPacket["DOCID"].Value);
                     }
 
                     if (Connection.SasSession.active == true)
@@ -648,13 +648,13 @@ namespace SelreRa
 
                     GetMetaDataPacket.Post();
 
-                    object[] arefr = new object[] { GetMetaDataPacket.DataPacket, "", true };
-                    SasClient.kbm cxl = new SasClient.kbm();
-                    object reser = IDoc.Call("ISenDataBroker_ApplyUpdates", arefr);
-                    if ((bool)(((object[])(reser))[1]) == true)
+                    object[] applyArgs = new object[] { GetMetaDataPacket.DataPacket, "", true };
+                    SasClient.kbm replyPacket = new SasClient.kbm();
+                    object applyReply = IDoc.Call("ISenDataBroker_ApplyUpdates", applyArgs);
+                    if ((bool)(((object[])(applyReply))[1]) == true)
                     {
-                        cxl.DataPacket = ((object[])(reser))[2];
-                        Retn = Convert.ToInt64(cxl["DOCID"].Value);
+                        replyPacket.DataPacket = ((object[])(applyReply))[2];
+                        Retn = Convert.ToInt64(replyPacket["DOCID"].Value);
                     }
 
                     if (Connection.SasSession.active == true)
