@@ -604,8 +604,6 @@ namespace AlnoRex.Config
                 // Setting ItemsSource before Text keeps the typed server name when the list of
                 // discovered servers is attached.
                 cbxMobDataSource.ItemsSource = serversList;
-                var fileMobDb = "";
-                var fileBoDb = "";
                 var MACText = "";
 
                 MACText = GetMachineIdentifier();

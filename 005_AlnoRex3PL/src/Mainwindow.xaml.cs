@@ -968,7 +968,6 @@ namespace AlnoRex3PL
         {
             try
             {
-                String test = "da";
             }
             catch (Exception ex)
             {

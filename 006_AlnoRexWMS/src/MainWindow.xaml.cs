@@ -1974,7 +1974,6 @@ namespace AlnoRexWMS
         {
             try
             {
-                var check = "da";
             }
             catch (Exception exception)
             {

@@ -631,7 +631,6 @@ namespace AlnoRexWMS.Views
         private async void DeleteButton_Click(object sender, RoutedEventArgs e)
         {
             var message = string.Empty;
-            var result = 0;
             using (new WaitCursor())
             {
                 

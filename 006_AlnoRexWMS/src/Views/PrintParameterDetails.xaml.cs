@@ -176,7 +176,6 @@ namespace AlnoRexWMS.Views
         private async void RunButton_Click(object sender, RoutedEventArgs e)
         {
             string message = string.Empty;
-            Int32 result = 0;
             using (var wc = new WaitCursor())
             {
                 try

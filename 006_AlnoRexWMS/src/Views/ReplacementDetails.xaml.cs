@@ -413,7 +413,6 @@ namespace AlnoRexWMS.Views
         {
             try
             {
-                string message = "";
 
                 ObservableCollection<DataRowView> rows = new ObservableCollection<DataRowView>();
 

@@ -364,7 +364,6 @@ namespace AlnoRexWMS.Views
         {
             try
             {
-                float total = 0;
        
             }
             catch (Exception e)

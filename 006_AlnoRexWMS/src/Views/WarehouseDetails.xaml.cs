@@ -633,8 +633,6 @@ namespace AlnoRexWMS.Views
         {
             try
             {
-                double startTop = 60;
-                double startLeft = 10;
 
                 WarehouseCanvas.Children.Clear();
 

@@ -216,9 +216,7 @@ namespace AlnoRexWMS.Windows
             {
                 using (new WaitCursor())
                 {
-                    bool continueInsert = true;
 
-                    string saveMessage = "";
                    
 
                     //Error Messages

@@ -70,7 +70,6 @@ namespace AlnoRexWMS.Windows
                 using (new WaitCursor())
                 {
                     dsItems = new DataSet();
-                    string currentusername = "";
                     if (addPalletWindow != null)
                     {
                         dsItems = await request.FillMobileCombobox

@@ -856,7 +856,6 @@ namespace AlnoRexWorkflows.Views
                         return;
                     }
                 }
-                string message = "";
                 invoice.Lines = lines;
                 ObservableCollection<Item> selectedItems = new ObservableCollection<Item>();
                 TreeListView treeView = gcItems.View;
@@ -1470,7 +1469,6 @@ namespace AlnoRexWorkflows.Views
                         return;
                     }
                 }
-                string message = "";
                 invoice.Lines = lines;
                 ObservableCollection<Item> selectedItems = new ObservableCollection<Item>();
                 TreeListView treeView = gcItems.View;

@@ -130,8 +130,6 @@ namespace AlnoRexWorkflows.Windows
                 {                    
                     using (new WaitCursor())
                     {
-                        bool continueInsert = true;
-                        string saveMessage = "";
                         string message = "";
 
                         // The new invoice starts as a copy of the shown document. It gets a new

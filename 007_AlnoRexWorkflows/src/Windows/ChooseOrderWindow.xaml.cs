@@ -157,8 +157,6 @@ namespace AlnoRexWorkflows.Windows
                     {
                         using (new WaitCursor())
                         {
-                            bool continueInsert = true;
-                            string saveMessage = "";
                             string message = "";
                             WMSInvoice invoice = invoiceDetails.invoice.Copy();
                             invoice.FirstInvoiceID = DOCID;
@@ -327,9 +325,7 @@ namespace AlnoRexWorkflows.Windows
                     {
                         using (new WaitCursor())
                         {
-                            bool continueInsert = true;
                             
-                            string saveMessage = "";
                             string message = "";
                             WMSInvoice invoice = receiptDetails.invoice.Copy();
                             invoice.FirstInvoiceID = DOCID;

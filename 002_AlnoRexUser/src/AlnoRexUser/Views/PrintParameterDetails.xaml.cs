@@ -181,7 +181,6 @@ namespace AlnoRexUser.Views
         private async void RunButton_Click(object sender, RoutedEventArgs e)
         {
             string message = string.Empty;
-            int result = 0;
             using (new WaitCursor())
             {
                 try
