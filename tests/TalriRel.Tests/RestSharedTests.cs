@@ -87,8 +87,7 @@ namespace TalriRel.Tests
         [Fact]
         public void RoutesAnswerTheirFailureValueWhenTheDatabaseCannotBeReached()
         {
-            var login = Send("MobileLogin?Username={Username}&Password={Password}&DepartmentID={DepartmentID}", Method.GET, null,
-                "Username", "user", "Password", "p+ss", "DepartmentID", "3");
+            var login = Send("MobileLogin", Method.POST, new { Username = "user", Password = "p+ss", DepartmentID = "3" });
             Assert.Equal(JTokenType.Null, login["MobileLoginResult"].Type);
 
             var settings = new DataSet();

@@ -317,12 +317,12 @@ namespace AlnoRexWMS.Functions
                 IsLoginBusy = true;
                 try
                 {
-                    LoginRequest = new RestRequest(Method.GET);
+                    LoginRequest = new RestRequest(Method.POST);
 
-                    LoginRequest.Resource = "MobileLogin?Username={Username}&Password={Password}";
+                    LoginRequest.Resource = "MobileLogin";
 
-                    LoginRequest.AddUrlSegment("Username", Username);
-                    LoginRequest.AddUrlSegment("Password", Password);
+                    LoginRequest.AddHeader("Content-type", "application/json; charset=utf-8");
+                    LoginRequest.AddJsonBody(new { Username, Password });
 
                     LoginRequest.Timeout = 100000;
                     var response = await client.ExecuteTaskAsync(LoginRequest);

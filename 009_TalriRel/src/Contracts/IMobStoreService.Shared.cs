@@ -1,19 +1,20 @@
 using System.ServiceModel;
 using System.ServiceModel.Web;
+using NSBackOfficeService;
 using TalriRel.Entities;
 
 namespace TalriRel.Contracts
 {
     /// <summary>
-    /// The routes that two or more clients call (reads, connection tests, login). The POST routes and the saves are in
+    /// The routes that two or more clients call (reads, connection tests, login). The other POST routes and the saves are in
     /// IMobStoreService.Shared2.cs.
     /// </summary>
     public partial interface IMobStoreService
     {
         /// <summary>Every client's login; 007 adds the department the user must belong to.</summary>
         [OperationContract]
-        [WebGet(UriTemplate = "MobileLogin?Username={Username}&Password={Password}&DepartmentID={DepartmentID}", BodyStyle = WebMessageBodyStyle.Wrapped, ResponseFormat = WebMessageFormat.Json)]
-        User MobileLogin(string Username, string Password, string DepartmentID);
+        [WebInvoke(Method = "POST", UriTemplate = "MobileLogin", BodyStyle = WebMessageBodyStyle.WrappedResponse, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        User MobileLogin(SharedLoginRequest request);
 
         [OperationContract]
         [WebGet(UriTemplate = "CheckMobileConnection", BodyStyle = WebMessageBodyStyle.Wrapped, ResponseFormat = WebMessageFormat.Json)]

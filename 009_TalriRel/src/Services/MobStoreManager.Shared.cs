@@ -5,6 +5,7 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using Oracle.ManagedDataAccess.Client;
 using TalriRel;
 using TalriRel.Connections;
@@ -14,6 +15,13 @@ using TalriRel.Settings;
 
 namespace NSBackOfficeService
 {
+    /// <summary>Body { Username, Password, DepartmentID } of every client's login; only 007 sends DepartmentID.</summary>
+    [DataContract]
+    public class SharedLoginRequest
+    {
+        [DataMember] public string Username, Password, DepartmentID;
+    }
+
     /// <summary>
     /// The routes that two or more clients call: login, connection tests, reads of the mobile and back-office
     /// databases (answered as DataSet XML, through the Wms* helpers of MobStoreManager.Wms.cs) and searches.
@@ -24,14 +32,14 @@ namespace NSBackOfficeService
         /// The active MBUser with this user name and password (and, when the Workflows client names one, an active
         /// link to that department); null when none matches or the database can't be reached.
         /// </summary>
-        public User MobileLogin(string Username, string Password, string DepartmentID)
+        public User MobileLogin(SharedLoginRequest request)
         {
             try
             {
                 DataTable users = WmsFill("SELECT u.ID, u.Username, u.Password, u.FirstName, u.Email, u.MBUserTypeID, t.Descr FROM MBUser u "
                     + "LEFT JOIN MBUserType t ON t.ID = u.MBUserTypeID WHERE u.Username = @Username AND u.Password = @Password AND u.Active = 1 "
                     + "AND (@DepartmentID IS NULL OR EXISTS (SELECT 1 FROM WFLinkUsersDeparments a WHERE a.MBUserID = u.ID AND a.WFDepartmentID = @DepartmentID AND a.Active = 1))",
-                    new[] { "MBUser" }, new[] { WmsParam("@Username", Username), WmsParam("@Password", Password), WmsParam("@DepartmentID", DepartmentID) }).Tables[0];
+                    new[] { "MBUser" }, new[] { WmsParam("@Username", request.Username), WmsParam("@Password", request.Password), WmsParam("@DepartmentID", request.DepartmentID) }).Tables[0];
                 if (users.Rows.Count == 0)
                     return null;
                 DataRow user = users.Rows[0];
