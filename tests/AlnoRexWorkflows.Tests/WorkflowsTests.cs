@@ -41,8 +41,10 @@ namespace AlnoRexWorkflows.Tests
             {
                 var user = await ClientFor(service).MobileLogin("maria", "secret", "3");
 
-                Assert.Equal("GET", service.Method);
-                Assert.Equal("/MobStoreService/MobileLogin?Username=maria&Password=secret&DepartmentID=3", service.PathAndQuery);
+                Assert.Equal("POST", service.Method);
+                Assert.Equal("/MobStoreService/MobileLogin", service.PathAndQuery);
+                Assert.Equal("secret", (string)JObject.Parse(service.Body)["Password"]);
+                Assert.Equal("3", (string)JObject.Parse(service.Body)["DepartmentID"]);
                 Assert.Equal("Maria P", user.FullName);
                 Assert.Equal("User", user.usertype.Description);
                 Assert.Null(user.department);

@@ -153,11 +153,11 @@ namespace AlnoRexWorkflows.Functions
                 IsLoginBusy = true;
                 try
                 {
-                    LoginRequest = new RestRequest("WorkflowLogin", Method.GET);
-                    LoginRequest.Resource = "MobileLogin?Username={Username}&Password={Password}&DepartmentID={DepartmentID}";
-                    LoginRequest.AddUrlSegment("Username", Username);
-                    LoginRequest.AddUrlSegment("Password", Password);
-                    LoginRequest.AddUrlSegment("DepartmentID", DepartmentID);
+                    LoginRequest = new RestRequest("WorkflowLogin", Method.POST);
+                    LoginRequest.Resource = "MobileLogin";
+                    LoginRequest.AddHeader("Content-type", "application/json; charset=utf-8");
+                    var bodyObject = new { Username = Username, Password = Password, DepartmentID = DepartmentID };
+                    LoginRequest.AddJsonBody(bodyObject);
                     LoginRequest.Timeout = 100000;
 
                     var response = await client.ExecuteTaskAsync(LoginRequest);
