@@ -103,8 +103,9 @@ namespace AlnoRex3PL.Tests
             {
                 var user = await ClientFor(service).MobileLogin("maria", "secret");
 
-                Assert.Equal("GET", service.Method);
-                Assert.Equal("/MobStoreService/MobileLogin?Username=maria&Password=secret", service.PathAndQuery);
+                Assert.Equal("POST", service.Method);
+                Assert.Equal("/MobStoreService/MobileLogin", service.PathAndQuery);
+                Assert.Equal("secret", (string)JObject.Parse(service.Body)["Password"]);
                 Assert.Equal("Maria P", user.FullName);
                 Assert.Equal("User", user.usertype.Description);
             }

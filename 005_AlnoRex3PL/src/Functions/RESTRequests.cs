@@ -105,12 +105,12 @@ namespace AlnoRex3PL.Functions
                 IsLoginBusy = true;
                 try
                 {
-                    LoginRequest = new RestRequest("MobileLogin")
+                    LoginRequest = new RestRequest("MobileLogin", Method.POST)
                     {
-                        Resource = "MobileLogin?Username={Username}&Password={Password}"
+                        Resource = "MobileLogin"
                     };
-                    LoginRequest.AddUrlSegment("Username", Username);
-                    LoginRequest.AddUrlSegment("Password", Password);
+                    LoginRequest.AddHeader("Content-type", "application/json; charset=utf-8");
+                    LoginRequest.AddJsonBody(new { Username, Password });
                     LoginRequest.Timeout = 100000;
 
                     IRestResponse response = await client.ExecuteTaskAsync(LoginRequest);
