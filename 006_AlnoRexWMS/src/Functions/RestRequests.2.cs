@@ -276,10 +276,14 @@ namespace AlnoRexWMS.Functions
                 IsLoginBusy = true;
                 try
                 {
-                    LoginRequest = new RestRequest("MobileLogin", Method.GET);
-                    LoginRequest.Resource = "MobileLogin?Username={Username}&Password={Password}";
-                    LoginRequest.AddUrlSegment("Username", Username);
-                    LoginRequest.AddUrlSegment("Password", Password);
+                    LoginRequest = new RestRequest("MobileLogin", Method.POST);
+                    LoginRequest.Resource = "MobileLogin";
+                    LoginRequest.AddHeader("Content-type", "application/json; charset=utf-8");
+                    LoginRequest.AddJsonBody(new
+                    {
+                        Username,
+                        Password
+                    });
                     LoginRequest.Timeout = 100000;
                     IRestResponse data = await client.ExecuteTaskAsync(LoginRequest);
                     IRestResponse response = data;
