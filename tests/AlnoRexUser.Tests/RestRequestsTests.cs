@@ -38,7 +38,8 @@ namespace AlnoRexUser.Tests
             {
                 User user = await ClientFor(service.Url).MobileLogin("eleni", "pass");
 
-                Assert.Equal("/MobStoreService/MobileLogin?Username=eleni&Password=pass", service.PathAndQuery);
+                Assert.Equal("/MobStoreService/MobileLogin", service.PathAndQuery);
+                Assert.Equal("pass", (string)JObject.Parse(service.Body)["Password"]);
                 Assert.Equal("Eleni K", user.FullName);
                 Assert.Equal("User", user.usertype.Description);
             }

@@ -235,15 +235,12 @@ namespace AlnoRexUser.Functions
                 IsLoginBusy = true;
                 try
                 {
-                    // Each call builds a new request object. Segments and the timeout from an
+                    // Each call builds a new request object. The body and the timeout from an
                     // earlier call therefore never carry over.
-                    LoginRequest = new RestRequest("MobileLogin", Method.GET);
-                    // The resource set here replaces the name given to the constructor. The
-                    // {Username} and {Password} placeholders are then filled by the segments added
-                    // below.
-                    LoginRequest.Resource = "MobileLogin?Username={Username}&Password={Password}";
-                    LoginRequest.AddUrlSegment("Username", Username);
-                    LoginRequest.AddUrlSegment("Password", Password);
+                    LoginRequest = new RestRequest("MobileLogin", Method.POST);
+                    // The user name and password travel in the JSON body, not in the URL.
+                    LoginRequest.AddHeader("Content-type", "application/json; charset=utf-8");
+                    LoginRequest.AddJsonBody(new { Username, Password });
                     // The timeout is in milliseconds: 100000 ms allows 100 seconds per request.
                     LoginRequest.Timeout = 100000;
 
