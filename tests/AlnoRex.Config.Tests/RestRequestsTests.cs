@@ -32,7 +32,8 @@ namespace AlnoRex.Config.Tests
             {
                 var user = await ClientFor(service).MobileLogin("admin", "pass");
 
-                Assert.Equal("/MobStoreService/MobileLogin?Username=admin&Password=pass", service.PathAndQuery);
+                Assert.Equal("/MobStoreService/MobileLogin", service.PathAndQuery);
+                Assert.Equal("pass", (string)JObject.Parse(service.Body)["Password"]);
                 Assert.Equal("Διαχειριστής", user.FullName);
             }
         }

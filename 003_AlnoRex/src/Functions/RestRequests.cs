@@ -106,13 +106,10 @@ namespace AlnoRex.Functions
                 {
 
 
-                    LoginRequest = new RestRequest("MobileLogin", Method.GET);
-                    // Setting Resource replaces the name passed to the constructor. Each
-                    // {placeholder} in it must match an AddUrlSegment name exactly to be filled.
-                    // The user name and password travel in the query string of a GET.
-                    LoginRequest.Resource = "MobileLogin?Username={Username}&Password={Password}";
-                    LoginRequest.AddUrlSegment("Username", Username);
-                    LoginRequest.AddUrlSegment("Password", Password);
+                    LoginRequest = new RestRequest("MobileLogin", Method.POST);
+                    // The user name and password travel in the JSON body of a POST, not in the URL.
+                    LoginRequest.AddHeader("Content-type", "application/json; charset=utf-8");
+                    LoginRequest.AddJsonBody(new { Username, Password });
                     // RestSharp timeouts are in milliseconds, so this is 100 seconds. Every
                     // request in this class uses the same value.
                     LoginRequest.Timeout = 100000;
