@@ -408,7 +408,7 @@ namespace AlnoRexWMS.Views
                         // WSED links warehouse document types to series. This collects the series
                         // IDs linked to the row's WDOTID and then keeps the WSers entries with
                         // those IDs.
-                        var wserResult = Seds.Where(x => x.WDOTID.ToUpper() == s.WDOTID.ToUpper()).Select(x => x.WSERID).ToList(); 
+                        var wserResult = Seds.Where(x => x.WDOTID.ToUpper() == s.WDOTID.ToUpper()).Select(x => x.WSERID.ToLower()).ToList(); 
                            var result = WSers.Where(x => wserResult.Contains(x.ID)).ToList();
                         ObservableCollection<Entities.Model> itemss = new ObservableCollection<Entities.Model>();
                         foreach (Entities.Model serModel in result)
@@ -438,7 +438,7 @@ namespace AlnoRexWMS.Views
                     {
                         // This works the same way as the WSERID filter, but it is keyed on the
                         // return document type.
-                        var wserResult = Seds.Where(x => x.WDOTID.ToUpper() == s.WDOTIDRETURN.ToUpper()).Select(x => x.WSERID).ToList();
+                        var wserResult = Seds.Where(x => x.WDOTID.ToUpper() == s.WDOTIDRETURN.ToUpper()).Select(x => x.WSERID.ToLower()).ToList();
                         var result = WSers.Where(x => wserResult.Contains(x.ID)).ToList();
                         ObservableCollection<Entities.Model> itemss = new ObservableCollection<Entities.Model>();
                         foreach (Entities.Model serModel in result)
