@@ -66,10 +66,10 @@ namespace AlnoRexWMS.Views
                 using (new WaitCursor())
                 {
                     dsAreaDetails = new DataSet();
-                    // Shelves is replaced with an empty table on every load. The shelf combo in
-                    // TableView_ShownEditor filters from this table, not from the grid's "Shelves"
-                    // table.
-                    Shelves = new DataTable();
+                    // Shelves is reloaded with every shelf (ID, code as Description, WARID) on every
+                    // load. The shelf combo in TableView_ShownEditor filters from this table, not
+                    // from the grid's "Shelves" table.
+                    Shelves = (await request.FillMobileCombobox("ID, CODE AS Description, WARID", "SHELF ORDER BY CODE")).Tables[0];
                     dsAreaDetails = await request.GetAreaDetails(AreaID);
                     // This needs at least one row in "AreaDetails". An empty table throws here,
                     // and the message box is the only result; the grids keep their old sources.

@@ -67,7 +67,7 @@ namespace AlnoRexWMS.Views
                 using (new WaitCursor())
                 {
                     dsAreaDetails = new DataSet();
-                    Shelves = new DataTable();
+                    Shelves = (await request.FillMobileCombobox("ID, CODE AS Description, WARID", "SHELF ORDER BY CODE")).Tables[0];
 
                     dsAreaDetails = await request.GetAreaDetails(AreaID);
 
