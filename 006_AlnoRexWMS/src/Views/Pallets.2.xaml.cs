@@ -133,6 +133,7 @@ namespace AlnoRexWMS.Views
                 using (new WaitCursor())
                 {
                     dsPallet = new DataSet();
+                    dsPallet = await request.SearchPallets(teCode.Text, cbViews.EditValue == null ? "" : cbViews.EditValue.ToString(), parentWindow.currentUser.Username);
                     DataTable dtGlx = ReadXml.Galaxy;
                     var drGlx = dtGlx.Rows[0];
                     if (dsPallet != null)
