@@ -744,7 +744,7 @@ namespace TalriRel.Functions
                         // the candidates for set headers.
                         DataTable dtDOD = dtm.Clone();
 
-                        List<DataRow> dtMore = dtm.AsEnumerable().Where(x => x.Field<decimal?>("PARENTID") != null).ToList();
+                        List<DataRow> dtMore = dtm.AsEnumerable().Where(x => x.Field<Int64?>("PARENTID") != null).ToList();
 
                         List<DataRow> dtMain = dtm.AsEnumerable().Where(x => x.Field<decimal?>("SETID") == null).ToList();
 
@@ -758,7 +758,7 @@ namespace TalriRel.Functions
 
                         {
 
-                            if (drMain.AsEnumerable().Where(x => x.Field<decimal>("ID") == decimal.Parse(setrow["ID"].ToString())).Count() == 0)
+                            if (drMain.AsEnumerable().Where(x => x.Field<Int64>("ID") == long.Parse(setrow["ID"].ToString())).Count() == 0)
 
                             {
 
@@ -767,9 +767,10 @@ namespace TalriRel.Functions
                                 string stoboid = "";
 
                                 // A row's ITEMS becomes the sum of the ITEMS of its child rows.
-                                // PARENTID is read as Int64 while ITEMS is read as decimal, so the
-                                // column types must match exactly or Field<T> throws.
-                                setrow["ITEMS"] = dtm.AsEnumerable().Where(x => x.Field<Int64>("PARENTID") == long.Parse(setrow["ID"].ToString())).Sum(x => x.Field<decimal>("ITEMS"));
+                                // PARENTID is read as a nullable Int64 (null on a line with no parent)
+                                // while ITEMS is read as decimal, so the column types must match
+                                // exactly or Field<T> throws.
+                                setrow["ITEMS"] = dtm.AsEnumerable().Where(x => x.Field<Int64?>("PARENTID") == long.Parse(setrow["ID"].ToString())).Sum(x => x.Field<decimal>("ITEMS"));
 
                                 using (var conn1 = new Connections.Connection().MobileConnection())
 
