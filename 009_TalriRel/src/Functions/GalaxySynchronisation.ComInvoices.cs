@@ -937,8 +937,8 @@ namespace TalriRel.Functions
                                                     {
                                                         MobileCmd.Connection = MobileConn;
                                                         // This takes the newest tax-authority reply recorded
-                                                        // for the device that created the document, and not
-                                                        // one tied to this document's id.
+                                                        // for the document's own tablet uid (TABLETID), as
+                                                        // the SEN sync does.
                                                         MobileCmd.CommandText = @"select top(1)* from docaade where MobileUID=@MobileUID order by cdate desc";
                                                         MobileCmd.Parameters.Add(new SqlParameter("@MobileUID", Doc["TABLETID"]));
                                                         using (SqlDataAdapter MobileAdp = new SqlDataAdapter(MobileCmd))
