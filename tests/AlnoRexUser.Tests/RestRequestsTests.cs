@@ -156,5 +156,17 @@ namespace AlnoRexUser.Tests
 
             Assert.Equal(new System.DateTime(2024, 5, 4).ToString("dd/MM/yy"), report._SummaryDate);
         }
+
+        [Fact]
+        public void DatesWrittenBackAsShownKeepTheirDay()
+        {
+            SummaryReport report = new SummaryReport { SummaryDate = "03/14/2024", Date0 = "03/14/2024" };
+
+            report.SummaryDate = report.SummaryDate;
+            report.Date0 = report.Date0;
+
+            Assert.Equal(new System.DateTime(2024, 3, 14).ToString("dd/MM/yy"), report.SummaryDate);
+            Assert.Equal(report.SummaryDate, report.Date0);
+        }
     }
 }
