@@ -119,7 +119,7 @@ namespace AlnoRex.Views
                 DataTable dt = gcItems.ItemsSource as DataTable;
                 // A DataTable can belong to only one DataSet, so a copy is sent. The grid's own
                 // table is cleared before the request, and only after a reply of 1 does Set reload
-                // it from the server.
+                // it from the server; on any other reply the rows sent are put back.
                 ds.Tables.Add(dt.Copy());
                 // Rows deleted in the grid can't be serialized; the copy drops them.
                 ds.AcceptChanges();
@@ -143,6 +143,7 @@ namespace AlnoRex.Views
                        "Αποτυχία",
                        MessageBoxButton.OK,
                        MessageBoxImage.Error);
+                    dt.Merge(ds.Tables[0]);
                 }
             }
             catch (Exception ex) { DXMessageBox.Show(ex?.ToString() ?? "", "Set Printer"); Console.WriteLine(ex); SetError.NewError("Set Printer", ex, ex.Message); }
