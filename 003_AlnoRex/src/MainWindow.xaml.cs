@@ -187,9 +187,9 @@ namespace AlnoRex
 
                     // The menu definitions come from the service through request, not from the
                     // local ReadXml copies loaded above, so the menus reflect what the service
-                    // holds.
-                    DataSet Queries = await request.GetServiceXml("Queries");
-                    DataSet BackOfficeTablesSync = await request.GetServiceXml("BackOfficeTablesSync");
+                    // holds. Until a ServerIP is set and request made, the local copies are used.
+                    DataSet Queries = request == null ? ReadXml.Queries : await request.GetServiceXml("Queries");
+                    DataSet BackOfficeTablesSync = request == null ? ReadXml.BackOfficeTablesSync : await request.GetServiceXml("BackOfficeTablesSync");
 
 
                     var otherTables = Queries.Tables["OtherTables"];
