@@ -104,5 +104,14 @@ namespace Britetor.Data.Tests
             shift.Duration = 7.45m;
             Assert.Equal(7.5m, shift.Duration);
         }
+
+        [Fact]
+        public void TeaxHeaderTakesAFourDigitYear()
+        {
+            plHeaderTeaxCollection collection = plHeaderTeaxCollectionFactory.Create(new TestAppContext());
+            plHeaderTeaxDataObject header = collection.New();
+            header.ForYear = "2024";
+            Assert.Equal(0, collection.Add(header));
+        }
     }
 }

@@ -258,10 +258,8 @@ namespace Britetor.Data.Structure {
 			column.ExtendedProperties["slColumnFlags"] = DalreTix.Base.DbUtils.slExtendedColumnFlags.ReadOnly;
 			base.Columns.Add(column);
 			
-			// This table limits plForYear to 2 characters, while the sibling tables allow 4. A
-			// value must fit this table's own limit, or the assignment throws.
 			column = new global::System.Data.DataColumn("plForYear", typeof(string));
-			column.MaxLength = 2;
+			column.MaxLength = 4;
 			column.ExtendedProperties["slColumnFlags"] = DalreTix.Base.DbUtils.slExtendedColumnFlags.ReadOnly;
 			base.Columns.Add(column);
 			
