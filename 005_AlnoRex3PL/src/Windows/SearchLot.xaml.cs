@@ -19,6 +19,7 @@ namespace AlnoRex3PL.Windows
         private RestRequests request;
         private DataSet dsItems;
         public string StoID { get; set; }
+        public DataRowView SelectedRow { get; private set; }
 
         private User currentUser;
 
@@ -82,6 +83,7 @@ namespace AlnoRex3PL.Windows
             DataRowView row = gcLot.SelectedItem as DataRowView;
 
             SelectedStos.Add(row);
+            SelectedRow = row;
             Close();
         }
 
@@ -116,6 +118,7 @@ namespace AlnoRex3PL.Windows
             }
 
             SelectedStos.Add(selectedLot);
+            SelectedRow = selectedLot;
             Close();
         }
     }
