@@ -22,6 +22,7 @@ namespace AlnoRexWorkflows.Windows
         DataSet dsItems;
         User currentUser;
         public string StoID { get; set; }
+        public DataRowView SelectedRow { get; private set; }
 
         public SearchLot(string Stoid)
         {
@@ -89,6 +90,7 @@ namespace AlnoRexWorkflows.Windows
             // Get datarow from grid
             DataRowView dr = gcLot.SelectedItem as DataRowView;
             rows.Add(dr);
+            SelectedRow = dr;
 
             this.Close();
         }
@@ -128,6 +130,7 @@ namespace AlnoRexWorkflows.Windows
             }
 
             rows.Add(dr);
+            SelectedRow = dr;
             this.Close();
         }
     }
