@@ -38,7 +38,8 @@ namespace AlnoRexUser.Tests
             {
                 User user = await ClientFor(service.Url).MobileLogin("eleni", "pass");
 
-                Assert.Equal("/MobStoreService/MobileLogin?Username=eleni&Password=pass", service.PathAndQuery);
+                Assert.Equal("/MobStoreService/MobileLogin", service.PathAndQuery);
+                Assert.Equal("pass", (string)JObject.Parse(service.Body)["Password"]);
                 Assert.Equal("Eleni K", user.FullName);
                 Assert.Equal("User", user.usertype.Description);
             }
@@ -155,6 +156,18 @@ namespace AlnoRexUser.Tests
             SummaryReport report = new SummaryReport { SummaryDate = "05/04/2024" };
 
             Assert.Equal(new System.DateTime(2024, 5, 4).ToString("dd/MM/yy"), report._SummaryDate);
+        }
+
+        [Fact]
+        public void DatesWrittenBackAsShownKeepTheirDay()
+        {
+            SummaryReport report = new SummaryReport { SummaryDate = "03/14/2024", Date0 = "03/14/2024" };
+
+            report.SummaryDate = report.SummaryDate;
+            report.Date0 = report.Date0;
+
+            Assert.Equal(new System.DateTime(2024, 3, 14).ToString("dd/MM/yy"), report.SummaryDate);
+            Assert.Equal(report.SummaryDate, report.Date0);
         }
     }
 }
