@@ -26,6 +26,7 @@ namespace AlnoRexWMS.Windows
 
         private Functions.RestRequests request;
         private DataSet parameters;
+        private int formSelectionVersion;
         public string parameter { get; set; }
         public string folder { get; set; }
         #endregion
@@ -386,6 +387,7 @@ namespace AlnoRexWMS.Windows
 
         private async void CbForm_SelectedIndexChanged(object sender, RoutedEventArgs e)
         {
+            int version = ++formSelectionVersion;
             try
             {
                 // Invoice forms are never inspected for parameters. They always print with the
@@ -400,6 +402,8 @@ namespace AlnoRexWMS.Windows
                     // The lookup definitions are fetched again on every form change.
                     // SimpleButton_Click reuses the last set fetched.
                     parameters = await request.GetServiceXml("Parameters");
+                    if (version != formSelectionVersion)
+                        return;
 
                     // A fresh list replaces the old one, so values typed for the previous form are
                     // dropped.
