@@ -1893,7 +1893,13 @@ namespace AlnoRexWMS.Views
             {
                 if (e.Key == Key.Return)
                 {
-                    DataTable newdt = dsInvoiceLines.Tables["WMSPackageLinesBarcodes"].AsEnumerable().Where(x => x["Barcode"].ToString().ToUpper().Contains(txeScan.Text.ToUpper())).CopyToDataTable();
+                    var found = dsInvoiceLines.Tables["WMSPackageLinesBarcodes"].AsEnumerable().Where(x => x["Barcode"].ToString().ToUpper() == txeScan.Text.ToUpper());
+                    if (!found.Any())
+                    {
+                        DevExpress.Xpf.Core.DXMessageBox.Show("Το Barcode δεν βρέθηκε!", "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
+                        return;
+                    }
+                    DataTable newdt = found.CopyToDataTable();
                     ObservableCollection<Entities.Item> templines = new ObservableCollection<Entities.Item>();
                     foreach (DataRow row in newdt.Rows)
                     {

@@ -2146,11 +2146,15 @@ namespace AlnoRexWMS.Views
             {
                 if (e.Key == Key.Return)
                 {
-                    // Matching is a case-insensitive substring test, so a short or partial scan
-                    // can hit several barcodes and move several lines at once. An empty scan
-                    // matches every barcode. With no match, CopyToDataTable throws, the catch
-                    // shows its message, and the scanned text stays in the box.
-                    DataTable dtsearch = dsInvoiceLines.Tables["WMSPackageLinesBarcodes"].AsEnumerable().Where(x => x["Barcode"].ToString().ToUpper().Contains(txeScan.Text.ToUpper())).CopyToDataTable();
+                    // The scan must equal a barcode, ignoring case. With no match a message is
+                    // shown and the scanned text stays in the box.
+                    var found = dsInvoiceLines.Tables["WMSPackageLinesBarcodes"].AsEnumerable().Where(x => x["Barcode"].ToString().ToUpper() == txeScan.Text.ToUpper());
+                    if (!found.Any())
+                    {
+                        DXMessageBox.Show("Το Barcode δεν βρέθηκε!", "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
+                        return;
+                    }
+                    DataTable dtsearch = found.CopyToDataTable();
                     ObservableCollection<Item> lins = new ObservableCollection<Item>();
                     foreach (DataRow row in dtsearch.Rows)
                     {
