@@ -370,9 +370,11 @@ namespace AlnoRexWMS.Views
                 }
                 else
                 {
-                    // A null DataSet retries at once with no delay or limit. The retry is not
-                    // awaited, so the chain below still continues from this call.
+                    // A null DataSet retries after a second, and the retry goes on with the chain
+                    // below in place of this call.
+                    await System.Threading.Tasks.Task.Delay(1000);
                     this.getInvoiceTypes();
+                    return;
                 }
 
                 //get warehouses
@@ -420,7 +422,9 @@ namespace AlnoRexWMS.Views
                 }
                 else
                 {
+                    await System.Threading.Tasks.Task.Delay(1000);
                     this.getWarehouse();
+                    return;
                 }
 
                 //get shipping methods
@@ -461,7 +465,9 @@ namespace AlnoRexWMS.Views
                 }
                 else
                 {
+                    await System.Threading.Tasks.Task.Delay(1000);
                     this.getShippingMethods();
+                    return;
                 }
 
                 //get salesmen
@@ -501,7 +507,9 @@ namespace AlnoRexWMS.Views
                 }
                 else
                 {
+                    await System.Threading.Tasks.Task.Delay(1000);
                     this.getSalesmen();
+                    return;
                 }
 
                 //get payment methods
@@ -540,6 +548,7 @@ namespace AlnoRexWMS.Views
                 }
                 else
                 {
+                    await System.Threading.Tasks.Task.Delay(1000);
                     this.getPaymentMethods();
                 }
             }

@@ -338,7 +338,9 @@ namespace AlnoRexWMS.Views
                 }
                 else
                 {
+                    await System.Threading.Tasks.Task.Delay(1000);
                     getWarehouse();
+                    return;
                 }
                 // Salespeople are loaded only after the warehouse list has been returned.
                 getSalesmen();
@@ -378,6 +380,7 @@ namespace AlnoRexWMS.Views
                 }
                 else
                 {
+                    await System.Threading.Tasks.Task.Delay(1000);
                     getSalesmen();
                 }
             }

@@ -316,7 +316,9 @@ namespace AlnoRexWMS.Views
                 }
                 else
                 {
+                    await System.Threading.Tasks.Task.Delay(1000);
                     getWarehouse();
+                    return;
                 }
                 getSalesmen();
             }
@@ -351,6 +353,7 @@ namespace AlnoRexWMS.Views
                 }
                 else
                 {
+                    await System.Threading.Tasks.Task.Delay(1000);
                     getSalesmen();
                 }
             }
