@@ -41,7 +41,8 @@ namespace AlnoRexUser.Views
                         {
                             var rptReportDocument = new ReportDocument();
                             rptReportDocument.Load(file);
-                            collection.Add(new ReportModel { AA = collection.Count + 1, reportDocument = rptReportDocument, Title = rptReportDocument.SummaryInfo.ReportTitle, Subject = rptReportDocument.SummaryInfo.ReportSubject, Comments = rptReportDocument.SummaryInfo.ReportComments });
+                            collection.Add(new ReportModel { AA = collection.Count + 1, reportDocument = rptReportDocument, FileName = file, Title = rptReportDocument.SummaryInfo.ReportTitle, Subject = rptReportDocument.SummaryInfo.ReportSubject, Comments = rptReportDocument.SummaryInfo.ReportComments });
+                            rptReportDocument.Close();
                         }
                         else
                         {
@@ -73,6 +74,7 @@ namespace AlnoRexUser.Views
             public string Title { get; set; }
             public string Subject { get; set; }
             public string Comments { get; set; }
+            public string FileName { get; set; }
             public ReportDocument reportDocument { get; set; }
             public XtraReport reportDevexpress { get; set; }
         }
@@ -86,7 +88,7 @@ namespace AlnoRexUser.Views
                 {
                     if (temp.reportDocument != null)
                     {
-                        temp.reportDocument.Load(temp.reportDocument.FileName);
+                        temp.reportDocument.Load(temp.FileName);
                         PrintParameters frm = new PrintParameters(temp.reportDocument);
                         frm.Show();
                     }
