@@ -149,6 +149,7 @@ namespace AlnoRex3PL.Windows
                 ObservableCollection<System.Data.DataRowView> rows = new ObservableCollection<System.Data.DataRowView>();
                 System.Data.DataRowView drv = ds.Tables[0].DefaultView[ds.Tables[0].Rows.IndexOf(ds.Tables[0].Rows[0])];
                 rows.Add(drv);
+                SelectedRow = drv;
             }
             catch (Exception ex)
             {
