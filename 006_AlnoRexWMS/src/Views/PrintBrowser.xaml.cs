@@ -49,7 +49,8 @@ namespace AlnoRexWMS.Views
                         cryRpt.Load(file);
                         // AA numbers the entries from 1 in GetFiles order, e.g. the third file
                         // gets 3.
-                        filenames.Add(new ReportModel { AA = (filenames.Count + 1), reportDocument = cryRpt, Title = cryRpt.SummaryInfo.ReportTitle, Subject = cryRpt.SummaryInfo.ReportSubject, Comments = cryRpt.SummaryInfo.ReportComments });
+                        filenames.Add(new ReportModel { AA = (filenames.Count + 1), reportDocument = cryRpt, FileName = file, Title = cryRpt.SummaryInfo.ReportTitle, Subject = cryRpt.SummaryInfo.ReportSubject, Comments = cryRpt.SummaryInfo.ReportComments });
+                        cryRpt.Close();
                     }
                     listbox.ItemsSource = filenames;
                 }
@@ -66,6 +67,7 @@ namespace AlnoRexWMS.Views
             public string Title { get; set; }
             public string Subject { get; set; }
             public string Comments { get; set; }
+            public string FileName { get; set; }
             public ReportDocument reportDocument { get; set; }
         }
         private void Listbox_MouseDoubleClick(object sender, MouseButtonEventArgs e)
@@ -75,8 +77,9 @@ namespace AlnoRexWMS.Views
                 var selRepDoc = listbox.SelectedItem as ReportModel;
                 if (selRepDoc != null) {
                     // The same ReportDocument instance is reused on every double-click of this
-                    // entry and is reloaded from its own file before PrintParameters gets it.
-                    selRepDoc.reportDocument.Load(selRepDoc.reportDocument.FileName);
+                    // entry. It was closed once the list was read, so it is reloaded from its
+                    // file before PrintParameters gets it.
+                    selRepDoc.reportDocument.Load(selRepDoc.FileName);
                     var formFilter = new PrintParameters(selRepDoc.reportDocument);
                     formFilter.Show();
                 }
