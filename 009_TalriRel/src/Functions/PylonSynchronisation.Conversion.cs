@@ -376,6 +376,13 @@ namespace TalriRel.Functions
                                 // body that is not a JSON object makes JObject.Parse throw.
                                 string jsonresult2 = Convert.ToString(JObject.Parse(jsonresult)["Result"]);
                                 content.Result = JsonConvert.DeserializeObject<object>(jsonresult2);
+                                // A reply other than "OK" is a rejected post: it is logged and the
+                                // run ends with Error, after the row is written back below.
+                                if (content.Status != "OK")
+                                {
+                                    SetError.NewError("PylonMetasximatismos", content.Error + "\nDOCID: " + FromInvoiceID, content.Error + "\nDOCID: " + FromInvoiceID);
+                                    return (int)Enums.NetResult.Error;
+                                }
 
                                 }
                                 finally
@@ -411,8 +418,8 @@ namespace TalriRel.Functions
             {
                 Console.WriteLine(ex);
                 SetError.NewError("PylonMetasximatismos", ex, ex.Message);
-                // The busy flag is cleared only on this error path; the success path leaves it
-                // unchanged.
+                // The busy flag is cleared only on this exception path; the success path and a
+                // rejected post leave it unchanged.
                 isItemInvoiceBusy = false;
                 return (int)Enums.NetResult.Error;
             }
