@@ -743,17 +743,22 @@ namespace TalriRel.Functions
                                                 dashCn.Close();
                                             }
                                         }
+                                        foreach (DataRow address in NewAddressRow.Rows)
+                                        {
                                         var AdrBOID = "";
                                         using (Oracle.ManagedDataAccess.Client.OracleConnection con = new Connection().BackOfficeOraConnection())
                                         {
                                             using (Oracle.ManagedDataAccess.Client.OracleCommand DataCommand = new Oracle.ManagedDataAccess.Client.OracleCommand())
                                             {
-                                                // The address ID is looked up through the customer's
-                                                // LEEID. ExecuteScalar returns only the first ADRID,
-                                                // so if there are several addresses, only one
-                                                // back-office ID is returned.
-                                                DataCommand.Connection = con; DataCommand.CommandText = "SELECT ADRID FROM ADR WHERE LEEID=(SELECT LEEID FROM CUS WHERE TRAID=:TRAID)";
+                                                // Each address ID is looked up through the customer's
+                                                // LEEID and the address code, which CreateCustomer
+                                                // sent as ADRCODE. An address with no code takes the
+                                                // first ADRID of the customer. The code is bound once
+                                                // for each of its two placeholders.
+                                                DataCommand.Connection = con; DataCommand.CommandText = "SELECT ADRID FROM ADR WHERE LEEID=(SELECT LEEID FROM CUS WHERE TRAID=:TRAID) AND (:ADRCODE IS NULL OR ADRCODE=:ADRCODE)";
                                                 DataCommand.Parameters.Add(new Oracle.ManagedDataAccess.Client.OracleParameter("@TRAID", CusBOID));
+                                                DataCommand.Parameters.Add(new Oracle.ManagedDataAccess.Client.OracleParameter("@ADRCODE", address["CODE"].ToString()));
+                                                DataCommand.Parameters.Add(new Oracle.ManagedDataAccess.Client.OracleParameter("@ADRCODE", address["CODE"].ToString()));
                                                 con.Open();
                                                 object adrResult = DataCommand.ExecuteScalar();
                                                 // No matching address gives null, which becomes an
@@ -769,16 +774,18 @@ namespace TalriRel.Functions
                                                 using (SqlCommand updateStock = new SqlCommand())
                                                 {
                                                     updateStock.Connection = dashCn;
-                                                    // Every ADR row of this customer receives the same
-                                                    // back-office address ID.
-                                                    updateStock.CommandText = "UPDATE ADR set BOID=@BOID WHERE CUSID=@ID";
+                                                    // Each ADR row of this customer receives the
+                                                    // back-office address ID found for its code.
+                                                    updateStock.CommandText = "UPDATE ADR set BOID=@BOID WHERE CUSID=@ID AND ISNULL(CODE,'')=@CODE";
                                                     updateStock.Parameters.Add(new SqlParameter("@ID", customer["CustID"].ToString()));
                                                     updateStock.Parameters.Add(new SqlParameter("@BOID", AdrBOID));
+                                                    updateStock.Parameters.Add(new SqlParameter("@CODE", address["CODE"].ToString()));
                                                     dashCn.Open();
                                                     updateStock.ExecuteNonQuery();
                                                     dashCn.Close();
                                                 }
                                             }
+                                        }
                                         }
                                     }
 

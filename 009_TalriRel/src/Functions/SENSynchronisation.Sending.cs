@@ -679,6 +679,8 @@ namespace TalriRel.Functions
                                                 conn.Close();
                                             }
                                         }
+                                        foreach (DataRow address in AdrTbl.Rows)
+                                        {
                                         string leeid = "";
                                         using (OracleConnection conn = new Connections.Connection().BackOfficeOraConnection())
                                         {
@@ -686,16 +688,21 @@ namespace TalriRel.Functions
                                             {
                                                 cmd.Connection = conn;
                                                 // The customer id is matched against CUS.TRAID to
-                                                // find its LEEID, and an address with that LEEID
-                                                // supplies ADRID. Despite its name, leeid holds that
+                                                // find its LEEID, and the address with that LEEID and
+                                                // this address's code (sent as ADRCODE) supplies
+                                                // ADRID; an address with no code takes the first one.
+                                                // The code is bound once for each of its two
+                                                // placeholders. Despite its name, leeid holds that
                                                 // ADRID.
-                                                cmd.CommandText = "SELECT ADRID FROM ADR WHERE LEEID=(SELECT LEEID FROM CUS WHERE TRAID=:TRAID)";
+                                                cmd.CommandText = "SELECT ADRID FROM ADR WHERE LEEID=(SELECT LEEID FROM CUS WHERE TRAID=:TRAID) AND (:ADRCODE IS NULL OR ADRCODE=:ADRCODE)";
                                                 cmd.Parameters.Add(new OracleParameter("@TRAID", stat));
+                                                cmd.Parameters.Add(new OracleParameter("@ADRCODE", address["CODE"].ToString()));
+                                                cmd.Parameters.Add(new OracleParameter("@ADRCODE", address["CODE"].ToString()));
                                                 conn.Open();
                                                 object s = cmd.ExecuteScalar();
                                                 // With no matching address, ExecuteScalar returns
-                                                // null. leeid then stays empty and the mobile
-                                                // addresses keep their current BOID.
+                                                // null. leeid then stays empty and this mobile
+                                                // address keeps its current BOID.
                                                 leeid = s == null ? "" : s.ToString();
                                                 conn.Close();
                                             }
@@ -707,16 +714,18 @@ namespace TalriRel.Functions
                                                 using (SqlCommand cmd = new SqlCommand())
                                                 {
                                                     cmd.Connection = conn;
-                                                    // Every address of the customer receives the same
-                                                    // back-office address id.
-                                                    cmd.CommandText = "UPDATE ADR set BOID=@BOID WHERE CUSID=@ID";
+                                                    // Each address of the customer receives the
+                                                    // back-office address id found for its code.
+                                                    cmd.CommandText = "UPDATE ADR set BOID=@BOID WHERE CUSID=@ID AND ISNULL(CODE,'')=@CODE";
                                                     cmd.Parameters.Add(new SqlParameter("@ID", itemRow["CustID"].ToString()));
                                                     cmd.Parameters.Add(new SqlParameter("@BOID", leeid));
+                                                    cmd.Parameters.Add(new SqlParameter("@CODE", address["CODE"].ToString()));
                                                     conn.Open();
                                                     cmd.ExecuteNonQuery();
                                                     conn.Close();
                                                 }
                                             }
+                                        }
                                         }
                                     }
                                     #endregion
