@@ -145,7 +145,7 @@ namespace TalriRel.Functions
                                 // An exception anywhere in this loop but outside the per-document
                                 // try below ends the whole pass, not just the current document.
                                 // The series lookup and the kit expansion are both in that
-                                // position.
+                                // position; a missing series only skips its document.
                                 foreach (DataRow row in DOCT.Rows)
                                 {
                                     // Bool2 flags documents whose type matches either
@@ -163,7 +163,8 @@ namespace TalriRel.Functions
                                     DataTable SurCharge = new DataTable();
                                     // When the mobile document carries no series, the series is
                                     // taken from the ERP by document type and branch. Only the
-                                    // first match is used, and no match throws.
+                                    // first match is used, and with no match this document is
+                                    // logged and skipped.
                                     if(row["DOSBOID"].ToString() == "")
                                     {
                                         using (var con = new Connection().BackOfficeOraConnection())
@@ -176,6 +177,11 @@ namespace TalriRel.Functions
                                             dosCommand.Parameters.Add(new Oracle.ManagedDataAccess.Client.OracleParameter("@braid", row["BRABOID"]));
                                             Oracle.ManagedDataAccess.Client.OracleDataAdapter uda1 = new Oracle.ManagedDataAccess.Client.OracleDataAdapter(dosCommand);
                                             uda1.Fill(dt1);
+                                            if (dt1.Rows.Count == 0)
+                                            {
+                                                SetError.NewError("SyncComInvoice", "No series for the document type and branch\nDOCID: " + row["ID"].ToString(), "No series for the document type and branch");
+                                                continue;
+                                            }
                                              row["DOSBOID"] = dt1.Rows[0]["DOSID"];
                                         }
                                     }

@@ -114,7 +114,7 @@ namespace TalriRel.Functions
                                     bool synced = false;
                                     // When no document series is set on the row, it is looked up
                                     // by document type and branch. The first matching series is
-                                    // used. If nothing matches, Rows[0] throws.
+                                    // used. If nothing matches, this document is logged and skipped.
                                     if (item["DOSBOID"].ToString() == "")
                                     {
                                         using (OracleConnection oracleConnection = new Connection().BackOfficeOraConnection())
@@ -129,6 +129,11 @@ namespace TalriRel.Functions
                                             using (OracleDataAdapter da = new OracleDataAdapter(cmd))
                                             {
                                                 da.Fill(dos);
+                                            }
+                                            if (dos.Rows.Count == 0)
+                                            {
+                                                SetError.NewError("SyncWMSComInvoice", "No series for the document type and branch\nWDOCID: " + item["ID"]?.ToString(), "No series for the document type and branch");
+                                                continue;
                                             }
                                             item["DOSBOID"] = dos.Rows[0]["DOSID"];
                                         }

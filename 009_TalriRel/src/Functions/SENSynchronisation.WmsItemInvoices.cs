@@ -97,8 +97,8 @@ namespace TalriRel.Functions
                                 string statuspkg = ("0");
                                 bool wdocsent = false;
                                 // When no back-office series is stored, it is looked up from the
-                                // document type and the branch. If that lookup finds nothing,
-                                // Rows[0] throws and the pass aborts.
+                                // document type and the branch. If that lookup finds nothing, this
+                                // document is logged and skipped.
                                 if (row["DOSBOID"].ToString() == "")
                                 {
                                     using (var conn = new Connections.Connection().BackOfficeOraConnection())
@@ -111,6 +111,11 @@ namespace TalriRel.Functions
                                         DataTable dt = new DataTable();
                                         OracleDataAdapter da = new OracleDataAdapter(cmd);
                                         da.Fill(dt);
+                                        if (dt.Rows.Count == 0)
+                                        {
+                                            SetError.NewError("SyncWMSItemInvoice", "No series for the document type and branch\nWDOCID: " + row["ID"]?.ToString(), "No series for the document type and branch");
+                                            continue;
+                                        }
                                         row["DOSBOID"] = dt.Rows[0]["DOSID"];
                                     }
                                    

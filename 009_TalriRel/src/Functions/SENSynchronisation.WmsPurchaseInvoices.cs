@@ -128,6 +128,13 @@ namespace TalriRel.Functions
                                                     //Set Memory Table With boid
                                                     OracleDataAdapter seriesAdapter = new OracleDataAdapter(cmd1);
                                                     seriesAdapter.Fill(SENSETDocuments);
+                                                    // With no series for the type and branch, only this
+                                                    // document is logged and skipped.
+                                                    if (SENSETDocuments.Rows.Count == 0)
+                                                    {
+                                                        SetError.NewError("SyncWMSPurInvoice", "No series for the document type and branch\nWDOCID: " + wdocrow["ID"]?.ToString(), "No series for the document type and branch");
+                                                        continue;
+                                                    }
                                                     wdocrow["DOSBOID"] = SENSETDocuments.Rows[0]["DOSID"];
                                                 }
                                             }
