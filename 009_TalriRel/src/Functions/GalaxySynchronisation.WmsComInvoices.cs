@@ -1532,7 +1532,7 @@ namespace TalriRel.Functions
 
                                             newrow["gxBQty"] = dtitem.Field<Nullable<decimal>>("ITEMSB") != null && dtitem.Field<Nullable<decimal>>("ITEMSB") != 0 ?
 
-                                                         dtprice.AsEnumerable().Sum(x => x.Field<decimal>("ITEMSSPECIAL")) : (object)DBNull.Value;
+                                                         dtprice.AsEnumerable().Sum(x => x.Field<decimal>("ITEMSB")) : (object)DBNull.Value;
 
                                         newrow["gxLineNum"] = i;
 
