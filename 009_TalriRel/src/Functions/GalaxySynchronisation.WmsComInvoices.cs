@@ -1536,6 +1536,10 @@ namespace TalriRel.Functions
 
                                         newrow["gxLineNum"] = i;
 
+                                        // NUMBER0 and NUMBER1 go first, so that an item with a special unit
+                                        // keeps its quantity and ratio in gxFloatField1 and 2.
+                                        newrow["gxFloatField1"] = (!string.IsNullOrEmpty(dtitem["NUMBER0"].ToString()) ? double.Parse(dtitem["NUMBER0"].ToString()) : (object)DBNull.Value);
+                                        newrow["gxFloatField2"] = (!string.IsNullOrEmpty(dtitem["NUMBER1"].ToString()) ? double.Parse(dtitem["NUMBER1"].ToString()) : (object)DBNull.Value);
                                         if (bool.Parse(string.IsNullOrWhiteSpace(dtitem["HASSPECIALUNIT"].ToString()) ? "false" : dtitem["HASSPECIALUNIT"].ToString())
 
                                            && !string.IsNullOrEmpty(dtitem["ITEMSSPECIAL"].ToString())
@@ -1581,14 +1585,6 @@ namespace TalriRel.Functions
 
 
                                         newrow["gxStringField3"] = (!string.IsNullOrEmpty(dtitem["STRING2"].ToString()) ? dtitem["STRING2"].ToString() : (object)DBNull.Value);
-
-                                        // These custom fields write over gxFloatField1 and 2,
-                                        // which were just set from the special-unit values.
-                                        newrow["gxFloatField1"] = (!string.IsNullOrEmpty(dtitem["NUMBER0"].ToString()) ? double.Parse(dtitem["NUMBER0"].ToString()) : (object)DBNull.Value);
-
-
-
-                                        newrow["gxFloatField2"] = (!string.IsNullOrEmpty(dtitem["NUMBER1"].ToString()) ? double.Parse(dtitem["NUMBER1"].ToString()) : (object)DBNull.Value);
 
                                         newrow["gxFloatField3"] = (!string.IsNullOrEmpty(dtitem["NUMBER2"].ToString()) ? double.Parse(dtitem["NUMBER2"].ToString()) : (object)DBNull.Value);
 
@@ -2003,6 +1999,10 @@ namespace TalriRel.Functions
 
 
 
+                                        // NUMBER0 and NUMBER1 go first, so that an item with a special unit
+                                        // keeps its quantity and ratio in gxFloatField1 and 2.
+                                        newrow["gxFloatField1"] = (!string.IsNullOrEmpty(dtitem["NUMBER0"].ToString()) ? double.Parse(dtitem["NUMBER0"].ToString()) : (object)DBNull.Value);
+                                        newrow["gxFloatField2"] = (!string.IsNullOrEmpty(dtitem["NUMBER1"].ToString()) ? double.Parse(dtitem["NUMBER1"].ToString()) : (object)DBNull.Value);
                                         if (bool.Parse(string.IsNullOrWhiteSpace(dtitem["HASSPECIALUNIT"].ToString()) ? "false" : dtitem["HASSPECIALUNIT"].ToString())
 
                                             && !string.IsNullOrEmpty(dtitem["ITEMSSPECIAL"].ToString())
@@ -2050,12 +2050,6 @@ namespace TalriRel.Functions
 
 
                                         newrow["gxStringField3"] = (!string.IsNullOrEmpty(dtitem["STRING2"].ToString()) ? dtitem["STRING2"].ToString() : (object)DBNull.Value);
-
-                                        newrow["gxFloatField1"] = (!string.IsNullOrEmpty(dtitem["NUMBER0"].ToString()) ? double.Parse(dtitem["NUMBER0"].ToString()) : (object)DBNull.Value);
-
-
-
-                                        newrow["gxFloatField2"] = (!string.IsNullOrEmpty(dtitem["NUMBER1"].ToString()) ? double.Parse(dtitem["NUMBER1"].ToString()) : (object)DBNull.Value);
 
                                         newrow["gxFloatField3"] = (!string.IsNullOrEmpty(dtitem["NUMBER2"].ToString()) ? double.Parse(dtitem["NUMBER2"].ToString()) : (object)DBNull.Value);
 

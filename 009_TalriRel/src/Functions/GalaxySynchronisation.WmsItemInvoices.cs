@@ -804,6 +804,10 @@ namespace TalriRel.Functions
                                                 drn["gxBQty"] = dataRow.Field<decimal?>("ITEMSB") != null && dataRow.Field<decimal?>("ITEMSB") != 0 ? tbl.AsEnumerable().Sum(x => x.Field<decimal>("ITEMSB")) : (object)DBNull.Value;
                                             }
                                             drn["gxLineNum"] = i;
+                                            // NUMBER0 and NUMBER1 go first, so that an item with a special unit
+                                            // keeps its quantity and ratio in gxFloatField1 and 2.
+                                            drn["gxFloatField1"] = string.IsNullOrEmpty(dataRow["NUMBER0"].ToString()) ? DBNull.Value : (object)double.Parse(dataRow["NUMBER0"].ToString());
+                                            drn["gxFloatField2"] = string.IsNullOrEmpty(dataRow["NUMBER1"].ToString()) ? DBNull.Value : (object)double.Parse(dataRow["NUMBER1"].ToString());
                                             // HASSPECIALUNIT counts as false when it is empty.
                                             // Both the special quantity and the ratio must be
                                             // present before the special-unit fields are written.
@@ -827,8 +831,6 @@ namespace TalriRel.Functions
                                             drn["gxStringField1"] = (!string.IsNullOrEmpty(dataRow["STRING0"].ToString()) ? dataRow["STRING0"].ToString() : DBNull.Value);
                                             drn["gxStringField2"] = (!string.IsNullOrEmpty(dataRow["STRING1"].ToString()) ? dataRow["STRING1"].ToString() : DBNull.Value);
                                             drn["gxStringField3"] = (!string.IsNullOrEmpty(dataRow["STRING2"].ToString()) ? dataRow["STRING2"].ToString() : DBNull.Value);
-                                            drn["gxFloatField1"] = string.IsNullOrEmpty(dataRow["NUMBER0"].ToString()) ? DBNull.Value : (object)double.Parse(dataRow["NUMBER0"].ToString());
-                                            drn["gxFloatField2"] = string.IsNullOrEmpty(dataRow["NUMBER1"].ToString()) ? DBNull.Value : (object)double.Parse(dataRow["NUMBER1"].ToString());
                                             drn["gxFloatField3"] = string.IsNullOrEmpty(dataRow["NUMBER2"].ToString()) ? DBNull.Value : (object)double.Parse(dataRow["NUMBER2"].ToString());
                                             drn["gxBooleanField1"] = string.IsNullOrEmpty(dataRow["BOOL0"].ToString()) ? DBNull.Value : (object)bool.Parse(dataRow["BOOL0"].ToString());
                                             drn["gxBooleanField2"] = string.IsNullOrEmpty(dataRow["BOOL1"].ToString()) ? DBNull.Value : (object)bool.Parse(dataRow["BOOL1"].ToString());
