@@ -65,7 +65,7 @@ namespace AlnoRexWMS.Windows
                 if (!string.IsNullOrEmpty(warIDs)) warIDs = warIDs.Remove(warIDs.Length - 1);
                 string result = await request.PostAddWarehouseToArea(AreaID, warIDs);
 
-                if (result == "0")
+                if (result == "0" || result == null)
                 {
                     DXMessageBox.Show("Οι αποθήκες δεν αποθηκεύτηκαν!", "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
                 }

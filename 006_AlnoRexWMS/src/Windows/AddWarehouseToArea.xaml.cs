@@ -66,7 +66,7 @@ namespace AlnoRexWMS.Windows
                     }
                     if (!String.IsNullOrEmpty(warIDs)) warIDs = warIDs.Remove(warIDs.Length - 1);
                     String result = await request.PostAddWarehouseToArea(AreaID, warIDs);
-                    if(result == "0")
+                    if(result == "0" || result == null)
                     {
                         DXMessageBox.Show("Οι αποθήκες δεν αποθηκεύτηκαν!", "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
                     }
